@@ -1,0 +1,2139 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using RouletteProto;
+using ClientProto;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game7
+{
+    /// <summary>
+    /// Root controller for one table screen. It holds the player's stakes, limits and balance,
+    /// applies server round messages in sequence order, and passes display work to the child
+    /// scripts.
+    /// </summary>
+    public class UIGame7Root : MonoBehaviour
+    {
+        private static UIGame7Root _instance = null;
+
+        public static UIGame7Root Instance
+        {
+            get { return _instance; }
+        }
+
+        [SerializeField] private UIGame7TextInfo mTextInfoScp;
+        [SerializeField] private UIGame7DataBase mDataBaseScp;
+        [SerializeField] private UIGame7WhirlManager mWhirlMgScp;
+        [SerializeField] private UIGame7TableChips mTableChipsScp;
+        [SerializeField] private UIGame7TableButtons mTableButtonsScp;
+        [SerializeField] private UIGame7Prompt mTableTipsScp;
+        [SerializeField] private UIGame7Box mBoxInfoScp;
+        [SerializeField] private UIGame7Resulet mResultScp;
+        [SerializeField] private UIGame7LiveStream m_LiveStream;
+        [SerializeField] private UIGame7FloatingBox m_FloatingBox;  //横屏时出现的浮动赔率和限额
+        [SerializeField] private Game12.UIGame12DataHistroyItem mHistoryDetail;
+
+        [SerializeField] private Sprite mArtFontBetConfirmSpt;
+        [SerializeField] private Sprite mArtFontChipsBugouSpt;
+        [SerializeField] private Sprite mArtFontPlaceBetsSpt;
+        [SerializeField] private Sprite mArtFontStartdealingSpt;
+
+        [SerializeField] private bool m_NeedLocalStart;
+
+        //current player info
+        private ChairStatus CurPlayerInfo;
+
+        public long CurTotalJotten { get; private set; }
+        public long CurMaxBlind { get; private set; }
+        public long CurMinBlind { get; private set; }
+        public long CurOneChips { get; private set; }
+        public long CurConfirmBetChips { get; private set; }
+        public long CurTotalChips { get; private set; }
+        public long CurUnConfirmChips { get; private set; }
+        public long CurMinBlindForChips { get; private set; }
+        public long CurWinLose { get; private set; }
+
+        public int CurErrorOddsIndex { get; private set; }
+
+        public long[] CurAllBlind { get; private set; }
+        public long[] CurAllMinBlind { get; private set; }
+        public long[] CurAllMaxBlind { get; private set; }
+        public float[] CurODDS { get; private set; }
+
+        public string CurGameId { get; private set; }
+        public string CurRoomId { get; private set; }
+        public string CurUniqueId { get; private set; }
+
+        public int LogicSeq { get; private set; }    //逻辑步
+
+        public historyBallLists BigballList { get; private set; }
+
+        public enTableType CurTableType = enTableType.T50;
+        private long BaseOneChip = 1000; //each chips size
+
+        private Coroutine ShanshuoCor;
+        private bool IsFirst = true;
+
+        private List<enOneOdds> CurTenWinType = new List<enOneOdds>();
+
+        private Dictionary<int, long> mUnConfirmNumberDic = new Dictionary<int, long>();   //未确认数字下注集合
+        private Dictionary<int, long> mConfirmBeNumberDic = new Dictionary<int, long>();  //已确认数字下注集合
+        private Dictionary<int, long> mTotalCofmNumberDIc = new Dictionary<int, long>(); //合计
+        private List<int> mWinGameBetDIc = new List<int>();
+
+        private int TotalCount = 80000;
+        private int CurCount = 80000;
+        private int tempBall = 1;
+
+        private void OnDestroy()
+        {
+            if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
+            {
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnregistEvent(9, HandleGameMessageEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnregistEvent(14, HandleRoomRevertEvent);
+            }
+            UIGame7Root._instance = null;
+            this.mTextInfoScp = null;
+            this.mDataBaseScp = null;
+            this.mWhirlMgScp = null;
+            this.mTableChipsScp = null;
+            this.mTableButtonsScp = null;
+            this.mTableTipsScp = null;
+            this.mBoxInfoScp = null;
+            this.mResultScp = null;
+            this.CurPlayerInfo = null;
+            this.mUnConfirmNumberDic = null;
+            this.mConfirmBeNumberDic = null;
+            this.mTotalCofmNumberDIc = null;
+            this.CurTenWinType = null;
+            this.mWinGameBetDIc = null;
+            this.mHistoryDetail = null;
+            this.ShanshuoCor = null;
+            this.mArtFontBetConfirmSpt = null;
+            this.mArtFontChipsBugouSpt = null;
+            this.m_LiveStream = null;
+        }
+
+        private void Start()
+        {
+            if (this.m_NeedLocalStart) {
+                this.MyStart();
+            }
+        }
+
+        private void Awake()
+        {
+            UIGame7Root._instance = this;
+        }
+
+        public void MyStart()
+        {
+            this.mDataBaseScp.MyStart();
+            this.mTableButtonsScp.MyStart();
+            this.m_LiveStream.MyStart();
+            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_BG), true);
+            if (LMMonoSingleton<GameManager>.GetInstance().CanUseSpecialFunction()){
+                //如果是打开全局，那么在打开时显示赔率，并显示按钮状态
+                this.HandleSpecialOpen();
+            }
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RegistEvent(9, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RegistEvent(14, HandleRoomRevertEvent);
+
+            this.CurErrorOddsIndex = -1;
+            this.IsFirst = true;
+            this.UpdateRoom();
+            LMMonoSingleton<LobbyManager>.GetInstance().GetVIPFixRoomPool().Clear();
+            mHistoryDetail.ClearData();
+        }
+
+        public enSceneStatus GetCurScenceStatus()
+        {
+            return this.mWhirlMgScp.GetCurScenceStatus();
+        }
+
+        public void SendLeaveRequest()
+        {
+            this.mBoxInfoScp.OpenBox(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_BOX_CONTENT_LEAVE), HandleLeaveRequest);
+        }
+
+        public void HandleLimitClick()
+        {
+            bool isOpen = false;
+            print("send data request about limit");
+            // Returns whether the page ended up open; the button highlight is cleared when it did
+            // not.
+            isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Limit, this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen? true:false);
+            this.mTableButtonsScp.ShowDataClickImg(isOpen ? "限制" : string.Empty);
+        }
+
+        public void ShowTips(string a, float b = 2f)
+        {
+            this.mTableTipsScp.Show(a, b);
+        }
+
+        public void ShowTips(Sprite a, float b = 2f)
+        {
+            this.mTableTipsScp.Show(a, b);
+        }
+
+        public void ShowTipsWithTime0()
+        {
+            this.mTableTipsScp.Show(this.mArtFontChipsBugouSpt, 2f);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_NOMOREBET));
+        }
+
+        public void SendDataRequest(string a, bool b = true)
+        {
+            //send game-server request
+            switch (a)
+            {
+                case "统计":
+                    break;
+                case "历史":
+                    RouletteProto.SC_SUBS_QUERY_ROW_HISTORY reqBody = new RouletteProto.SC_SUBS_QUERY_ROW_HISTORY();
+                    string reqJson = JsonUtility.ToJson(reqBody);
+                    LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_QUERY_ROW_HISTORY, reqJson);
+                    break;
+                default:
+                    break;
+            }
+
+            //para b == false, means client want refresh data page and don't want change now state
+            if (true == b)
+            {
+                this.HandleDataPageShow(a);
+            }
+        }
+
+        public void SendHistoryDetail(int index, string betInfo, int historyUniqueId)
+        {
+            this.mHistoryDetail.SetBetInfo(index, betInfo);
+            RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL reqBody = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL()
+            {
+                historyUniqueId = historyUniqueId
+            };
+            string reqJson = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_QUERY_HISTORY_Detail, reqJson);
+        }
+
+        public void HandlePayoutClick()
+        {
+            bool isOpen = false;
+            print("send data request about payout");
+            isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Payout, this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen ? true : false);
+            this.mTableButtonsScp.ShowDataClickImg(isOpen ? "赔率" : string.Empty);
+        }
+
+        private void HandleSpecialOpen()
+        {
+            if (this.mDataBaseScp.SpecialOpen(UIGame7DataBase.enDataPageType.Payout))
+            {
+                this.mTableButtonsScp.ShowDataClickImg("赔率");
+            }
+        }
+
+        /// <summary>
+        /// Rebuilds the whole table state from the stored room-enter pack. It runs on first start
+        /// and again on every room revert, so everything it sets has to be safe to reset.
+        /// </summary>
+        private void UpdateRoom()
+        {
+            ClientProto.SC_CMD_ROOM_ENTER_body b = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
+            // With no stored pack there is nothing to build from, and the previous state stays as
+            // it was.
+            if (b == null) {
+                return;
+            }
+            ClientProto.FixRoomInfo a = b.roomInfo;
+            if (a == null)
+            {
+                Debug.LogError("RoomInfo is null !!");
+            }
+            string a2 = a.fixRoomPrivate;
+            if (a2 == null)
+            {
+                Debug.LogError("fixRoomPrivate is null!!");
+            }
+            RouletteProto.PveRoomRouletteInfo a3 = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(a2);
+
+            // Title, wheel layout and chip table are set up only once per screen; later calls
+            // refresh data but keep the table type chosen the first time.
+            if (IsFirst)
+            {
+                IsFirst = false;
+                enSceneStatus curSS = LMMonoSingleton<GameManager>.GetInstance().CanUseSpecialFunction() ? enSceneStatus.HorizontalScreen : enSceneStatus.VerticalScreen;
+                switch (a.roomtype)
+                {
+                    case (int)enRoomType.enRoomType_24ball:
+                        this.mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
+                        this.mWhirlMgScp.InitWhirl(enTableType.T24, curSS);
+                        this.mTableChipsScp.Init(enTableType.T24);
+                        CurTableType = enTableType.T24;
+                        break;
+                    case (int)enRoomType.enRoomType_36ball:
+                        this.mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_36));
+                        this.mWhirlMgScp.InitWhirl(enTableType.T36, curSS);
+                        this.mTableChipsScp.Init(enTableType.T36);
+                        CurTableType = enTableType.T36;
+                        break;
+                    case (int)enRoomType.enRoomType_50ball:
+                        this.mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_50));
+                        this.mWhirlMgScp.InitWhirl(enTableType.T50, curSS);
+                        this.mTableChipsScp.Init(enTableType.T50);
+                        CurTableType = enTableType.T50;
+                        break;
+                    default:
+                        break;
+                }
+            }
+
+            if (a3.gameStatus.gameStatus == enGameState.enGameState_noStart)
+            {
+                Debug.Log("<color=#00FF41FF>---------------------------- waite game -----------------</color>");
+            }
+            this.CurMinBlind = a3.blindMin;
+            this.CurMaxBlind = a3.blindMax;
+            // Only limits and balance are copied from the snapshot here; any unconfirmed stake is
+            // subtracted from the balance further below.
+            this.BaseOneChip = a3.blindMin;
+            this.CurAllBlind = a3.blindShow;
+
+            this.LogicSeq = a3.gameStatus.logicSeq;
+            this.CurPlayerInfo = a3.gameStatus.nowPlayer;
+            this.CurTotalJotten = a3.gameStatus.nowPlayer.jetton;
+            this.CurGameId = b.gameid;
+            this.CurRoomId = b.roomid;
+
+            this.CurConfirmBetChips = 0;
+            this.CurUnConfirmChips = 0;
+            this.CurWinLose = 0;
+            this.BigballList = a3.gameStatus.bigBallList;
+            mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
+
+            // Arrays missing from the JSON are replaced with empty ones so the foreach loops below
+            // can run without a null check.
+            if (CurPlayerInfo.notSureBetList == null)
+            {
+                CurPlayerInfo.notSureBetList = new oneBet[0];
+            }
+            if (CurPlayerInfo.confirmBetLists == null)
+            {
+                CurPlayerInfo.confirmBetLists = new oneBet[0];
+            }
+
+            // Cleared before the dictionaries are refilled from the snapshot, so stakes from an
+            // earlier round or connection are not added twice.
+            this.CurMinBlindForChips = -1;
+            this.ClearAllBetEvent();
+            this.mTableChipsScp.RemoveAllBlueImg();
+            this.mTableButtonsScp.Init(a3.blindShow);
+            this.mTextInfoScp.SetPeriodeText(a3.gameStatus.gameUniqueId);
+
+            //set tenwintype
+            for (int i = 0; i < a3.odds.Length; i++)
+            {
+                if (a3.odds[i] >= 10)
+                {
+                    CurTenWinType.Add((enOneOdds)i);
+                }
+            }
+
+            //fill payout to payout page
+            PayoutData mData = new PayoutData()
+            {
+                straight = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_straightSingle] },
+                smallbig = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_smallBig] },
+                evenodd = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_evenOdd] },
+            };
+            // The 50-ball table has head bets instead of red/black and dozen. The big/small
+            // even-odd bets exist on the 50 and 24 tables but not on the 36 table.
+            if (CurTableType == enTableType.T50)
+            {
+                mData.redblack = new float[2] { 1, 0 };
+                mData.dozen = new float[2] { 1, 0 };
+                mData.head = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_head] };
+                mData.evenoddbig = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_bigEvenOdd] };
+                mData.evenoddsmall = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_smallEvenOdd] };
+            }
+            else
+            {
+                mData.redblack = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_redBlack] };
+                mData.dozen = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_dozen] };
+                mData.head = new float[2] { 1, 0 };
+                if (this.CurTableType == enTableType.T24)
+                {
+                    mData.evenoddbig = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_bigEvenOdd] };
+                    mData.evenoddsmall = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_smallEvenOdd] };
+                }
+                else
+                {
+                    mData.evenoddbig = new float[2] { 1, 0 };
+                    mData.evenoddsmall = new float[2] { 1, 0 };
+                }
+            }
+            mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Payout, mData);
+            this.CurODDS = a3.odds;
+
+            // The limit page is filled only when both per-type limit arrays are present. Each row
+            // here is {min, max} for that bet type.
+            if(a3.blindMinLists != null && a3.blindMaxLists != null){
+                //set limites  to limit page
+                PayoutData lData = new PayoutData()
+                {
+                    straight = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_straightSingle], a3.blindMaxLists[(int)enOneOdds.enOdds_straightSingle]},
+                    smallbig = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_smallBig], a3.blindMaxLists[(int)enOneOdds.enOdds_smallBig] },
+                    evenodd = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_evenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_evenOdd] },
+                };
+                if (CurTableType == enTableType.T50)
+                {
+                    lData.redblack = new float[2] { 0, 0 };
+                    lData.dozen = new float[2] { 0, 0, };
+                    lData.head = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_head], a3.blindMaxLists[(int)enOneOdds.enOdds_head] };
+                    lData.evenoddbig = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_bigEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_bigEvenOdd] };
+                    lData.evenoddsmall = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_smallEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_smallEvenOdd] };
+                }
+                else
+                {
+                    lData.redblack = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_redBlack], a3.blindMaxLists[(int)enOneOdds.enOdds_redBlack] };
+                    lData.dozen = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_dozen], a3.blindMaxLists[(int)enOneOdds.enOdds_dozen] };
+                    lData.head = new float[2] {0, 0};
+                    if (this.CurTableType == enTableType.T24)
+                    {
+                        lData.evenoddbig = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_bigEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_bigEvenOdd] };
+                        lData.evenoddsmall = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_smallEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_smallEvenOdd] };
+                    }
+                    else
+                    {
+                        lData.evenoddbig = new float[2] { 0, 0 };
+                        lData.evenoddsmall = new float[2] { 0, 0 };
+                    }
+                }
+                mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Limit, lData);
+            }
+            mDataBaseScp.OpenDefaultPage();
+
+            this.CurAllMaxBlind = a3.blindMaxLists;
+            this.CurAllMinBlind = a3.blindMinLists;
+
+            {
+                //show confirmed bet
+                foreach (oneBet item in CurPlayerInfo.confirmBetLists)
+                {
+                    // Confirmed stakes are already deducted in the server's jetton, so they are
+                    // counted into the confirmed total but not taken off the balance.
+                    CurConfirmBetChips += item.betCount;
+                    SaveBetDicFormOneBet(false, item);
+                }
+
+                // The all-players confirmed totals are rebuilt from scratch, so one player's bets
+                // are never counted twice after a revert.
+                mTotalCofmNumberDIc.Clear();
+                foreach (oneBet item in a3.gameStatus.allConfirmBetLists)
+                {
+                    SaveTotalConfmFromOneBet(item);
+                }
+
+
+                //只有在下注的时候，要显示待确认的赔注
+                if (a3.gameStatus.gameStatus == enGameState.enGameState_bet)
+                {
+                    foreach (oneBet item in CurPlayerInfo.notSureBetList)
+                    {
+                        CurUnConfirmChips += item.betCount;
+                        SaveBetDicFormOneBet(true, item);
+                    }
+                }
+                // The unconfirmed sum is taken off the shown balance, because the balance from the
+                // snapshot does not yet include it.
+                this.CurTotalChips = CurUnConfirmChips;
+                this.CurTotalJotten -= CurUnConfirmChips;
+                this.ResetPlayerInfoText(false);
+            }
+
+            enGameState finalGameStatus = a3.gameStatus.gameStatus;
+            bool isResultProcessed = false;
+
+            //if in result stage, need process result
+            if (a3.gameStatus.gameStatus == enGameState.enGameState_result)
+            {
+                if (a3.gameStatus.lastResult == null || a3.gameStatus.lastResult.nowPlayer == null)
+                {
+                    finalGameStatus = enGameState.enGameState_dealing;
+                }
+                else
+                {
+                    ProcessGameRes(a3.gameStatus.lastResult);
+                    isResultProcessed = true;
+                }
+            }
+            // ProcessGameRes sets the result state itself, so the state is set here only when no
+            // result was processed.
+            if (!isResultProcessed)
+            {
+                this.SetGameStatus(finalGameStatus, a3.gameStatus.curOpAllSce, a3.gameStatus.curOpRemainSec, false);
+            }
+            this.m_LiveStream.InitVideo(a3.gameStatus.vedioAddress, true);
+        }
+
+        private void HandleDataPageShow(string a)
+        {
+            bool isOpen = false;
+            bool isVertical = this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen;
+
+            switch (a)
+            {
+                case "历史":
+                    {
+                        print("send data request about history");
+                        isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.History, isVertical);
+                    }
+                    break;
+                case "统计":
+                    {
+                        print("send data request about statistic");
+                        isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Statistic, isVertical);
+                    }
+                    break;
+                case "赔率":
+                    {
+                        print("send data request about payout");
+                        isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Payout, isVertical);
+                    }
+                    break;
+                case "限制":
+                    {
+                        print("send data request about payout");
+                        isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Limit, isVertical);
+                    }
+                    break;
+                default:
+                    this.mDataBaseScp.CloseAllPage();
+                    break;
+            }
+            this.mTableButtonsScp.ShowDataClickImg(isOpen ? a : string.Empty);
+        }
+
+        private void Update()
+        {
+            if (Input.GetKeyDown(KeyCode.Escape))
+            {
+                if (this.mBoxInfoScp.IsOpen)
+                {
+                    this.mBoxInfoScp.CloseBox();
+                }
+                else
+                {
+                    this.mBoxInfoScp.OpenBox(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_BOX_TITLE_LEAVE), LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_BOX_CONTENT_LEAVE), HandleLeaveRequest);
+                }
+            }
+
+            switch (Application.platform)
+            {
+                case RuntimePlatform.WindowsPlayer:
+                case RuntimePlatform.WindowsEditor:
+                    //change to V
+                    if (Input.GetKeyDown(KeyCode.Q))
+                    {
+                        if (this.mWhirlMgScp.ChangeWhirl(enSceneStatus.VerticalScreen))
+                        {
+                            if (this.m_FloatingBox)
+                            {
+                                this.m_FloatingBox.Close();
+                            }
+                            this.mDataBaseScp.CloseAllPage();
+                            this.mTableButtonsScp.ShowDataClickImg(string.Empty);
+                        }
+                    }
+                    //change to H
+                    else if (Input.GetKeyDown(KeyCode.W))
+                    {
+                        if (this.mWhirlMgScp.ChangeWhirl(enSceneStatus.HorizontalScreen))
+                        {
+                            if (this.m_FloatingBox)
+                            {
+                                this.m_FloatingBox.Close();
+                            }
+                            HandleSpecialOpen();
+                        }
+                    }
+                    break;
+                default:
+                    // A strong tilt on x switches to the vertical layout and a strong tilt on y to
+                    // the horizontal one. Both checks run every frame, and ChangeWhirl's result
+                    // decides whether anything changes.
+                    if (UnityEngine.Input.acceleration.x >= 0.8f || UnityEngine.Input.acceleration.x <= -0.8f)
+                    {
+                        //横屏
+                        if (this.mWhirlMgScp.ChangeWhirl(enSceneStatus.VerticalScreen))
+                        {
+                            if (this.m_FloatingBox)
+                            {
+                                this.m_FloatingBox.Close();
+                            }
+                            LMMonoSingleton<GameManager>.GetInstance().SetOpenSpecialFunc(false);
+                            this.mDataBaseScp.CloseAllPage();
+                            this.mTableButtonsScp.ShowDataClickImg(string.Empty);
+                        }
+                    }
+
+                    if (UnityEngine.Input.acceleration.y >= 0.8f || UnityEngine.Input.acceleration.y <= -0.8f)
+                    {
+                        if (this.mWhirlMgScp.ChangeWhirl(enSceneStatus.HorizontalScreen))
+                        {
+                            if (this.m_FloatingBox)
+                            {
+                                this.m_FloatingBox.Close();
+                            }
+                            LMMonoSingleton<GameManager>.GetInstance().SetOpenSpecialFunc(true);
+                            HandleSpecialOpen();
+                        }
+                    }
+                    break;
+            }
+        }
+
+        private void HandleLeaveRequest()
+        {
+            LMMonoSingleton<GameManager>.GetInstance().LeaveGame(enFuncPage.enFunc_NumbergamePage);
+            LMMonoSingleton<GameManager>.GetInstance().SendLeaveRoomReq(CurGameId);
+            ScreenOrientationMgr.SetOrientation(ScreenOrientationMgr.TargetOrientation.HomeTarget, false);
+            ClientProto.CS_CMD_ROOM_BACKLOBBY reqBody = new ClientProto.CS_CMD_ROOM_BACKLOBBY()
+            {
+                cmd = 32
+            };
+            string reqJsonStr = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(reqJsonStr, false);
+        }
+
+        public void SetOneChips(long a)
+        {
+            if (a > 0)
+            {
+                Debug.LogError("setOneChipS:" + a);
+                CurOneChips = a;
+            }
+        }
+
+        public void Send2XBet()
+        {
+            foreach (KeyValuePair<int, long> item in this.mUnConfirmNumberDic)
+            {
+                enOneOdds k;
+                TransformTypeFromIndexType(out k, item.Key);
+
+                // Every unconfirmed cell is checked at twice its stake against its limits, and the
+                // request is not sent if any one of them would fall outside.
+                if (CurAllMinBlind[(int)k] > item.Value * 2 || item.Value * 2 > CurAllMaxBlind[(int)k])
+                {
+                    ShowTipsOutOfRange(item.Key);
+                    return;
+                }
+            }
+
+            RouletteProto.SC_SUBS_SEND_BET_2X reqBody = new RouletteProto.SC_SUBS_SEND_BET_2X();
+            string reqJson = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_2X, reqJson);
+        }
+
+        public void SendClearBet()
+        {
+            RouletteProto.SC_SUBS_SEND_BET_CLEAR reqBody = new RouletteProto.SC_SUBS_SEND_BET_CLEAR();
+            string reqJson = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_CLEAR, reqJson);
+        }
+
+        public void SendSameBet()
+        {
+            RouletteProto.SC_SUBS_SEND_SAME_GAME reqBody = new RouletteProto.SC_SUBS_SEND_SAME_GAME();
+            string reqJson = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_SAME_GAME, reqJson);
+        }
+
+        public void SendUndoBet()
+        {
+            RouletteProto.SC_SUBS_SEND_BET_UNDO reqBody = new RouletteProto.SC_SUBS_SEND_BET_UNDO();
+            string reqJson = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_UNDO, reqJson);
+        }
+
+        public void SendConfirmBet()
+        {
+            // CurErrorOddsIndex holds the bet type of the last stake that went outside its limits,
+            // or -1. Confirm is sent only when nothing is outside.
+            if (this.CurErrorOddsIndex == -1)
+            {
+                RouletteProto.SC_SUBS_SEND_BET_CONFIRM reqBody = new RouletteProto.SC_SUBS_SEND_BET_CONFIRM();
+                string reqJson = JsonUtility.ToJson(reqBody);
+                LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_CONFIRM, reqJson);
+            }
+            else
+            {
+                string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_CONFIRM_ERROR);
+                confirmError = string.Format(confirmError, UIGame7Config.GetKg(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetKg(CurAllMaxBlind[CurErrorOddsIndex]));
+                ShowTips(confirmError);
+            }
+        }
+
+        /// <summary>
+        /// The click only sends the bet request; local stakes change when the server echoes it back
+        /// in ProcessBet.
+        /// </summary>
+        public void SendNumberClickBet(int num)
+        {
+            Debug.LogError("CurOneChipsNow:" + this.CurOneChips);
+            //check  out of range
+            if (CurTotalJotten - CurUnConfirmChips - CurOneChips < 0)
+            {
+                this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT));
+                return;
+            }
+
+            // On the 50-ball table the button number drops by one to give the cell key; on the
+            // other tables it drops by one further below. Either way number 1 maps to key 0.
+            if (this.CurTableType == enTableType.T50)
+            {
+                num--;
+            }
+
+            //check overflow
+            int len = (this.CurTableType == enTableType.T50) ? num : num - 1;
+            long curBetCountInThisBlind = 0;
+            if (mUnConfirmNumberDic.ContainsKey(len))
+            {
+                curBetCountInThisBlind += mUnConfirmNumberDic[len];
+            }
+            if (mConfirmBeNumberDic.ContainsKey(len))
+            {
+                curBetCountInThisBlind += mConfirmBeNumberDic[len];
+            }
+            curBetCountInThisBlind = CurOneChips + curBetCountInThisBlind;
+            // Straight bets use limit index 0. The check takes the existing unconfirmed plus
+            // confirmed stake on that cell together with the new chip, so stacking chips still
+            // respects the per-cell maximum.
+            if (CurAllMinBlind[0] > curBetCountInThisBlind || curBetCountInThisBlind > CurAllMaxBlind[0])
+            {
+                ShowTipsOutOfRange(len);
+                return;
+            }
+
+            // The server identifies the 50-ball zero cell as 50, so the 0 from the decrement above
+            // is turned back into 50 before sending.
+            if (num == 0 && this.CurTableType == enTableType.T50)
+            {
+                num = 50;
+            }
+
+            //send number random bet request
+            RouletteProto.CS_SUBS_SEND_BET reqBody = new RouletteProto.CS_SUBS_SEND_BET()
+            {
+                betType = enOneOdds.enOdds_straightSingle,
+                betStart = num,
+                betCount = this.CurOneChips
+            };
+            string reqJson = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET, reqJson);
+
+        }
+
+        public void SendExternClickBet(int state)
+        {
+            //check  out of range
+            if (CurTotalJotten - CurUnConfirmChips - CurOneChips < 0)
+            {
+                this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_CHIPS_NOTENOUGT));
+                return;
+            }
+
+            enOneOdds type = enOneOdds.enOdds_straightSingle;
+            // Turns a side-area key (60–80) into its bet type and the start number the server
+            // expects. Unknown keys fall back to a straight bet starting at 0.
+            int newS = TransformTypeFromIndexType(out type, state);
+
+            //check overflow
+            long curBetCountInThisBlind = 0;
+            if (mUnConfirmNumberDic.ContainsKey(state))
+            {
+                curBetCountInThisBlind += mUnConfirmNumberDic[state];
+            }
+            if (mConfirmBeNumberDic.ContainsKey(state))
+            {
+                curBetCountInThisBlind += mConfirmBeNumberDic[state];
+            }
+            curBetCountInThisBlind = CurOneChips + curBetCountInThisBlind;
+            if (CurAllMinBlind[(int)type] > curBetCountInThisBlind || curBetCountInThisBlind > CurAllMaxBlind[(int)type])
+            {
+                ShowTipsOutOfRange(state);
+                return;
+            }
+
+            //send number random bet request
+            RouletteProto.CS_SUBS_SEND_BET reqBody = new RouletteProto.CS_SUBS_SEND_BET()
+            {
+                betType = type,
+                betStart = newS,
+                betCount = this.CurOneChips
+            };
+            string reqJson = JsonUtility.ToJson(reqBody);
+            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET, reqJson);
+        }
+
+        public Color GetNumberColor(int now)
+        {
+            switch (this.CurTableType)
+            {
+                case enTableType.T24:
+                    return UIGame7Config.GetNumberColor(enTableType.T24, now);
+                case enTableType.T36:
+                    return UIGame7Config.GetNumberColor(enTableType.T36, now);
+                case enTableType.T50:
+                    return UIGame7Config.GetNumberColor(enTableType.T50, now);
+                default:
+                    return Color.blue;
+            }
+        }
+
+        internal void OpenFLoatBoxWillChipsPressDown(int boxIndex, bool isExternBox, bool isTop, Vector3 pos)
+        {
+            if (this.m_FloatingBox)
+            {
+                long minBlind = 0;
+                long maxBlind = 0;
+                float odds = -1f;
+                if (isExternBox)
+                {
+                    // Side-area boxes are numbered from 0 on the UI, while their internal keys
+                    // start at 60.
+                    boxIndex += 60;
+                    enOneOdds type = enOneOdds.enOdds_straightSingle;
+                    TransformTypeFromIndexType(out type, boxIndex);
+                    minBlind = CurAllMinBlind[(int)type];
+                    maxBlind = CurAllMaxBlind[(int)type];
+                    if (CurODDS != null)
+                    {
+                        odds = CurODDS[(int)type];
+                    }
+                }
+                else
+                {
+                    minBlind = CurAllMinBlind[0];
+                    maxBlind = CurAllMaxBlind[0];
+                    if (CurODDS != null)
+                    {
+                        odds = CurODDS[0];
+                    }
+                }
+                this.m_FloatingBox.Show(pos, minBlind, maxBlind, odds, isTop);
+            }
+        }
+
+        internal void CloseFLoatBoxWillChipsPressUp()
+        {
+            if (this.m_FloatingBox)
+            {
+                this.m_FloatingBox.Close();
+            }
+        }
+
+        public void AddXiahuaxian(Text a)
+        {
+            try
+            {
+                a.resizeTextForBestFit = false;
+                float width = a.rectTransform.sizeDelta.x;
+                float preferredWidth = a.preferredWidth;
+                // Shrinks the font one step at a time until the text fits the rect width or the
+                // font size reaches 1; the underline is then sized to the final text width.
+                for (; width < preferredWidth && a.fontSize > 1; preferredWidth = a.preferredWidth)
+                {
+                    a.fontSize--;
+                }
+                RectTransform underline = a.transform.Find("image_underline") as RectTransform;
+                underline.sizeDelta = new Vector2(preferredWidth, 1f);
+            }
+            catch (Exception e)
+            {
+                Debug.LogError("add underline error.\n" + e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Maps a server bet (type, start number) to the key used by the chip table: 0–49 for
+        /// number cells, 60–80 for side areas, -1 when there is no match. Example: on a 36 table a
+        /// straight bet on 7 becomes key 6.
+        /// </summary>
+        private int TransformBetTypeIndex(enOneOdds a, int b)
+        {
+            int newNum = -1;
+            int conversion = -1;
+            switch (a)
+            {
+                case enOneOdds.enOdds_straightSingle:
+                    newNum = b;
+                    if (this.CurTableType == enTableType.T50)
+                    {
+                        // On the 50-ball table the server's 50 stands for the zero cell, key 0,
+                        // and other numbers keep their value.
+                        newNum = b == 50 ? 0 : b;
+                    }
+                    else
+                    {
+                        newNum = b - 1;
+                    }
+                    break;
+                case enOneOdds.enOdds_redBlack:
+                    Color tempC = UIGame7Config.GetNumberColor(this.CurTableType, b);
+                    if (tempC == Color.red)
+                    {
+                        newNum = 60;
+                    }
+                    else if (tempC == Color.black)
+                    {
+                        newNum = 61;
+                    }
+                    break;
+                case enOneOdds.enOdds_smallBig:
+                    int tempTableM = UIGame7Config.GetTableMidNum(this.CurTableType);
+                    // The split point between small and big comes from the table config; if it is
+                    // not positive, no key is given.
+                    if (tempTableM > 0)
+                    {
+                        if (b <= tempTableM)
+                        {
+                            newNum = 62;
+                        }
+                        else
+                        {
+                            newNum = 63;
+                        }
+                    }
+                    break;
+                case enOneOdds.enOdds_evenOdd:
+                    if (b % 2 == 0)
+                    {
+                        newNum = 64;
+                    }
+                    else
+                    {
+                        newNum = 65;
+                    }
+                    break;
+                case enOneOdds.enOdds_dozen:
+                    conversion = UIGame7Config.GetDozenOrHeadIndex(this.CurTableType, b);
+                    if (conversion == -1)
+                    {
+                        break;
+                    }
+                    // Dozen keys are 78–80, 2-to-1 keys are 66–68 and head keys are 73–77, each
+                    // shifted by the config index.
+                    newNum = 78 + conversion;
+                    break;
+                case enOneOdds.enOdds_2to1:
+                    conversion = UIGame7Config.Get2To1Index(this.CurTableType, b);
+                    if (conversion == -1)
+                    {
+                        break;
+                    }
+                    newNum = 66 + conversion;
+                    break;
+                case enOneOdds.enOdds_head:
+                    conversion = UIGame7Config.GetDozenOrHeadIndex(this.CurTableType, b);
+                    if (conversion == -1)
+                    {
+                        break;
+                    }
+                    newNum = 73 + conversion;
+                    break;
+                case enOneOdds.enOdds_bigEvenOdd:
+                    if (b % 2 == 0)
+                    {
+                        newNum = 69;
+                    }
+                    else
+                    {
+                        newNum = 70;
+                    }
+                    break;
+                case enOneOdds.enOdds_smallEvenOdd:
+                    if (b % 2 == 0)
+                    {
+                        newNum = 71;
+                    }
+                    else
+                    {
+                        newNum = 72;
+                    }
+                    break;
+                default:
+                    break;
+            }
+            return newNum;
+        }
+
+        /// <summary>
+        /// Reverse of TransformBetTypeIndex for the side-area keys 60–80. Any other key, including
+        /// number cells, returns start 0 and a straight bet type.
+        /// </summary>
+        private int TransformTypeFromIndexType(out enOneOdds a, int b) //返回最终桌面号
+        {
+            int newNum = 0;
+            a = enOneOdds.enOdds_straightSingle;
+            switch (b)
+            {
+                case 60:
+                    newNum = UIGame7Config.BET_START_RED;
+                    a = enOneOdds.enOdds_redBlack;
+                    break;
+                case 61:
+                    newNum = UIGame7Config.BET_START_BLACK;
+                    a = enOneOdds.enOdds_redBlack;
+                    break;
+                case 62:
+                    newNum = UIGame7Config.BET_START_SMALL;
+                    a = enOneOdds.enOdds_smallBig;
+                    break;
+                case 63:
+                    newNum = (this.CurTableType == enTableType.T50) ? UIGame7Config.BET_START_BIG_50 : UIGame7Config.BET_START_BIG_2436;
+                    a = enOneOdds.enOdds_smallBig;
+                    break;
+                case 64:
+                    newNum = UIGame7Config.BET_START_EVEN;
+                    a = enOneOdds.enOdds_evenOdd;
+                    break;
+                case 65:
+                    newNum = UIGame7Config.BET_START_ODD;
+                    a = enOneOdds.enOdds_evenOdd;
+                    break;
+                case 66:
+                    newNum = UIGame7Config.BET_START_TWOTOONE1;
+                    a = enOneOdds.enOdds_2to1;
+                    break;
+                case 67:
+                    newNum = UIGame7Config.BET_START_TWOTOONE2;
+                    a = enOneOdds.enOdds_2to1;
+                    break;
+                case 68:
+                    newNum = UIGame7Config.BET_START_TWOTOONE3;
+                    a = enOneOdds.enOdds_2to1;
+                    break;
+                case 69:
+                    newNum = (this.CurTableType == enTableType.T50) ? UIGame7Config.BET_START_BIGEVEN_50 : UIGame7Config.BET_START_BIGEVEN_2436;
+                    a = enOneOdds.enOdds_bigEvenOdd;
+                    break;
+                case 70:
+                    newNum = (this.CurTableType == enTableType.T50) ? UIGame7Config.BET_START_BIGODD_50 : UIGame7Config.BET_START_BIGODD_2436;
+                    a = enOneOdds.enOdds_bigEvenOdd;
+                    break;
+                case 71:
+                    newNum = UIGame7Config.BET_START_SMALLEVEN;
+                    a = enOneOdds.enOdds_smallEvenOdd;
+                    break;
+                case 72:
+                    newNum = UIGame7Config.BET_START_SMALLODD;
+                    a = enOneOdds.enOdds_smallEvenOdd;
+                    break;
+                case 73:
+                    newNum = UIGame7Config.BET_START_HEAD0;
+                    a = enOneOdds.enOdds_head;
+                    break;
+                case 74:
+                    newNum = UIGame7Config.BET_START_HEAD1;
+                    a = enOneOdds.enOdds_head;
+                    break;
+                case 75:
+                    newNum = UIGame7Config.BET_START_HEAD2;
+                    a = enOneOdds.enOdds_head;
+                    break;
+                case 76:
+                    newNum = UIGame7Config.BET_START_HEAD3;
+                    a = enOneOdds.enOdds_head;
+                    break;
+                case 77:
+                    newNum = UIGame7Config.BET_START_HEAD4;
+                    a = enOneOdds.enOdds_head;
+                    break;
+                case 78:
+                    newNum = UIGame7Config.BET_START_FIRSTTWELVE;
+                    a = enOneOdds.enOdds_dozen;
+                    break;
+                case 79:
+                    newNum = UIGame7Config.BET_START_SECONDTWELVE;
+                    a = enOneOdds.enOdds_dozen;
+                    break;
+                case 80:
+                    newNum = UIGame7Config.BET_START_THIRDTWELVE;
+                    a = enOneOdds.enOdds_dozen;
+                    break;
+                default:
+                    break;
+            }
+            return newNum;
+        }
+
+        #region change status button changes erases
+        //清除自己的未确认筹码
+        //同时也清除自己的高亮
+        private void ClearUnConfirmBet()
+        {
+            // Cells that also hold a confirmed stake are redrawn with only that confirmed amount;
+            // cells without one are emptied.
+            foreach (KeyValuePair<int, long> item in this.mUnConfirmNumberDic)
+            {
+                if (this.mConfirmBeNumberDic.ContainsKey(item.Key))
+                {
+                    this.mTableChipsScp.SetOneBet(item.Key, -1, 0, this.mConfirmBeNumberDic[item.Key]);
+                }
+                else
+                {
+                    this.mTableChipsScp.SetOneBet(item.Key, 0, 0, 0);
+                }
+            }
+            this.CurTotalChips -= this.CurUnConfirmChips;
+            // The total chip count is clamped at 0, so a mismatch between totals cannot push it
+            // below zero.
+            this.CurTotalChips = this.CurTotalChips < 0 ? 0 : this.CurTotalChips;
+
+            mUnConfirmNumberDic.Clear();
+            this.CurUnConfirmChips = 0;
+            // The balance goes back to the last jetton value from the server, which drops the
+            // unconfirmed stake that had been taken off.
+            this.CurTotalJotten = this.CurPlayerInfo.jetton;
+            CurErrorOddsIndex = -1;
+        }
+        #endregion
+
+        #region game status process
+        private bool ProcessNeedRevertGame(int nGameLogID)
+        {
+            Debug.LogError("ISEQ:" + nGameLogID + ":" + LogicSeq);
+            // A message is accepted only if its sequence is the stored one or at most two ahead;
+            // anything else (older, or three or more ahead) marks the state stale, sets LogicSeq
+            // to -1 and schedules a reconnect two seconds out. Example: LogicSeq 10 accepts 10, 11
+            // or 12 and rejects 9 or 13.
+            if (this.LogicSeq != nGameLogID && this.LogicSeq != (nGameLogID - 1) && this.LogicSeq != (nGameLogID - 2))
+            {
+                Debug.LogError("ProcessNeedRevertGame:" + nGameLogID+":"+LogicSeq);
+                this.LogicSeq = -1;
+                LMMonoSingleton<ServerTimeChecker>.GetInstance().SetNeedReconnectTimeNow(UnityEngine.Time.realtimeSinceStartup + 2);
+                LMMonoSingleton<ServerTimeChecker>.GetInstance().Shutdown();
+                return true;
+            }
+            // On acceptance the stored sequence jumps to the incoming one, so a skipped step
+            // inside the window is not detected later.
+            this.LogicSeq = nGameLogID;
+            return false;
+        }
+
+        private bool ProcessNeedRevertGameForConfirm(int nGameLogID, string uid)
+        {
+            Debug.LogError("ISEQ:" + nGameLogID + ":" + LogicSeq);
+            // Only a confirm from the local player can trigger a resync; confirms from other
+            // players still advance LogicSeq whatever their sequence.
+            if (LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id.CompareTo(uid) == 0 && this.LogicSeq != nGameLogID && this.LogicSeq != (nGameLogID - 1) && this.LogicSeq != (nGameLogID - 2))
+            {
+                Debug.LogError("ProcessNeedRevertGame:" + nGameLogID + ":" + LogicSeq);
+                this.LogicSeq = -1;
+                LMMonoSingleton<ServerTimeChecker>.GetInstance().SetNeedReconnectTimeNow(UnityEngine.Time.realtimeSinceStartup + 2);
+                LMMonoSingleton<ServerTimeChecker>.GetInstance().Shutdown();
+                return true;
+            }
+            this.LogicSeq = nGameLogID;
+            return false;
+        }
+        #endregion
+
+        #region game status change
+        //-----------------------------------------------------------------------------------------------------
+        //-------------------------------------game status change------------------------------------------------
+        //-----------------------------------------------------------------------------------------------------
+        private void ResetConfirmBet()
+        {
+            //清除自己的未确认筹码
+            this.ClearUnConfirmBet();
+        }
+
+        private void ResetPlayerInfoText(bool needAnim = true, float time = 0)
+        {
+            //更新玩家账户信息
+            MonoBehaviour.print("<color=#FF0D0DFF>开始动画</color>");
+            this.mTextInfoScp.StopTween();
+            this.mTextInfoScp.SetPlayerInfoText(this.CurPlayerInfo.playerNickName, this.CurTotalJotten,needAnim,time);
+            this.mTextInfoScp.SetTotalBetText(this.CurUnConfirmChips, needAnim, time);
+            this.mTextInfoScp.SetConfirmBetText(this.CurConfirmBetChips, needAnim, time);
+            this.mTextInfoScp.SetLimitText(this.CurMinBlind, this.CurMaxBlind);
+            this.mTextInfoScp.SetWinLose(this.CurWinLose);
+        }
+
+        private void ProcessBet(SC_SUBS_SEND_BET a)
+        {
+            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+
+            //更新下注信息
+            this.SaveBetDicFormOneBet(true, a.bet);
+            this.CurPlayerInfo.jetton = a.totalJetton;
+            this.CurTotalChips += a.bet.betCount;
+            this.CurUnConfirmChips += a.bet.betCount;
+            // The balance comes from the server's totalJetton and is not worked out on the client.
+            this.CurTotalJotten = a.totalJetton;
+
+            //刷新自己的押注数
+            this.mTextInfoScp.SetTotalBetText(this.CurUnConfirmChips);
+            //刷新余额
+            this.mTextInfoScp.SetPlayerInfoText(this.CurPlayerInfo.playerNickName, this.CurTotalJotten);
+            //设置anddon和verify
+            this.mTableButtonsScp.SetMidBetButtonShow();
+            //播放下注声音
+            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+
+            // SaveBetDicFormOneBet above has just set CurErrorOddsIndex, so a stake outside the
+            // limits is reported right after it lands.
+            if (CurErrorOddsIndex != -1)
+            {
+                string confirmError = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_CONFIRM_ERROR);
+                confirmError = string.Format(confirmError, UIGame7Config.GetKg(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetKg(CurAllMaxBlind[CurErrorOddsIndex]));
+                ShowTips(confirmError);
+            }
+        }
+
+        private void ProcessBetError(SC_SUBS_BET_ERROR a)
+        {
+            if (string.IsNullOrEmpty(a.errorMsg)) {
+                return;
+            }
+            this.ShowTips(a.errorMsg);
+        }
+
+        private void Process2xBet(SC_SUBS_SEND_BET_2X a)
+        {
+            //自己的协议
+            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            {
+                if (!string.IsNullOrEmpty(a.errorMsg)) {
+                    this.ShowTips(a.errorMsg);
+                }
+                else if (a.newBetLists == null || a.newBetLists.Length == 0) {
+                    this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_BET_2XBET));
+                } else {
+                    // The reply carries the full new list of unconfirmed bets, so the old set is
+                    // cleared first; adding the list on top would count every stake twice.
+                    ClearUnConfirmBet();
+                    foreach (oneBet item in a.newBetLists)
+                    {
+                        SaveBetDicFormOneBet(true, item);
+
+                        //刷新自己的押注数
+                        CurTotalChips += item.betCount;
+                        CurUnConfirmChips += item.betCount;
+                    }
+                    mTextInfoScp.SetTotalBetText(CurUnConfirmChips);
+                }
+            }
+            //别人的协议
+            else
+            {
+                return;
+            }
+            //播放下注声音
+            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+        }
+
+        private void ProcessClearBet(SC_SUBS_SEND_BET_CLEAR a)
+        {
+            //自己的协议
+            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            {
+                // The clear request is sent whatever the local state, so an empty set is answered
+                // here with a tip instead.
+                if (this.mUnConfirmNumberDic.Count == 0) {
+                    this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_BET_CLEAR));
+                    return;
+                }
+
+                this.ClearUnConfirmBet();
+                this.ResetPlayerInfoText();
+                if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
+                {
+                    mTableButtonsScp.SetStartBetButtonShow();
+                }
+                else
+                {
+                    mTableButtonsScp.SetEndBetButtonShow();
+                }
+            }
+        }
+
+        private void ProcessUndoBet(SC_SUBS_SEND_BET_UNDO a)
+        {
+            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            {
+                if (this.mUnConfirmNumberDic.Count == 0)
+                {
+                    this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_BET_UNDO));
+                    return;
+                }
+
+                ClearUnConfirmBet();
+                // newBetLists is the full list of bets left after the undo and replaces the old
+                // set. It is not checked for null here.
+                foreach (oneBet item in a.newBetLists)
+                {
+                    this.CurTotalChips += item.betCount;
+                    this.CurUnConfirmChips += item.betCount;
+                    this.SaveBetDicFormOneBet(true, item);
+                }
+                this.mTextInfoScp.SetTotalBetText(this.CurUnConfirmChips);
+                //播放下注声音
+                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+
+                if(mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
+                {
+                    mTableButtonsScp.SetStartBetButtonShow();
+                }
+                else if(mUnConfirmNumberDic.Count == 0)
+                {
+                    mTableButtonsScp.SetEndBetButtonShow();
+                }
+
+                //检查是否超限红
+                foreach (KeyValuePair<int, long> item in mUnConfirmNumberDic)
+                {
+                    enOneOdds type;
+                    TransformTypeFromIndexType(out type, item.Key);
+
+                    if (CurAllMinBlind[(int)type] > item.Value || item.Value > CurAllMaxBlind[(int)type])
+                    {
+                        ShowTipsOutOfRange(item.Key);
+                        return;
+                    }
+                }
+            }
+        }
+
+        private void ProcessSameBet(SC_SUBS_SEND_SAME_GAME a)
+        {
+            //自己的协议
+            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+
+            if (!string.IsNullOrEmpty(a.errorMsg)) {
+                mTableTipsScp.Show(a.errorMsg);
+            }
+            else if (a.newBetLists == null || a.newBetLists.Length == 0) {
+                this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_BET_SAME));
+            }else{
+                //处理select逻辑
+                ClearUnConfirmBet();
+
+                for (int i = 0; i < a.newBetLists.Length; i++)
+                {
+                    this.CurTotalChips += a.newBetLists[i].betCount;
+                    this.CurUnConfirmChips += a.newBetLists[i].betCount;
+                    SaveBetDicFormOneBet(true, a.newBetLists[i]);
+                }
+
+                //播放下注声音
+                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+
+                //由多到少，需要显示确认按钮
+                this.mTableButtonsScp.SetMidBetButtonShow();
+            }
+            this.mTextInfoScp.SetTotalBetText(this.CurUnConfirmChips);
+        }
+
+        private void ProcessConfirmBet(SC_SUBS_SEND_BET_CONFIRM a)
+        {
+            //自己的协议
+            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            {
+                // The confirmed bets arrive in betConfirm and are moved out of the unconfirmed
+                // set; each confirmed stake is taken off the balance once here.
+                this.ClearUnConfirmBet();
+                foreach (oneBet item in a.betConfirm)
+                {
+                    this.CurConfirmBetChips += item.betCount;
+                    this.CurTotalJotten -= item.betCount;
+                    this.SaveBetDicFormOneBet(false, item);
+                }
+                mTableButtonsScp.SetEndBetButtonShow();
+
+                this.CurTotalChips = 0;
+                this.CurPlayerInfo.jetton = this.CurTotalJotten;
+                this.ResetPlayerInfoText();
+                this.ShowTips(this.mArtFontBetConfirmSpt);
+
+                //播放下注声音
+                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_BETCONFIRM));
+
+                if (mDataBaseScp.CurPageIsHistory)
+                {
+                    this.SendDataRequest("历史");
+                }
+            }
+            //别人的协议
+            else
+            {
+                // Other players' confirmations update only the combined table totals, never this
+                // player's dictionaries or balance.
+                foreach (oneBet item in a.betConfirm)
+                {
+                    // num is not used; other players' confirmed bets only change the combined
+                    // totals on the table.
+                    int num = TransformBetTypeIndex((enOneOdds)item.betType, item.betStart);
+                    this.SaveTotalConfmFromOneBet(item);
+                }
+            }
+        }
+
+        private void ProcessGameStart(SC_SUBS_GAME_START a)
+        {
+            this.CurWinLose = 0;
+            // Each new round starts by clearing all stakes and highlights from the previous round
+            // before betting opens.
+            this.ClearAllBetEvent();
+            this.ResetPlayerInfoText(false);
+            this.mResultScp.Hide();
+            this.CurUniqueId = a.gameUniqueId;
+            this.mTextInfoScp.SetPeriodeText(this.CurUniqueId);
+            Debug.Log("cur waite time is " + a.waitTime);
+            this.SetGameStatus(enGameState.enGameState_bet, a.waitTime, a.waitTime);
+            ShowTips(mArtFontPlaceBetsSpt, 2f);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_PLACEYOURBETS));
+            this.m_LiveStream.InitVideo(a.vedioAddress, true);
+        }
+
+        private void ProcessGameStopBet(SC_SUBS_GAME_STOP_BET a)
+        {
+            // When betting closes, unconfirmed stakes are thrown away on the client; only
+            // confirmed ones stay on the table.
+            this.ResetConfirmBet();
+            this.ResetPlayerInfoText(false);
+            this.SetGameStatus(a.gameStatus);
+            this.CurUniqueId = a.gameUniqueId;
+            this.mTextInfoScp.SetPeriodeText(this.CurUniqueId);
+        }
+
+        private void ProcessGameDealing(SC_SUBS_GAME_DEALING a)
+        {
+            this.ResetConfirmBet();
+            this.ResetPlayerInfoText(false);
+            this.SetGameStatus(a.gameStatus, 0, 0, false);
+            this.CurUniqueId = a.gameUniqueId;
+            this.mTextInfoScp.SetPeriodeText(this.CurUniqueId);
+        }
+
+        private void ProcessGameRes(SC_SUBS_GAME_RESULET a)
+        {
+            if (a.nowPlayer.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            {
+                return;
+            }
+            MonoBehaviour.print("----------> process result");
+            {
+                // A ball of 0 means the result is not ready yet. It is checked before any state
+                // changes, so the previous values stay shown.
+                if (a.ball == 0)
+                {
+                    ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_RESULT_LATER));
+                    return;
+                }
+
+                this.CurPlayerInfo.playerNickName = a.nowPlayer.nickName;
+                this.CurPlayerInfo.playerid = a.nowPlayer.playerid;
+                this.CurConfirmBetChips = a.nowPlayer.confirmBet;
+                this.CurTotalChips = a.nowPlayer.bet;
+                this.CurTotalJotten = a.nowPlayer.totalJetton;
+                this.CurWinLose = a.nowPlayer.winLose;
+                this.BigballList = a.bigBallList;
+
+                this.SetGameStatus(enGameState.enGameState_result, 0, 0, false);
+                mResultScp.SetResult(a.nowPlayer.winLose >= 0, a.ball, a.nowPlayer.winLose, !(a.nowPlayer.confirmBet == 0));
+                this.mResultScp.Show((a.nowPlayer.confirmBet != 0 && a.winBet != null && a.winBet.Length > 0) ? true : false);
+                mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
+                // The ball number picks one of the per-number sound clips, which start at key 11.
+                // Example: ball 7 plays clip 17.
+                int k = 11 + ((a.ball == 0) ? 50 : a.ball) - 1;
+                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip((AudioKey)k));
+                if (a.nowPlayer.confirmBet != 0)
+                {
+                    if (a.winBet != null)
+                    {
+                        for (int i = 0; i < a.winBet.Length; i++)
+                        {
+                            // Winnings are added to the server's totalJetton before it is shown.
+                            this.CurTotalJotten += a.winBet[i].winJetton;
+                        }
+                    }
+                    this.CurPlayerInfo.jetton = this.CurTotalJotten;
+                    //刷新玩家余额
+                    this.mTextInfoScp.SetPlayerInfoText(this.CurPlayerInfo.playerNickName, this.CurTotalJotten, true, 1f);
+                    this.mTextInfoScp.SetWinLose(CurWinLose);
+
+                    if (a.winBet != null && a.winBet.Length != 0)
+                    {
+                        bool isPlayed = false;
+
+                        for (int i = 0; i < a.winBet.Length; i++)
+                        {
+                            //播放赔率大于10倍的赔钱音效
+                            if (CurTenWinType.Contains(a.winBet[i].betType))
+                            {
+                                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_LUCKYWIN));
+                                isPlayed = true;
+                                break;
+                            }
+                        }
+
+                        if (!isPlayed)
+                        {
+                            //播放赔钱音效
+                            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_BETWIN));
+                        }
+                    }
+                }
+                else
+                {
+                    this.mTextInfoScp.SetPlayerInfoText(this.CurPlayerInfo.playerNickName, this.CurTotalJotten, false);
+                }
+                // Any earlier highlight coroutine is stopped first, so two sequences never
+                // highlight the table at the same time.
+                if (this.ShanshuoCor != null)
+                {
+                    StopCoroutine(this.ShanshuoCor);
+                    this.ShanshuoCor = null;
+                }
+                this.ShanshuoCor = StartCoroutine(this.SetHightLight(a.ball));
+                if (mDataBaseScp.CurIsHistoryPageOpen())
+                {
+                    this.SendDataRequest("历史", false);
+                }
+            }
+        }
+
+        private void ProcessHistory(SC_SUBS_QUERY_HISTORY a)
+        {
+            if (this.CurRoomId != CurRoomId)
+            {
+                return;
+            }
+            StatisticData item = new StatisticData();
+            //evenlit
+            if (a.bigBallList.evenLists != null)
+            {
+                item.evenLst = a.bigBallList.evenLists;
+            }
+            //bigball
+            if (a.bigBallList.bigLists != null)
+            {
+                item.bigLst = a.bigBallList.bigLists;
+            }
+            //ballnum
+            item.historys = a.bigBallList.balls;
+
+            mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, item);
+        }
+
+        private void ProcessHistoryDetail(SC_SUBS_QUERY_HISTORY_Detail a)
+        {
+
+            if (a.betLists == null)
+            {
+                return;
+            }
+
+            mHistoryDetail.SetData(a.betLists, a.ball, a.gameId);
+        }
+        #endregion 
+
+        #region
+        /// <summary>
+        /// 清除自己的未确认和已确认的一切遗留数据
+        /// </summary>
+        private void ClearAllBetEvent()
+        {
+            // Stops the highlight before the tables are cleared, so a running sequence cannot
+            // light cells after the reset.
+            if (this.ShanshuoCor != null)
+            {
+                StopCoroutine(this.ShanshuoCor);
+                this.ShanshuoCor = null;
+            }
+            this.mTableChipsScp.RemoveHighLight();
+            // Cells in the unconfirmed set are emptied and also taken out of the confirmed set, so
+            // the next loop does not empty the same cell again.
+            foreach (KeyValuePair<int, long> item in this.mUnConfirmNumberDic)
+            {
+                this.mTableChipsScp.SetOneBet(item.Key, 0, 0, 0);
+                this.mConfirmBeNumberDic.Remove(item.Key);
+            }
+            foreach (KeyValuePair<int, long> item in this.mConfirmBeNumberDic)
+            {
+                this.mTableChipsScp.SetOneBet(item.Key, 0, 0, 0);
+            }
+            foreach (KeyValuePair<int, long> item in this.mTotalCofmNumberDIc)
+            {
+                this.mTableChipsScp.SetOneBet(item.Key, 0, 0, 0);
+            }
+            this.mUnConfirmNumberDic.Clear();
+            this.mConfirmBeNumberDic.Clear();
+            this.mTotalCofmNumberDIc.Clear();
+            this.mWinGameBetDIc.Clear();
+            this.CurUnConfirmChips = 0;
+            this.CurConfirmBetChips = 0;
+            this.CurTotalChips = 0;
+            this.CurErrorOddsIndex = -1;
+        }
+
+        /// <summary>
+        /// Lights up the winning number and then each side area it wins, in turn, and records their
+        /// keys in mWinGameBetDIc. A ball above the table maximum lights nothing.
+        /// </summary>
+        private IEnumerator SetHightLight(int ball)
+        {
+            if (ball > UIGame7Config.GetMaxIndex(this.CurTableType))
+            {
+                yield return null;
+                this.ShanshuoCor = null;
+                yield break;
+            }
+
+            // The 50-ball table shows its zero cell, which the server calls 50, at key 0.
+            if (CurTableType == enTableType.T50 && ball == 50)
+            {
+                ball = 0;
+            }
+            mTableChipsScp.SetValueHighLight(CurTableType == enTableType.T50 ? ball : ball - 1);
+            yield return new WaitForSeconds(0.1f);
+            mWinGameBetDIc.Add(CurTableType == enTableType.T50 ? ball : ball - 1);
+
+            int needHighLightType = 0;
+            if (CurTableType != enTableType.T50)
+            {
+                //red or black
+                Color tempC = UIGame7Config.GetNumberColor(this.CurTableType, ball);
+                needHighLightType = tempC == Color.black ? 61 : 60;
+                mTableChipsScp.SetValueHighLight(needHighLightType);
+                mWinGameBetDIc.Add(needHighLightType);
+                yield return new WaitForSeconds(0f);
+            }
+
+            //small or big
+            needHighLightType = ball <= UIGame7Config.GetTableMidNum(this.CurTableType) ? 62 : 63;
+            mTableChipsScp.SetValueHighLight(needHighLightType);
+            mWinGameBetDIc.Add(needHighLightType);
+            yield return new WaitForSeconds(0.1f);
+
+            //even or odd
+            needHighLightType = ball % 2 == 0 ? 64 : 65;
+            mTableChipsScp.SetValueHighLight(needHighLightType);
+            mWinGameBetDIc.Add(needHighLightType);
+            yield return new WaitForSeconds(0f);
+
+            if (CurTableType == enTableType.T50)
+            {
+                //head
+                int conversion = (ball == 50) ? 0 : ball;
+                // Head keys group the number by its tens digit. Example: ball 37 gives key 76.
+                needHighLightType = 73 + conversion / 10;
+                mTableChipsScp.SetValueHighLight(needHighLightType);
+                mWinGameBetDIc.Add(needHighLightType);
+                yield return new WaitForSeconds(0f);
+            }
+            else
+            {
+                //2 to 1
+                needHighLightType = 66 + UIGame7Config.Get2To1Index(this.CurTableType, ball);
+                mTableChipsScp.SetValueHighLight(needHighLightType);
+                mWinGameBetDIc.Add(needHighLightType);
+                yield return new WaitForSeconds(0f);
+            }
+
+            // The 36 table lights a dozen. The 24 and 50 tables instead light the big or small
+            // even-odd area, depending on which side of the midpoint the ball falls.
+            if (CurTableType == enTableType.T36)
+            {
+                //dozen
+                needHighLightType = 78 + UIGame7Config.GetDozenOrHeadIndex(this.CurTableType, ball);
+                mTableChipsScp.SetValueHighLight(needHighLightType);
+                mWinGameBetDIc.Add(needHighLightType);
+                yield return new WaitForSeconds(0.1f);
+            }
+            else if (ball > UIGame7Config.GetTableMidNum(this.CurTableType))
+            {
+                needHighLightType = ball % 2 == 0 ? 69 : 70;
+                mTableChipsScp.SetValueHighLight(needHighLightType);
+                mWinGameBetDIc.Add(needHighLightType);
+                yield return new WaitForSeconds(0f);
+            }
+            else
+            {
+                needHighLightType = ball % 2 == 0 ? 71 : 72;
+                mTableChipsScp.SetValueHighLight(needHighLightType);
+                mWinGameBetDIc.Add(needHighLightType);
+                yield return new WaitForSeconds(0f);
+            }
+
+            this.ShanshuoCor = null;
+        }
+
+        private void ProcessRowHistory(SC_SUBS_QUERY_ROW_HISTORY a)
+        {
+            this.mDataBaseScp.ClearData();
+            if (a.his != null && a.his.Length > 0)
+            {
+                // The last entry is added first and the loop then walks back to index 0, so
+                // entries go onto the page in reverse order of the array.
+                int i = a.his.Length - 1;
+                HistoryData item = new HistoryData()
+                {
+                    periode = a.his[i].periode + string.Empty,
+                    type = a.his[i].type,
+                    amount = a.his[i].amount,
+                    balance = a.his[i].finalJetton,
+                    roomId = a.his[i].historyUniqueId,
+                    isAdd = true,
+                };
+                if (a.his[i].gameId.Equals("7"))
+                {
+                    item.game = TransformRoomType((enRoomType)a.his[i].roomType);
+                }
+                else if (a.his[i].gameId.Equals("12"))
+                {
+                    item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame12.KEY_GAME12_TITLE);
+                }
+                else if (a.his[i].gameId.Equals("13"))
+                {
+                    item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame13.KEY_GAME13_TITLE);
+                }
+                this.mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.History, item);
+                for (i = a.his.Length - 2; i >= 0; i--)
+                {
+                    item = new HistoryData()
+                    {
+                        periode = a.his[i].periode + string.Empty,
+                        type = a.his[i].type,
+                        amount = a.his[i].amount,
+                        balance = a.his[i].finalJetton,
+                        roomId = a.his[i].historyUniqueId,
+                        isAdd = true,
+                    };
+                    if (a.his[i].gameId.Equals("7"))
+                    {
+                        item.game = TransformRoomType((enRoomType)a.his[i].roomType);
+                    }
+                    else if (a.his[i].gameId.Equals("12"))
+                    {
+                        item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame12.KEY_GAME12_TITLE);
+                    }
+                    else if (a.his[i].gameId.Equals("13"))
+                    {
+                        item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame13.KEY_GAME13_TITLE);
+                    }
+                    this.mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.History, item);
+                }
+            }
+        }
+
+        private void ProcessLeaveGame(SC_SUBS_ROOM_BACKLOBBY a)
+        {
+            if (a.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            {
+                if (a.result)
+                {
+                    // A jetton of -999999999 or less is taken as "no balance sent", and the stored
+                    // balance is left unchanged.
+                    if (a.jetton > -999999999L)
+                    {
+                        // The lobby balance is updated before the scene change, so the home screen
+                        // shows the amount after leaving.
+                        LMMonoSingleton<LoginManager>.GetInstance().SetJettonNumber(a.jetton);
+                    }
+                    if (MonoStateMgr.GetCurStateKey() == "CStateGame")
+                    {
+                        MonoStateMgr.ChangeState("CStateHome", false);
+                        LMMonoSingleton<LobbyManager>.GetInstance().backReason = string.Empty;
+                        if (!string.IsNullOrEmpty(a.reason) && a.reason != "0")
+                        {
+                            //如果a.reason 不为空的words reason
+                            int wordId = 0;
+                            // A numeric reason is a word key to look up; any other text is shown
+                            // as it is.
+                            if (int.TryParse(a.reason, out wordId))
+                            {
+                                LMMonoSingleton<LobbyManager>.GetInstance().backReason = LMMonoSingleton<LocManager>.GetInstance().GetWord((WordKey)wordId);
+                            }
+                            else
+                            {
+                                LMMonoSingleton<LobbyManager>.GetInstance().backReason = a.reason;
+                            }
+                        }
+                        Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().backReason + ":");
+                        if (LoginManager.IsVerticalMode)
+                        {
+                            if (mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
+                            {
+                                // The orientation flag is restored for the lobby so that it opens
+                                // in the layout this screen last used.
+                                LMMonoSingleton<GameManager>.GetInstance().SetOpenSpecialFunc(true);
+                                if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
+                                {
+                                    Screen.orientation = ScreenOrientation.LandscapeLeft;
+                                }
+                            }
+                            else
+                            {
+                                LMMonoSingleton<GameManager>.GetInstance().SetOpenSpecialFunc(false);
+                                Screen.orientation = ScreenOrientation.Portrait;
+                            }
+                        }
+                    }
+                }
+                else
+                {
+                    this.ShowTips(a.reason);
+                }
+            }
+        }
+
+        private void HandleGameMessageEvent(int a, object b)
+        {
+            if (b.GetType() != typeof(SC_NOTY_GAME_MESSAGE))
+            {
+                return;
+            }
+
+            SC_NOTY_GAME_MESSAGE gameBody = (SC_NOTY_GAME_MESSAGE)b;
+            bool needGameRevert = false;
+            switch ((fbGameMessageType)gameBody.fbGameMessageType)
+            {
+                case fbGameMessageType.SC_SUBS_SEND_BET:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packSendBet.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_2X:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.pack2xBet.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_START:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packGameStart.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_SAME_GAME:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packSameBet.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_UNDO:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packUndoBet.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_CLEAR:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packClearBet.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_STOP_BET:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packGameStopBet.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_DEALING:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packGameDealing.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_CONFIRM:
+                    needGameRevert = ProcessNeedRevertGameForConfirm(gameBody.packConfirmBet.logicSeq, gameBody.packConfirmBet.playerid);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_RESULET:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packGameRes.logicSeq);
+                    break;
+                case fbGameMessageType.SC_SUBS_BET_ERROR:
+                    needGameRevert = ProcessNeedRevertGame(gameBody.packBetError.logicSeq);
+                    break;
+            }
+
+            // When a resync was started the message is dropped entirely, so none of the handlers
+            // below see data from a state the client no longer trusts.
+            if (needGameRevert)
+            {
+                return;
+            }
+            // This second switch also handles history, leave and detail messages, which skip the
+            // sequence check above because the first switch has no case for them.
+            switch ((fbGameMessageType)gameBody.fbGameMessageType)
+            {
+                case fbGameMessageType.SC_SUBS_SEND_BET:
+                    this.ProcessBet(gameBody.packSendBet);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_2X:
+                    this.Process2xBet(gameBody.pack2xBet);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_UNDO:
+                    this.ProcessUndoBet(gameBody.packUndoBet);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_CLEAR:
+                    this.ProcessClearBet(gameBody.packClearBet);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_SAME_GAME:
+                    this.ProcessSameBet(gameBody.packSameBet);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_START:
+                    this.ProcessGameStart(gameBody.packGameStart);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_STOP_BET:
+                    this.ProcessGameStopBet(gameBody.packGameStopBet);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_DEALING:
+                    this.ProcessGameDealing(gameBody.packGameDealing);
+                    break;
+                case fbGameMessageType.SC_SUBS_SEND_BET_CONFIRM:
+                    this.ProcessConfirmBet(gameBody.packConfirmBet);
+                    break;
+                case fbGameMessageType.SC_SUBS_GAME_RESULET:
+                    this.ProcessGameRes(gameBody.packGameRes);
+                    break;
+                case fbGameMessageType.SC_SUBS_QUERY_HISTORY:
+                    this.ProcessHistory(gameBody.packHistory);
+                    break;
+                case fbGameMessageType.SC_SUBS_ROOM_BACKLOBBY:
+                    this.ProcessLeaveGame(gameBody.packLeave);
+                    break;
+                case fbGameMessageType.SC_SUBS_QUERY_ROW_HISTORY:
+                    this.ProcessRowHistory(gameBody.packRowHistory);
+                    break;
+                case fbGameMessageType.SC_SUBS_QUERY_HISTORY_Detail:
+                    this.ProcessHistoryDetail(gameBody.packHistoryDetail);
+                    break;
+                case fbGameMessageType.SC_SUBS_BET_ERROR:
+                    this.ProcessBetError(gameBody.packBetError);
+                    break;
+            }
+        }
+
+        private void HandleRoomRevertEvent(int num, object body)
+        {
+            ClientProto.SC_CMD_ROOM_ENTER_body roomEnterPack = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
+            if (roomEnterPack == null) {
+                return;
+            }
+
+            if (roomEnterPack.isReconnect)
+            {
+                ClientProto.FixRoomInfo roomInfo = roomEnterPack.roomInfo;
+                Poker7Proto.PveRoomPoker7Info m_pveRoomTaxasPokerInfo = JsonUtility.FromJson<Poker7Proto.PveRoomPoker7Info>(roomInfo.fixRoomPrivate);
+                // On reconnect, a room snapshot whose nonzero sequence equals the current one
+                // carries nothing new, so the rebuild is skipped; a sequence of 0 always rebuilds.
+                if (m_pveRoomTaxasPokerInfo.gameStatus.logicSeq != 0 && (m_pveRoomTaxasPokerInfo.gameStatus.logicSeq == this.LogicSeq))
+                {
+                    return;
+                }
+            }
+
+            // Any other room-revert event rebuilds the whole table from the stored room-enter
+            // pack.
+            this.UpdateRoom();         //进行后期初始化
+        }
+
+        /// <summary>
+        /// b and c are times in milliseconds, shown in whole seconds. d turns the table and button
+        /// transitions on or off.
+        /// </summary>
+        private void SetGameStatus(enGameState a, int b = 0, int c = 0, bool d = true)
+        {
+            this.CloseFLoatBoxWillChipsPressUp();
+            switch (a)
+            {
+                case enGameState.enGameState_noStart:
+                    this.mTableChipsScp.TableTo3D(false, d);
+                    this.mTableButtonsScp.ShowButtons(false);
+                    this.mTextInfoScp.CountForWaite(b / 1000, c / 1000);
+                    this.SetTableBetStatus(false);
+                    this.mResultScp.Hide();
+                    this.mTableChipsScp.ShowTableMask();
+                break;
+                case enGameState.enGameState_bet:
+                    this.mTableChipsScp.TableTo3D(false, d);
+                    this.mTableButtonsScp.ShowButtons(d);
+                    this.mTextInfoScp.CountForStart(b / 1000, c / 1000);
+                    this.SetTableBetStatus(true);
+                    this.mResultScp.Hide();
+                    this.mTableChipsScp.ShowTableMask();
+                break;
+                case enGameState.enGameState_waitDealing:
+                    this.mTableChipsScp.TableTo3D(true, d);
+                    this.mTableButtonsScp.HideButtons(d);
+                    this.mTextInfoScp.StopCount();
+                    this.SetTableBetStatus(false);
+                    this.mResultScp.Hide();
+                    this.mTableChipsScp.HideTableMask();
+                    break;
+                case enGameState.enGameState_dealing:
+                    // Dealing always switches without animation, whatever d is.
+                    this.mTableChipsScp.TableTo3D(true, false);
+                    this.mTableButtonsScp.HideButtons(false);
+                    this.mTextInfoScp.StartDealing();
+                    this.SetTableBetStatus(false);
+                    this.mResultScp.Hide();
+                    this.mTableChipsScp.HideTableMask();
+                    this.ShowTips(this.mArtFontStartdealingSpt);
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_STARTDEALING));
+                break;
+                case enGameState.enGameState_result:
+                    this.mTableChipsScp.TableTo3D(true, d);
+                    this.mTableButtonsScp.HideButtons(d);
+                    this.mTextInfoScp.HideForResult();
+                    this.SetTableBetStatus(false);
+                    this.mTableChipsScp.HideTableMask();
+                    break;
+                default:
+                    Debug.LogError("Error game status.");
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// With betting open, the buttons show the stage the player is at: unconfirmed stakes,
+        /// confirmed only, or nothing placed yet.
+        /// </summary>
+        private void SetTableBetStatus(bool a)
+        {
+            if (a)
+            {
+                if (this.CurUnConfirmChips != 0)
+                {
+                    this.mTableButtonsScp.SetMidBetButtonShow();
+                }
+                else
+                {
+                    if (CurConfirmBetChips != 0)
+                    {
+                        this.mTableButtonsScp.SetEndBetButtonShow();
+                    }
+                    else
+                    {
+                        this.mTableButtonsScp.SetStartBetButtonShow();
+                    }
+                }
+                this.mTableChipsScp.StartBet();
+            }
+            else
+            {
+                this.mTableButtonsScp.SetEndBetButtonShow();
+                this.mTableChipsScp.StopBet();
+            }
+        }
+
+        private void HideResult()
+        {
+            this.mResultScp.Hide();
+        }
+        #endregion
+
+        #region Show ---hide---Tip
+        /// <summary>
+        /// 显示越界下住
+        /// </summary>
+        private void ShowTipsOutOfRange(int num)
+        {
+            enOneOdds type;
+            TransformTypeFromIndexType(out type, num);
+            string maxAndMinConfirm = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_CONFIRM_ERROR);
+            maxAndMinConfirm = string.Format(maxAndMinConfirm, UIGame7Config.GetKg(CurAllMinBlind[(int)type]), UIGame7Config.GetKg(CurAllMaxBlind[(int)type]));
+            ShowTips(maxAndMinConfirm);
+        }
+        #endregion
+
+        private void SaveTotalConfmFromOneBet(oneBet item)
+        {
+            // Adds one confirmed bet into the combined per-cell totals for all players and redraws
+            // only the total, leaving the player's own amounts on the cell unchanged.
+            int bid = TransformBetTypeIndex((enOneOdds)item.betType, item.betStart);
+            if (this.mTotalCofmNumberDIc.ContainsKey(bid))
+            {
+                mTotalCofmNumberDIc[bid] += item.betCount;
+            }
+            else
+            {
+                mTotalCofmNumberDIc.Add(bid, item.betCount);
+            }
+            this.mTableChipsScp.SetOneBet(bid, mTotalCofmNumberDIc[bid], -1, -1);
+        }
+        //朝mUnconfirmNumberDic添加数字，需要同时添加合计数字
+        /// <summary>
+        /// SaveBetDicFormOneBet
+        /// </summary>
+        private void SaveBetDicFormOneBet(bool isNow, oneBet item)
+        {
+            // isNow picks the set to update: true for unconfirmed, false for confirmed. Confirmed
+            // bets also update the combined totals for all players.
+            Dictionary<int, long> tempDic = isNow ? mUnConfirmNumberDic : mConfirmBeNumberDic;
+
+            int betNumIndex = TransformBetTypeIndex((enOneOdds)item.betType, item.betStart);
+
+            // A bet that maps to no key is not stored, but the steps below still run with key -1.
+            if (betNumIndex != -1)
+            {
+                if (tempDic.ContainsKey(betNumIndex))
+                {
+                    tempDic[betNumIndex] += item.betCount;
+                }
+                else
+                {
+                    tempDic.Add(betNumIndex, item.betCount);
+                }
+            }
+
+            if (!isNow)
+            {
+                SaveTotalConfmFromOneBet(item);
+            }
+
+            //only to unconfirm , show range tips
+            bool overFollow = true;
+            // The range check is always run on this bet type. If the combined stake on the cell is
+            // within limits, the index goes back to -1; otherwise this type is left as the error.
+            CurErrorOddsIndex = item.betType;
+            long curBetCountInThisBlind = 0;
+            if (mUnConfirmNumberDic.ContainsKey(betNumIndex))
+            {
+                curBetCountInThisBlind += mUnConfirmNumberDic[betNumIndex];
+            }
+            if (mConfirmBeNumberDic.ContainsKey(betNumIndex))
+            {
+                curBetCountInThisBlind += mConfirmBeNumberDic[betNumIndex];
+            }
+            if (CurAllMinBlind[item.betType] <= curBetCountInThisBlind && curBetCountInThisBlind <= CurAllMaxBlind[item.betType])
+            {
+                overFollow = false;
+                CurErrorOddsIndex = -1;
+            }
+
+            if (isNow)
+            {
+                // Only the unconfirmed amount is redrawn, with the over-limit flag; -1 leaves the
+                // other values on the cell unchanged.
+                this.mTableChipsScp.SetOneBet(betNumIndex, -1, mUnConfirmNumberDic[betNumIndex], -1, overFollow);
+            }
+            else
+            {
+                this.mTableChipsScp.SetOneBet(betNumIndex, mTotalCofmNumberDIc[betNumIndex], -1, mConfirmBeNumberDic[betNumIndex]);
+            }
+
+
+        }
+
+        private string TransformRoomType(enRoomType a)
+        {
+            string result = string.Empty;
+            switch (a)
+            {
+                case enRoomType.enRoomType_24ball:
+                    result = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
+                    break;
+                case enRoomType.enRoomType_36ball:
+                    result = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_36);
+                    break;
+                case enRoomType.enRoomType_50ball:
+                    result = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_50);
+                    break;
+                default:
+                    break;
+            }
+
+            return result;
+        }
+    }
+}

@@ -1,0 +1,119 @@
+using UnityEngine;
+
+/// <summary>
+/// Lays out up to four rolling digits and starts only the ones whose digit differs between the
+/// start and target amounts.
+/// </summary>
+public class LastAmountManager : MonoBehaviour {
+
+	[SerializeField]
+	private LastAmountAni[] localBouns;
+	private int target = 12345;
+	private bool isH = true;
+	//做一个偏移量
+	private int[] pos2 = new int[]{-37, 34};
+	private int[] pos3 = new int[]{-77, -2, 72};
+	private int[] pos4 = new int[]{-113, -40, 35, 110};
+	int pos1 = 0;
+	[SerializeField]
+	private TextAnimationtest[] localBounS;
+
+	private void aniEnd()
+	{
+		UIGame40Root.ier().ifg();
+	}
+
+	/// <summary>
+	/// 设置初始化数值
+	/// </summary>
+	/// <param name="dd">长度</param>
+	/// <param name="target">目标数值</param>
+	/// <param name="pailiang">界面起始量</param>
+	public void init(int dd=4, int pailiang=0, int target = 9999)
+	{
+		this.target = target;
+		if (pailiang == target)
+		{
+			aniEnd();
+		}
+		else
+		{
+			// Both numbers are zero-padded to dd characters so their digits line up by position:
+			// 42 with dd 4 becomes "0042".
+			char[] tarList = target.ToString().PadLeft(dd, '0').ToCharArray();
+			char[] curList = pailiang.ToString().PadLeft(dd, '0').ToCharArray();
+			for (int i = 0; i < localBouns.Length; i++)
+			{
+				this.localBouns[i].setActive(false);
+			}
+			// The x offsets centre the group for 1 to 4 digits. Other lengths keep their old
+			// positions.
+			switch (dd)
+			{
+			case 1:
+				localBouns[0].setPosX(pos1);
+				break;
+			case 2:
+				this.localBouns[0].setPosX(this.pos2[0]);
+				this.localBouns[1].setPosX(this.pos2[1]);
+				break;
+			case 3:
+				this.localBouns[0].setPosX(this.pos3[0]);
+				this.localBouns[1].setPosX(this.pos3[1]);
+				this.localBouns[2].setPosX(this.pos3[2]);
+				break;
+			case 4:
+				this.localBouns[0].setPosX(this.pos4[0]);
+				this.localBouns[1].setPosX(this.pos4[1]);
+				this.localBouns[2].setPosX(this.pos4[2]);
+				this.localBouns[3].setPosX(this.pos4[3]);
+				break;
+			}
+			for (int i = 0; i < dd; i++)
+			{
+				if (tarList[i] != curList[i])
+				{
+					// Positions whose digit is unchanged are just shown, with no roll.
+					this.localBouns[i].refiesh(int.Parse(curList[i].ToString()), int.Parse(tarList[i].ToString()));
+				}
+				else
+				{
+					this.localBouns[i].setActive(true);
+				}
+			}
+		}
+	}
+
+	public void show(int dd = 4, int pailiang = 0, int target = 9999)
+	{
+		this.init(dd, pailiang, target);
+	}
+
+	private void OnEnable()
+	{
+		// Only the first digit's end event is handled, so the finish is tied to digit 0's roll,
+		// and it only fires when digit 0 actually changes.
+		localBouns[0].AniEnd += new LastAmountAni.AniEndHandler(aniEnd);
+	}
+
+	private void OnDisable()
+	{
+		localBouns[0].AniEnd -= new LastAmountAni.AniEndHandler(aniEnd);
+	}
+
+	public void stopAll()
+	{
+		// This assumes at least four LastAmountAni entries are assigned.
+		for (int i = 0; i < 4; i ++)
+		{
+			this.localBouns [i].stop ();
+		}
+		UIGame40Root.ier().iev(target);
+		gameObject.SetActive(false);
+	}
+
+	public void close()
+	{
+		this.stopAll();
+	}
+}

@@ -1,0 +1,172 @@
+using System;
+using System.Collections.Generic;
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// Tracks the cards picked during one touch, in pick order, with their parsed numbers kept in step.
+/// </summary>
+public class SelectManager : MonoBehaviour
+{
+    public static SelectManager Instance;
+
+    private List<Transform> listselect = new List<Transform>();
+    private List<int> listselsectnum = new List<int>();
+    private float Downposition;
+    private float Upposition = 34;
+    private bool isdrag;
+    private bool isAdd;
+
+    private void CancelSelect()
+    {
+        isAdd = false;
+        for (int i = 0; i < listselect.Count; i++)
+        {
+            // Toggles each card between the two heights: a card exactly at Downposition (0 by
+            // default) rises to 34, any other goes to 0.
+            float y = listselect[i].localPosition.y == Downposition
+                ? Upposition
+                : Downposition;
+            listselect[i].DOLocalMoveY(y, 0.3f);
+            listselect[i].GetComponent<CardMove>().Sele(false);
+        }
+    }
+
+    private void SetInstance()
+    {
+        Instance = this;
+    }
+
+    private void Awake()
+    {
+        Instance = this;
+    }
+
+    private void CardReset()
+    {
+        isAdd = false;
+        for (int i = 0; i < listselect.Count; i++)
+        {
+            float y = listselect[i].localPosition.y == Downposition
+                ? Upposition
+                : Downposition;
+            listselect[i].DOLocalMoveY(y, 0.3f);
+            listselect[i].GetComponent<CardMove>().Sele(false);
+        }
+    }
+
+    void Start()
+    {
+        listselect = new List<Transform>();
+        isdrag = false;
+        listselect.Clear();
+    }
+
+    void Update()
+    {
+        if (Input.touchCount == 0)
+        {
+            return;
+        }
+        // Only the first touch is read; any later finger is ignored.
+        if (Input.GetTouch(0).phase == TouchPhase.Moved)
+        {
+            isdrag = true;
+        }
+        if (Input.GetTouch(0).phase == TouchPhase.Ended ||Input.GetTouch(0).phase == TouchPhase.Canceled)
+        {
+            isdrag = false;
+            // On release or cancel the cards are moved back and unlit, then the list is emptied;
+            // the number list is not cleared here.
+            CancelSelect();
+            listselect.Clear();
+        }    
+    }
+    public void SelectCard(Transform item)
+    {
+        Debug.Log("当前拖拽状态" + isdrag);
+        if (isdrag)
+        {
+            // Revisiting any card already picked removes the last card added, not necessarily the
+            // one revisited, undoing the drag one step.
+            if (listselect.Contains(item))
+            {
+                listselect[listselect.Count - 1].GetComponent<CardMove>().Sele(false);
+                listselect.RemoveAt(listselect.Count - 1);
+                listselsectnum.RemoveAt(listselsectnum.Count - 1);
+            }
+            else
+            {
+                listselect.Add(item);
+                // Card names must be integers, or int.Parse throws after the transform is already
+                // added.
+                listselsectnum.Add(int.Parse(item.name));
+                item.GetComponent<CardMove>().Sele(true);
+            }
+        }
+    }
+    private void Start2()
+    {
+        listselect = new List<Transform>();
+        isdrag = false;
+        listselect.Clear();
+    }
+    public void SelectCard2(Transform item)
+    {
+        Debug.Log("当前拖拽状态" + isdrag);
+        if (isdrag)
+        {
+            if (listselect.Contains(item))
+            {
+                listselect[listselect.Count - 1].GetComponent<CardMove>().Sele(false);
+                listselect.RemoveAt(listselect.Count - 1);
+                listselsectnum.RemoveAt(listselsectnum.Count - 1);
+            }
+            else
+            {
+                listselect.Add(item);
+                listselsectnum.Add(int.Parse(item.name));
+                item.GetComponent<CardMove>().Sele(true);
+            }
+        }
+    }
+
+
+    public void CancleSelect(Transform item)
+    {
+        // No duplicate check here, so entering the same card twice adds it twice.
+        listselect.Add(item);
+        listselsectnum.Add(int.Parse(item.name));
+        item.GetComponent<CardMove>().Sele(true);
+        Debug.Log("当前点击起来的卡组为" + listselect.Count);
+        isAdd = true;
+    }
+    public void cancle(Transform item)
+    {
+        listselect.Add(item);
+        listselsectnum.Add(int.Parse(item.name));
+        item.GetComponent<CardMove>().Sele(true);
+        Debug.Log("当前点击起来的卡组为" + listselect.Count);
+        isAdd = true; ;
+    }
+
+    private void update2()
+    {
+        if (Input.touchCount == 0)
+        {
+            return;
+        }
+        if (Input.GetTouch(0).phase == TouchPhase.Moved)
+        {
+            isdrag = true;
+        }
+        if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
+        {
+            isdrag = false;
+            CancelSelect();
+            listselect.Clear();
+        }
+    }
+
+
+}

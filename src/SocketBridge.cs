@@ -1,0 +1,325 @@
+/// <summary>
+/// Static relay over one shared SocketConnection. Nothing here opens the connection; every call is
+/// a no-op while the socket field is null.
+/// </summary>
+public static class SocketBridge
+{
+    public delegate void ConnectedHandler(string message);
+
+    public delegate void BinaryMessageHandler(byte[] data);
+
+    public delegate void TextMessageHandler(string message);
+
+    public delegate void ErrorHandler(string error);
+
+    public static event SocketBridge.BinaryMessageHandler OnBinaryMessage;
+
+    public static event SocketBridge.TextMessageHandler OnTextMessage;
+
+    public static event SocketBridge.ErrorHandler OnError;
+
+    public static event SocketBridge.ConnectedHandler OnConnected = null;
+
+    public static void RemoveBinaryHandler(SocketBridge.BinaryMessageHandler handler)
+    {
+        SocketBridge.OnBinaryMessage -= handler;
+    }
+
+    public static void AddBinaryHandler(SocketBridge.BinaryMessageHandler handler)
+    {
+        SocketBridge.OnBinaryMessage += handler;
+    }
+
+    public static void RemoveConnectedHandler(SocketBridge.ConnectedHandler handler)
+    {
+        SocketBridge.OnConnected -= handler;
+    }
+
+    public static void AddConnectedHandler(SocketBridge.ConnectedHandler handler)
+    {
+        SocketBridge.OnConnected += handler;
+    }
+
+    public static void RemoveErrorHandler(SocketBridge.ErrorHandler handler)
+    {
+        SocketBridge.OnError -= handler;
+    }
+
+    public static void AddErrorHandler(SocketBridge.ErrorHandler handler)
+    {
+        SocketBridge.OnError += handler;
+    }
+
+    public static void RemoveTextHandler(SocketBridge.TextMessageHandler handler)
+    {
+        SocketBridge.OnTextMessage -= handler;
+    }
+
+    public static void AddTextHandler(SocketBridge.TextMessageHandler handler)
+    {
+        SocketBridge.OnTextMessage += handler;
+    }
+
+    /// <summary>
+    /// Safe to call repeatedly: a null socket skips Close and the field is nulled either way.
+    /// </summary>
+    public static void Disconnect()
+    {
+        bool flag = SocketBridge.socket != null;
+        if (flag)
+        {
+            SocketBridge.socket.Close();
+        }
+        SocketBridge.socket = null;
+    }
+
+    /// <summary>
+    /// A non-empty socket error aborts the send. The socket is closed and dropped before OnError
+    /// fires, so a handler that reconnects starts from a null field.
+    /// </summary>
+    public static void SendBytes(byte[] data)
+    {
+        if (SocketBridge.socket == null)
+        {
+            return;
+        }
+        // A null or empty error string counts as healthy; only a non-empty string tears the
+        // connection down.
+        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
+        if (flag)
+        {
+            // The error text is copied out before Close, since the socket is unreachable once the
+            // field is nulled.
+            string value = SocketBridge.socket.error;
+            SocketBridge.socket.Close();
+            SocketBridge.socket = null;
+            bool flag2 = SocketBridge.OnError != null;
+            if (flag2)
+            {
+                SocketBridge.OnError(value);
+            }
+        }
+        else
+        {
+            SocketBridge.socket.Send(data);
+        }
+    }
+
+    public static void SendText(string message)
+    {
+        if (SocketBridge.socket == null)
+        {
+            return;
+        }
+        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
+        if (flag)
+        {
+            string value = SocketBridge.socket.error;
+            SocketBridge.socket.Close();
+            SocketBridge.socket = null;
+            bool flag2 = SocketBridge.OnError != null;
+            if (flag2)
+            {
+                SocketBridge.OnError(value);
+            }
+        }
+        else
+        {
+            SocketBridge.socket.SendString(message);
+        }
+    }
+
+    /// <summary>
+    /// Call once per frame. It drains every queued message in a single call rather than one per
+    /// call.
+    /// </summary>
+    public static void PollMessages()
+    {
+        bool flag = SocketBridge.socket == null;
+        if (!flag)
+        {
+            // The error check runs only once, before draining. An error raised while the loop runs
+            // is not seen until the next poll.
+            bool flag2 = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
+            if (flag2)
+            {
+                string value = SocketBridge.socket.error;
+                SocketBridge.socket.Close();
+                SocketBridge.socket = null;
+                bool flag3 = SocketBridge.OnError != null;
+                if (flag3)
+                {
+                    SocketBridge.OnError(value);
+                }
+            }
+            else
+            {
+                // Ends only when a receive returns null. A handler that calls Close or Disconnect
+                // nulls the socket, and the next receive then throws.
+                for (; ; )
+                {
+                    // binaryMode is re-read on each pass, so one poll never mixes binary and text
+                    // reads unless a handler changes it. The only assignment is the default false,
+                    // so the text path is the one that runs.
+                    bool flag4 = SocketBridge.binaryMode;
+                    if (flag4)
+                    {
+                        byte[] array = SocketBridge.socket.Receive();
+                        bool flag5 = array == null;
+                        if (flag5)
+                        {
+                            break;
+                        }
+                        // Messages are still consumed when no listener is attached, so they are
+                        // dropped, not kept for later.
+                        bool flag6 = SocketBridge.OnBinaryMessage != null;
+                        if (flag6)
+                        {
+                            SocketBridge.OnBinaryMessage(array);
+                        }
+                    }
+                    else
+                    {
+                        string text = SocketBridge.socket.ReceiveString();
+                        bool flag7 = text == null;
+                        if (flag7)
+                        {
+                            break;
+                        }
+                        bool flag8 = SocketBridge.OnTextMessage != null;
+                        if (flag8)
+                        {
+                            SocketBridge.OnTextMessage(text);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Same behaviour as PollMessages.
+    /// </summary>
+    public static void Poll()
+    {
+        bool flag = SocketBridge.socket == null;
+        if (!flag)
+        {
+            bool flag2 = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
+            if (flag2)
+            {
+                string value = SocketBridge.socket.error;
+                SocketBridge.socket.Close();
+                SocketBridge.socket = null;
+                bool flag3 = SocketBridge.OnError != null;
+                if (flag3)
+                {
+                    SocketBridge.OnError(value);
+                }
+            }
+            else
+            {
+                for (; ; )
+                {
+                    bool flag4 = SocketBridge.binaryMode;
+                    if (flag4)
+                    {
+                        byte[] array = SocketBridge.socket.Receive();
+                        bool flag5 = array == null;
+                        if (flag5)
+                        {
+                            break;
+                        }
+                        bool flag6 = SocketBridge.OnBinaryMessage != null;
+                        if (flag6)
+                        {
+                            SocketBridge.OnBinaryMessage(array);
+                        }
+                    }
+                    else
+                    {
+                        string text = SocketBridge.socket.ReceiveString();
+                        bool flag7 = text == null;
+                        if (flag7)
+                        {
+                            break;
+                        }
+                        bool flag8 = SocketBridge.OnTextMessage != null;
+                        if (flag8)
+                        {
+                            SocketBridge.OnTextMessage(text);
+                        }
+                    }
+                }
+            }
+        }
+    }
+
+    public static void Close()
+    {
+        bool flag = SocketBridge.socket != null;
+        if (flag)
+        {
+            SocketBridge.socket.Close();
+        }
+        SocketBridge.socket = null;
+    }
+
+    /// <summary>
+    /// Same as SendBytes; a null socket drops the data silently with no error callback.
+    /// </summary>
+    public static void Send(byte[] data)
+    {
+        if (SocketBridge.socket == null)
+        {
+            return;
+        }
+        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
+        if (flag)
+        {
+            string value = SocketBridge.socket.error;
+            SocketBridge.socket.Close();
+            SocketBridge.socket = null;
+            bool flag2 = SocketBridge.OnError != null;
+            if (flag2)
+            {
+                SocketBridge.OnError(value);
+            }
+        }
+        else
+        {
+            SocketBridge.socket.Send(data);
+        }
+    }
+
+    /// <summary>
+    /// Same as SendText.
+    /// </summary>
+    public static void Send(string message)
+    {
+        if (SocketBridge.socket == null)
+        {
+            return;
+        }
+        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
+        if (flag)
+        {
+            string value = SocketBridge.socket.error;
+            SocketBridge.socket.Close();
+            SocketBridge.socket = null;
+            bool flag2 = SocketBridge.OnError != null;
+            if (flag2)
+            {
+                SocketBridge.OnError(value);
+            }
+        }
+        else
+        {
+            SocketBridge.socket.SendString(message);
+        }
+    }
+
+    private static SocketConnection socket;
+
+    private static bool binaryMode;
+}

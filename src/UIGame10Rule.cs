@@ -1,0 +1,105 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Rules panel: shows three localized titles and closes through either of two buttons, playing a
+/// sound and popping the game layer.
+/// </summary>
+public class UIGame10Rule : MonoBehaviour
+{
+    [SerializeField] private Button close;
+    [SerializeField] private Button close_v;
+
+    private GameObject RenRoom;
+
+    [SerializeField] GameObject Root_h;
+    [SerializeField] GameObject Root_v;
+    [SerializeField] Text title1;
+    [SerializeField] Text title2;
+    [SerializeField] Text title3;
+
+    private void Update()
+    {
+        
+    }
+
+    void Start()
+    {
+        RenRoom = GameObject.Find("ButtonHoom");
+
+        string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE1);
+        string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE2);
+        string menuTit3 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE3);
+
+        // Localized strings carry "{CM}" where a comma belongs; every occurrence is replaced
+        // before display.
+        title1.text = menuTit1.Replace("{CM}", ",");
+        title2.text = menuTit2.Replace("{CM}", ",");
+        title3.text = menuTit3.Replace("{CM}", ",");
+    }
+
+    void UnregisterCloseButtons()
+    {
+        this.close.onClick.RemoveListener(Close);
+        close_v.onClick.RemoveListener(Close);
+    }
+
+    /// <summary>
+    /// Repeats Start so the titles follow a language change.
+    /// </summary>
+    void OnChangeLanguage()
+    {
+        RenRoom = GameObject.Find("ButtonHoom");
+
+        string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE1);
+        string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE2);
+        string menuTit3 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE3);
+
+        title1.text = menuTit1.Replace("{CM}", ",");
+        title2.text = menuTit2.Replace("{CM}", ",");
+        title3.text = menuTit3.Replace("{CM}", ",");
+    }
+
+    private void PlaySoundClose()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().Getbgm(BANDERA.BANDERADuQ_UICLOSE));
+        UIFrame.PopCanvas(UIFrame.GameLayer);
+    }
+
+    /// <summary>
+    /// Listeners are added on every enable; nothing shown removes them on disable, so a panel
+    /// enabled again would run Close once more per press.
+    /// </summary>
+    private void OnEnable()
+    {
+        this.close.onClick.AddListener(Close);
+        close_v.onClick.AddListener(Close);
+    }
+
+    void Refresh()
+    {
+
+    }
+    void RemoveCloseListeners()
+    {
+        this.close.onClick.RemoveListener(Close);
+        close_v.onClick.RemoveListener(Close);
+
+    }
+    void AddCloseListeners()
+    {
+        this.close.onClick.AddListener(Close);
+        close_v.onClick.AddListener(Close);
+    }
+
+    /// <summary>
+    /// Close pops UIFrame.GameLayer, so it assumes this panel sits on top of that layer's stack
+    /// when pressed.
+    /// </summary>
+    void Close()
+    {
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().Getbgm(BANDERA.BANDERADuQ_UICLOSE));
+        UIFrame.PopCanvas(UIFrame.GameLayer);
+    }
+}

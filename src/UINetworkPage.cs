@@ -1,0 +1,50 @@
+using UnityEngine;
+using ClientProto;
+using DG.Tweening;
+using UnityEngine.UI;
+
+/// <summary>
+/// Connecting screen that returns to login once it has been open for more than three seconds.
+/// </summary>
+public class UINetworkPage : MonoBehaviour
+{
+	private float mTimeoutControl;
+	// Update is called once per frame
+	void Update()
+	{
+		// The timer is set only in Start, so the three seconds count from the first activation,
+		// not from each re-enable.
+		if (Time.time-mTimeoutControl>3)
+		{
+			Debug.LogError ("abc");
+			UIManager.GetInstance().ClosePreUIAndOpenNewUI(EGameWindow.Login);
+
+			return;
+		}
+
+	}
+
+
+	void OnEnable()
+	{
+	}
+
+	// Use this for initialization
+	void Start()
+	{
+		mTimeoutControl = Time.time;
+
+	}
+
+	public void HideSelf()
+	{
+	}
+
+	void OnDisable()
+	{
+	}
+
+	void OnDestroy()
+	{
+	}
+}

@@ -1,0 +1,108 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Valravik {
+	class UIGame42MoveHistory : MonoBehaviour {
+		
+		const string STR_MONEY = "{MONEY}";
+		const string STR_NAME = "{NAME}";
+		const string STR_CARD = "{CARD}";
+		const string STR_GAMENUM = "{GAMENUM}";
+		const string STR_FEE = "{FEE}";
+		const string STR_TIME = "{TIME}";
+
+		static int _cnt = 1;
+
+		/// <summary>
+		/// Slot 0 is a "UnDone" marker, entries follow, and once full an extra last slot holds the
+		/// next write index as text.
+		/// </summary>
+		internal static List<string> history = new List<string> ();
+
+		internal static void AddMoveHistory (string name, enTPBetState state, int card, string song, long bet, long pot)
+		{
+			string message = string.Empty;
+			switch (state) {
+			case enTPBetState.enTPBetState_WAIT:
+				break;
+			case enTPBetState.enTPBetState_PLAY:
+				message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_PLAY);
+				var usrCards = UIGame42Card.GetColorType (card);
+				message = message.Replace (STR_CARD, usrCards [0].ToString () + " / " + usrCards [1].ToString ());
+				break;
+			case enTPBetState.enTPBetState_PASS:
+				message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_PASS);
+				break;
+			default:
+				break;
+			}
+			message = message.Replace (STR_NAME, name);
+			AddMoveHistory (message);
+		}
+
+		internal static void ResetHistory ()
+		{
+			_cnt = 1;
+			history = new List<string> ();
+		}
+
+		internal static void AddMoveHistory (int gameNum)
+		{
+			// An empty entry is added before each game-start line as a separator.
+			AddMoveHistory (string.Empty);
+
+			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_GAME_START);
+			message = message.Replace (STR_GAMENUM, gameNum.ToString ());
+			message += "\n";
+			AddMoveHistory (message);
+		}
+
+		internal static void AddMoveHistory (string name, int winColor, long fee, long allBet)
+		{
+			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_WIN);
+			message = message.Replace (STR_NAME, name);
+			string strMoney = UIUtility.Comma3Money (fee);
+			message = message.Replace (STR_MONEY, strMoney);
+			AddMoveHistory (message);
+		}
+
+		internal static void AddSitDown (string name)
+		{
+			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_SITDOWN);
+			message = message.Replace (STR_NAME, name);
+			AddMoveHistory (message);
+		}
+
+		internal static void AddStandUp (string name)
+		{
+			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_STANDUP);
+			message = message.Replace (STR_NAME, name);
+			AddMoveHistory (message);
+		}
+
+		internal static void AddMoveHistory (string message)
+		{
+			// When full, entries wrap around slots 1 to MOVE_HISTORY_MAX_CNT, overwriting the
+			// oldest first.
+			if (history.Count >= UIDefine.MOVE_HISTORY_MAX_CNT + 1) {
+				history [_cnt] = message;
+				// Pre-increments and wraps, so after writing slot MAX the next write goes back to
+				// slot 1.
+				_cnt = ++_cnt > UIDefine.MOVE_HISTORY_MAX_CNT ? 1 : _cnt;
+				if (history.Count == UIDefine.MOVE_HISTORY_MAX_CNT) {
+					history.Add ((_cnt).ToString ());
+				} else {
+					history [UIDefine.MOVE_HISTORY_MAX_CNT] = (_cnt).ToString ();
+				}
+				// Every add resets slot 0 to "UnDone", even while the list is still growing.
+				history [0] = "UnDone";
+			} else {
+				history.Add (message);
+				history [0] = "UnDone";
+			}
+		}
+
+
+
+	}
+}

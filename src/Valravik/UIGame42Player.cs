@@ -1,0 +1,1168 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using GAPLEProto;
+
+namespace Valravik
+{
+    internal class UIGame42Player : MonoBehaviour
+    {
+        [Space(10), Header("Child Script Horizontal")]
+        [SerializeField]
+        private UIGame42PlayerUI m_UIScpH;
+        [SerializeField]
+        private UIGame42PlayerCard m_CardScpH;
+        [SerializeField]
+        private UIGame42PlayerLack m_LackScpH;
+        [SerializeField]
+        private UIGame42PlayerTalk m_TalkScpH;
+
+        [Header("Child Script Vertical")]
+        [SerializeField]
+        private UIGame42PlayerUI m_UIScpV;
+        [SerializeField]
+        private UIGame42PlayerCard m_CardScpV;
+        [SerializeField]
+        private UIGame42PlayerLack m_LackScpV;
+        [SerializeField]
+        private UIGame42PlayerTalk m_TalkScpV;
+        [Space(10)]
+
+        private Tweener _countdownTw;
+
+        private List<Tweener> _flycardTwLst = new List<Tweener>();
+        private Sequence _flychipsSeq;
+
+        private List<int> _cardDisplayLst = new List<int>();
+        private ChairStatus _data;
+        private int _headIcon;
+        private bool _isMySeat;
+        private bool _isRobot;
+        private bool _isD;
+
+        internal string PlayerId
+        {
+            get
+            {
+                if (_data == null)
+                {
+                    return string.Empty;
+                }
+                return _data.playerid;
+            }
+        }
+
+        internal string PlayerNickName
+        {
+            get
+            {
+                if (_data == null)
+                {
+                    return string.Empty;
+                }
+                return _data.playerNickName;
+            }
+        }
+
+        internal int ChairId
+        {
+            get
+            {
+                if (_data == null)
+                {
+                    return -1;
+                }
+                return _data.charId;
+            }
+        }
+
+        internal bool IsD
+        {
+            get { return _isD; }
+        }
+
+        internal bool IsMySeat
+        {
+            get { return _isMySeat; }
+        }
+
+        internal int HeadIcon
+        {
+            get { return _headIcon; }
+        }
+
+        internal bool IsSet
+        {
+            get
+            {
+                if (_data == null)
+                {
+                    return false;
+                }
+                return _data.bIsSet;
+            }
+        }
+
+        internal bool IsPlaying
+        {
+            get
+            {
+                if (_data == null)
+                {
+                    return false;
+                }
+                return _data.isPlaying;
+            }
+        }
+
+        /// <summary>
+        /// Ignores a null data. The robot flag is always reset, but the head icon is kept when
+        /// memData is null. If memData.icon does not parse, TryParse sets _headIcon to 0.
+        /// </summary>
+        public void InitChairStatus(ChairStatus data, ClientProto.RoomMember memData, bool isMySeat)
+        {
+            if (data == null)
+            {
+                return;
+            }
+
+            _data = data;
+            _isMySeat = isMySeat;
+            _isRobot = false;
+            if (memData != null)
+            {
+                int.TryParse(memData.icon, out _headIcon);
+            }
+
+            UpdatePlayerInfo();
+        }
+
+        public void UpdateChairStatus(ChairStatus data)
+        {
+            if (data == null)
+            {
+                return;
+            }
+
+            _data = data;
+            UpdatePlayerInfo();
+        }
+
+        public void Hide()
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.gameObject.SetActive(false);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.gameObject.SetActive(false);
+            }
+        }
+
+        public void Show()
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.gameObject.SetActive(true);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.gameObject.SetActive(true);
+            }
+        }
+
+        /// <summary>
+        /// Needs _data to be set. Before InitChairStatus it is null, and this throws.
+        /// </summary>
+        public void SetAutoBetLobbyFlag(bool enAutoLobby)
+        {
+            _data.willLobby = enAutoLobby;
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetAutoLobbyFlag(enAutoLobby);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetAutoLobbyFlag(enAutoLobby);
+            }
+        }
+
+        public void SetAutoStandFlag(bool enAutoStand)
+        {
+            _data.willStandUp = enAutoStand;
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetAutoStandFlag(enAutoStand);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetAutoStandFlag(enAutoStand);
+            }
+        }
+
+        public void UpdatePlayerChips(long chips)
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetTotalChips(chips);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetTotalChips(chips);
+            }
+        }
+
+        /// <summary>
+        /// Unlike the one-argument overload, this also stores the chips in _data.
+        /// </summary>
+        public void UpdatePlayerChips(long chips, bool bStream)
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetTotalChips(chips, bStream);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetTotalChips(chips, bStream);
+            }
+            _data.totalJetton = chips;
+        }
+        public void SetPlayerJetton(long gainJetton)
+        {
+            _data.totalJetton = gainJetton;
+        }
+        public void ChangePlayerDState(bool en)
+        {
+            _isD = en;
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SwitchDState(en);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SwitchDState(en);
+            }
+        }
+
+        public void ChangeSelfShowOtherHole(int actID)
+        {
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.ShowCardBack(actID);
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.ShowCardBack(actID);
+            }
+            _data.cardCount = actID;
+        }
+
+        public void SelectCard(bool enable, int cardA, int cardB)
+        {
+            if (!_isMySeat)
+            {
+                return;
+            }
+
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.SetSelectCard(enable, cardA, cardB);
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.SetSelectCard(enable, cardA, cardB);
+            }
+        }
+
+        /// <summary>
+        /// On your own seat this only clears the selection. Other seats reveal the given cards.
+        /// </summary>
+        public void ShowHandCards(int[] cards)
+        {
+            if (IsMySeat)
+            {
+                if (m_CardScpH != null)
+                {
+                    m_CardScpH.SetSelectCard(false, -1, -1);
+                }
+                if (m_CardScpV != null)
+                {
+                    m_CardScpV.SetSelectCard(false, -1, -1);
+                }
+            }
+            else
+            {
+                if (m_CardScpH != null)
+                {
+                    m_CardScpH.ShowOtherHandCards(cards);
+                }
+                if (m_CardScpV != null)
+                {
+                    m_CardScpV.ShowOtherHandCards(cards);
+                }
+            }
+        }
+
+        public void UpdateHoleCards(int[] holeCards)
+        {
+            SetHoleCards(holeCards);
+            RefreshDisplayCard();
+        }
+
+        private void OnHeadBtnClick()
+        {
+            UIGame42ProfilePage.ShowPanel(_headIcon, _data.playerNickName, _data.totalJetton, _data.allPacketJetton, _isMySeat);
+        }
+
+        private void OnNoSeatBtnClick()
+        {
+            UIGame42Root.GetInstance().DoPlayerChangeSeat(1, ChairId);
+        }
+
+        /// <summary>
+        /// The drag reorders the card scripts' own display. The local list is cleared first, so
+        /// _SortCards takes holeCards in the dragged order instead of keeping the old order.
+        /// </summary>
+        private void OnDragEndCardSync(int[] holeCards)
+        {
+            _cardDisplayLst.Clear();
+            SetHoleCards(holeCards);
+            RefreshDisplayCard();
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.RefreshDisplayCard();
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.RefreshDisplayCard();
+            }
+        }
+
+        /// <summary>
+        /// When holeCards is null, cardCount keeps its old value, but holeCards is still set to
+        /// null.
+        /// </summary>
+        private void SetHoleCards(int[] holeCards)
+        {
+            if (holeCards != null)
+            {
+                _data.cardCount = holeCards.Length;
+            }
+            _data.holeCards = holeCards;
+        }
+
+        internal UIGame42Card[] GetPlayerHandCard(int cardID)
+        {
+            // Slot 0 holds the horizontal layout and slot 1 the vertical one. A slot is null when
+            // that layout is missing or the card was not found.
+            UIGame42Card[] ret = new UIGame42Card[2];
+            // Only the own seat uses a real card id. It maps the id to its display slot, and -1
+            // means the card is not in hand, which gives null below. Other seats have no face-up
+            // slots, so 0 is a placeholder and an idle card is taken instead.
+            int index = _isMySeat ? _cardDisplayLst.FindIndex(e => e == cardID) : 0;
+            if (m_CardScpH != null)
+            {
+                ret[0] = !_isMySeat ? m_CardScpH.TakeIdleCard() :
+                        (index == -1 ? null :
+                                        m_CardScpH.GetOccupiedCard(index));
+            }
+            else
+            {
+                ret[0] = null;
+            }
+
+            if (m_CardScpV != null)
+            {
+                ret[1] = !_isMySeat ? m_CardScpV.TakeIdleCard() :
+                        (index == -1 ? null :
+                                        m_CardScpV.GetOccupiedCard(index));
+            }
+            else
+            {
+                ret[1] = null;
+            }
+            return ret;
+        }
+
+        public void OpenCardNumAnimation(int num, Transform[] cardTPOS)
+        {
+            // Earlier flights are killed but not removed from the list. The list keeps growing
+            // until PlayClearAni clears it.
+            _flycardTwLst.ForEach(t => t.Kill());
+
+            if (m_CardScpH != null)
+            {
+                // cardTPOS must hold at least two entries: index 0 for horizontal and index 1 for
+                // vertical.
+                PlayCardFlightOut(m_CardScpH, num, cardTPOS[0]);
+            }
+            if (m_CardScpV != null)
+            {
+                PlayCardFlightOut(m_CardScpV, num, cardTPOS[1]);
+            }
+        }
+
+        private void PlayCardFlightOut(UIGame42PlayerCard cardScp, int index, Transform startPos)
+        {
+            UIGame42Card card = _isMySeat ? cardScp.GetOccupiedCard(index) : cardScp.TakeIdleCard();
+            if (card == null)
+            {
+                return;
+            }
+
+            // The card is briefly parented to startPos and zeroed, so its start pose matches
+            // startPos exactly. It is then returned to its slot parent, keeping that world pose,
+            // and tweened back to local zero.
+            Transform parent = card.transform.parent;
+            card.transform.SetParent(startPos);
+            card.transform.localPosition = Vector3.zero;
+            card.transform.localRotation = Quaternion.identity;
+            card.transform.localScale = Vector3.one;
+            card.transform.SetParent(parent);
+            card.gameObject.SetActive(true);
+            // Dividing by the parent's x scale makes the card start at 0.6 of world size whatever
+            // the slot's scale. Example: a parent scale of 0.5 gives a local scale of 1.2. This
+            // assumes a uniform parent scale with a nonzero x.
+            card.transform.localScale = Vector3.one * 0.6f / card.transform.parent.localScale.x;
+            _flycardTwLst.Add(card.transform.DOLocalMove(Vector3.zero, 0.12f));
+            _flycardTwLst.Add(card.transform.DORotate(Vector3.zero, 0.12f));
+            _flycardTwLst.Add(card.transform.DOScale(Vector3.one, 0.12f).OnComplete(() =>
+            {
+                // After the flight, index + 1 cards count as dealt. Example: the card at index 2
+                // lands and the seat then shows 3 card backs. This also writes _data.cardCount.
+                ChangeSelfShowOtherHole(index + 1);
+                cardScp.RfreashHaandCard();
+                cardScp.SetFlyCardIndex(index + 1);
+            }));
+        }
+
+        public void PlayNickNameChangeAni()
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.ChangeNicknameEffect();
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.ChangeNicknameEffect();
+            }
+        }
+
+        /// <summary>
+        /// Only the layout matching whirlType plays the effect.
+        /// </summary>
+        public void PlayWhirlEffect(UIWhirlScp.WhirlType whirlType)
+        {
+            if (m_UIScpH != null && whirlType == UIWhirlScp.WhirlType.Horizontal)
+            {
+                m_UIScpH.PlayWhirlEffect();
+            }
+            if (m_UIScpV != null && whirlType == UIWhirlScp.WhirlType.Vertical)
+            {
+                m_UIScpV.PlayWhirlEffect();
+            }
+        }
+
+        public float PlayChipFlightOut(Transform[] potToPos)
+        {
+            if (_flychipsSeq != null)
+            {
+                _flychipsSeq.Kill();
+            }
+
+            _flychipsSeq = DOTween.Sequence();
+            float singleTweenTime = 2.0f;
+            float days = 0.08f;
+            Ease curEase = Ease.InOutQuint;
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.RefreshHeadFlyChips();
+                var flyChipsImgLst = m_UIScpH.GetHeadFLyChipsImgLst();
+                for (int i = 0; i < flyChipsImgLst.Length; i++)
+                {
+                    flyChipsImgLst[i].rectTransform.anchoredPosition = Vector3.zero;
+                    // Chip i starts i * 0.08 s after the first, and all chips take 2 s. Example: 5
+                    // chips finish at 2.32 s.
+                    _flychipsSeq.Insert(i * days, flyChipsImgLst[i].rectTransform.DOMove(
+                                                                        potToPos[0].position,
+                                                                        singleTweenTime)
+                                                                        .SetEase(curEase));
+                }
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.RefreshHeadFlyChips();
+                var flyChipsImgLst = m_UIScpV.GetHeadFLyChipsImgLst();
+                for (int i = 0; i < flyChipsImgLst.Length; i++)
+                {
+                    flyChipsImgLst[i].rectTransform.anchoredPosition = Vector3.zero;
+                    _flychipsSeq.Insert(i * days, flyChipsImgLst[i].rectTransform.DOMove(
+                                                                        potToPos[1].position,
+                                                                        singleTweenTime)
+                                                                        .SetEase(curEase));
+                }
+            }
+
+            _flychipsSeq.OnComplete(() =>
+            {
+                if (m_UIScpH != null)
+                {
+                    m_UIScpH.ClearHeadFlyChips();
+                }
+                if (m_UIScpV != null)
+                {
+                    m_UIScpV.ClearHeadFlyChips();
+                }
+                // Cleared here so that WaitChipFlightOut and the next call see that no flight is
+                // running.
+                _flychipsSeq = null;
+            });
+            // Returns 1.6 s, earlier than the sequence ends, so callers can start the next step
+            // while the chips are still landing. Use WaitChipFlightOut for the real end.
+            return singleTweenTime - 0.4f;
+        }
+
+        public IEnumerator WaitChipFlightOut()
+        {
+            // If no flight is running, or one has already finished, this only waits a single
+            // frame.
+            if (_flychipsSeq != null)
+            {
+                yield return _flychipsSeq.WaitForCompletion();
+                yield break;
+            }
+            yield return null;
+        }
+
+        public void UpdatePlayerLackInfo(int[] lackIndex)
+        {
+            if (m_LackScpH != null)
+            {
+                m_LackScpH.SetLackDice(lackIndex);
+            }
+            if (m_LackScpV != null)
+            {
+                m_LackScpV.SetLackDice(lackIndex);
+            }
+            _data.notHaveDice = lackIndex;
+        }
+
+        /// <summary>
+        /// Swaps in a fresh ChairStatus so that later members writing to _data do not meet null.
+        /// _headIcon becomes 0 here, but -1 in StandDown.
+        /// </summary>
+        public void UnloadPlayerInfo()
+        {
+            _data = new ChairStatus();
+            _headIcon = 0;
+            _isMySeat = false;
+            _isD = false;
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetInitStatus(false);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetInitStatus(false);
+            }
+        }
+
+        /// <summary>
+        /// Clears the player but keeps charId, so the seat remains tied to its chair.
+        /// </summary>
+        public void StandDown()
+        {
+            _data.bIsSet = false;
+            _data.playerid = string.Empty;
+            _data.playerNickName = string.Empty;
+            _data.totalJetton = 0;
+            _data.allPacketJetton = 0;
+            _data.cardCount = 0;
+            _data.isPlaying = false;
+            _data.holeCards = new int[] { };
+            _data.notHaveDice = new int[] { };
+            _data.playerAction = enTPBetState.enTPBetState_WAIT;
+            _data.willLobby = false;
+            _data.willStandUp = false;
+            _headIcon = -1;
+            _isMySeat = false;
+            ShowRobot(false);
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetInitStatus(false);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetInitStatus(false);
+            }
+        }
+
+        public void ResetRoundData()
+        {
+            // Per-round fields are reset only for an occupied seat. notHaveDice becomes null here,
+            // while StandDown uses an empty array.
+            if (_data != null && !string.IsNullOrEmpty(_data.playerid))
+            {
+                _data.isPlaying = false;
+                _data.cardCount = 0;
+                _data.holeCards = new int[] { };
+                _data.notHaveDice = null;
+                _data.playerAction = enTPBetState.enTPBetState_WAIT;
+            }
+            _isD = false;
+            _isRobot = false;
+            UpdatePlayerInfo();
+        }
+
+        /// <summary>
+        /// Both chip totals start from memData.jetton. Seat ownership, the D flag and the robot
+        /// flag always reset, so the caller must set them again for your own seat.
+        /// </summary>
+        public void SitDown(ClientProto.RoomMember memData, bool isPlaying)
+        {
+            if (memData == null)
+            {
+                return;
+            }
+
+            _data.charId = memData.chair;
+            _data.bIsSet = memData.bReady;
+            _data.playerid = memData.id;
+            _data.playerNickName = memData.name;
+            _data.totalJetton = memData.jetton;
+            _data.allPacketJetton = memData.jetton;
+            _data.cardCount = 0;
+            _data.isPlaying = isPlaying;
+            _isMySeat = false;
+            _isD = false;
+            _isRobot = false;
+            int.TryParse(memData.icon, out _headIcon);
+            UpdatePlayerInfo();
+        }
+
+        public void UpdateCmpPlayer(CmpPlayer player)
+        {
+            if (player == null)
+            {
+                return;
+            }
+
+            _data.charId = player.CharId;
+            _data.playerid = player.playerid;
+            _data.playerNickName = player.nickName;
+            // UpdatePlayerInfo runs before the chip totals are written, so the chip text shows the
+            // old totalJetton until the next refresh.
+            UpdatePlayerInfo();
+            SelectCard(false, -1, -1);
+            _data.totalJetton = player.finalJetton;
+            _data.allPacketJetton = player.allPacketJetton;
+        }
+
+        /// <summary>
+        /// Both layouts share the same handlers, so a click or a drag in either one updates the
+        /// seat once.
+        /// </summary>
+        private void Start()
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.onHeadBtnClick += OnHeadBtnClick;
+                m_UIScpH.onNoSeatBtnClick += OnNoSeatBtnClick;
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.onHeadBtnClick += OnHeadBtnClick;
+                m_UIScpV.onNoSeatBtnClick += OnNoSeatBtnClick;
+            }
+
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.Init(UIWhirlScp.WhirlType.Horizontal);
+                m_CardScpH.onDragEndCardSync += OnDragEndCardSync;
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.Init(UIWhirlScp.WhirlType.Vertical);
+                m_CardScpV.onDragEndCardSync += OnDragEndCardSync;
+            }
+        }
+
+        /// <summary>
+        /// InitPlayerState runs first, which clears cards and flags. Everything after it rebuilds
+        /// the seat from _data alone.
+        /// </summary>
+        public void UpdatePlayerInfo()
+        {
+            InitPlayerState();
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetInitStatus(_data.bIsSet);
+                m_UIScpH.SetMySeatFlag(_isMySeat);
+                if (_data.bIsSet)
+                {
+                    m_UIScpH.SetNicknameText(_data.playerNickName);
+                    m_UIScpH.SetChipsText(_data.totalJetton);
+                    // The wait-for-next-round flag shows only on your own seat, when you are not
+                    // playing.
+                    m_UIScpH.SetWaitNextFlag(!_data.isPlaying && _isMySeat);
+                    // A seated player who is not in this round gets a gray head.
+                    Color headColor = _data.isPlaying ? Color.white : Color.gray;
+                    Sprite headSprite = HeadIconHelper.GetHeadSprite(_headIcon);
+                    m_UIScpH.SetHeadIcon(headSprite, headColor);
+                }
+                m_UIScpH.SetCountDownInfo(0f, 0f);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetInitStatus(_data.bIsSet);
+                m_UIScpV.SetMySeatFlag(_isMySeat);
+                if (_data.bIsSet)
+                {
+                    m_UIScpV.SetNicknameText(_data.playerNickName);
+                    m_UIScpV.SetChipsText(_data.totalJetton);
+                    m_UIScpV.SetWaitNextFlag(!_data.isPlaying && _isMySeat);
+                    Color headColor = _data.isPlaying ? Color.white : Color.gray;
+                    Sprite headSprite = HeadIconHelper.GetHeadSprite(_headIcon);
+                    m_UIScpV.SetHeadIcon(headSprite, headColor);
+                }
+                m_UIScpV.SetCountDownInfo(0f, 0f);
+            }
+            RefreshDisplayCard();
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.RefreshDisplayCard(_isMySeat, _data.isPlaying);
+                m_CardScpH.ShowCardBack(_data.cardCount);
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.RefreshDisplayCard(_isMySeat, _data.isPlaying);
+                m_CardScpV.ShowCardBack(_data.cardCount);
+            }
+            if (m_LackScpH != null)
+            {
+                m_LackScpH.SetLackDice(_data.notHaveDice);
+            }
+            if (m_LackScpV != null)
+            {
+                m_LackScpV.SetLackDice(_data.notHaveDice);
+            }
+        }
+
+        public void RefreshDisplayCard()
+        {
+            if (!_isMySeat)
+            {
+                return;
+            }
+
+            // Also rebuilds _cardDisplayLst from holeCards. This throws if holeCards is null, so
+            // every seat of your own needs at least an empty array.
+            _SortCards(_data.holeCards);
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.RefreshDisplayCard(_isMySeat, _data.isPlaying);
+                m_CardScpH.ResetDisplayCard(_cardDisplayLst.ToArray());
+                m_CardScpH.RefreshDisplayCardCount(_data.cardCount);
+                m_CardScpH.RefreshDisplayCardChange();
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.RefreshDisplayCard(_isMySeat, _data.isPlaying);
+                m_CardScpV.ResetDisplayCard(_cardDisplayLst.ToArray());
+                m_CardScpV.RefreshDisplayCardCount(_data.cardCount);
+                m_CardScpV.RefreshDisplayCardChange();
+            }
+        }
+
+        public void ClearDisplayCards()
+        {
+            int[] emptyCards = new int[] { };
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.ResetDisplayCard(emptyCards);
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.ResetDisplayCard(emptyCards);
+            }
+        }
+
+        public void UpdateCard(int cardID)
+        {
+            // Finds the slot before removing the card, so that slot's view can turn into a card
+            // back. The later cards shift left by one in the list.
+            var index = _cardDisplayLst.FindIndex(e => e == cardID);
+            if (index != -1)
+            {
+                _cardDisplayLst.Remove(cardID);
+                _data.holeCards = _cardDisplayLst.ToArray();
+                if (m_CardScpH != null)
+                {
+                    m_CardScpH.ChangeCard2CardBack(index);
+                }
+                if (m_CardScpV != null)
+                {
+                    m_CardScpV.ChangeCard2CardBack(index);
+                }
+            }
+        }
+
+        public void PlayNotActionMask()
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetWhirlState(true);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetWhirlState(true);
+            }
+        }
+
+        public void UpdateDark(bool dark)
+        {
+            // 暗牌/明牌
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.SwitchHoleCardMask(dark);
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.SwitchHoleCardMask(dark);
+            }
+        }
+
+        /// <summary>
+        /// Also restarts the countdown at 0, which ends at once and stops the warning loop.
+        /// </summary>
+        public void InitPlayerState()
+        {
+            SetPlayerCountDown(0, 0);
+
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SwitchDState(_isD);
+                m_UIScpH.ChangeBgState(Color.white);
+                m_UIScpH.SetRobotState(_isRobot, _isMySeat);
+                m_UIScpH.SetLayer1Info(false);
+                m_UIScpH.SetWhirlState(false);
+                m_UIScpH.SetAutoLobbyFlag(_data.willLobby);
+                m_UIScpH.SetAutoStandFlag(_data.willStandUp);
+                m_UIScpH.ClearHeadFlyChips();
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SwitchDState(_isD);
+                m_UIScpV.ChangeBgState(Color.white);
+                m_UIScpV.SetRobotState(_isRobot, _isMySeat);
+                m_UIScpV.SetLayer1Info(false);
+                m_UIScpV.SetWhirlState(false);
+                m_UIScpV.SetAutoLobbyFlag(_data.willLobby);
+                m_UIScpV.SetAutoStandFlag(_data.willStandUp);
+                m_UIScpV.ClearHeadFlyChips();
+            }
+            ClearDisplayCards();
+            UpdateDark(true);
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.SetDarkCard();
+                m_CardScpH.HideCardTimer();
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.SetDarkCard();
+                m_CardScpV.HideCardTimer();
+            }
+        }
+
+        /// <summary>
+        /// Unlike the other members, this calls the card script without a null check. The matching
+        /// layout must be assigned.
+        /// </summary>
+        public void TakeShow(UIWhirlScp.WhirlType whirlType)
+        {
+            if (whirlType == UIWhirlScp.WhirlType.Horizontal)
+            {
+                m_CardScpH.ClearFlyCardCache();
+            }
+            else
+            {
+                m_CardScpV.ClearFlyCardCache();
+            }
+        }
+
+        public Transform[] GetPlayerShowPosTransform()
+        {
+            Transform[] trans = new Transform[2];
+            if (m_UIScpH != null)
+            {
+                trans[0] = m_UIScpH.GetShowPosTransform();
+            }
+            else
+            {
+                trans[0] = null;
+            }
+            if (m_UIScpV != null)
+            {
+                trans[1] = m_UIScpV.GetShowPosTransform();
+            }
+            else
+            {
+                trans[1] = null;
+            }
+            return trans;
+        }
+
+        public int[] TakePlayerHandCards()
+        {
+            return _cardDisplayLst.ToArray();
+        }
+
+        public void PlayClearAni()
+        {
+            _countdownTw?.Kill();
+            _countdownTw = null;
+            _flycardTwLst.ForEach(t => t.Kill());
+            _flycardTwLst.Clear();
+            _flychipsSeq?.Kill();
+            _flychipsSeq = null;
+
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.ResetFlyCardCache();
+                m_CardScpH.RfreashHaandCard();
+                m_CardScpH.StopCardRunningIn();
+                // The argument 7 is passed to both layouts, unlike the per-step counts in the
+                // reboot animation.
+                m_CardScpH.RefreashCardBack(7);
+                // Shows backs from the local display list, not from _data.cardCount. On other
+                // seats that list is empty.
+                m_CardScpH.ShowCardBack(_cardDisplayLst.Count);
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.ResetFlyCardCache();
+                m_CardScpV.RfreashHaandCard();
+                m_CardScpV.StopCardRunningIn();
+                m_CardScpV.RefreashCardBack(7);
+                m_CardScpV.ShowCardBack(_cardDisplayLst.Count);
+            }
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.ChipFlightOut();
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.ChipFlightOut();
+            }
+        }
+
+        public void ShowSitDownAni(int actID)
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SwitchStandUpEffect(actID);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SwitchStandUpEffect(actID);
+            }
+        }
+
+        public void UpdateChat(bool open, string content)
+        {
+            if (m_TalkScpH != null)
+            {
+                m_TalkScpH.ShowTalk(open, content, UIGame42ResHelper.GetInstance().GetAnimSpriteArray());
+            }
+            if (m_TalkScpV != null)
+            {
+                m_TalkScpV.ShowTalk(open, content, UIGame42ResHelper.GetInstance().GetAnimSpriteArray());
+            }
+        }
+
+        public void ShowRobot(bool isRobot)
+        {
+            _isRobot = isRobot;
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetRobotState(isRobot, _isMySeat);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetRobotState(isRobot, _isMySeat);
+            }
+        }
+
+        internal IEnumerator ShowRebootAnimationCoro(int[] holeCards)
+        {
+            // Waits one frame before reading sprites, so layout work started in the same frame can
+            // finish first.
+            yield return null;
+            var cardSpriteLst = UIGame42ResHelper.GetInstance().GetCardBackSprites();
+            int cardFlipDuration = 0;
+            // Starts negative, so the sweep begins with only card 0 touched. Example: with 4 back
+            // sprites the value starts at -3. The wave then needs holeCards.Length + 4 steps
+            // before its tail passes the last card.
+            int cardReboundDuration = -cardSpriteLst.Length + 1;
+            while (cardReboundDuration <= holeCards.Length)
+            {
+                // Every card between the tail (cardReboundDuration) and the head
+                // (cardFlipDuration) gets the sprite for how far it sits behind the head. Index 0
+                // is the head frame, so each card steps through all back sprites as the wave moves
+                // right. The indices stay within 0..Length-1, because head minus tail is always
+                // Length-1.
+                for (int i = cardReboundDuration; i <= cardFlipDuration; i++)
+                {
+                    // Negative indices are the part of the wave not yet on the table. They are
+                    // skipped rather than passed to SetCardSprite.
+                    if (i >= 0)
+                    {
+                        if (m_CardScpH != null)
+                        {
+                            m_CardScpH.SetCardSprite(i, cardSpriteLst[cardFlipDuration - i]);
+                        }
+                        if (m_CardScpV != null)
+                        {
+                            m_CardScpV.SetCardSprite(i, cardSpriteLst[cardFlipDuration - i]);
+                        }
+                    }
+                }
+                if (m_CardScpH != null)
+                {
+                    m_CardScpH.RefreashCardBack(cardReboundDuration);
+                    m_CardScpH.PlayOutlineAnim(cardReboundDuration);
+                }
+                if (m_CardScpV != null)
+                {
+                    m_CardScpV.RefreashCardBack(cardReboundDuration);
+                    m_CardScpV.PlayOutlineAnim(cardReboundDuration);
+                }
+                cardFlipDuration++;
+                cardReboundDuration++;
+                // Each wave step lasts 0.02 s. Example: 7 cards and 4 sprites give 11 steps, about
+                // 0.22 s in total.
+                yield return new WaitForSeconds(0.02f);
+            }
+        }
+
+        private void _SortCards(int[] cardIDArr)
+        {
+            // Keeps the current display order when the new hand holds the same cards as before.
+            // This lets an order the player set by dragging survive a refresh. The list is
+            // replaced only when the count differs or a card is new. Duplicate ids are not told
+            // apart: [1,1,2] against a list of [1,2,2] counts as unchanged.
+            if (cardIDArr.Length != _cardDisplayLst.Count)
+            {
+                _cardDisplayLst.Clear();
+                _cardDisplayLst.AddRange(cardIDArr);
+            }
+            else
+            {
+                for (int i = 0; i < cardIDArr.Length; i++)
+                {
+                    var lst = _cardDisplayLst;
+                    if (!lst.Contains(cardIDArr[i]))
+                    {
+                        _cardDisplayLst.Clear();
+                        _cardDisplayLst.AddRange(cardIDArr);
+                        break;
+                    }
+                }
+            }
+        }
+
+        public void SetPlayerCountDown(int leftClock, int actTotalClock)
+        {
+            // Kill(true) completes the old tween before dropping it. Its OnComplete therefore
+            // runs: it zeroes the bars, hides the card timers and stops the looping warning sound
+            // before the new countdown starts.
+            if (_countdownTw != null)
+            {
+                _countdownTw.Kill(true);
+                _countdownTw = null;
+            }
+
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.RefreshCardTimerImageSize();
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.RefreshCardTimerImageSize();
+            }
+
+            float totalTime = ClockHelper.ToSeconds(actTotalClock);
+            float leftTime = ClockHelper.ToSeconds(leftClock);
+            bool last5sPlayed = false;
+
+            // Tweens leftTime from its start value down to 0 over leftTime seconds, linearly, so
+            // one second of tween equals one second of clock. Example: leftClock converting to 12
+            // s gives a 12 s tween, and the bar reads leftTime/totalTime each frame.
+            _countdownTw = DOTween.To(() => leftTime, x =>
+                                {
+                                    leftTime = x;
+                                    if (m_UIScpH != null)
+                                    {
+                                        m_UIScpH.SetCountDownInfo(leftTime, totalTime);
+                                    }
+                                    if (m_UIScpV != null)
+                                    {
+                                        m_UIScpV.SetCountDownInfo(leftTime, totalTime);
+                                    }
+                                    // Fires once per countdown, when 3 seconds or less remain. If
+                                    // the tween starts at 3 s or less it fires on the first
+                                    // update. The last5sPlayed flag is local, so each call to
+                                    // SetPlayerCountDown re-arms it.
+                                    if (leftTime <= 3f && !last5sPlayed)
+                                    {
+                                        last5sPlayed = true;
+                                        LMMonoSingleton<SoundManager>.GetInstance().PlayLoopReply(LMMonoSingleton<Game42LocManager>.GetInstance().GetText(BackstageTextEnum.PLAYER_LAST5S));
+                                    }
+                                }, 0f, leftTime).
+                                OnComplete(() =>
+                                {
+                                    if (m_UIScpH != null)
+                                    {
+                                        m_UIScpH.SetCountDownInfo(0f, 0f);
+                                    }
+                                    if (m_UIScpV != null)
+                                    {
+                                        m_UIScpV.SetCountDownInfo(0f, 0f);
+                                    }
+
+                                    if (m_CardScpH != null)
+                                    {
+                                        m_CardScpH.HideCardTimer();
+                                        m_CardScpH.StopCardRunningIn();
+                                    }
+                                    if (m_CardScpV != null)
+                                    {
+                                        m_CardScpV.HideCardTimer();
+                                        m_CardScpV.StopCardRunningIn();
+                                    }
+
+                                    // Stops the same clip that the 3-second warning started with
+                                    // PlayLoopReply. The key must match PlayLoopReply's, or the
+                                    // loop keeps playing after the turn ends.
+                                    LMMonoSingleton<SoundManager>.GetInstance().StopLoopReply(LMMonoSingleton<Game42LocManager>.GetInstance().GetText(BackstageTextEnum.PLAYER_LAST5S));
+                                }).
+                                SetEase(Ease.Linear);
+        }
+
+        public void UpdatePlayerCountDown(bool isPause)
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetLayer1Info(isPause);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetLayer1Info(isPause);
+            }
+        }
+    }
+}

@@ -1,0 +1,219 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+
+namespace Valravik
+{
+	public class UIGame42ProfilePage : MonoBehaviour
+	{
+		public static UIGame42ProfilePage _ptr;
+
+		[Header("Horizontal")]
+		[SerializeField] private Image m_HeadImgH;
+		[SerializeField] private Text m_PlayerNameTxtH;
+		[SerializeField] private Text m_CurChipsTxtH;
+		[SerializeField] private Text m_TotalChipsTxtH;
+		[SerializeField] private Button m_CloseBtnH;
+		[SerializeField] private Button m_CloseMaskBtnH;
+		[SerializeField] private RectTransform m_RootH;
+		[SerializeField] private RectTransform m_CurChipsRootH;
+		[SerializeField] private RectTransform m_TotalChipsRootH;
+
+		[Header("Vertical")]
+		[SerializeField] private Image m_HeadImgV;
+		[SerializeField] private Text m_PlayerNameTxtV;
+		[SerializeField] private Text m_CurChipsTxtV;
+		[SerializeField] private Text m_TotalChipsTxtV;
+		[SerializeField] private Button m_CloseBtnV;
+		[SerializeField] private Button m_CloseMaskBtnV;
+		[SerializeField] private RectTransform m_RootV;
+		[SerializeField] private RectTransform m_CurChipsRootV;
+		[SerializeField] private RectTransform m_TotalChipsRootV;
+		/// <summary>
+		/// Reuses the open panel if there is one; otherwise it loads the panel under the table UI
+		/// root and shows it once the component is found.
+		/// </summary>
+		public static void ShowGame42Profile(int iconId, string playerNickName, long playerCurChips, long playerTotalChips, bool isShowTotalChips)
+		{
+			if (_ptr != null)
+			{
+				_ptr.ShowPanel(iconId, playerNickName, playerCurChips, playerTotalChips, isShowTotalChips);
+				return;
+			}
+			GameObject obj = ManagerCenter.UIRes.LoadRes(ManagerCenter.UIRes.TableUIRoot, Game42ConstConfig.GameNode.Gaple.ToString());
+			if (obj != null)
+			{
+				_ptr = obj.GetComponent<UIGame42ProfilePage>();
+				if (_ptr != null)
+				{
+					_ptr.ShowPanel(iconId, playerNickName, playerCurChips, playerTotalChips, isShowTotalChips);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Listeners are added on enable and removed on disable, so repeated activation never
+		/// stacks duplicate close handlers.
+		/// </summary>
+		private void OnEnable()
+		{
+			if (null != m_CloseBtnH)
+			{
+				m_CloseBtnH.onClick.AddListener(_OnClickCloseBtn);
+			}
+			if (null != m_CloseBtnV)
+			{
+				m_CloseBtnV.onClick.AddListener(_OnClickCloseBtn);
+			}
+			if (null != m_CloseMaskBtnH)
+			{
+				m_CloseMaskBtnH.onClick.AddListener(_OnClickCloseBtn);
+			}
+			if (null != m_CloseMaskBtnV)
+			{
+				m_CloseMaskBtnV.onClick.AddListener(_OnClickCloseBtn);
+			}
+		}
+
+		private void OnDisable()
+		{
+			if (null != m_CloseBtnH)
+			{
+				m_CloseBtnH.onClick.RemoveListener(_OnClickCloseBtn);
+			}
+			if (null != m_CloseBtnV)
+			{
+				m_CloseBtnV.onClick.RemoveListener(_OnClickCloseBtn);
+			}
+			if (null != m_CloseMaskBtnH)
+			{
+				m_CloseMaskBtnH.onClick.RemoveListener(_OnClickCloseBtn);
+			}
+			if (null != m_CloseMaskBtnV)
+			{
+				m_CloseMaskBtnV.onClick.RemoveListener(_OnClickCloseBtn);
+			}
+		}
+
+		private void _OnClickCloseBtn()
+		{
+			SoundManager.GetInstance().PlaySound(SoundConfig.ButtonClick);
+			_ClosePanelInternal();
+		}
+
+		private void _ClosePanelInternal()
+		{
+			SoundManager.GetInstance().PlaySound(Game42LocManager.GetInstance().GetCommArrayItemText(CommTextArray.UICLOSE));
+
+			Tweener HTween = m_RootH.DOAnchorPosX(555, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
+			HTween.OnComplete(() =>{});
+			Tweener VTween = m_RootV.DOAnchorPosY(-888, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
+			VTween.OnComplete(() =>{});
+
+			var tempColor = m_CloseMaskBtnH.image.color;
+			tempColor.a = 0;
+            // The dim fade starts at 0.3s and runs 0.2s, so it ends at 0.5s together with the 0.1s
+            // delay plus 0.4s slide; the panel is unloaded only after both are done.
+            Tweener DimTween = m_CloseMaskBtnH.image.DOColor(tempColor, 0.2f).SetDelay(0.3f);
+            DimTween.OnComplete(() =>
+            {
+                // Clearing the static reference before unloading makes the next show call load a
+                // fresh panel instead of reusing the destroyed one.
+                _ptr = null;
+                ManagerCenter.UIRes.UnLoadPanel(ManagerCenter.UIRes.TableUIRoot);
+            });
+            // Only the landscape mask's tween unloads the panel, so the portrait mask needs no
+            // completion handler.
+            m_CloseMaskBtnV.image.DOColor(tempColor, 0.2f).SetDelay(0.3f);
+        }
+
+		public static void CloseGame42Profile()
+		{
+			if (_ptr != null)
+			{
+				_ptr._ClosePanelInternal();
+				// The reference is cleared at once here, so a show call made during the closing
+				// animation loads a new panel rather than reusing the one being closed.
+				_ptr = null;
+			}
+		}
+
+		private void ShowPanel(int iconId, string playerNickName, long playerCurChips, long playerTotalChips, bool isShowTotalChips)
+		{
+			Sprite tempSprite = ComFunction.GetHeadSpriteByIconId(iconId);
+
+			if (null != m_HeadImgH)
+			{
+                m_HeadImgH.sprite = tempSprite;
+            }
+            if (null != m_HeadImgV)
+			{
+                m_HeadImgV.sprite = tempSprite;
+            }
+
+            string pn = playerNickName;
+            if (null != m_PlayerNameTxtH)
+			{
+				ComFunction.SetText(m_PlayerNameTxtH, pn, 32);
+			}
+			if (null != m_PlayerNameTxtV)
+			{
+				ComFunction.SetText(m_PlayerNameTxtV, pn, 32);
+			}
+
+            if (null != m_CurChipsTxtH)
+			{
+				ComFunction.SetText(m_CurChipsTxtH, playerCurChips, true, 18);
+			}
+			if (null != m_CurChipsTxtV)
+			{
+				ComFunction.SetText(m_CurChipsTxtV, playerCurChips, true, 18);
+			}
+
+            if (null != m_TotalChipsTxtH)
+			{
+				ComFunction.SetText(m_TotalChipsTxtH, playerTotalChips, true, 18);
+			}
+			if (null != m_TotalChipsTxtV)
+			{
+				ComFunction.SetText(m_TotalChipsTxtV, playerTotalChips, true, 18);
+			}
+			if (null != m_TotalChipsRootH)
+			{
+				m_TotalChipsRootH.gameObject.SetActive(isShowTotalChips);
+			}
+			if (null != m_TotalChipsRootV)
+			{
+				m_TotalChipsRootV.gameObject.SetActive(isShowTotalChips);
+			}
+			if (null != m_CurChipsRootV)
+			{
+				// With total chips hidden, the current-chips block moves to x 0 to stay centred;
+				// otherwise it sits at x -120 beside the total block.
+				m_CurChipsRootV.anchoredPosition = isShowTotalChips ? new Vector2(-120, -315) : new Vector2(0, -315);
+			}
+
+            // Both masks start fully transparent and fade to opaque over 0.2s, keeping the mask's
+            // own RGB.
+            var tempColor = m_CloseMaskBtnH.image.color;
+			tempColor.a = 0;
+			Color tempColor2 = m_CloseMaskBtnH.image.color;
+			tempColor2.a = 1;
+			m_CloseMaskBtnH.image.color = tempColor;
+			m_CloseMaskBtnV.image.color = tempColor;
+			m_CloseMaskBtnH.image.DOColor(tempColor2, 0.2f);
+			m_CloseMaskBtnV.image.DOColor(tempColor2, 0.2f);
+
+			// Each layout snaps to its off-screen start (x 555 or y -888, the same spots used when
+			// closing) before sliding in, so a reopen always animates from the edge.
+			m_RootH.anchoredPosition = new Vector2(555, 0);
+			Tweener HTween = m_RootH.DOAnchorPosX(25, 0.4f).SetDelay(0.2f).SetEase(Ease.OutQuad);
+			HTween.OnComplete(() =>{});
+			m_RootV.anchoredPosition = new Vector2(0, -888);
+			Tweener VTween = m_RootV.DOAnchorPosY(0, 0.4f).SetDelay(0.2f).SetEase(Ease.OutQuad);
+			VTween.OnComplete(() =>{});
+
+        }
+
+	}
+}
