@@ -209,7 +209,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         {
             if (e.Message.Notification.Body != null && e.Message.Notification.Body != string.Empty)
             {
-                GameObject tp= UIManager.Get(UIManager.NotificationTopTipsPage, false);
+                GameObject tp= UIPageManager.OpenPage(UIPageManager.NotificationTopTipsPagePath);
                 if (tp != null)
                 {
                     NotificationTopTipsPage page = tp.GetComponent<NotificationTopTipsPage>();
@@ -229,7 +229,7 @@ public partial class Boot : LMMonoSingleton<Boot>
     {
         if (appTopState.GetCurStateName() == "CStateLogin")
         {
-            UIManager.Hide(UIManager.DomainNamePage);
+            UIPageManager.PopPage(UIPageManager.DomainNamePagePath);
         }
 
         if (result)
@@ -238,7 +238,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 
             if (appTopState.GetCurStateName() == "CStateLogin" && !LoginManager.isGetAdUrl) // 如果已经在登录界面
             {
-                LMMonoSingleton<LoginManager>.GetInstance().GetLoginAdvertisingUrl();
+                LMMonoSingleton<LoginManager>.GetInstance().QueryUrlAd();
             }
         }
     }
@@ -265,10 +265,10 @@ public partial class Boot : LMMonoSingleton<Boot>
 
         if (!ChatNetMgrController.isServerLocked)
         {
-            if (UIManager.GetCurrentPanel() != UIManager.DomainNamePage)
+            if (!UIPageManager.DomainNamePagePath.EndsWith("/" + UIPageManager.GetCurrentPageName()))
             {
                 // 显示域名输入框
-                UIManager.Get(UIManager.DomainNamePage, false);
+                UIPageManager.OpenPage(UIPageManager.DomainNamePagePath);
             }
 
             ChatNetMgrController.ReconnectToUsefulnessServer(true);

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using DragonU3DSDK;
-using DragonU3DSDK.Storage;
-using DragonU3DSDK.Network.API.ILProtocol;
-using DragonU3DSDK.Network.API.Define;
 
 public partial class GameManager : LMMonoSingleton<GameManager>
 {
@@ -203,7 +199,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             int nMsgCode = 0;
             if (int.TryParse(value, out nMsgCode))
             {
-                node_message = LocManager.GetInstance().GetLocalizationString((global::KEY)nMsgCode);
+                node_message = LocManager.GetInstance().GetText((global::KEY)nMsgCode);
             }
             else
             {
@@ -221,25 +217,24 @@ public partial class GameManager : LMMonoSingleton<GameManager>
         switch (enType_)
         {
             case EnDialogType.enType_Box:
-                // If the same dialog type is already active it is switched first, then opened
-                // again below. For a box this gives two SwitchDialog calls in a row, in
-                // ShowMessage and then in ShowMessageBox.
-                if (UiManager.Instance.GetActiveDialog().CompareTo(UiManager.DIALOG_TYPE.MSG_BOX) == 0)
+                // If the same dialog type is already open it is closed first, then opened again
+                // below with the new text.
+                if (UIPageManager.IsPageOpen(UIPageManager.MessageBoxPagePath))
                 {
-                    UiManager.Instance.SwitchDialog(UiManager.DIALOG_TYPE.MSG_BOX);
+                    UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
                 }
                 break;
             case EnDialogType.enType_Tip:
-                if (UiManager.Instance.GetActiveDialog().CompareTo(UiManager.DIALOG_TYPE.MSG_TIP) == 0)
+                if (UIPageManager.IsPageOpen(UIPageManager.TipsPagePath))
                 {
-                    UiManager.Instance.SwitchDialog(UiManager.DIALOG_TYPE.MSG_TIP);
+                    UIPageManager.PopPage(UIPageManager.TipsPagePath);
                 }
                 break;
             default:
                 break;
         }
 
-        string strTitle = LocManager.GetInstance().GetLocalizationString(global::KEY.KEY_NOTICE_TITLE);
+        string strTitle = LocManager.GetInstance().GetText(global::KEY.KEY_NOTICE_TITLE);
         string node_message = string.Empty;
 
         // The same "0", numeric and plain-text rules as GetLocalizedMessage. A null value reaches
@@ -249,7 +244,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             int nMsgCode = 0;
             if (int.TryParse(value, out nMsgCode))
             {
-                node_message = LocManager.GetInstance().GetLocalizationString((global::KEY)nMsgCode);
+                node_message = LocManager.GetInstance().GetText((global::KEY)nMsgCode);
             }
             else
             {
@@ -282,14 +277,14 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     /// <param name="message"></param>
     private static void ShowTipMessage(string message)
     {
-        GameObject go_tipPage = UiManager.Instance.GetPage(UiManager.DIALOG_TYPE.MSG_TIP, false);
+        GameObject go_tipPage = UIPageManager.OpenPage(UIPageManager.TipsPagePath);
         if (go_tipPage != null)
         {
             var tPage = go_tipPage.GetComponent<UITipsPage>();
             // The tip is shown for 1 second. If the page or its component is missing, nothing is
             // shown and no error is raised.
             if (tPage != null)
-                tPage.ShowTipTips(message, 1f);
+                tPage.ShowTipPage(message, 1f);
         }
     }
 
@@ -300,8 +295,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     /// <param name="message"></param>
     private static void ShowMessageBox(string title, string message)
     {
-        UiManager.Instance.SwitchDialog(UiManager.DIALOG_TYPE.MSG_BOX);
-        GameObject go_msgPage = UiManager.Instance.GetPage(UiManager.DIALOG_TYPE.MSG_BOX, false);
+        GameObject go_msgPage = UIPageManager.OpenPage(UIPageManager.MessageBoxPagePath);
         if (go_msgPage != null)
         {
             UIMessageBoxPage messageBox = go_msgPage.GetComponent<UIMessageBoxPage>();
@@ -309,7 +303,7 @@ public partial class GameManager : LMMonoSingleton<GameManager>
             {
                 // The single button's callback switches MSG_BOX again through onMessageBoxConfirm.
                 // The callback argument is ignored.
-                messageBox.UpdateContentMulti(UIMessageBoxPage.EN_TYPE.ONLY_ONE_BUTTON, title, message, o => {
+                messageBox.ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK, title, message, o => {
                     onMessageBoxConfirm();
                 });
             }
@@ -317,6 +311,6 @@ public partial class GameManager : LMMonoSingleton<GameManager>
     }
     private static void onMessageBoxConfirm()
     {
-        UiManager.Instance.SwitchDialog(UiManager.DIALOG_TYPE.MSG_BOX);
+        UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
     }
 }

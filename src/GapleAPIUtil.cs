@@ -1,4 +1,3 @@
-using Jewels;
 using UnityEngine;
 using UnityEngine.UI;
 using GAPLEProto;
@@ -14,19 +13,19 @@ internal static class GapleAPIUtil
         switch (roomType)
         {
             case RoomType.enRoomType_Smallest:
-                result = LMMonoSingleton<LocManager>.GetInstance().GetWordByID(KeyWords.KEY_ROOMLIST_TAP_SAMLLEST);
+                result = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
             case RoomType.enRoomType_Small:
-                result = LMMonoSingleton<LocManager>.GetInstance().GetWordByID(KeyWords.KEY_ROOMLIST_TAP_SAMLL);
+                result = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLL);
                 break;
             case RoomType.enRoomType_Medium:
-                result = LMMonoSingleton<LocManager>.GetInstance().GetWordByID(KeyWords.KEY_ROOMLIST_TAP_MEDIUM);
+                result = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
             case RoomType.enRoomType_Large:
-                result = LMMonoSingleton<LocManager>.GetInstance().GetWordByID(KeyWords.KEY_ROOMLIST_TAP_LARGE);
+                result = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_LARGE);
                 break;
             case RoomType.enRoomType_VIP:
-                result = LMMonoSingleton<LocManager>.GetInstance().GetWordByID(KeyWords.KEY_ROOMLIST_TAP_VIP);
+                result = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
         return result;
@@ -55,7 +54,7 @@ internal static class GapleAPIUtil
     {
         if (isMoney)
         {
-            text.text = MoneyUtil.MoneyToString(value);
+            text.text = WriteAllCoinData.coinFomat(value);
         }
         else
         {
@@ -78,7 +77,7 @@ internal static class GapleAPIUtil
         {
             if (convert)
             {
-                target.text = MoneyUtil.MoneyToString(x);
+                target.text = WriteAllCoinData.coinFomat(x);
             }
             else
             {
@@ -93,7 +92,7 @@ internal static class GapleAPIUtil
         // player; only the live build on other platforms gets the other page.
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            var data = UIResUtil.OpenPage(UIResUtil.GetBankVerticalPage(), false);
+            var data = UIPageManager.OpenPage(UIPageManager.BankPagePathForVertical);
             if (data != null)
             {
                 var comp = data.GetComponent<UIBankPageForVertical>();
@@ -105,10 +104,10 @@ internal static class GapleAPIUtil
         }
         else
         {
-            var data = UIResUtil.OpenPage(UIResUtil.GetBankPage(), false);
+            var data = UIPageManager.OpenPage(UIPageManager.BankPageForVerticalPathForNewApi);
             if (data != null)
             {
-                var comp = data.GetComponent<UIBankGartaroPage>();
+                var comp = data.GetComponent<UIBankPageForVertical>();
                 if (comp != null)
                 {
                     comp.OpenBankPage(openFlag, true, "");

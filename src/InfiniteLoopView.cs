@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using DG.Tweening;
 
 internal class InfiniteLoopView : MonoBehaviour
 {
@@ -139,7 +137,7 @@ internal class InfiniteLoopView : MonoBehaviour
 		int iFilter = 0;
 
 		// Walking backwards gives the last entry offset _fFactor * _iCurIndex and lower indices
-		// smaller offsets; with 5 entries, index 4 gets 0.4 and index 0 gets 0.
+		// smaller offsets; with 5 entries, index 4 gets 0.4 and index 0 gets -0.4.
 		for ( int i = iItemCount - 1; i >= 0; --i )
 		{
 			m_ItemLst[ i ].SetIndex( i );
@@ -439,19 +437,13 @@ internal class InfiniteLoopView : MonoBehaviour
     {
         if (m_bIsTweenNow) return;
 
-        LMMonoSingleton<SoundManager>.GetInstance().ButtonSound(_eSliceButtonType.Normal);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClick");
 
         if (!canJump(strGameName)) return;
 
-        // UILobby takes priority; the vertical lobby is tried only when no UILobby instance
-        // exists.
         if(UILobby.GetInstance() != null)
         {
             UILobby.GetInstance().JumpByText(strGameName);
-        }
-        else if (UILobbyForVerticalReal.GetInstance() != null)
-        {
-            UILobbyForVerticalReal.GetInstance().JumpByText(strGameName);
         }
     }
 
@@ -462,11 +454,11 @@ internal class InfiniteLoopView : MonoBehaviour
 		{
 			item.SetUIInteractable(false);
 		});
-		if (LMMonoSingleton<LoginManager>.GetInstance().GetOpenedList() != null)
+		if (LMMonoSingleton<LoginManager>.GetInstance().GameIds != null)
 		{
-			for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().GetOpenedList().Length; i++)
+			for (int i = 0; i < LMMonoSingleton<LoginManager>.GetInstance().GameIds.Length; i++)
 			{
-				string strItemName = LMMonoSingleton<LoginManager>.GetInstance().GetOpenedList()[i].ToString();
+				string strItemName = LMMonoSingleton<LoginManager>.GetInstance().GameIds[i].ToString();
 	
 				InfiniteLoopViewItem lopITem = m_ItemLst.Find(delegate(InfiniteLoopViewItem item)
 				{
@@ -565,7 +557,7 @@ internal class InfiniteLoopView : MonoBehaviour
 			{
 				string strMsg = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_STILL_AT_GAME);
 				strMsg = strMsg.Replace("{GAMENAME}", GameNameHelper.GetGameName(LMMonoSingleton<LobbyManager>.GetInstance().GetInGameName()));
-				GameManager.AddMsgByText(strMsg, GameManager.MsgType.enType_Box, string.Empty);
+				GameManager.ShowMessage(strMsg, GameManager.EnDialogType.enType_Box, string.Empty);
 				bcheck = false;
 			}
 		}

@@ -18,3 +18,14 @@ internal abstract class LocManagerBase
     {
     }
 }
+
+namespace WFL7_Gameplay_Poker_Game_Logic_
+{
+    internal enum LocVariant
+    {
+    }
+
+    internal enum GameName
+    {
+    }
+}

@@ -1,13 +1,11 @@
 using ClientProto;
 using UnityEngine;
 using DG.Tweening;
-using OrangeApi;
-using ProtosEnum;
 using PelriRel.PBCommonProtoESLive;
 using System;
 
 /// <summary> 登陆 </summary>
-public sealed class LoginManager : LMMonoSingleton<LoginManager>
+public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 {
     /// <summary>
     /// 渠道包类型
@@ -580,7 +578,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     private void OnApplicationFocus(bool focus)
     {
         Debug.LogError("applicationFocus:" + focus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
-        if (focus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && g_FSMManager.GetCurrentStateName() != "CStateLogin")
+        if (focus && focusTime > 0f && Time.realtimeSinceStartup - focusTime > 200f && appTopState.GetCurStateName() != "CStateLogin")
         {
             g_netMessage.ShowWaiting("CStateLogin");
         }
@@ -604,7 +602,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
 		loginReq.body.isLoginTwice = isLoginTwice;
 
-        loginReq.body.deviceToken = Boot.GetInstance().DeviceToken();
+        loginReq.body.deviceToken = Boot.GetInstance().deviceToken;
         loginReq.body.appId = Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier;
 		loginReq.body.website = isDownLoadFromWebSite;
         loginReq.body.media = "android";
@@ -699,10 +697,10 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 			SC_CMD_REGISTER registerRes = _msg.Parse<SC_CMD_REGISTER>();
 			if (registerRes.body.result)
 			{
-				g_GlobalPrefabControl.ShowTipsPrefab(
-					LMMonoSingleton<LocManager>.GetInstance().GetString(Loc.KEY_REGISTER_SUCCESS), 1);
+				GameManager.ShowMessage(
+					LMMonoSingleton<LocManager>.GetInstance().GetText(Loc.KEY_REGISTER_SUCCESS), GameManager.EnDialogType.enType_Tip);
 
-				g_GlobalPrefabControl.ClosePrefab(g_NameControl.ManagePrefab.RegisterPage);
+				UIPageManager.PopPage(UIPageManager.RegisterPagePath);
 
 				PlayerPrefs.SetString(Macro.USER_NAME, user);
 				PlayerPrefs.SetString(Macro.USER_PSD, psd);
@@ -712,7 +710,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 			}
 			else
 			{
-				GameManager.ShowGameErrorMsg(registerRes.body.errmsg);
+				GameManager.ShowMessage(registerRes.body.errmsg, GameManager.EnDialogType.enType_Box);
 			}
 		}
 	}
@@ -720,7 +718,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     //版本过旧，确认后打开下载地址
     private void OnUpdateConfirm(UIMessageBoxPage.CallbackTag buttonCallbackType)
     {
-        g_GlobalPrefabControl.CloseMessageBoxPrefab();
+        UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
 
         Application.OpenURL(download_Url);
     }
@@ -751,7 +749,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
             {
                 g_netMessage.HideWaiting();
 
-                GameObject messgboxObject = g_GlobalPrefabControl.ShowMessageBoxPrefab(g_NameControl.ManagePrefab.MessageBoxPage);
+                GameObject messgboxObject = UIPageManager.OpenPage(UIPageManager.MessageBoxPagePath);
                 if (messgboxObject != null)
                 {
                     UIMessageBoxPage pageControl = messgboxObject.GetComponent<UIMessageBoxPage>();
@@ -761,12 +759,12 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                         {
                             Debug.LogError("loginRes.body.updateUrl:" + loginRes.body.updateUrl);
                             download_Url = loginRes.body.updateUrl;
-                            pageControl.ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetString(Loc.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetString(Loc.KEY_VERSION_IS_OLD), OnUpdateConfirm);
+                            pageControl.ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(Loc.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(Loc.KEY_VERSION_IS_OLD), OnUpdateConfirm);
                         }
                         else
                         {
-                            g_GlobalPrefabControl.CloseMessageBoxPrefab();
-                            GameManager.ShowGameErrorMsg(loginRes.body.errmsg);
+                            UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
+                            GameManager.ShowMessage(loginRes.body.errmsg, GameManager.EnDialogType.enType_Box);
                         }
                     }
                 }
@@ -795,7 +793,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 {
                     if (LMMonoSingleton<LobbyManager>.GetInstance().GetCurrentGameID() != null)
                     {
-                        g_FSMManager.LoadState("CStateGame", false);
+                        appTopState.LoadState("CStateGame", false);
                     }
                     else
                     {
@@ -808,7 +806,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                     {
                         if (LMMonoSingleton<LobbyManager>.GetInstance().GetCurrentGameID() != null)
                         {
-                            g_FSMManager.LoadState("CStateGame", false);
+                            appTopState.LoadState("CStateGame", false);
                         }
                         else
                         {
@@ -842,7 +840,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 	{
 		LMMonoSingleton<GameManager>.GetInstance().OpenGameMenu(true);
 		LMMonoSingleton<GameManager>.GetInstance().SetCurFuncType (PelriRel.PBCommonProtoESLive.HelperFunc_Type.enFunc_Default);
-		g_FSMManager.LoadState("CStateHome", false);
+		appTopState.LoadState("CStateHome", false);
 
 		LoginManager.GetInstance().queryCurrentFixRoom("4");
 	}
@@ -852,7 +850,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     /// </summary>
     private void CheckLoadAnnouncement(string content)
     {
-        GameObject announcementObject = g_GlobalPrefabControl.ShowPrefab(g_NameControl.ManagePrefab.AnnouncementPage);
+        GameObject announcementObject = UIPageManager.OpenPage(UIPageManager.AnnouncementPagePath);
         if (announcementObject != null)
         {
             UIAnnouncementPage page = announcementObject.GetComponent<UIAnnouncementPage>();
@@ -913,7 +911,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
             isGetAdUrl = true;
             if (urlAdRes.isShow && urlAdRes.url != null && urlAdRes.url != string.Empty)
             {
-                GameObject urlAdsObject = g_GlobalPrefabControl.ShowPrefab(g_NameControl.ManagePrefab.UrlAdsPage);
+                GameObject urlAdsObject = UIPageManager.OpenPage(UIPageManager.urlAdsPagePath);
                 if (urlAdsObject != null)
                 {
                     urlAdsObject.GetComponent<UIUrlAds>().ShowUrl(urlAdRes.url);

@@ -1,6 +1,6 @@
 /// <summary>
-/// Static relay over one shared SocketConnection. Nothing here opens the connection; every call is
-/// a no-op while the socket field is null.
+/// Static relay over one shared SocketConnection, opened by Connect; every call is a no-op while the
+/// socket field is null.
 /// </summary>
 public static class SocketBridge
 {
@@ -316,6 +316,36 @@ public static class SocketBridge
         else
         {
             SocketBridge.socket.SendString(message);
+        }
+    }
+
+    /// <summary>
+    /// Run as a coroutine: opens the connection, then raises OnConnected, or OnError with the
+    /// socket dropped. A later Connect or Disconnect abandons this one.
+    /// </summary>
+    public static System.Collections.IEnumerator Connect(string url)
+    {
+        SocketBridge.Disconnect();
+        SocketConnection connecting = new SocketConnection(url);
+        SocketBridge.socket = connecting;
+        yield return connecting.Connect();
+        if (SocketBridge.socket != connecting)
+        {
+            yield break;
+        }
+        if (connecting.error != null && connecting.error.Length > 0)
+        {
+            string value = connecting.error;
+            connecting.Close();
+            SocketBridge.socket = null;
+            if (SocketBridge.OnError != null)
+            {
+                SocketBridge.OnError(value);
+            }
+        }
+        else if (SocketBridge.OnConnected != null)
+        {
+            SocketBridge.OnConnected(url);
         }
     }
 

@@ -120,7 +120,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 		if (sound_identifier == 0 || UnityEngine.Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			clip = (fromAssetBundle ? null : LMMonoSingleton<LoginManager>.GetInstance().GetTitlePartyMusic());
+			clip = (fromAssetBundle ? null : LMMonoSingleton<LoginManager>.GetInstance().AudioClip);
 		}
 		// A stored 0 or a missing key means unmuted; any other value mutes. The track still plays
 		// while muted, so unmuting later resumes it mid-track.
@@ -241,14 +241,9 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	/// </summary>
 	public void UnloadAudio()
 	{
-		StopUiAudio();
-		StopBgm();
-		StopWaveLoopAudio();
-		StopKeyInAllyMenParty();
-		StopQuestSelect();
-		StopMetalCanvasBattle();
-		StopTitle();
-		StopEffect();
+		StopAllVoice();
+		StopBgMusic();
+		StopVoiceLoop();
 	}
 
 	internal void ReleaseSounds(SoundConfig.Group group, System.Type targetType)
@@ -285,7 +280,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 		if (sound_identifier == 0 || UnityEngine.Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			clip = (fromAssetBundle ? null : LMMonoSingleton<LoginManager>.GetInstance().GetTitlePartyMusic());
+			clip = (fromAssetBundle ? null : LMMonoSingleton<LoginManager>.GetInstance().AudioClip);
 		}
 		int soundState = PlayerPrefs.GetInt(SoundConfig.BgmKey, 0);
 		if (clip != null)
@@ -673,14 +668,9 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void StopAll()
 	{
-		StopUiAudio();
-		StopBgm();
-		StopWaveLoopAudio();
-		StopKeyInAllyMenParty();
-		StopQuestSelect();
-		StopMetalCanvasBattle();
-		StopTitle();
-		StopEffect();
+		StopAllVoice();
+		StopBgMusic();
+		StopVoiceLoop();
 	}
 
 	public void PlayEffect<T>(T SoundeType)

@@ -15,11 +15,11 @@ public class UGUIGame10LocText : MonoBehaviour {
         // Zero or negative locID means "unset", so the lookup falls back to locType.
         if (locID > 0)
         {
-            name = LMMonoSingleton<LocManager>.GetInstance().bun((d)locID);
+            name = LMMonoSingleton<LocManager>.GetInstance().GetText((d)locID);
         }
         else
         {
-            name = LMMonoSingleton<LocManager>.GetInstance().bun(locType);
+            name = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
         }
         // A null or empty lookup result clears the label rather than leaving stale text.
         if (name != null && name.Length > 0)
@@ -47,11 +47,11 @@ public class UGUIGame10LocText : MonoBehaviour {
         string name = string.Empty;
         if (locID > 0)
         {
-            name = LMMonoSingleton<LocManager>.GetInstance().bun((d)locID);
+            name = LMMonoSingleton<LocManager>.GetInstance().GetText((d)locID);
         }
         else
         {
-            name = LMMonoSingleton<LocManager>.GetInstance().bun((d)this.locType);
+            name = LMMonoSingleton<LocManager>.GetInstance().GetText((d)this.locType);
         }
         if (name != null && name.Length > 0)
         {

@@ -42,7 +42,7 @@ public class UINetPing : MonoBehaviour
 
     void OnEnable()
     {
-		JosnConfigData configData = GameManager.GetInstance ().GetOnlineCfgInfo ();
+		JosnConfigData configData = GameManager.GetInstance ().GetJosnConfig ();
 		if (configData != null) 
 		{
 			List<IPData> ipList = configData.ip_data;

@@ -17,7 +17,8 @@ public class UINetworkPage : MonoBehaviour
 		if (Time.time-mTimeoutControl>3)
 		{
 			Debug.LogError ("abc");
-			UIManager.GetInstance().ClosePreUIAndOpenNewUI(EGameWindow.Login);
+			UIPageManager.PopPage(gameObject.name);
+			UIPageManager.OpenPage(UIPageManager.LoginPagePath);
 
 			return;
 		}

@@ -758,7 +758,7 @@ public partial class UIPageManager
         cs_CMD_GAME_MESSAGE.body = new CS_CMD_GAME_MESSAGE_body();
         cs_CMD_GAME_MESSAGE.body.privatedata = privateData;
         string strData = JsonUtility.ToJson(cs_CMD_GAME_MESSAGE);
-        NetManager.SendRequest(strData, false);
+        g_netMessage.SendMessage(strData);
     }
 
     public UIPageManager()
@@ -903,7 +903,7 @@ public partial class UIPageManager
         cs_CMD_GAME_MESSAGE.body = new CS_CMD_GAME_MESSAGE_body();
         cs_CMD_GAME_MESSAGE.body.privatedata = privateData;
         string strData = JsonUtility.ToJson(cs_CMD_GAME_MESSAGE);
-        NetManager.SendRequest(strData, false);
+        g_netMessage.SendMessage(strData);
     }
 
     /// <summary>
@@ -1313,6 +1313,45 @@ public partial class UIPageManager
             }
             return "Prefabs/UI/BankPage_gartaro";
         }
+    }
+
+    public static string LoginPagePath = "Prefabs/UI/LoginPage";
+
+    public static string LobbyPagePath = "Prefabs/UI/LobbyPage";
+
+    public static string DomainNamePagePath = "Prefabs/UI/DomainNamePage";
+
+    /// <summary>
+    /// Shows the page at a Resources path. A page already in the stack is shown again and told
+    /// so through "OnReappearance" instead of being loaded a second time.
+    /// </summary>
+    public static GameObject OpenPage(string path)
+    {
+        string pageName = path.Substring(path.LastIndexOf('/') + 1);
+        for (int i = 0; i < UIPageManager.pageStack.Count; i++)
+        {
+            if (UIPageManager.pageStack[i] != null && UIPageManager.pageStack[i].name.Equals(pageName))
+            {
+                GameObject page = UIPageManager.pageStack[i];
+                page.SetActive(true);
+                page.SendMessage("OnReappearance", SendMessageOptions.DontRequireReceiver);
+                return page;
+            }
+        }
+        return UIPageManager.ShowPage(Resources.Load<GameObject>(path));
+    }
+
+    public static bool IsPageOpen(string path)
+    {
+        return UIPageManager.IsPageInPageStackByName(path.Substring(path.LastIndexOf('/') + 1));
+    }
+
+    /// <summary>
+    /// A game's page lives under that game's folder.
+    /// </summary>
+    public static GameObject LoadPage(string pageName, string gameName)
+    {
+        return UIPageManager.OpenPage("Prefabs/" + gameName + "/" + pageName);
     }
 
     /// <summary>

@@ -38,7 +38,7 @@ public class UIPlayerInfo : MonoBehaviour {
     private void OnEventForGetCurRoleMessage(int eventId, object param)
     {
         int headId = 0;
-        AccountBaseInfo accountInfo = LoginManager.GetInstance().GetSimplePlayerInfo();
+        AccountBaseInfo accountInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountInfo != null)
         {
             string icon = accountInfo.icon;
@@ -53,7 +53,7 @@ public class UIPlayerInfo : MonoBehaviour {
                 headId = int.Parse(icon);
             }
         }
-        Sprite headSprite = GameHelper.GetUIHeadSprite(headId);
+        Sprite headSprite = UIPageManager.getHeadSprite(headId);
         // Null-checked because the event can arrive after OnDestroy has cleared the field.
         if (headSprite != null && mHeadImage != null)
         {
@@ -78,7 +78,7 @@ public class UIPlayerInfo : MonoBehaviour {
     // Use this for initialization
     void Start()
     {
-        AccountBaseInfo accountInfo = LoginManager.GetInstance().GetSimplePlayerInfo();
+        AccountBaseInfo accountInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountInfo != null)
         {
             string playerName = accountInfo.name;
@@ -91,7 +91,7 @@ public class UIPlayerInfo : MonoBehaviour {
             {
                 coin = coin / 100;
             }
-            mChipsText.text = GameHelper.CalculageMoneyUnit(coin);
+            mChipsText.text = WriteAllCoinData.coinFomat(coin);
             int headId = 0;
             string icon = accountInfo.icon;
             if (icon == null || (icon != null && icon.Length == 0))
@@ -102,7 +102,7 @@ public class UIPlayerInfo : MonoBehaviour {
             {
                 headId = int.Parse(icon);
             }
-            Sprite headSprite = GameHelper.GetUIHeadSprite(headId);
+            Sprite headSprite = UIPageManager.getHeadSprite(headId);
             if (headSprite != null)
             {
                 mHeadImage.sprite = headSprite;
@@ -112,7 +112,7 @@ public class UIPlayerInfo : MonoBehaviour {
 
     private void OnEventForPlayerCoinChanged(int eventId, object param)
     {
-        AccountBaseInfo accountInfo = LoginManager.GetInstance().GetSimplePlayerInfo();
+        AccountBaseInfo accountInfo = LoginManager.GetInstance().GetAccountBaseInfo();
         if (accountInfo != null)
         {
             long coin = accountInfo.coin;
@@ -120,14 +120,14 @@ public class UIPlayerInfo : MonoBehaviour {
             {
                 coin = coin / 100;
             }
-            mChipsText.text = GameHelper.CalculageMoneyUnit(coin);
+            mChipsText.text = WriteAllCoinData.coinFomat(coin);
         }
     }
         void OnClickEventForPerson()
     {
         Debug.Log("弹出用户详情");
-        SoundManager.GetInstance().PlaySEById(SoundDataConst.kUI_ClickButton);
-        GameObject profileObject = UIManager.GetInstance().OpenUI_(EGameWindow.PersonalInfo, false);
+        SoundManager.GetInstance().PlayEffect("ButtonClick");
+        GameObject profileObject = UIPageManager.OpenPage(UIPageManager.ProfilePagePath);
         if (profileObject != null)
         {
             UIProfilePage profilePage = profileObject.GetComponent<UIProfilePage>();

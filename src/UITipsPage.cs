@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using com.dh.engine;
 
 /// <summary>
 /// Timed notice popup. It dismisses the CONNECT_TIP page once mCloseCD seconds have passed since it
@@ -66,7 +65,7 @@ public class UITipsPage : MonoBehaviour
         // The timer starts at Start or OnReappearance, not when ShowTipPage is called.
         if (Time.time - mStartPlayTime > mCloseCD)
         {
-            NAV.DismissPage(NAV.CONNECT_TIP);
+            UIPageManager.PopPage(UIPageManager.TipsPagePath);
         }
     }
 

@@ -50,7 +50,7 @@ public class UIWaitTipsPage : MonoBehaviour
 
         if ((Time.time - mLastTipsTime) > 8)
         {
-            NAV.DismissPage(NAV.TIP_WAIT);
+            UIPageManager.PopPage(UIPageManager.WaitTipsPagePath);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Firebase Cloud Messaging (Firebase.Messaging): the token and message events and topic subscription; no messaging service stands behind it, so it raises nothing by itself.
+// Stand-in for Firebase Cloud Messaging (Firebase.Messaging): the token and message events and topic subscription; no messaging service stands behind it, so it raises nothing by itself: the Player's push command (or a test) delivers a token or a message.
 using System;
 using System.Collections.Generic;
 
@@ -9,11 +9,22 @@ namespace Firebase.Messaging
         private static readonly object Sync = new object();
         private static readonly List<string> Topics = new List<string>();
 
-#pragma warning disable CS0067
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
 
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
-#pragma warning restore CS0067
+
+        // Delivers a registration token as the service would.
+        public static void DeliverToken(string token)
+        {
+            TokenReceived?.Invoke(null, new TokenReceivedEventArgs(token));
+        }
+
+        // Delivers a notification message as the service would.
+        public static void DeliverMessage(string from, string body)
+        {
+            var message = new FirebaseMessage { From = from, Notification = new FirebaseNotification { Body = body } };
+            MessageReceived?.Invoke(null, new MessageReceivedEventArgs(message));
+        }
 
         /// <summary>
         /// Topics passed to Subscribe, in call order.

@@ -77,6 +77,12 @@ namespace Player
                     case "dump":
                         Dump(Unquote(rest.Trim()));
                         break;
+                    case "drop":
+                        m_Server?.Drop();
+                        break;
+                    case "push":
+                        Push(rest);
+                        break;
                     case "quit":
                         QuitRequested = true;
                         break;
@@ -89,6 +95,17 @@ namespace Player
             {
                 m_Out.WriteLine("error: " + e);
             }
+        }
+
+        // "push token TOKEN" or "push message TEXT": the push service's stand-in delivers it.
+        void Push(string rest)
+        {
+            int space = rest.IndexOf(' ');
+            string kind = space < 0 ? rest : rest.Substring(0, space);
+            string value = space < 0 ? string.Empty : rest.Substring(space + 1);
+            if (kind == "token") Firebase.Messaging.FirebaseMessaging.DeliverToken(value);
+            else if (kind == "message") Firebase.Messaging.FirebaseMessaging.DeliverMessage("push", value);
+            else m_Out.WriteLine("usage: push token TOKEN | push message TEXT");
         }
 
         void Wait(string seconds)

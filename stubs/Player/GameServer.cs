@@ -99,6 +99,19 @@ namespace Player
         {
             if (m_Stopped) return;
             m_Stopped = true;
+            Drop();
+            try
+            {
+                m_Listener.Close();
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        // Closes every client's connection, as a server that drops them; new connections are still taken.
+        public void Drop()
+        {
             WebSocket[] clients;
             lock (m_Clients)
             {
@@ -109,19 +122,12 @@ namespace Player
             {
                 try
                 {
-                    ws.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "server stopped", CancellationToken.None).Wait(TimeSpan.FromSeconds(1));
+                    ws.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "connection dropped", CancellationToken.None).Wait(TimeSpan.FromSeconds(1));
                 }
                 catch (Exception)
                 {
                 }
                 ws.Abort();
-            }
-            try
-            {
-                m_Listener.Close();
-            }
-            catch (Exception)
-            {
             }
         }
 
@@ -158,9 +164,10 @@ namespace Player
                 HttpListenerResponse response = context.Response;
                 if (context.Request.HttpMethod == "GET" && context.Request.Url.AbsolutePath == "/server.dat")
                 {
-                    byte[] body = Encoding.UTF8.GetBytes(Address);
+                    // The server list the client reads: the addresses of its servers, here this one.
+                    byte[] body = Encoding.UTF8.GetBytes("{\"ip_data\":[{\"ip\":\"127.0.0.1\",\"port\":" + Port + "}]}");
                     response.StatusCode = 200;
-                    response.ContentType = "text/plain";
+                    response.ContentType = "application/json";
                     response.ContentLength64 = body.Length;
                     response.OutputStream.Write(body, 0, body.Length);
                 }

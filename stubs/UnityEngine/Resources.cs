@@ -229,6 +229,7 @@ namespace UnityEngine
         static void AddComponents(GameObject go, JsonElement list)
         {
             if (list.ValueKind != JsonValueKind.Array) return;
+            var listed = new Dictionary<Type, int>();
             foreach (JsonElement c in list.EnumerateArray())
             {
                 Type t = FindType(c.GetString());
@@ -237,7 +238,9 @@ namespace UnityEngine
                     Debug.LogError("views.json: no component type " + c.GetString());
                     continue;
                 }
-                if (go.GetComponent(t) == null || typeof(Transform).IsAssignableFrom(t)) go.AddComponent(t);
+                // A type listed n times gives n components, counting any a required component already added.
+                listed[t] = listed.TryGetValue(t, out int n) ? n + 1 : 1;
+                if (go.m_Components.Count(x => x.GetType() == t) < listed[t] || typeof(Transform).IsAssignableFrom(t)) go.AddComponent(t);
             }
         }
 

@@ -1,0 +1,51 @@
+/// <summary>
+/// Lobby state: the game and room the player is in.
+/// </summary>
+public class LobbyManager : LMMonoSingleton<LobbyManager>
+{
+    private string currentGameId;
+    private string currentRoomId;
+    private long currentTakeMoney;
+    private object videoYule;
+
+    public void Init()
+    {
+        currentGameId = null;
+        currentRoomId = null;
+        currentTakeMoney = 0;
+        videoYule = null;
+    }
+
+    public void SetVideoYuleClear(object value)
+    {
+        videoYule = value;
+    }
+
+    /// <summary>
+    /// Null while the player is in no game.
+    /// </summary>
+    public string GetCurrentGameID()
+    {
+        return currentGameId;
+    }
+
+    public void SetCurrentGameInfo(string gameId, string roomId, long takeMoney)
+    {
+        currentGameId = gameId;
+        currentRoomId = roomId;
+        currentTakeMoney = takeMoney;
+        int id;
+        if (int.TryParse(gameId, out id))
+        {
+            LoginManager.SetLastGame(id);
+        }
+    }
+
+    /// <summary>
+    /// The id of the game the player is in, or empty.
+    /// </summary>
+    public string GetInGameName()
+    {
+        return currentGameId ?? string.Empty;
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.Text.Json;
+using UnityEngine;
+
+/// <summary>
+/// Display texts for the key enums, read from Resources/Text/en.json as "EnumType.Member": text.
+/// </summary>
+public class LocManager : LMMonoSingleton<LocManager>
+{
+    private Dictionary<string, string> texts;
+
+    public void Init()
+    {
+        TextAsset asset = Resources.Load<TextAsset>("Text/en");
+        texts = asset != null ? JsonSerializer.Deserialize<Dictionary<string, string>>(asset.text) : new Dictionary<string, string>();
+    }
+
+    /// <summary>
+    /// The text stored for "EnumType.Member" (an undefined value's member is its number, e.g.
+    /// "KEY.12"), or the member name itself when none is stored.
+    /// </summary>
+    public string GetText<T>(T key) where T : struct, Enum
+    {
+        if (texts == null)
+        {
+            Init();
+        }
+        string name = key.ToString();
+        string text;
+        return texts.TryGetValue(typeof(T).Name + "." + name, out text) ? text : name;
+    }
+}
+
+/// <summary>
+/// Server message codes (GameManager casts a numeric message to KEY); named keys start at 1000,
+/// above the codes.
+/// </summary>
+public enum KEY
+{
+    KEY_NOTICE_TITLE = 1000,
+}
+
+public enum Loc
+{
+    KEY_REGISTER_SUCCESS,
+    KEY_NOTICE_TITLE,
+    KEY_VERSION_IS_OLD,
+}
+
+/// <summary>
+/// Cast from the locID set on a UGUILocText; 0 means unset.
+/// </summary>
+public enum LocKey
+{
+    KEY_STILL_AT_GAME = 1,
+}
+
+public enum d
+{
+}
+
+public enum KeyWords
+{
+    KEY_ROOMLIST_TAP_SAMLLEST,
+    KEY_ROOMLIST_TAP_SAMLL,
+    KEY_ROOMLIST_TAP_MEDIUM,
+    KEY_ROOMLIST_TAP_LARGE,
+    KEY_ROOMLIST_TAP_VIP,
+}

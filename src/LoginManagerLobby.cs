@@ -1,0 +1,55 @@
+using UnityEngine;
+
+public sealed partial class LoginManager
+{
+    private const string LastGameKey = "LastGame";
+
+    /// <summary>
+    /// Store skins of the new bank API; this build has none.
+    /// </summary>
+    internal bool showSkin3 = false;
+
+    private bool m_IsNewApi = false;
+    private bool m_ShowSkin2 = false;
+    private bool m_IsWebui = false;
+    private int[] m_PurchasedList = null;
+
+    internal bool isNewApi()
+    {
+        return m_IsNewApi;
+    }
+
+    internal bool showSkin2()
+    {
+        return m_ShowSkin2;
+    }
+
+    /// <summary>
+    /// True when the program runs as a web page, which plays the downloaded title music.
+    /// </summary>
+    public bool GetIsWebui()
+    {
+        return m_IsWebui;
+    }
+
+    /// <summary>
+    /// Game ids the player bought; null while nothing is bought.
+    /// </summary>
+    internal int[] GetPurchasedList()
+    {
+        return m_PurchasedList;
+    }
+
+    /// <summary>
+    /// The game the player entered last.
+    /// </summary>
+    internal int GetLastGame()
+    {
+        return PlayerPrefs.GetInt(LastGameKey, 0);
+    }
+
+    internal static void SetLastGame(int gameId)
+    {
+        PlayerPrefs.SetInt(LastGameKey, gameId);
+    }
+}

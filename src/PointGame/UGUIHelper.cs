@@ -1,0 +1,7 @@
+namespace PointGame
+{
+    public static class UGUIHelper
+    {
+        public const string S_ROOMPAGE_POINTGAME = "Prefabs/PointGame/PointGameRoomPage";
+    }
+}

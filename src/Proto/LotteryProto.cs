@@ -1,0 +1,9 @@
+using System;
+
+namespace LotteryProto
+{
+    [Serializable]
+    public class oneRoom
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace PelriRel.PBCommonProtoESLive
+{
+    public enum HelperFunc_Type
+    {
+        enFunc_Default = 0,
+    }
+}
