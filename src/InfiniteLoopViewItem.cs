@@ -1,11 +1,13 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
 /// One entry of the lobby carousel; its GameObject's name is the game id. InfiniteLoopView places
-/// it along its curves, and a click on it asks the loop view to select it.
+/// it along its curves, and a click on it asks the loop view to select it; dragging it turns the
+/// carousel, which settles on the nearest entry when the drag ends.
 /// </summary>
-internal class InfiniteLoopViewItem : MonoBehaviour
+internal class InfiniteLoopViewItem : MonoBehaviour, IDragHandler, IEndDragHandler
 {
 	Button _button;
 	Image _image;
@@ -36,6 +38,22 @@ internal class InfiniteLoopViewItem : MonoBehaviour
 		if ( _loopView != null )
 		{
 			_loopView.SelectItem( this );
+		}
+	}
+
+	public void OnDrag( PointerEventData eventData )
+	{
+		if ( _loopView != null )
+		{
+			_loopView.DragBy( eventData.delta );
+		}
+	}
+
+	public void OnEndDrag( PointerEventData eventData )
+	{
+		if ( _loopView != null )
+		{
+			_loopView.SnapToNearest();
 		}
 	}
 

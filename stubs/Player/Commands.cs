@@ -80,6 +80,10 @@ namespace Player
                     case "drop":
                         m_Server?.Drop();
                         break;
+                    case "background":
+                        if (TryParseFloat(rest.Trim(), out float away)) PlayerLoop.Background(away);
+                        else m_Out.WriteLine("usage: background SECONDS");
+                        break;
                     case "push":
                         Push(rest);
                         break;

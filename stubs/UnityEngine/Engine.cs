@@ -68,9 +68,20 @@ namespace UnityEngine
             while (Time.time < end) Step(deltaTime);
         }
 
+        // The program goes to the background for the given seconds of real time and comes back:
+        // no frames run meanwhile, only the real-time clock moves on.
+        public static void Background(float seconds)
+        {
+            SetFocus(false);
+            Time.realtimeSinceStartup += seconds;
+            Time.unscaledTime += seconds;
+            SetFocus(true);
+        }
+
         // Sends OnApplicationFocus/OnApplicationPause to every live behaviour.
         public static void SetFocus(bool focus)
         {
+            Application.isFocused = focus;
             Engine.Broadcast("OnApplicationFocus", focus);
             Engine.Broadcast("OnApplicationPause", !focus);
         }

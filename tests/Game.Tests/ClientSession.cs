@@ -50,6 +50,7 @@ namespace Game.Tests
             Server.Start();
             Commands = new Commands(m_Log, Server);
             SceneManager.LoadScene("Main");
+            Frames(1);
             if (connect) Until(() => Server.ClientCount == 1);
         }
 

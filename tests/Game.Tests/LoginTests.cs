@@ -129,6 +129,28 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LanguageChoiceGoesWithRequestsAndALongAbsenceWaitsForTheServer()
+        {
+            using (var s = new ClientSession())
+            {
+                s.Until(() => ClientSession.Page<UILoginPage>("LoginPage") != null);
+                s.Do("click DyUIRoot/LoginPage/mLanguageToggles[2]");
+                Assert.Equal("{\"cmd\":102,\"language\":2}", s.Received(102));
+                LogIn(s, "ann", "secret");
+                Assert.Contains("\"language\":2", s.Received(1));
+                s.Reply("{\"cmd\":1,\"body\":{\"result\":true,\"data\":{\"name\":\"Ann\"}}}", () => LoginManager.GetInstance().GetAccountBaseInfo() != null);
+                s.Reply("{\"cmd\":3,\"body\":{}}", () => appTopState.GetCurStateName() == "CStateHome");
+                s.Received(46);
+                s.Reply("{\"cmd\":46,\"body\":{\"isInRoom\":false}}", () => ClientSession.Find("DyUIRoot/waitTipsPage") == null);
+
+                s.Do("background 100");
+                Assert.Null(ClientSession.Find("DyUIRoot/waitTipsPage"));
+                s.Do("background 250");
+                Assert.NotNull(ClientSession.Find("DyUIRoot/waitTipsPage"));
+            }
+        }
+
+        [Fact]
         public void TipAndWaitPagesCloseAfterTheirTimes()
         {
             using (var s = new ClientSession())
