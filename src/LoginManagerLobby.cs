@@ -9,7 +9,10 @@ public sealed partial class LoginManager
     /// </summary>
     internal bool showSkin3 = false;
 
-    private bool m_IsNewApi = false;
+    /// <summary>
+    /// This build sells chips through the store, which the bank page path leads to.
+    /// </summary>
+    private bool m_IsNewApi = true;
     private bool m_ShowSkin2 = false;
     private bool m_IsWebui = false;
     private int[] m_PurchasedList = null;

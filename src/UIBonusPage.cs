@@ -38,7 +38,7 @@ public class UIBonusPage : MonoBehaviour
 
     private void OnShareButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.xz);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 
         Debug.Log("分享");
     }
@@ -55,10 +55,10 @@ public class UIBonusPage : MonoBehaviour
     private void OnBackButtonClick()
     {
         Debug.Log("关闭Bonus");
-        LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
 
 
-        mt.baq(mt.sn);
+        UIPageManager.PopPage(UIPageManager.BonusPagePath);
     }
 
     /// <summary>

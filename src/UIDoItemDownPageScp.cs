@@ -33,7 +33,7 @@ internal class UIDoItemDownPageScp : MonoBehaviour
     /// </summary>
     internal static bool IfExist() {
         if (_ptr == null) {
-            var go = LGameHelper.GEntity(_path, false);
+            var go = UIPageManager.OpenPage(_path);
             if (go != null) {
                 _ptr = go.GetComponent<UIDoItemDownPageScp>();
             }
@@ -54,7 +54,7 @@ internal class UIDoItemDownPageScp : MonoBehaviour
 
     internal static void Dispose() {
         if (_ptr != null) {
-            LGameHelper.GDestroy(_path);
+            UIPageManager.PopPage(_path);
             _ptr = null;
         }
     }

@@ -71,10 +71,10 @@ public class UIJackpotPage : MonoBehaviour
                 mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
             case EnGame.DOMINO:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetGame5Text(LocGame5Key.KEY_GAME5_WIN_TYPE_SIX_GOD);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetGame5Text(LocGame5Key.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetGame5Text(LocGame5Key.KEY_GAME5_WIN_TYPE_BIG_SERIES);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetGame5Text(LocGame5Key.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocGame5Key.KEY_GAME5_WIN_TYPE_SIX_GOD);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocGame5Key.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocGame5Key.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocGame5Key.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
                 break;
             // DEFAULT is the starting value of mENCurGame, so before any game is picked the labels
             // use the poker hand names.
@@ -114,9 +114,9 @@ public class UIJackpotPage : MonoBehaviour
     private void Awake()
     {
         mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TITLE);
-        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetGame5Text(LocGame5Key.KEY_TITLE);
+        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocGame5Key.KEY_TITLE);
         //查询制订请求结果
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().addEventListener(EVENT_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(EVENT_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
 
         // BarTab设置回调
         mTapBar[0].GetComponent<Button>().onClick.AddListener(onButtonTapBar0);
@@ -144,14 +144,14 @@ public class UIJackpotPage : MonoBehaviour
     private void onClickBack()
     {
         Debug.Log("关闭 Jackpot");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(EnSound.CLOSE);
-        UIManager.ClosePane(UIManager.PANE_JACKPOT);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
+        UIPageManager.PopPage(UIPageManager.JackpotPagePath);
     }
 
     void OnDestroy()
     {
         mBackButton = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().removeEventListener(EVENT_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(EVENT_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
     }
 
     void onButtonTapBar0()
@@ -290,7 +290,7 @@ public class UIJackpotPage : MonoBehaviour
 
     void onSelectDominoItem(GameObject target)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(EnSound.OK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
         onSelectItem(target);
         // The game is switched before the request, so the reply handler builds labels for the new
         // game.
@@ -300,7 +300,7 @@ public class UIJackpotPage : MonoBehaviour
     }
     void onSelectTexasItem(GameObject target)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(EnSound.OK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
         onSelectItem(target);
         mWaitCircle.gameObject.SetActive(true);
         mENCurGame = EnGame.TEXAS;

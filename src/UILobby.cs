@@ -1,10 +1,23 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
-/// The lobby page: opens the game the player picks in the carousel.
+/// The lobby page: opens the game the player picks in the carousel, and the lobby's pages from
+/// its buttons.
 /// </summary>
 public class UILobby : MonoBehaviour
 {
+    [SerializeField]
+    private Button mStoreButton;
+    [SerializeField]
+    private Button mJackpotButton;
+    [SerializeField]
+    private Button mBonusButton;
+    [SerializeField]
+    private Button mBankRecordButton;
+    [SerializeField]
+    private Button mQuickSeatButton;
+
     private static UILobby instance;
 
     /// <summary>
@@ -18,6 +31,11 @@ public class UILobby : MonoBehaviour
     void Awake()
     {
         instance = this;
+        mStoreButton.onClick.AddListener(OnClickStore);
+        mJackpotButton.onClick.AddListener(OnClickJackpot);
+        mBonusButton.onClick.AddListener(OnClickBonus);
+        mBankRecordButton.onClick.AddListener(OnClickBankRecord);
+        mQuickSeatButton.onClick.AddListener(OnClickQuickSeat);
     }
 
     void OnDestroy()
@@ -39,5 +57,30 @@ public class UILobby : MonoBehaviour
                 Debug.LogError("No room page for game " + gameName);
                 break;
         }
+    }
+
+    void OnClickStore()
+    {
+        UIPageManager.OpenPage(UIPageManager.BankPagePath);
+    }
+
+    void OnClickJackpot()
+    {
+        UIPageManager.OpenPage(UIPageManager.JackpotPagePath).GetComponent<UIJackpotPage>().ShowJackpotPage();
+    }
+
+    void OnClickBonus()
+    {
+        UIPageManager.OpenPage(UIPageManager.BonusPagePath).GetComponent<UIBonusPage>().OpenBonusPage();
+    }
+
+    void OnClickBankRecord()
+    {
+        UIPageManager.OpenPage(UIPageManager.BankRecordPagePath).GetComponent<UIBankRecordPage>().SetWindowType(UIBankRecordPageWlClick.RecordSource.Lobby);
+    }
+
+    void OnClickQuickSeat()
+    {
+        UIPageManager.OpenPage(UIPageManager.QuickSeatPagePath).GetComponent<UIQuickSeatPage>().OpenQuickSeatPage("4");
     }
 }

@@ -3,18 +3,20 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Message box: a title, a text and a button that answers the caller.
+/// Message box: a title, a text and the buttons that answer the caller: OK, or OK and Cancel.
 /// </summary>
 public class UIMessageBoxPage : MonoBehaviour
 {
     public enum enMessageBoxType
     {
         enMessageBoxType_OK,
+        enMessageBoxType_OK_CANCEL,
     }
 
     public enum CallbackTag
     {
         OK,
+        CANCEL,
     }
 
     [SerializeField]
@@ -23,12 +25,15 @@ public class UIMessageBoxPage : MonoBehaviour
     private Text mContentText;
     [SerializeField]
     private Button mOkButton;
+    [SerializeField]
+    private Button mCancelButton;
 
     private Action<CallbackTag> mCallback;
 
     void Awake()
     {
         mOkButton.onClick.AddListener(OnClickOk);
+        mCancelButton.onClick.AddListener(OnClickCancel);
     }
 
     /// <summary>
@@ -39,6 +44,7 @@ public class UIMessageBoxPage : MonoBehaviour
         mTitleText.text = title;
         mContentText.text = content;
         mCallback = callback;
+        mCancelButton.gameObject.SetActive(type == enMessageBoxType.enMessageBoxType_OK_CANCEL);
     }
 
     void OnClickOk()
@@ -46,6 +52,14 @@ public class UIMessageBoxPage : MonoBehaviour
         if (mCallback != null)
         {
             mCallback(CallbackTag.OK);
+        }
+    }
+
+    void OnClickCancel()
+    {
+        if (mCallback != null)
+        {
+            mCallback(CallbackTag.CANCEL);
         }
     }
 }

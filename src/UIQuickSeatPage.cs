@@ -111,7 +111,7 @@ public class UIQuickSeatPage : MonoBehaviour
     private void __clickClose()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
-        LMSceneManager.instance.PopScene(LMSceneManager.POPSCENE_TYPE.CLOSE);
+        UIPageManager.PopPage(UIPageManager.QuickSeatPagePath);
     }
     void OnDestroy()
     {
@@ -119,7 +119,7 @@ public class UIQuickSeatPage : MonoBehaviour
         // tearing down.
         if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveListener(MsgEventType.EVENT_TYPE.NET_ON_DISCONNECT, __onDisconnect);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent((int)GlobalEventNotify.EVENT_TYPE.NET_ON_DISCONNECT, __onDisconnect);
         }
     }
     /// <summary>
@@ -129,7 +129,7 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         mGameId = gameId;
         //注册断线重连事件，以控制
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddListener(MsgEventType.EVENT_TYPE.NET_ON_DISCONNECT, __onDisconnect);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent((int)GlobalEventNotify.EVENT_TYPE.NET_ON_DISCONNECT, __onDisconnect);
         //添加点击响应
         for (int i = 0; i < mTableLimitTapBar.Length; ++i)
         {

@@ -6,6 +6,16 @@ using System.Collections.Generic;
 /// </summary>
 public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
+    /// <summary>
+    /// Named event numbers, past the plain numbers the screens use.
+    /// </summary>
+    public enum EVENT_TYPE
+    {
+        StoreGoldChanged = 100,
+        GameCounterInfoChanged = 101,
+        NET_ON_DISCONNECT = 102,
+    }
+
     public delegate void EventHandler(int eventId, object param);
 
     private readonly Dictionary<int, List<EventHandler>> handlers = new Dictionary<int, List<EventHandler>>();

@@ -1,7 +1,7 @@
 /// <summary>
 /// Lobby state: the game and room the player is in.
 /// </summary>
-public class LobbyManager : LMMonoSingleton<LobbyManager>
+public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 {
     private string currentGameId;
     private string currentRoomId;
@@ -14,7 +14,16 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         currentRoomId = null;
         currentTakeMoney = 0;
         videoYule = null;
+        InitStore();
+        InitRoom();
+        InitLobbyPages();
     }
+
+    partial void InitStore();
+
+    partial void InitRoom();
+
+    partial void InitLobbyPages();
 
     public void SetVideoYuleClear(object value)
     {

@@ -295,6 +295,13 @@ namespace UnityEngine
                         f.SetValue(c, MakeList(c, f, ft, count, depth, queue));
                         continue;
                     }
+                    if (given.ValueKind == JsonValueKind.Array && IsObjectList(ft))
+                    {
+                        // A list of paths: the elements are the objects at those paths below the component.
+                        string[] paths = given.EnumerateArray().Select(e => e.GetString()).ToArray();
+                        f.SetValue(c, MakeList(c, f, ft, paths, depth, queue));
+                        continue;
+                    }
                     if (!typeof(Object).IsAssignableFrom(ft))
                     {
                         f.SetValue(c, JsonSerializer.Deserialize(given.GetRawText(), ft, JsonUtility.Options));
@@ -340,11 +347,19 @@ namespace UnityEngine
 
         static object MakeList(Component c, FieldInfo f, Type ft, int count, int depth, Queue<(GameObject, int)> queue)
         {
+            string[] names = new string[count];
+            for (int i = 0; i < count; i++) names[i] = f.Name + "[" + i + "]";
+            return MakeList(c, f, ft, names, depth, queue);
+        }
+
+        static object MakeList(Component c, FieldInfo f, Type ft, string[] paths, int depth, Queue<(GameObject, int)> queue)
+        {
             Type et = ElementType(ft);
+            int count = paths.Length;
             Array arr = Array.CreateInstance(et, count);
             for (int i = 0; i < count; i++)
             {
-                arr.SetValue(depth < MaxPlaceholderDepth ? Placeholder(c, f.Name + "[" + i + "]", et, depth, queue, true) : null, i);
+                arr.SetValue(depth < MaxPlaceholderDepth ? Placeholder(c, paths[i], et, depth, queue, true) : null, i);
             }
             if (ft.IsArray) return arr;
             IList list = (IList)Activator.CreateInstance(ft);
