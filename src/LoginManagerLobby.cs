@@ -17,6 +17,19 @@ public sealed partial class LoginManager
     private bool m_IsWebui = false;
     private int[] m_PurchasedList = null;
 
+    /// <summary>
+    /// Set for an account the server bars from buying.
+    /// </summary>
+    public bool IsCanNotBuy { get; set; }
+
+    /// <summary>
+    /// This build sells chips through the store, so the take-in page may offer to buy more.
+    /// </summary>
+    public bool IsShopAppUserOrIAP3Open()
+    {
+        return true;
+    }
+
     internal bool isNewApi()
     {
         return m_IsNewApi;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using com.dh.engine;
 
 /// <summary>
 /// Numeric keypad popup. Digits are built up in mNowNum and the final value is handed to onInputOk
@@ -42,7 +41,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
     private void HandleDeleteEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SOUND_TYPE.BUTTON_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClick");
         // Integer division drops the last digit, for example 1234 becomes 123. Deleting from zero
         // keeps the value at zero.
         mNowNum = mNowNum / 10;
@@ -57,7 +56,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
     private void HandleCloseEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SOUND_TYPE.BUTTON_CANCEL);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClose");
         gameObject.SetActive(false);
     }
 
@@ -78,7 +77,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
     void HandleOkEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SOUND_TYPE.BUTTON_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClick");
         // The page hides itself before invoking the callback, so the receiver sees it already
         // closed.
         gameObject.SetActive(false);
@@ -90,9 +89,9 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
     private void HandleWordBtnEvent(GameObject go, PointerEventData eventDate)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SOUND_TYPE.BUTTON_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClick");
         // The check uses the length of the formatted text, which includes any separators
-        // SplitNumberFormat inserts, not the digit count. This keeps mNowNum well under the long
+        // coinFomat inserts, not the digit count. This keeps mNowNum well under the long
         // range.
         if (mNumText.text.Length < 18)
         {
@@ -112,7 +111,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
         }
         else
         {
-            mNumText.text = WinPrizeTools.SplitNumberFormat(mNowNum);
+            mNumText.text = WriteAllCoinData.coinFomat(mNowNum);
         }
     }
 }

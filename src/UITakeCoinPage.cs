@@ -4,9 +4,6 @@ using System;
 using UnityEngine.EventSystems;
 using DG.Tweening;
 using System.Text;
-using com.dh.engine;
-using HSMiniJSON;
-using Mp.Sdk.Util;
 
 /// <summary>
 /// Take-in chips panel. It clamps the chosen amount between mMinMoney and mMaxMoney, steps it in
@@ -163,20 +160,20 @@ public class UITakeCoinPage : MonoBehaviour
                 !LMMonoSingleton<LoginManager>.GetInstance().IsCanNotBuy)
             {
                    mBuyBtn.GetComponent<Image>().sprite = mBuySprite;
-                    mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKECOIN_BTN_BUY);
+                    mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKECOIN_BTN_BUY);
             }
             else
             {
                 //商城登录才开启购买筹码
                 mBuyBtn.GetComponent<Image>().sprite = mGraySprite;
-                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKECOIN_BTN_ADD);
+                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKECOIN_BTN_ADD);
             }
         }
         else
         {
             //是泰入房间
             mBuyBtn.GetComponent<Image>().sprite = mAddSprite;
-            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKECOIN_BTN_ADD);
+            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKECOIN_BTN_ADD);
         }
     }
 
@@ -227,9 +224,9 @@ public class UITakeCoinPage : MonoBehaviour
         // The step is derived from the room maximum, not from the clamped mMaxMoney. For example,
         // a maximum of 100000 gives a step of 500. A maximum below 200 gives a step of 0.
         mStepMinMoney = nMaxMoney / 200;
-        mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_TAKEMONEY_MIN_MAX_NOTICE) 
-            + WinPrizeTools.SplitNumberFormat(nMinMoney, 2) +
-            "/" + WinPrizeTools.SplitNumberFormat(nMaxMoney, 2);
+        mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKEMONEY_MIN_MAX_NOTICE) 
+            + WriteAllCoinData.coinFomat(nMinMoney) +
+            "/" + WriteAllCoinData.coinFomat(nMaxMoney);
 
         // The starting amount is min(all, max), raised to the room minimum if it falls below it.
         mTakeMoney = nAllMoney > nMaxMoney ? nMaxMoney : nAllMoney;
@@ -239,13 +236,13 @@ public class UITakeCoinPage : MonoBehaviour
             mTakeMoney = nMinMoney;
         }
         // The displayed total has the caller's minMoney subtracted. minMoney defaults to 0.
-        mAllMoneyText.text = WinPrizeTools.SplitNumberFormat(nAllMoney - minMoney);
+        mAllMoneyText.text = WriteAllCoinData.coinFomat(nAllMoney - minMoney);
         mAddSubFrameCount = Time.frameCount;
         // An empty or inverted range closes the page instead of showing it. This also keeps the
         // slider division in UpdateScorllBar away from a zero denominator.
         if (mMaxMoney <= mMinMoney)
         {
-            NAV.DismissPage(NAV.TAKE_COIN);
+            UIPageManager.PopPage(UIPageManager.TakeCoinPageForVerticalPath);
             return;
         }
         UpdateScorllBar();
@@ -262,7 +259,7 @@ public class UITakeCoinPage : MonoBehaviour
 			openInputMoney.gameid = sGameId;
 			openInputMoney.sitNum = nChairId;
 			string sendData = JsonUtility.ToJson(openInputMoney);
-			NetworkManager.SendPacket (sendData, false);
+			g_netMessage.SendMessage(sendData);
         }
     }
 
@@ -292,7 +289,7 @@ public class UITakeCoinPage : MonoBehaviour
 
     void HandleBuyEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SOUND_TYPE.BUTTON_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClick");
         if (mIsBuyNow)
         {
             //是购买筹码
@@ -304,7 +301,7 @@ public class UITakeCoinPage : MonoBehaviour
                 //openBank
                 if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
                 {
-                    GameObject bankPage = NAV.OpenPage(NAV.BANK_PAGE, false);
+                    GameObject bankPage = UIPageManager.OpenPage(UIPageManager.BankPagePathForVertical);
                     if (bankPage != null)
                     {
                         if (LoginManager.IsBankRequireRule)
@@ -316,7 +313,7 @@ public class UITakeCoinPage : MonoBehaviour
                         }
                         else
                         {
-                            UIBankPage bankPageScript = bankPage.GetComponent<UIBankPage>();
+                            UIBankPageForVertical bankPageScript = bankPage.GetComponent<UIBankPageForVertical>();
                             if (bankPageScript != null)
                                 bankPageScript.OpenBankPage(true, false, mRoomId);
                         }
@@ -331,14 +328,14 @@ public class UITakeCoinPage : MonoBehaviour
             // closes with a notice.
             if (UIGame4Root.GetInstance() != null && UIGame4Root.GetInstance().IsSelfHavePlayer(mChairId))
             {
-                UIGame4Root.GetInstance().ShowTextTips(LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_SEAT_HAVE_PLAYER));
-                NAV.DismissPage(NAV.TAKE_COIN);
+                GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_SEAT_HAVE_PLAYER), GameManager.EnDialogType.enType_Tip);
+                UIPageManager.PopPage(UIPageManager.TakeCoinPageForVerticalPath);
                 return;
             }
             if (UIGame5Root.GetInstance() != null && UIGame5Root.GetInstance().IsSelfHavePlayer(mChairId))
             {
-                UIGame5Root.GetInstance().ShowGameTips(LMMonoSingleton<LocManager>.GetInstance().GetString(LocalString.KEY_SEAT_HAVE_PLAYER));
-                NAV.DismissPage(NAV.TAKE_COIN);
+                GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_SEAT_HAVE_PLAYER), GameManager.EnDialogType.enType_Tip);
+                UIPageManager.PopPage(UIPageManager.TakeCoinPageForVerticalPath);
                 return;
             }
 
@@ -358,7 +355,7 @@ public class UITakeCoinPage : MonoBehaviour
                 sitDownInfo.body.takeInJetton = mTakeMoney;
 
                 string sitdownJson = JsonUtility.ToJson(sitDownInfo);
-                NetworkManager.SendPacket(sitdownJson, false);
+                g_netMessage.SendMessage(sitdownJson);
             }
             else if (mOpenType == OPENTYPE_ENTER_ROOM) // 点击房间请求进来
             {
@@ -373,7 +370,7 @@ public class UITakeCoinPage : MonoBehaviour
             //只有坐下才送MsgID = 29
 
             //发完协议就关闭获取筹码面板
-            NAV.DismissPage(NAV.TAKE_COIN);
+            UIPageManager.PopPage(UIPageManager.TakeCoinPageForVerticalPath);
         }
     }
 
@@ -415,13 +412,13 @@ public class UITakeCoinPage : MonoBehaviour
     /// </summary>
     private void HandleCloseEvent()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SOUND_TYPE.BUTTON_CANCEL);
-        NAV.DismissPage(NAV.TAKE_COIN);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClose");
+        UIPageManager.PopPage(UIPageManager.TakeCoinPageForVerticalPath);
     }
 
     void HandleShowMoneyInput()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(SOUND_TYPE.BUTTON_CLICK);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("ButtonClick");
         // The keypad is reset to empty each time it opens.
         mInputNumPage.ClearNumberEvent();
         mInputNumPage.gameObject.SetActive(true);
@@ -450,7 +447,7 @@ public class UITakeCoinPage : MonoBehaviour
     {
         
         //now mTakeMoney
-        mTakeMoneyText.text = WinPrizeTools.SplitNumberFormat(mTakeMoney);
+        mTakeMoneyText.text = WriteAllCoinData.coinFomat(mTakeMoney);
     }
 
     public void InputMoneyOk(long reVal)
