@@ -86,6 +86,10 @@ public class CStateGame : CState
     {
         switch (gameId)
         {
+            case "4":
+                return "Prefabs/Game4/UIGame4Root";
+            case "5":
+                return "Prefabs/Game5/UIGame5Root";
             default:
                 return null;
         }

@@ -13,6 +13,7 @@ public enum in_cmd
     CMD_GAMELIST = 3,
     CMD_SERVERLIST = 4,
     CMD_ASSET_CHG = 5,
+    CMD_GAME_MESSAGE = 6,
     CMD_ROOM_ENTER = 28,
     CMD_ROOM_SITDOWN = 29,
     CMD_ADD_CHIPS = 30,

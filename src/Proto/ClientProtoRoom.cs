@@ -53,4 +53,37 @@ namespace ClientProto
         public string gameid;
         public long takeMoney;
     }
+
+    [Serializable]
+    public class FixRoomInfo
+    {
+        public string fixRoomPrivate;
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_ENTER
+    {
+        public SC_CMD_ROOM_ENTER_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_ENTER_body
+    {
+        public bool result;
+        public string errmsg;
+        public string gameid;
+        public string roomid;
+        public long takeMoney;
+        public bool isReconnect;
+        public FixRoomInfo roomInfo;
+    }
+
+    [Serializable]
+    public class SC_CMD_GAME_MESSAGE
+    {
+        public int cmd;
+        public string gameid;
+        public int subcmd;
+        public CS_CMD_GAME_MESSAGE_body body;
+    }
 }
