@@ -90,6 +90,10 @@ public class CStateGame : CState
                 return "Prefabs/Game4/UIGame4Root";
             case "5":
                 return "Prefabs/Game5/UIGame5Root";
+            case "6":
+                return "Prefabs/Game6/UIGame6Root";
+            case "7":
+                return "Prefabs/Game7/UIGame7Root";
             default:
                 return null;
         }
