@@ -30,6 +30,30 @@ public sealed partial class LoginManager
         return true;
     }
 
+    /// <summary>
+    /// True on the skin-6 server, which counts chips in hundreds; this build has none.
+    /// </summary>
+    public bool IsSkin6Server()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// Skin 6, variant 2; this build has none.
+    /// </summary>
+    public static bool IsSkin6_2()
+    {
+        return false;
+    }
+
+    /// <summary>
+    /// The game title that replaces "PF" in renamed product ids; null keeps the default ids.
+    /// </summary>
+    public string GetTransGameName()
+    {
+        return null;
+    }
+
     internal bool isNewApi()
     {
         return m_IsNewApi;

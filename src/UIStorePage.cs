@@ -132,8 +132,8 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     /// </summary>
     private void GoldStoreNotify(int eventType, object param)
     {
-        GoldChanged ChangeCash = (GoldChanged)param;
-        LMMonoSingleton<LoginManager>.GetInstance().setCash(ChangeCash.lGoldAmount);
+        ClientProto.GoldChanged ChangeCash = (ClientProto.GoldChanged)param;
+        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(ChangeCash.lGoldAmount);
         if (LMMonoSingleton<LoginManager>.GetInstance().IsSkin6Server())
         {
             // For these skins the credited count is divided by 100 for display. A server count of
@@ -141,13 +141,13 @@ public class UIStorePage : MonoBehaviour, IStoreListener
             if (LoginManager.IsSkin6 || LoginManager.IsSkin6_2())
                 ChangeCash.lCountForAdd = ChangeCash.lCountForAdd / 100;
         }
-        ShowMessageBox(MessageBoxType_.enMessageBoxType_OK,
+        ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK,
             "Purchase Success",
-            string.Format("Purchase {0} success.", SystemHelper.FormatArabicNumber(ChangeCash.lCountForAdd)),
-            delegate (MessageBoxResult _result)
+            string.Format("Purchase {0} success.", WriteAllCoinData.coinFomat(ChangeCash.lCountForAdd)),
+            delegate (UIMessageBoxPage.CallbackTag _result)
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstance().Notify(GlobalEventNotify.EVENT_TYPE.GameCounterInfoChanged, null);
-                GameApp.GetInstance().LeaveStateGotoNext(GameAppState.BANK);
+                LMMonoSingleton<GlobalEventNotify>.GetInstance().Notify((int)GlobalEventNotify.EVENT_TYPE.GameCounterInfoChanged, null);
+                UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
             });
         // Passes the stored product to the store. This runs after the message box is opened, not
         // after the player dismisses it.
@@ -157,7 +157,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
     private void OnCloseButtonClick()
     {
-        Destroy(gameObject);
+        UIPageManager.PopPage(gameObject.name);
     }
 
     #region ui call
@@ -169,9 +169,9 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         if (m_ProductWaitServer != null)
         {
-            ShowMessageBox(MessageBoxType_.enMessageBoxType_OK, "Purchasing", string.Format("Please wait. Purchasing is in progress."), delegate
+            ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK, "Purchasing", string.Format("Please wait. Purchasing is in progress."), delegate
             {
-                GameApp.GetInstance().LeaveStateGotoNext(GameAppState.BANK);
+                UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
             });
             return;
         }
@@ -204,20 +204,20 @@ public class UIStorePage : MonoBehaviour, IStoreListener
                 chips = _realProductNamesForShow[i];
             }
         }
-        ShowMessageBox(MessageBoxType_.enMessageBoxType_OK_CACNEL, "BUY", string.Format("Do you want to buy {0} chips ?", chips), delegate (MessageBoxResult _result)
+        ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK_CANCEL, "BUY", string.Format("Do you want to buy {0} chips ?", chips), delegate (UIMessageBoxPage.CallbackTag _result)
         {
-            // Leaves to the BANK state before acting on OK or Cancel, so the purchase starts after
-            // the state change.
-            GameApp.GetInstance().LeaveStateGotoNext(GameAppState.BANK);
+            // Closes the box before acting on OK or Cancel, so a box the purchase opens is not the
+            // one closed here.
+            UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
             switch (_result)
             {
-                case MessageBoxResult.OK:
+                case UIMessageBoxPage.CallbackTag.OK:
                     // Cleared again in ProcessPurchase or OnPurchaseFailed. Until one of those
                     // runs, further clicks are ignored.
                     m_PurchaseInProgress = true;
                     m_Controller.InitiatePurchase(m_Controller.products.WithID(id), "developerPayload");
                     break;
-                case MessageBoxResult.CANCEL:
+                case UIMessageBoxPage.CallbackTag.CANCEL:
                     break;
             }
         });
@@ -232,7 +232,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         _realProductNamesForShow = null;
         m_Controller = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().Remove(GlobalEventNotify.EVENT_TYPE.StoreGoldChanged, GoldStoreNotify);
+        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent((int)GlobalEventNotify.EVENT_TYPE.StoreGoldChanged, GoldStoreNotify);
     }
 
     void Start()
@@ -311,14 +311,17 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
         // The listener is added after Initialize is called. Credit events that arrive before this
         // line are not handled.
-        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().Listen(GlobalEventNotify.EVENT_TYPE.StoreGoldChanged, GoldStoreNotify);
+        LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().AddEvent((int)GlobalEventNotify.EVENT_TYPE.StoreGoldChanged, GoldStoreNotify);
     }
 
     private void OnApplicationFocus(bool focus)
     {
         if (focus)
         {
-            NetWorkHelper.GetInstance().CheckConnection();
+            // On coming back to the program, a connection lost meanwhile is opened again, the way
+            // Boot does when the connection fails.
+            if (!ChatNetMgrController.IsBusy && !ChatNetMgrController.isServerLocked)
+                ChatNetMgrController.ReconnectToUsefulnessServer(true);
         }
     }
 
@@ -336,9 +339,9 @@ public class UIStorePage : MonoBehaviour, IStoreListener
             Debug.Log("Purchase failure description message: " + m_TransactionHistoryExtensions.GetLastPurchaseFailureDescription().message);
         }
 
-        ShowMessageBox(MessageBoxType_.enMessageBoxType_OK, "Purchase Failed", string.Format("Purchase failed"), delegate
+        ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK, "Purchase Failed", string.Format("Purchase failed"), delegate
         {
-            GameApp.GetInstance().LeaveStateGotoNext(GameAppState.BANK);
+            UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
         });
 
         // Both flags are cleared so the next click can start a new purchase.
@@ -372,13 +375,13 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
     private void ShowTipText(string text)
     {
-        GameObject uiTipsPage = UIManager.GetInstance().OpenWindow(EnumWindowType.TIPS, false);
+        GameObject uiTipsPage = UIPageManager.OpenPage(UIPageManager.TipsPagePath);
         if (uiTipsPage)
         {
             var tipsPage = uiTipsPage.GetComponent<UITipsPage>();
             if (tipsPage != null)
             {
-                tipsPage.ShowTipText(text, 1f);
+                tipsPage.ShowTipPage(text, 1f);
             }
         }
     }
@@ -476,8 +479,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
             }
         }
 
-        // Records the product for GoldStoreNotify to confirm, but it is cleared again below before
-        // that can happen.
+        // Records the product for GoldStoreNotify to confirm once the server has credited it.
         m_ProductWaitServer = e.purchasedProduct;
 
         ClientProto.CS_SUBS_ADD_CHIPS client_subs_add_cachips = new ClientProto.CS_SUBS_ADD_CHIPS
@@ -490,9 +492,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         string client_subs_add_cachips_json = JsonUtility.ToJson(client_subs_add_cachips);
         // The receipt and transaction id go to the game server. The chips are credited only when
         // the StoreGoldChanged event comes back.
-        NetWorkHelper.GetInstance().SendMessage(client_subs_add_cachips_json, false);
-
-        m_ProductWaitServer = null;
+        g_netMessage.SendMessage(client_subs_add_cachips_json);
 
         // Returning Complete tells Unity IAP the transaction is finished now, before the server
         // has answered.
@@ -503,15 +503,15 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     /// Nothing is shown and the handler never runs if the window or its UIMessageBoxPage component
     /// is missing.
     /// </summary>
-    private void ShowMessageBox(MessageBoxType_ messageBoxType, string messageTitle, string messageContent, MessageBoxEventHander handler)
+    private void ShowMessageBox(UIMessageBoxPage.enMessageBoxType messageBoxType, string messageTitle, string messageContent, Action<UIMessageBoxPage.CallbackTag> handler)
     {
-        GameObject uiMessageBoxPage = UIManager.GetInstance().OpenWindow(EnumWindowType.MESSAGE_BOX, false);
+        GameObject uiMessageBoxPage = UIPageManager.OpenPage(UIPageManager.MessageBoxPagePath);
         if (uiMessageBoxPage)
         {
             var messageBox = uiMessageBoxPage.GetComponent<UIMessageBoxPage>();
             if (messageBox != null)
             {
-                messageBox.Show(messageBoxType, messageTitle, messageContent, handler);
+                messageBox.ShowMessageBox(messageBoxType, messageTitle, messageContent, handler);
             }
         }
     }

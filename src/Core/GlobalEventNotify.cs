@@ -7,12 +7,12 @@ using System.Collections.Generic;
 public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
     /// <summary>
-    /// Named event numbers, past the plain numbers the screens use.
+    /// Named event numbers; the player's coins changing is event 18, which the lobby header takes.
     /// </summary>
     public enum EVENT_TYPE
     {
+        GameCounterInfoChanged = 18,
         StoreGoldChanged = 100,
-        GameCounterInfoChanged = 101,
         NET_ON_DISCONNECT = 102,
     }
 
