@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DominoProto;
-using DominoNet;
 using DG.Tweening;
 
 namespace Game5
@@ -197,7 +196,7 @@ namespace Game5
             // A room count of -1 means the count is taken from the root. A position of -1 means
             // the panel goes to its own home anchor, and any other value means it goes to that
             // seat's anchor on the root.
-            mCurRoomCount = _roomCount == -1 ? UIGame5Root.Instance.GetPlayerRoomCount() : _roomCount;
+            mCurRoomCount = _roomCount == -1 ? UIGame5Root.GetInstance().GetPlayerRoomCount() : _roomCount;
             mCurPosition = postion;
 
             switch (mCurRoomCount)
@@ -211,7 +210,7 @@ namespace Game5
                     }
                     else
                     {
-                        transform.position = postion==-1 ? playerFivePosition.position : UIGame5Root.Instance.GetPlayerFive(postion).transform.position;
+                        transform.position = postion==-1 ? playerFivePosition.position : UIGame5Root.GetInstance().GetPlayerFive(postion).transform.position;
                     }
                     break;
                 case 7:
@@ -221,7 +220,7 @@ namespace Game5
                     }
                     else
                     {
-                        transform.position = postion == -1 ? playerSevenPosition.position : UIGame5Root.Instance.GetPlayerSeven(postion).transform.position;
+                        transform.position = postion == -1 ? playerSevenPosition.position : UIGame5Root.GetInstance().GetPlayerSeven(postion).transform.position;
                     }
                     break;
                 default:
@@ -251,7 +250,7 @@ namespace Game5
         /// <param name="postion"></param>
         public void SetPlayerPosition2(int postion = -1, int _roomCount = -1)
         {
-            mCurRoomCount = _roomCount == -1 ? UIGame5Root.Instance.GetPlayerRoomCount() : _roomCount;
+            mCurRoomCount = _roomCount == -1 ? UIGame5Root.GetInstance().GetPlayerRoomCount() : _roomCount;
             mCurPosition = postion;
 
             switch (mCurRoomCount)
@@ -263,7 +262,7 @@ namespace Game5
                     }
                     else
                     {
-                        transform.position = postion == -1 ? playerFivePosition.position : UIGame5Root.Instance.GetPlayerFive(postion).transform.position;
+                        transform.position = postion == -1 ? playerFivePosition.position : UIGame5Root.GetInstance().GetPlayerFive(postion).transform.position;
                     }
                     break;
                 case 7:
@@ -273,7 +272,7 @@ namespace Game5
                     }
                     else
                     {
-                        transform.position = postion == -1 ? playerSevenPosition.position : UIGame5Root.Instance.GetPlayerSeven(postion).transform.position;
+                        transform.position = postion == -1 ? playerSevenPosition.position : UIGame5Root.GetInstance().GetPlayerSeven(postion).transform.position;
                     }
                     break;
                 default:
@@ -950,7 +949,7 @@ namespace Game5
             // 1.
             for (int i = mCurPosition;i < mCurRoomCount && !_isFind; i++)
             {
-                _list.Add(mCurRoomCount == 5 ? UIGame5Root.Instance.GetPlayerFive(i).transform : UIGame5Root.Instance.GetPlayerSeven(i).transform);
+                _list.Add(mCurRoomCount == 5 ? UIGame5Root.GetInstance().GetPlayerFive(i).transform : UIGame5Root.GetInstance().GetPlayerSeven(i).transform);
                 // The path stops at the first seat anchor whose world position exactly equals this
                 // panel's home anchor for the current table size. The comparison uses Vector3
                 // equality, so the anchors must share the same position, not merely one close to
@@ -962,7 +961,7 @@ namespace Game5
             }
             for (int i = 0; i < mCurPosition && !_isFind; i++)
             {
-                _list.Add(mCurRoomCount == 5 ? UIGame5Root.Instance.GetPlayerFive(i).transform : UIGame5Root.Instance.GetPlayerSeven(i).transform);
+                _list.Add(mCurRoomCount == 5 ? UIGame5Root.GetInstance().GetPlayerFive(i).transform : UIGame5Root.GetInstance().GetPlayerSeven(i).transform);
                 if (_list[_list.Count - 1].position == (mCurRoomCount == 5 ? playerFivePosition.position : playerSevenPosition.position))
                 {
                     _isFind = true;
@@ -1165,7 +1164,7 @@ namespace Game5
             bool _isFind = false;
             for (int i = mCurPosition; i < mCurRoomCount && !_isFind; i++)
             {
-                _list.Add(mCurRoomCount == 5 ? UIGame5Root.Instance.GetPlayerFive(i).transform : UIGame5Root.Instance.GetPlayerSeven(i).transform);
+                _list.Add(mCurRoomCount == 5 ? UIGame5Root.GetInstance().GetPlayerFive(i).transform : UIGame5Root.GetInstance().GetPlayerSeven(i).transform);
                 if (_list[_list.Count - 1].position == (mCurRoomCount == 5 ? playerFivePosition.position : playerSevenPosition.position))
                 {
                     _isFind = true;
@@ -1173,7 +1172,7 @@ namespace Game5
             }
             for (int i = 0; i < mCurPosition && !_isFind; i++)
             {
-                _list.Add(mCurRoomCount == 5 ? UIGame5Root.Instance.GetPlayerFive(i).transform : UIGame5Root.Instance.GetPlayerSeven(i).transform);
+                _list.Add(mCurRoomCount == 5 ? UIGame5Root.GetInstance().GetPlayerFive(i).transform : UIGame5Root.GetInstance().GetPlayerSeven(i).transform);
                 if (_list[_list.Count - 1].position == (mCurRoomCount == 5 ? playerFivePosition.position : playerSevenPosition.position))
                 {
                     _isFind = true;
@@ -1610,7 +1609,7 @@ namespace Game5
                 // The arrow on the sit-down button shows only when the local player's coin is at
                 // least twice the root's sit-down money. For example, with sit-down money of 100,
                 // a coin of 200 shows it and 199 hides it. The button is enabled in both cases.
-                if (LMMonoSingleton<LoginManager>.GetInstance().GetLocalPlayer().coin < UIGame5Root.Instance.GetSitdownMoney() * 2)
+                if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame5Root.GetInstance().GetSitdownMoney() * 2)
                 {
                     mSitdownButton.enabled = true;
                     tempBtn.gameObject.SetActive(false);
@@ -1631,7 +1630,7 @@ namespace Game5
             {
                 mSitdownRootObj.gameObject.SetActive(true);
                 var tempBtn = mSitdownRootObj.transform.Find("jiantou");
-                if (LMMonoSingleton<LoginManager>.GetInstance().GetLocalPlayer().coin < UIGame5Root.Instance.GetSitdownMoney() * 2)
+                if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame5Root.GetInstance().GetSitdownMoney() * 2)
                 {
                     mSitdownButton.enabled = true;
                     tempBtn.gameObject.SetActive(false);
@@ -1661,9 +1660,6 @@ namespace Game5
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.ShowBankerMove(true);
-                    // Moving the banker head also marks the player as folded, which hides the
-                    // fixed cards from then on.
-                    SetPlayerIsFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1671,7 +1667,6 @@ namespace Game5
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.ShowBankerMove(true);
-                    SetPlayerIsFold(true);
                 }
             }
         }
@@ -2409,42 +2404,42 @@ namespace Game5
         #region 按钮方法
         void BtnInviteFriend()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getConfigDesc(eConfigID.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("DominoClick");
             Debug.Log("邀请好友");
         }
         void BtnSitdown()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body _body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomBody();
+            ClientProto.SC_CMD_ROOM_ENTER_body _body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
             // The room's buy-in limits are read from the fixed-room JSON on the current room body.
             // The JSON must parse into FixRoomTexasInfo.
             DominoProto.FixRoomTexasInfo _infos = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(_body.roomInfo.fixRoomPrivate);
             // If the player's coin is below minGold, a tip is shown and the buy-in page is not
             // opened.
-            if (LMMonoSingleton<LoginManager>.GetInstance().GetLocalPlayer().coin < _infos.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < _infos.minGold)
             {
-                UIGame5Root.Instance.ShowOperateTips(LMMonoSingleton<LocManager>.GetInstance().getForKey(game5locKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(game5locKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH), GameManager.EnDialogType.enType_Tip);
                 return;
             }
             Debug.Log("坐下:" + mChairID);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().getConfigDesc(eConfigID.DOMINO_CLICK));
-            long myMoney = LMMonoSingleton<LoginManager>.GetInstance().GetLocalPlayer().coin;
-            GameObject TakeMoneyPage = UICommon.showPrefabs(UICommon.getObjAtPath(), false);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect("DominoClick");
+            long myMoney = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+            GameObject TakeMoneyPage = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
             if (TakeMoneyPage != null)
             {
                 var takepageScript = TakeMoneyPage.GetComponent<UITakeCoinPage>();
                 // The buy-in page receives the player's coin, the min and max gold, the game and
                 // room ids, and this seat's chair id.
                 if (takepageScript != null)
-                    takepageScript.setCoinNum(myMoney, _infos.minGold, _infos.maxGold, _body.gameid, mRoomID, 1, mChairID, true, 0);
+                    takepageScript.showChips(myMoney, _infos.minGold, _infos.maxGold, _body.gameid, mRoomID, 1, mChairID, true, 0);
             }
 
             // The seat number is parsed from the object's name, which must be a word, a space,
             // then a number in brackets, as in "PlayerInfo_0 (3)" giving 3. TryParse writes
             // straight into the root's mCurSitNum, so a name that does not parse leaves that field
             // at 0, and a name with no space throws on the index.
-            if (int.TryParse(gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out UIGame5Root.Instance.mCurSitNum))
+            if (int.TryParse(gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out UIGame5Root.GetInstance().mCurSitNum))
             {
-                MonoBehaviour.print("cur Click is " + UIGame5Root.Instance.mCurSitNum);
+                MonoBehaviour.print("cur Click is " + UIGame5Root.GetInstance().mCurSitNum);
             }
             
         }

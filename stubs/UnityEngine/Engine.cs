@@ -337,6 +337,7 @@ namespace UnityEngine
                     continue;
                 }
                 object cur = top.Current;
+                co.m_WaitFrame = Time.frameCount;
                 switch (cur)
                 {
                     case null:
@@ -383,7 +384,8 @@ namespace UnityEngine
                 if (mb.m_Coroutines.Count == 0 || mb.m_Destroyed) continue;
                 foreach (Coroutine co in mb.m_Coroutines.ToArray())
                 {
-                    if (co.m_Done) continue;
+                    // A wait that began this frame ends in a later frame; only the end of the frame comes in the same one.
+                    if (co.m_Done || (kind != WaitKind.EndOfFrame && co.m_WaitFrame >= Time.frameCount)) continue;
                     bool ready;
                     switch (co.m_Wait)
                     {

@@ -63,6 +63,8 @@ namespace Game.Tests
             LoginManager.isGetAdUrl = false;
             var stack = (System.Collections.IList)typeof(UIPageManager).GetField("pageStack", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             stack.Clear();
+            var handlers = (System.Collections.IDictionary)typeof(g_netMessage).GetField("handlers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            handlers.Clear();
         }
 
         static int FreePort()

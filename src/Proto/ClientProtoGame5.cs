@@ -1,0 +1,14 @@
+using System;
+
+namespace ClientProto
+{
+    /// <summary>
+    /// A player in a room's chair.
+    /// </summary>
+    [Serializable]
+    public class RoomMember
+    {
+        public string id;
+        public string name;
+    }
+}
