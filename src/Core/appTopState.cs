@@ -94,6 +94,10 @@ public class CStateGame : CState
                 return "Prefabs/Game6/UIGame6Root";
             case "7":
                 return "Prefabs/Game7/UIGame7Root";
+            case "14":
+                return "Prefabs/Game14/UIGame14Root";
+            case "42":
+                return "Prefabs/Game42/UIGame42Root";
             default:
                 return null;
         }
