@@ -73,7 +73,7 @@ public class UIGame4ChatPage : MonoBehaviour {
     #endregion
 
     private void showMe() {
-        SoundManager.GetInstance().PlayGameSound(GameSounds.Choose);
+        SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_GAME4_CHOOSE);
         // Hiding slides the panel out and pops it only once the tween completes, so the panel
         // stays until the animation ends.
         if (gameObject.name.ToLower().EndsWith("v")) {
@@ -122,12 +122,12 @@ public class UIGame4ChatPage : MonoBehaviour {
     }
     private List<string> mShowContentList = new List<string>();
     private static void OnHideHorizontalComplete() {
-        UIMgr.GetInstance().PopPanel();
+        UIPageManager.PopPage(UIPageManager.Game4ChatPagePath);
     }
     public void Init(List<string> mOriginalGameMoveList, bool isMsgOn) {
-        // When GetIsYouke is false, the chat tab is hidden and the move log is forced on, whatever
-        // the caller asked for.
-        if (!LoginManager.GetInstance().GetIsYouke()) {
+        // When chat is off for the player, the chat tab is hidden and the move log is forced on,
+        // whatever the caller asked for.
+        if (!LoginManager.GetInstance().IsShowChat()) {
             isMsgOn = false;
             mTapBarChat.gameObject.SetActive(false);
         }
@@ -186,7 +186,7 @@ public class UIGame4ChatPage : MonoBehaviour {
     }
 
     private static void OnHideVerticalComplete() {
-        UIMgr.GetInstance().PopPanel();
+        UIPageManager.PopPage(UIPageManager.Game4ChatPagePath);
     }
     private static void OnShowVerticalComplete() {
     }
@@ -240,13 +240,13 @@ public class UIGame4ChatPage : MonoBehaviour {
     }
 
     public void OnClickEmotion(GameObject gGameObj, string address) {
-        SoundManager.GetInstance().PlayGameSound(GameSounds.Choose);
+        SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_GAME4_CHOOSE);
         // The panel is popped before the message is sent, so the chat closes on every pick.
-        UIMgr.GetInstance().PopPanel();
+        UIPageManager.PopPage(UIPageManager.Game4ChatPagePath);
         LobbyManager.GetInstance().SendShowMessage(true, address);
     }
     public void OnClickShortMsgItem(GameObject gGameObj, string msg) {
-        UIMgr.GetInstance().PopPanel();
+        UIPageManager.PopPage(UIPageManager.Game4ChatPagePath);
         LobbyManager.GetInstance().SendShowMessage(false, msg);
     }
 }

@@ -121,56 +121,6 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void Release1(long turnJetton)
-	{
-		this.mIsPlaying = false;
-		if (this.mPokerRootObj != null)
-		{
-			this.mPokerRootObj.gameObject.SetActive(false);
-		}
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mInviteRootObj != null)
-			{
-				this.mInviteRootObj.gameObject.SetActive(true);
-			}
-			if (this.mSitdownRootObj != null)
-			{
-				this.mSitdownRootObj.gameObject.SetActive(false);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch)
-		{
-			if (this.mInviteRootObj != null)
-			{
-				this.mInviteRootObj.gameObject.SetActive(false);
-			}
-			if (this.mSitdownRootObj != null)
-			{
-				this.ShowSitdownButton();
-			}
-		}
-		this.HidePlayerStateAnimation();
-		this.InitPlayerProperty();
-		Debug.LogError("iTurnJetton:" + turnJetton);
-		if (turnJetton > 0L)
-		{
-			this.mPlayerStartUpChip.FlayChipsToPotOrSelf(Enum_PotChipType.FOLD, turnJetton, true);
-		}
-		if (this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.HideAllPlayerPokerPanel();
-		}
-		if (this.mUIGame4PlayerPokerGame != this.mUIGame4PlayerPokerWatch)
-		{
-			this.mUIGame4PlayerPokerGame.HideAllPlayerPokerPanel();
-		}
-		if (this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
-		}
-	}
-
 	/// <summary>
 	/// Clears identity and the turn total. The chair and room are kept, because SetPlayer sets them
 	/// again.
@@ -199,33 +149,7 @@ public class UIGame4Player : MonoBehaviour
 		this.HidePlayerStateAnimation();
 	}
 
-	public void InitPlayerInfo1()
-	{
-		this.ResetPlayerChips();
-		if (this.mUIGame4PlayerPokerGame != null)
-		{
-			this.mUIGame4PlayerPokerGame.HideAllPlayerPokerPanel();
-		}
-		if (this.mUIGame4PlayerPokerWatch != this.mUIGame4PlayerPokerGame && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.HideAllPlayerPokerPanel();
-		}
-		this.HidePlayerStateAnimation();
-	}
-
 	public void HidePlayerStateAnimation()
-	{
-		if (this.mUIGame4PlayerPokerGame != null)
-		{
-			this.mUIGame4PlayerPokerGame.HidePlayerState();
-		}
-		if (this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.HidePlayerState();
-		}
-	}
-
-	public void HidePlayerStateAnimation1()
 	{
 		if (this.mUIGame4PlayerPokerGame != null)
 		{
@@ -244,33 +168,14 @@ public class UIGame4Player : MonoBehaviour
 			this.mSitdownRootObj.gameObject.SetActive(true);
 			// The threshold is twice the table bet chip, from UIGame4Root. For example, a bet chip
 			// of 100 gives a threshold of 200, so a player with 150 coins sees the button but not
-			// the "jiantou" child. The uint product is widened to long only after the multiply, so
-			// it wraps at the uint range before the widening.
-			if (LMMonoSingleton<LoginManager>.GetInstance().GetUserLocalVo().coin < (long)(UIGame4Root.GetInstance().GetBetChip() * 2u))
+			// the "jiantou" child.
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (long)(UIGame4Root.GetInstance().GetBetChip() * 2u))
 			{
 				// Both branches leave the button enabled; only the "jiantou" child's visibility
 				// depends on the coin check. The real coin gate is in OnSitdownClick.
 				this.mSitdownButton.enabled = true;
 				// Find returns null if the sitdown root has no direct child with this name, and
 				// the following .gameObject would then throw. The prefab must contain that child.
-				this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
-			}
-			else
-			{
-				this.mSitdownButton.enabled = true;
-				this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(true);
-			}
-		}
-	}
-
-	public void ShowSitdownButton1()
-	{
-		if (this.mSitdownRootObj != null)
-		{
-			this.mSitdownRootObj.gameObject.SetActive(true);
-			if (LMMonoSingleton<LoginManager>.GetInstance().GetUserLocalVo().coin < (long)(UIGame4Root.GetInstance().GetBetChip() * 2u))
-			{
-				this.mSitdownButton.enabled = true;
 				this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
 			}
 			else
@@ -372,107 +277,7 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void SetPlayer1(ClientProto.RoomMember player, int chairID, string roomid)
-	{
-		this.mChairID = chairID;
-		this.mRoomID = roomid;
-		this.InitPlayerInfo();
-		if (player != null)
-		{
-			this.mID = player.id;
-			this.mName = player.name;
-			if (this.mPokerRootObj != null)
-			{
-				this.mPokerRootObj.gameObject.SetActive(true);
-			}
-			if (this.mInviteRootObj != null)
-			{
-				this.mInviteRootObj.gameObject.SetActive(false);
-			}
-			if (this.mSitdownRootObj != null)
-			{
-				this.mSitdownRootObj.gameObject.SetActive(false);
-			}
-			if (this.mMode == PlayerMode.enPlayerMode_Game)
-			{
-				if (this.mUIGame4PlayerPokerWatch != null)
-				{
-					this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
-				}
-				if (this.mUIGame4PlayerPokerGame != null)
-				{
-					this.mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-					this.mUIGame4PlayerPokerGame.SetPlayerInfo(player);
-				}
-			}
-			else if (this.mMode == PlayerMode.enPlayerMode_Watch)
-			{
-				if (this.mUIGame4PlayerPokerGame != null)
-				{
-					this.mUIGame4PlayerPokerGame.gameObject.SetActive(false);
-				}
-				if (this.mUIGame4PlayerPokerWatch != null)
-				{
-					this.mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-					this.mUIGame4PlayerPokerWatch.SetPlayerInfo(player);
-				}
-			}
-		}
-		else
-		{
-			if (this.mPokerRootObj != null)
-			{
-				this.mPokerRootObj.gameObject.SetActive(false);
-			}
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-			}
-			if (this.mUIGame4PlayerPokerWatch != null)
-			{
-				this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
-			}
-			if (this.mMode == PlayerMode.enPlayerMode_Game)
-			{
-				if (this.mInviteRootObj != null)
-				{
-					this.mInviteRootObj.gameObject.SetActive(true);
-				}
-				if (this.mSitdownRootObj != null)
-				{
-					this.mSitdownRootObj.gameObject.SetActive(false);
-				}
-			}
-			else if (this.mMode == PlayerMode.enPlayerMode_Watch)
-			{
-				if (this.mInviteRootObj != null)
-				{
-					this.mInviteRootObj.gameObject.SetActive(false);
-				}
-				if (this.mSitdownRootObj != null)
-				{
-					this.ShowSitdownButton();
-				}
-			}
-		}
-	}
-
 	public void HideCardsState()
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.HideCardsState();
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.HideCardsState();
-		}
-	}
-
-	public void HideCardsState1()
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -502,37 +307,7 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void ShowPokerPanel1()
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.SetPokerPanelShow(true);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.SetPokerPanelShow(true);
-		}
-	}
-
 	public void SetSelected(bool isSelected)
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.SetSelected(isSelected);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.SetSelected(isSelected);
-		}
-	}
-
-	public void SetSelected1(bool isSelected)
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -568,25 +343,6 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void ResetDeskChip1()
-	{
-		if (this.mPlayerStartUpChip.transform.localScale.y == 1f)
-		{
-			this.mPlayerStartUpChip.HideChips();
-		}
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.ResetDeskChip();
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.ResetDeskChip();
-		}
-	}
-
 	public void SetPlayerChipInfo(long ownChip, long deskChip, long winChip)
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
@@ -602,59 +358,7 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void SetPlayerChipInfo1(long ownChip, long deskChip, long winChip)
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.SetPlayerChipInfo(ownChip, deskChip, winChip);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.SetPlayerChipInfo(ownChip, deskChip, winChip);
-		}
-	}
-
-	public void SetChips(long chip)
-	{
-		Debug.LogError(string.Concat(new object[]
-		{
-			"SetChips:",
-			this.GetChairID(),
-			":",
-			chip
-		}));
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.SetDeskChip(chip);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.SetDeskChip(chip);
-		}
-	}
-
-	public string GetUserID()
-	{
-		return this.mID;
-	}
-
-	public string GetUserName()
-	{
-		return this.mName;
-	}
-
 	public int GetChairID()
-	{
-		return this.mChairID;
-	}
-
-	public int GetChairID1()
 	{
 		return this.mChairID;
 	}
@@ -665,29 +369,6 @@ public class UIGame4Player : MonoBehaviour
 	/// root is not currently shown.
 	/// </summary>
 	public void SetAddGoldShow(bool isSet)
-	{
-		if (isSet)
-		{
-			if (this.mInviteRootObj != null && this.mInviteRootObj.gameObject.activeSelf)
-			{
-				this.mInviteRootObj.gameObject.SetActive(false);
-				if (this.mSitdownRootObj != null)
-				{
-					this.ShowSitdownButton();
-				}
-			}
-		}
-		else if (this.mSitdownRootObj != null && this.mSitdownRootObj.gameObject.activeSelf)
-		{
-			this.mSitdownRootObj.gameObject.SetActive(false);
-			if (this.mInviteRootObj != null)
-			{
-				this.mInviteRootObj.gameObject.SetActive(true);
-			}
-		}
-	}
-
-	public void SetAddGoldShow1(bool isSet)
 	{
 		if (isSet)
 		{
@@ -762,50 +443,6 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void SetHisMemberInfo1(TexaspokerProto.hisMemberInfo infomation, bool isWatchPlayer)
-	{
-		if (this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
-		}
-		if (this.mUIGame4PlayerPokerGame != null)
-		{
-			this.mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-		}
-		if (infomation.bIsSet)
-		{
-			if (this.mPokerRootObj != null)
-			{
-				this.mPokerRootObj.gameObject.SetActive(true);
-			}
-			if (this.mInviteRootObj != null)
-			{
-				this.mInviteRootObj.gameObject.SetActive(false);
-			}
-			if (this.mSitdownRootObj != null)
-			{
-				this.mSitdownRootObj.gameObject.SetActive(false);
-			}
-			this.mUIGame4PlayerPokerGame.SetHisInfo(infomation, isWatchPlayer);
-		}
-		else
-		{
-			if (this.mPokerRootObj != null)
-			{
-				this.mPokerRootObj.gameObject.SetActive(false);
-			}
-			if (this.mInviteRootObj != null)
-			{
-				this.mInviteRootObj.gameObject.SetActive(true);
-			}
-			if (this.mSitdownRootObj != null)
-			{
-				this.mSitdownRootObj.gameObject.SetActive(false);
-			}
-			this.mUIGame4PlayerPokerGame.HideAll();
-		}
-	}
-
 	/// <summary>
 	/// Player properties are reset before the mode changes. A seat switched between play and watch
 	/// therefore never keeps the previous ID, name or turn total.
@@ -816,13 +453,6 @@ public class UIGame4Player : MonoBehaviour
 		this.mMode = mode;
 		// Deactivating the seat object also makes IsPlaying return false, regardless of
 		// mIsPlaying.
-		base.gameObject.SetActive(showPlayer);
-	}
-
-	public void SetPlayerMode1(PlayerMode mode, bool showPlayer)
-	{
-		this.InitPlayerProperty();
-		this.mMode = mode;
 		base.gameObject.SetActive(showPlayer);
 	}
 
@@ -878,34 +508,9 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void SetPlayerCardNum1(int rCardNum, int sCardNum)
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.UpdatePlayerCardNum(rCardNum, sCardNum);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.UpdatePlayerCardNum(rCardNum, sCardNum);
-		}
-	}
-
 	public void SetReward(bool isPlayerWin, string strRewordInfo, Sprite[] ar_CardState)
 	{
 		this.mTalk.GiveUpBetShow(isPlayerWin, strRewordInfo, ar_CardState);
-	}
-
-	public void SetReward1(bool isPlayerWin, string strRewordInfo, Sprite[] ar_CardState)
-	{
-		this.mTalk.GiveUpBetShow(isPlayerWin, strRewordInfo, ar_CardState);
-	}
-
-	public void SetDianDi(int state)
-	{
-		this.mBetState = state;
 	}
 
 	public void SetBetState(int state)
@@ -923,37 +528,12 @@ public class UIGame4Player : MonoBehaviour
 		return this.mIsPlaying;
 	}
 
-	public bool GetIsPlaying1()
-	{
-		return this.mIsPlaying;
-	}
-
-	public int GetUserPlayerState()
-	{
-		return this.mBetState;
-	}
-
 	public int GetBetGoldState()
 	{
 		return this.mBetState;
 	}
 
 	public void ShowPlayerGiveUpState()
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.ShowGiveUp();
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.ShowGiveUp();
-		}
-	}
-
-	public void ShowPlayerGiveUpState1()
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -987,32 +567,7 @@ public class UIGame4Player : MonoBehaviour
 		return null;
 	}
 
-	public UIGame4SendCardAnimation GetPlayerSendCardsAnimation1()
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				return this.mUIGame4PlayerPokerGame.GetSendCardAnimation();
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			return this.mUIGame4PlayerPokerWatch.GetSendCardAnimation();
-		}
-		return null;
-	}
-
 	public void ResetSendCardAnimation()
-	{
-		UIGame4SendCardAnimation sendCardAnimation = this.GetPlayerSendCardsAnimation();
-		if (sendCardAnimation != null)
-		{
-			sendCardAnimation.ResetAnimation();
-		}
-	}
-
-	public void ResetSendCardAnimation1()
 	{
 		UIGame4SendCardAnimation sendCardAnimation = this.GetPlayerSendCardsAnimation();
 		if (sendCardAnimation != null)
@@ -1034,40 +589,13 @@ public class UIGame4Player : MonoBehaviour
 		this.mTurnAllChip = 0L;
 	}
 
-	public void ClearTurnChip1()
-	{
-		Debug.LogError("clearTurnChip");
-		this.mTurnAllChip = 0L;
-	}
-
 	public void SetTurnChip(long chip)
 	{
 		Debug.LogError("SetTurnChip：" + chip);
 		this.mTurnAllChip = chip;
 	}
 
-	public void SetTurnChip1(long chip)
-	{
-		Debug.LogError("SetTurnChip：" + chip);
-		this.mTurnAllChip = chip;
-	}
-
 	public void ShowCMPResult(TexaspokerProto.PotCmpRes _potCmpRes)
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.ShowCMPResult(_potCmpRes);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.ShowCMPResult(_potCmpRes);
-		}
-	}
-
-	public void ShowCMPResult1(TexaspokerProto.PotCmpRes _potCmpRes)
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -1119,36 +647,6 @@ public class UIGame4Player : MonoBehaviour
 		return null;
 	}
 
-	public DG.Tweening.Tween FlyChipToPot1(bool isFly, Transform targetPot, bool isPlayNormalFlay = false)
-	{
-		if (isFly)
-		{
-			if (this.mMode == PlayerMode.enPlayerMode_Game)
-			{
-				if (this.mUIGame4PlayerPokerGame != null)
-				{
-					return this.mUIGame4PlayerPokerGame.FlyChipToPot(true, targetPot, isPlayNormalFlay);
-				}
-			}
-			else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-			{
-				return this.mUIGame4PlayerPokerWatch.FlyChipToPot(true, targetPot, isPlayNormalFlay);
-			}
-		}
-		else
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.FlyChipToPot(false, null, false);
-			}
-			if (this.mUIGame4PlayerPokerWatch != null)
-			{
-				this.mUIGame4PlayerPokerWatch.FlyChipToPot(false, null, false);
-			}
-		}
-		return null;
-	}
-
 	public string GetPlayerName()
 	{
 		return this.mName;
@@ -1184,46 +682,15 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void UserEndLog1()
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.HidePlayerCombo();
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.HidePlayerCombo();
-		}
-	}
-
 	public string GetPlayerID()
 	{
 		return this.mID;
-	}
-
-	public void BetGold_GiveUp()
-	{
-		// Zero marks the bet state as cleared, the same value BetGold_Reset uses.
-		this.mBetState = 0;
 	}
 
 	/// <summary>
 	/// A seat counts as playing only while its object is active and the playing flag is set.
 	/// </summary>
 	public bool IsPlaying()
-	{
-		bool result = false;
-		if (base.gameObject.activeSelf && this.mIsPlaying)
-		{
-			result = true;
-		}
-		return result;
-	}
-
-	public bool IsPlaying1()
 	{
 		bool result = false;
 		if (base.gameObject.activeSelf && this.mIsPlaying)
@@ -1256,21 +723,6 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void PlayBetGoldAndTalkSFX1(long state)
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.SetPlayBetGoldAndTalkSFX(state, this.mIsPlaying);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.SetPlayBetGoldAndTalkSFX(state, this.mIsPlaying);
-		}
-	}
-
 	public void OnParsingTimeCountOver()
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
@@ -1286,63 +738,7 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void OnParsingTimeCountOver1()
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.CallbackCombo();
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.CallbackCombo();
-		}
-	}
-
-	/// <summary>
-	/// This has the same behaviour as BetGold_Normal.
-	/// </summary>
-	public void AddTurnChip(ETexasWinType type, long betValue)
-	{
-		bool flag = true;
-		if (this.mUIGame4PlayerPokerGame != null && this.mUIGame4PlayerPokerGame.gameObject.activeSelf)
-		{
-			flag = false;
-		}
-		if (this.mUIGame4PlayerPokerWatch != null && this.mUIGame4PlayerPokerWatch.gameObject.activeSelf)
-		{
-			flag = false;
-		}
-		if (flag && betValue > 0L)
-		{
-			this.mPlayerStartUpChip.FlayChipsToPotOrSelf(Enum_PotChipType.FOLD, betValue, false);
-		}
-		Debug.LogError("AddTurnChip：" + betValue);
-		// The turn total accumulates across calls until ClearTurnChip or SetTurnChip resets it.
-		// For example, bets of 20 then 40 make the layout show 60.
-		this.mTurnAllChip += betValue;
-		this.mBetState = (int)type;
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.SetBetGoldState(type, this.mTurnAllChip);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.SetBetGoldState(type, this.mTurnAllChip);
-		}
-	}
-
 	public long GetTurnChip()
-	{
-		return this.mTurnAllChip;
-	}
-
-	public long GetTurnAllChip()
 	{
 		return this.mTurnAllChip;
 	}
@@ -1363,29 +759,9 @@ public class UIGame4Player : MonoBehaviour
 		return null;
 	}
 
-	/// <summary>
-	/// This returns the same hand-poker transform as GetPokerPanelShowHandPokerRectTransform, not a
-	/// separate chip anchor.
-	/// </summary>
-	public Transform GetBetChipRectTransform()
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				return this.mUIGame4PlayerPokerGame.GetPokerPanelShowHandPokerRectTransform();
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			return this.mUIGame4PlayerPokerWatch.GetPokerPanelShowHandPokerRectTransform();
-		}
-		return null;
-	}
-
 	private void OnInviteClick()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySfx(SoundConfig.By_MENUBTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 		Debug.Log("邀请好友");
 	}
 
@@ -1415,40 +791,9 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void ShowPlayerTalk1(string text, float behindTime)
-	{
-		if (this.mUIGame4PlayerPokerGame != this.mUIGame4PlayerPokerWatch && this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			this.mUIGame4PlayerPokerGame.ShowPlayerTalk(text, behindTime);
-		}
-	}
-
 	public void SetPlayerCards(int[] pokerArray, bool isAnimation = false, float behindTime = 0f)
 	{
 		// This check only logs. The cards are still applied to whichever layout mMode selects.
-		if (!this.IsLeastPlayer())
-		{
-			Debug.LogError(string.Concat(new object[]
-			{
-				"该Player不是0的玩家:",
-				this.mChairID,
-				":",
-				this.mID,
-				":"
-			}));
-		}
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			this.mUIGame4PlayerPokerGame.SetPlayerCards(pokerArray, isAnimation, behindTime);
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch)
-		{
-			this.mUIGame4PlayerPokerWatch.SetPlayerCards(pokerArray, isAnimation, behindTime);
-		}
-	}
-
-	public void SetPlayerCards1(int[] pokerArray, bool isAnimation = false, float behindTime = 0f)
-	{
 		if (!this.IsLeastPlayer())
 		{
 			Debug.LogError(string.Concat(new object[]
@@ -1498,59 +843,33 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
-	public void SetSelfCards1(int[] pokerArray, bool isAnimation)
-	{
-		if (this.IsLeastPlayer())
-		{
-			Debug.LogError(string.Concat(new object[]
-			{
-				"该Player是0的玩家:",
-				this.mChairID,
-				":",
-				this.mID,
-				":"
-			}));
-		}
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.SetSelfCards(pokerArray, isAnimation);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.SetSelfCards(pokerArray, isAnimation);
-		}
-	}
-
 	private void OnSitdownClick()
 	{
 		// The room's entry limits come from the JSON in fixRoomPrivate of the last room-enter
 		// reply. If that reply or its roomInfo is absent, this line throws.
-		ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomInfo();
+		ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
 		ClientProto.FixRoomTexasInfo fixRoomTexasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(sC_CMD_ROOM_ENTER_body.roomInfo.fixRoomPrivate);
 		// A player below the room's minGold gets a tip and the buy-in page is not opened.
-		if (LMMonoSingleton<LoginManager>.GetInstance().GetUserLocalVo().coin < fixRoomTexasInfo.minGold)
+		if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fixRoomTexasInfo.minGold)
 		{
-			UIGame4Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetString(Localization.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+			GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(Localization.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH), GameManager.EnDialogType.enType_Tip);
 			return;
 		}
 		Debug.Log("坐下:" + this.mChairID);
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySfx(SoundConfig.By_MENUBTN);
+		LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 		// The current coin balance is read once and passed as the amount available to the buy-in
 		// page. The page receives the room's min and max gold, this seat's room and chair, and a
 		// zero final amount.
-		long coin = LMMonoSingleton<LoginManager>.GetInstance().GetUserLocalVo().coin;
+		long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 		// The window may not exist or may lack the page component, and then the click does nothing
 		// further.
-		GameObject gameObject = NormalWindowManager.ShowWindowByName(NormalWindowManager.GetTakeCoinPageName(), false);
+		GameObject gameObject = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
 		if (gameObject != null)
 		{
 			UITakeCoinPage component = gameObject.GetComponent<UITakeCoinPage>();
 			if (component != null)
 			{
-				component.SetUITakeCoinPageDataAndRefresh(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, sC_CMD_ROOM_ENTER_body.gameid, this.mRoomID, 1, this.mChairID, true, 0L);
+				component.showChips(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, sC_CMD_ROOM_ENTER_body.gameid, this.mRoomID, 1, this.mChairID, true, 0L);
 			}
 		}
 	}
@@ -1560,11 +879,6 @@ public class UIGame4Player : MonoBehaviour
 	/// new occupant.
 	/// </summary>
 	public void ResetPlayerChips()
-	{
-		this.mPlayerStartUpChip.Init();
-	}
-
-	public void ResetPlayerChips1()
 	{
 		this.mPlayerStartUpChip.Init();
 	}
@@ -1613,76 +927,9 @@ public class UIGame4Player : MonoBehaviour
 		return result;
 	}
 
-	public long GetPlayerChips1()
-	{
-		long result;
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				result = this.mUIGame4PlayerPokerGame.GetDeskChip();
-			}
-			else
-			{
-				result = 0L;
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			result = this.mUIGame4PlayerPokerWatch.GetDeskChip();
-		}
-		else
-		{
-			result = 0L;
-		}
-		return result;
-	}
-
 	public void BetGold_Reset()
 	{
 		this.mBetState = 0;
-	}
-
-	public void CombinationCards(TexaspokerProto.CmpPlayer _cmpPlayer, int[] _pokerArray)
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			if (this.mUIGame4PlayerPokerGame != null)
-			{
-				this.mUIGame4PlayerPokerGame.UpdatePlayerCombo(_cmpPlayer, _pokerArray);
-			}
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
-		{
-			this.mUIGame4PlayerPokerWatch.UpdatePlayerCombo(_cmpPlayer, _pokerArray);
-		}
-	}
-
-	public bool IsWatchPlayer1()
-	{
-		return false;
-	}
-
-	public void SetIsPlaying1(bool isBegin)
-	{
-		this.mIsPlaying = isBegin;
-	}
-
-	public bool IsLeastPlayer1()
-	{
-		return this.mUIGame4PlayerPokerWatch != this.mUIGame4PlayerPokerGame;
-	}
-
-	public void ShowPlayerState1(float behindTime = 0f)
-	{
-		if (this.mMode == PlayerMode.enPlayerMode_Game)
-		{
-			this.mUIGame4PlayerPokerGame.ShowPlayerState(behindTime);
-		}
-		else if (this.mMode == PlayerMode.enPlayerMode_Watch)
-		{
-			this.mUIGame4PlayerPokerWatch.ShowPlayerState(behindTime);
-		}
 	}
 
 	[SerializeField]

@@ -68,7 +68,7 @@ public class UIGame5Root : MonoBehaviour
     /// The player in each chair, filled from the table's server messages.
     /// </summary>
     private RoomMember[] mMembers = new RoomMember[0];
-    private FixRoomTexasInfo mRoomInfo;
+    private DominoProto.FixRoomTexasInfo mRoomInfo;
     private string mRoomId;
     /// <summary>
     /// The local player's chair, -1 while watching; it is shown at the bottom seat.
@@ -153,7 +153,7 @@ public class UIGame5Root : MonoBehaviour
             return;
         }
         mRoomId = body.roomid;
-        mRoomInfo = JsonUtility.FromJson<FixRoomTexasInfo>(body.roomInfo.fixRoomPrivate);
+        mRoomInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(body.roomInfo.fixRoomPrivate);
         mMembers = new RoomMember[GetPlayerRoomCount()];
         mMyChair = -1;
         mSitDownRequested = false;
