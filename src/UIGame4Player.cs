@@ -121,6 +121,56 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void Release1(long turnJetton)
+	{
+		this.mIsPlaying = false;
+		if (this.mPokerRootObj != null)
+		{
+			this.mPokerRootObj.gameObject.SetActive(false);
+		}
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mInviteRootObj != null)
+			{
+				this.mInviteRootObj.gameObject.SetActive(true);
+			}
+			if (this.mSitdownRootObj != null)
+			{
+				this.mSitdownRootObj.gameObject.SetActive(false);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch)
+		{
+			if (this.mInviteRootObj != null)
+			{
+				this.mInviteRootObj.gameObject.SetActive(false);
+			}
+			if (this.mSitdownRootObj != null)
+			{
+				this.ShowSitdownButton();
+			}
+		}
+		this.HidePlayerStateAnimation();
+		this.InitPlayerProperty();
+		Debug.LogError("iTurnJetton:" + turnJetton);
+		if (turnJetton > 0L)
+		{
+			this.mPlayerStartUpChip.FlayChipsToPotOrSelf(Enum_PotChipType.FOLD, turnJetton, true);
+		}
+		if (this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.HideAllPlayerPokerPanel();
+		}
+		if (this.mUIGame4PlayerPokerGame != this.mUIGame4PlayerPokerWatch)
+		{
+			this.mUIGame4PlayerPokerGame.HideAllPlayerPokerPanel();
+		}
+		if (this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+		}
+	}
+
 	/// <summary>
 	/// Clears identity and the turn total. The chair and room are kept, because SetPlayer sets them
 	/// again.
@@ -149,7 +199,33 @@ public class UIGame4Player : MonoBehaviour
 		this.HidePlayerStateAnimation();
 	}
 
+	public void InitPlayerInfo1()
+	{
+		this.ResetPlayerChips();
+		if (this.mUIGame4PlayerPokerGame != null)
+		{
+			this.mUIGame4PlayerPokerGame.HideAllPlayerPokerPanel();
+		}
+		if (this.mUIGame4PlayerPokerWatch != this.mUIGame4PlayerPokerGame && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.HideAllPlayerPokerPanel();
+		}
+		this.HidePlayerStateAnimation();
+	}
+
 	public void HidePlayerStateAnimation()
+	{
+		if (this.mUIGame4PlayerPokerGame != null)
+		{
+			this.mUIGame4PlayerPokerGame.HidePlayerState();
+		}
+		if (this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.HidePlayerState();
+		}
+	}
+
+	public void HidePlayerStateAnimation1()
 	{
 		if (this.mUIGame4PlayerPokerGame != null)
 		{
@@ -176,6 +252,24 @@ public class UIGame4Player : MonoBehaviour
 				this.mSitdownButton.enabled = true;
 				// Find returns null if the sitdown root has no direct child with this name, and
 				// the following .gameObject would then throw. The prefab must contain that child.
+				this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
+			}
+			else
+			{
+				this.mSitdownButton.enabled = true;
+				this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(true);
+			}
+		}
+	}
+
+	public void ShowSitdownButton1()
+	{
+		if (this.mSitdownRootObj != null)
+		{
+			this.mSitdownRootObj.gameObject.SetActive(true);
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (long)(UIGame4Root.GetInstance().GetBetChip() * 2u))
+			{
+				this.mSitdownButton.enabled = true;
 				this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
 			}
 			else
@@ -277,7 +371,107 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void SetPlayer1(ClientProto.RoomMember player, int chairID, string roomid)
+	{
+		this.mChairID = chairID;
+		this.mRoomID = roomid;
+		this.InitPlayerInfo();
+		if (player != null)
+		{
+			this.mID = player.id;
+			this.mName = player.name;
+			if (this.mPokerRootObj != null)
+			{
+				this.mPokerRootObj.gameObject.SetActive(true);
+			}
+			if (this.mInviteRootObj != null)
+			{
+				this.mInviteRootObj.gameObject.SetActive(false);
+			}
+			if (this.mSitdownRootObj != null)
+			{
+				this.mSitdownRootObj.gameObject.SetActive(false);
+			}
+			if (this.mMode == PlayerMode.enPlayerMode_Game)
+			{
+				if (this.mUIGame4PlayerPokerWatch != null)
+				{
+					this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+				}
+				if (this.mUIGame4PlayerPokerGame != null)
+				{
+					this.mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+					this.mUIGame4PlayerPokerGame.SetPlayerInfo(player);
+				}
+			}
+			else if (this.mMode == PlayerMode.enPlayerMode_Watch)
+			{
+				if (this.mUIGame4PlayerPokerGame != null)
+				{
+					this.mUIGame4PlayerPokerGame.gameObject.SetActive(false);
+				}
+				if (this.mUIGame4PlayerPokerWatch != null)
+				{
+					this.mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
+					this.mUIGame4PlayerPokerWatch.SetPlayerInfo(player);
+				}
+			}
+		}
+		else
+		{
+			if (this.mPokerRootObj != null)
+			{
+				this.mPokerRootObj.gameObject.SetActive(false);
+			}
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+			}
+			if (this.mUIGame4PlayerPokerWatch != null)
+			{
+				this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+			}
+			if (this.mMode == PlayerMode.enPlayerMode_Game)
+			{
+				if (this.mInviteRootObj != null)
+				{
+					this.mInviteRootObj.gameObject.SetActive(true);
+				}
+				if (this.mSitdownRootObj != null)
+				{
+					this.mSitdownRootObj.gameObject.SetActive(false);
+				}
+			}
+			else if (this.mMode == PlayerMode.enPlayerMode_Watch)
+			{
+				if (this.mInviteRootObj != null)
+				{
+					this.mInviteRootObj.gameObject.SetActive(false);
+				}
+				if (this.mSitdownRootObj != null)
+				{
+					this.ShowSitdownButton();
+				}
+			}
+		}
+	}
+
 	public void HideCardsState()
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.HideCardsState();
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.HideCardsState();
+		}
+	}
+
+	public void HideCardsState1()
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -307,7 +501,37 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void ShowPokerPanel1()
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.SetPokerPanelShow(true);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.SetPokerPanelShow(true);
+		}
+	}
+
 	public void SetSelected(bool isSelected)
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.SetSelected(isSelected);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.SetSelected(isSelected);
+		}
+	}
+
+	public void SetSelected1(bool isSelected)
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -343,6 +567,25 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void ResetDeskChip1()
+	{
+		if (this.mPlayerStartUpChip.transform.localScale.y == 1f)
+		{
+			this.mPlayerStartUpChip.HideChips();
+		}
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.ResetDeskChip();
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.ResetDeskChip();
+		}
+	}
+
 	public void SetPlayerChipInfo(long ownChip, long deskChip, long winChip)
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
@@ -358,7 +601,59 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void SetPlayerChipInfo1(long ownChip, long deskChip, long winChip)
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.SetPlayerChipInfo(ownChip, deskChip, winChip);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.SetPlayerChipInfo(ownChip, deskChip, winChip);
+		}
+	}
+
+	public void SetChips(long chip)
+	{
+		Debug.LogError(string.Concat(new object[]
+		{
+			"SetChips:",
+			this.GetChairID(),
+			":",
+			chip
+		}));
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.SetDeskChip(chip);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.SetDeskChip(chip);
+		}
+	}
+
+	public string GetUserID()
+	{
+		return this.mID;
+	}
+
+	public string GetUserName()
+	{
+		return this.mName;
+	}
+
 	public int GetChairID()
+	{
+		return this.mChairID;
+	}
+
+	public int GetChairID1()
 	{
 		return this.mChairID;
 	}
@@ -369,6 +664,29 @@ public class UIGame4Player : MonoBehaviour
 	/// root is not currently shown.
 	/// </summary>
 	public void SetAddGoldShow(bool isSet)
+	{
+		if (isSet)
+		{
+			if (this.mInviteRootObj != null && this.mInviteRootObj.gameObject.activeSelf)
+			{
+				this.mInviteRootObj.gameObject.SetActive(false);
+				if (this.mSitdownRootObj != null)
+				{
+					this.ShowSitdownButton();
+				}
+			}
+		}
+		else if (this.mSitdownRootObj != null && this.mSitdownRootObj.gameObject.activeSelf)
+		{
+			this.mSitdownRootObj.gameObject.SetActive(false);
+			if (this.mInviteRootObj != null)
+			{
+				this.mInviteRootObj.gameObject.SetActive(true);
+			}
+		}
+	}
+
+	public void SetAddGoldShow1(bool isSet)
 	{
 		if (isSet)
 		{
@@ -443,6 +761,50 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void SetHisMemberInfo1(TexaspokerProto.hisMemberInfo infomation, bool isWatchPlayer)
+	{
+		if (this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+		}
+		if (this.mUIGame4PlayerPokerGame != null)
+		{
+			this.mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+		}
+		if (infomation.bIsSet)
+		{
+			if (this.mPokerRootObj != null)
+			{
+				this.mPokerRootObj.gameObject.SetActive(true);
+			}
+			if (this.mInviteRootObj != null)
+			{
+				this.mInviteRootObj.gameObject.SetActive(false);
+			}
+			if (this.mSitdownRootObj != null)
+			{
+				this.mSitdownRootObj.gameObject.SetActive(false);
+			}
+			this.mUIGame4PlayerPokerGame.SetHisInfo(infomation, isWatchPlayer);
+		}
+		else
+		{
+			if (this.mPokerRootObj != null)
+			{
+				this.mPokerRootObj.gameObject.SetActive(false);
+			}
+			if (this.mInviteRootObj != null)
+			{
+				this.mInviteRootObj.gameObject.SetActive(true);
+			}
+			if (this.mSitdownRootObj != null)
+			{
+				this.mSitdownRootObj.gameObject.SetActive(false);
+			}
+			this.mUIGame4PlayerPokerGame.HideAll();
+		}
+	}
+
 	/// <summary>
 	/// Player properties are reset before the mode changes. A seat switched between play and watch
 	/// therefore never keeps the previous ID, name or turn total.
@@ -453,6 +815,13 @@ public class UIGame4Player : MonoBehaviour
 		this.mMode = mode;
 		// Deactivating the seat object also makes IsPlaying return false, regardless of
 		// mIsPlaying.
+		base.gameObject.SetActive(showPlayer);
+	}
+
+	public void SetPlayerMode1(PlayerMode mode, bool showPlayer)
+	{
+		this.InitPlayerProperty();
+		this.mMode = mode;
 		base.gameObject.SetActive(showPlayer);
 	}
 
@@ -508,9 +877,34 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void SetPlayerCardNum1(int rCardNum, int sCardNum)
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.UpdatePlayerCardNum(rCardNum, sCardNum);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.UpdatePlayerCardNum(rCardNum, sCardNum);
+		}
+	}
+
 	public void SetReward(bool isPlayerWin, string strRewordInfo, Sprite[] ar_CardState)
 	{
 		this.mTalk.GiveUpBetShow(isPlayerWin, strRewordInfo, ar_CardState);
+	}
+
+	public void SetReward1(bool isPlayerWin, string strRewordInfo, Sprite[] ar_CardState)
+	{
+		this.mTalk.GiveUpBetShow(isPlayerWin, strRewordInfo, ar_CardState);
+	}
+
+	public void SetDianDi(int state)
+	{
+		this.mBetState = state;
 	}
 
 	public void SetBetState(int state)
@@ -528,12 +922,37 @@ public class UIGame4Player : MonoBehaviour
 		return this.mIsPlaying;
 	}
 
+	public bool GetIsPlaying1()
+	{
+		return this.mIsPlaying;
+	}
+
+	public int GetUserPlayerState()
+	{
+		return this.mBetState;
+	}
+
 	public int GetBetGoldState()
 	{
 		return this.mBetState;
 	}
 
 	public void ShowPlayerGiveUpState()
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.ShowGiveUp();
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.ShowGiveUp();
+		}
+	}
+
+	public void ShowPlayerGiveUpState1()
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -567,7 +986,32 @@ public class UIGame4Player : MonoBehaviour
 		return null;
 	}
 
+	public UIGame4SendCardAnimation GetPlayerSendCardsAnimation1()
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				return this.mUIGame4PlayerPokerGame.GetSendCardAnimation();
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			return this.mUIGame4PlayerPokerWatch.GetSendCardAnimation();
+		}
+		return null;
+	}
+
 	public void ResetSendCardAnimation()
+	{
+		UIGame4SendCardAnimation sendCardAnimation = this.GetPlayerSendCardsAnimation();
+		if (sendCardAnimation != null)
+		{
+			sendCardAnimation.ResetAnimation();
+		}
+	}
+
+	public void ResetSendCardAnimation1()
 	{
 		UIGame4SendCardAnimation sendCardAnimation = this.GetPlayerSendCardsAnimation();
 		if (sendCardAnimation != null)
@@ -589,13 +1033,40 @@ public class UIGame4Player : MonoBehaviour
 		this.mTurnAllChip = 0L;
 	}
 
+	public void ClearTurnChip1()
+	{
+		Debug.LogError("clearTurnChip");
+		this.mTurnAllChip = 0L;
+	}
+
 	public void SetTurnChip(long chip)
 	{
 		Debug.LogError("SetTurnChip：" + chip);
 		this.mTurnAllChip = chip;
 	}
 
+	public void SetTurnChip1(long chip)
+	{
+		Debug.LogError("SetTurnChip：" + chip);
+		this.mTurnAllChip = chip;
+	}
+
 	public void ShowCMPResult(TexaspokerProto.PotCmpRes _potCmpRes)
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.ShowCMPResult(_potCmpRes);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.ShowCMPResult(_potCmpRes);
+		}
+	}
+
+	public void ShowCMPResult1(TexaspokerProto.PotCmpRes _potCmpRes)
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -647,6 +1118,36 @@ public class UIGame4Player : MonoBehaviour
 		return null;
 	}
 
+	public DG.Tweening.Tween FlyChipToPot1(bool isFly, Transform targetPot, bool isPlayNormalFlay = false)
+	{
+		if (isFly)
+		{
+			if (this.mMode == PlayerMode.enPlayerMode_Game)
+			{
+				if (this.mUIGame4PlayerPokerGame != null)
+				{
+					return this.mUIGame4PlayerPokerGame.FlyChipToPot(true, targetPot, isPlayNormalFlay);
+				}
+			}
+			else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+			{
+				return this.mUIGame4PlayerPokerWatch.FlyChipToPot(true, targetPot, isPlayNormalFlay);
+			}
+		}
+		else
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.FlyChipToPot(false, null, false);
+			}
+			if (this.mUIGame4PlayerPokerWatch != null)
+			{
+				this.mUIGame4PlayerPokerWatch.FlyChipToPot(false, null, false);
+			}
+		}
+		return null;
+	}
+
 	public string GetPlayerName()
 	{
 		return this.mName;
@@ -682,15 +1183,46 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void UserEndLog1()
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.HidePlayerCombo();
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.HidePlayerCombo();
+		}
+	}
+
 	public string GetPlayerID()
 	{
 		return this.mID;
+	}
+
+	public void BetGold_GiveUp()
+	{
+		// Zero marks the bet state as cleared, the same value BetGold_Reset uses.
+		this.mBetState = 0;
 	}
 
 	/// <summary>
 	/// A seat counts as playing only while its object is active and the playing flag is set.
 	/// </summary>
 	public bool IsPlaying()
+	{
+		bool result = false;
+		if (base.gameObject.activeSelf && this.mIsPlaying)
+		{
+			result = true;
+		}
+		return result;
+	}
+
+	public bool IsPlaying1()
 	{
 		bool result = false;
 		if (base.gameObject.activeSelf && this.mIsPlaying)
@@ -723,6 +1255,21 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void PlayBetGoldAndTalkSFX1(long state)
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.SetPlayBetGoldAndTalkSFX(state, this.mIsPlaying);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.SetPlayBetGoldAndTalkSFX(state, this.mIsPlaying);
+		}
+	}
+
 	public void OnParsingTimeCountOver()
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
@@ -738,12 +1285,88 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void OnParsingTimeCountOver1()
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.CallbackCombo();
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.CallbackCombo();
+		}
+	}
+
+	/// <summary>
+	/// This has the same behaviour as BetGold_Normal.
+	/// </summary>
+	public void AddTurnChip(ETexasWinType type, long betValue)
+	{
+		bool flag = true;
+		if (this.mUIGame4PlayerPokerGame != null && this.mUIGame4PlayerPokerGame.gameObject.activeSelf)
+		{
+			flag = false;
+		}
+		if (this.mUIGame4PlayerPokerWatch != null && this.mUIGame4PlayerPokerWatch.gameObject.activeSelf)
+		{
+			flag = false;
+		}
+		if (flag && betValue > 0L)
+		{
+			this.mPlayerStartUpChip.FlayChipsToPotOrSelf(Enum_PotChipType.FOLD, betValue, false);
+		}
+		Debug.LogError("AddTurnChip：" + betValue);
+		// The turn total accumulates across calls until ClearTurnChip or SetTurnChip resets it.
+		// For example, bets of 20 then 40 make the layout show 60.
+		this.mTurnAllChip += betValue;
+		this.mBetState = (int)type;
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.SetBetGoldState(type, this.mTurnAllChip);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.SetBetGoldState(type, this.mTurnAllChip);
+		}
+	}
+
 	public long GetTurnChip()
 	{
 		return this.mTurnAllChip;
 	}
 
+	public long GetTurnAllChip()
+	{
+		return this.mTurnAllChip;
+	}
+
 	public Transform GetPokerPanelShowHandPokerRectTransform()
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				return this.mUIGame4PlayerPokerGame.GetPokerPanelShowHandPokerRectTransform();
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			return this.mUIGame4PlayerPokerWatch.GetPokerPanelShowHandPokerRectTransform();
+		}
+		return null;
+	}
+
+	/// <summary>
+	/// This returns the same hand-poker transform as GetPokerPanelShowHandPokerRectTransform, not a
+	/// separate chip anchor.
+	/// </summary>
+	public Transform GetBetChipRectTransform()
 	{
 		if (this.mMode == PlayerMode.enPlayerMode_Game)
 		{
@@ -791,9 +1414,40 @@ public class UIGame4Player : MonoBehaviour
 		}
 	}
 
+	public void ShowPlayerTalk1(string text, float behindTime)
+	{
+		if (this.mUIGame4PlayerPokerGame != this.mUIGame4PlayerPokerWatch && this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			this.mUIGame4PlayerPokerGame.ShowPlayerTalk(text, behindTime);
+		}
+	}
+
 	public void SetPlayerCards(int[] pokerArray, bool isAnimation = false, float behindTime = 0f)
 	{
 		// This check only logs. The cards are still applied to whichever layout mMode selects.
+		if (!this.IsLeastPlayer())
+		{
+			Debug.LogError(string.Concat(new object[]
+			{
+				"该Player不是0的玩家:",
+				this.mChairID,
+				":",
+				this.mID,
+				":"
+			}));
+		}
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			this.mUIGame4PlayerPokerGame.SetPlayerCards(pokerArray, isAnimation, behindTime);
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch)
+		{
+			this.mUIGame4PlayerPokerWatch.SetPlayerCards(pokerArray, isAnimation, behindTime);
+		}
+	}
+
+	public void SetPlayerCards1(int[] pokerArray, bool isAnimation = false, float behindTime = 0f)
+	{
 		if (!this.IsLeastPlayer())
 		{
 			Debug.LogError(string.Concat(new object[]
@@ -819,6 +1473,32 @@ public class UIGame4Player : MonoBehaviour
 	{
 		// This is the inverse of the check in SetPlayerCards. SetSelfCards is expected on a seat
 		// whose two layouts are the same component, and a mismatch is only logged.
+		if (this.IsLeastPlayer())
+		{
+			Debug.LogError(string.Concat(new object[]
+			{
+				"该Player是0的玩家:",
+				this.mChairID,
+				":",
+				this.mID,
+				":"
+			}));
+		}
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.SetSelfCards(pokerArray, isAnimation);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.SetSelfCards(pokerArray, isAnimation);
+		}
+	}
+
+	public void SetSelfCards1(int[] pokerArray, bool isAnimation)
+	{
 		if (this.IsLeastPlayer())
 		{
 			Debug.LogError(string.Concat(new object[]
@@ -883,6 +1563,11 @@ public class UIGame4Player : MonoBehaviour
 		this.mPlayerStartUpChip.Init();
 	}
 
+	public void ResetPlayerChips1()
+	{
+		this.mPlayerStartUpChip.Init();
+	}
+
 	public void SetPlayerChips(long chips)
 	{
 		Debug.LogError("SetChips:" + this.GetChairID() + ":" + chips);
@@ -927,9 +1612,76 @@ public class UIGame4Player : MonoBehaviour
 		return result;
 	}
 
+	public long GetPlayerChips1()
+	{
+		long result;
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				result = this.mUIGame4PlayerPokerGame.GetDeskChip();
+			}
+			else
+			{
+				result = 0L;
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			result = this.mUIGame4PlayerPokerWatch.GetDeskChip();
+		}
+		else
+		{
+			result = 0L;
+		}
+		return result;
+	}
+
 	public void BetGold_Reset()
 	{
 		this.mBetState = 0;
+	}
+
+	public void CombinationCards(TexaspokerProto.CmpPlayer _cmpPlayer, int[] _pokerArray)
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			if (this.mUIGame4PlayerPokerGame != null)
+			{
+				this.mUIGame4PlayerPokerGame.UpdatePlayerCombo(_cmpPlayer, _pokerArray);
+			}
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch && this.mUIGame4PlayerPokerWatch != null)
+		{
+			this.mUIGame4PlayerPokerWatch.UpdatePlayerCombo(_cmpPlayer, _pokerArray);
+		}
+	}
+
+	public bool IsWatchPlayer1()
+	{
+		return false;
+	}
+
+	public void SetIsPlaying1(bool isBegin)
+	{
+		this.mIsPlaying = isBegin;
+	}
+
+	public bool IsLeastPlayer1()
+	{
+		return this.mUIGame4PlayerPokerWatch != this.mUIGame4PlayerPokerGame;
+	}
+
+	public void ShowPlayerState1(float behindTime = 0f)
+	{
+		if (this.mMode == PlayerMode.enPlayerMode_Game)
+		{
+			this.mUIGame4PlayerPokerGame.ShowPlayerState(behindTime);
+		}
+		else if (this.mMode == PlayerMode.enPlayerMode_Watch)
+		{
+			this.mUIGame4PlayerPokerWatch.ShowPlayerState(behindTime);
+		}
 	}
 
 	[SerializeField]

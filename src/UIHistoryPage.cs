@@ -1,4 +1,5 @@
 using DG.Tweening;
+using GAPLEProto;
 using System.Collections.Generic;
 using TexaspokerProto;
 using UnityEngine;
@@ -92,7 +93,7 @@ public class UIHistoryPage : MonoBehaviour
     private void ShowHistory(GameHistory history)
     {
         ///局号
-        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().buf(a.KEY_GAME4_HISTORY_ROOMID_PRE) + history.uniqueId;
+        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Localization.KEY_GAME4_HISTORY_ROOMID_PRE) + history.uniqueId;
 
         ///盲注
         int roomid = history.roomId;
@@ -108,7 +109,7 @@ public class UIHistoryPage : MonoBehaviour
         else
             roomIDvalue = roomIdTemp.ToString();
 
-        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().buf(a.KEY_GAME4_TABLE) + GetRoomTypeName((@is)roomType) + " " + roomIDvalue;
+        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Localization.KEY_GAME4_TABLE) + GetRoomTypeName((RoomType)roomType) + " " + roomIDvalue;
         mRoomInfoValueText.text = FormatBigNumber(history.smallBlindCount) + "/" + FormatBigNumber(history.bigBlindCount);
 
         if (history.JackPot > 0)
@@ -131,7 +132,7 @@ public class UIHistoryPage : MonoBehaviour
         for (int i = 0; i < publicCardsArray.Length; i++)
         {
             mPublicPokerArray[i].gameObject.SetActive(true);
-            mPublicPokerArray[i].sprite = ou.mbx(publicCardsArray[i]);
+            mPublicPokerArray[i].sprite = UIGame4PlayerPoker.GetCardSprite(publicCardsArray[i]);
         }
 
         //自己
@@ -192,7 +193,7 @@ public class UIHistoryPage : MonoBehaviour
 
                 // iChairId indexes the rotated list, so it must be below mxPlayer; a chair past
                 // the open seats gets a null entry.
-                aIDataArray[aliveMemberList[i].iChairId].mec(aliveMemberList[i], aliveMemberList[i].iChairId == history.Button);
+                aIDataArray[aliveMemberList[i].iChairId].SetHisMemberInfo(aliveMemberList[i], aliveMemberList[i].iChairId == history.Button);
             }
         }
     }
@@ -202,34 +203,34 @@ public class UIHistoryPage : MonoBehaviour
     /// </summary>
     /// <param name="newRoomType"></param>
     /// <returns></returns>
-    private string GetRoomTypeName(@is newRoomType)
+    private string GetRoomTypeName(RoomType newRoomType)
     {
         string mStr = string.Empty;
         switch (newRoomType)
         {
-            case @is.enRoomType_Smallest:
+            case RoomType.enRoomType_Smallest:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().buf(a.KEY_ROOMLIST_TAP_SAMLLEST);
+                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLLEST);
                     break;
                 }
-            case @is.enRoomType_Small:
+            case RoomType.enRoomType_Small:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().buf(a.KEY_ROOMLIST_TAP_SAMLL);
+                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLL);
                     break;
                 }
-            case @is.enRoomType_Medium:
+            case RoomType.enRoomType_Medium:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().buf(a.KEY_ROOMLIST_TAP_MEDIUM);
+                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_MEDIUM);
                     break;
                 }
-            case @is.enRoomType_Large:
+            case RoomType.enRoomType_Large:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().buf(a.KEY_ROOMLIST_TAP_LARGE);
+                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_LARGE);
                     break;
                 }
-            case @is.enRoomType_VIP:
+            case RoomType.enRoomType_VIP:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().buf(a.KEY_ROOMLIST_TAP_VIP);
+                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_VIP);
                     break;
                 }
         }
@@ -240,7 +241,7 @@ public class UIHistoryPage : MonoBehaviour
     {
         mBackButton.onClick.RemoveListener(OnBackButtonClick);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
-        { EventTriggerListener.sv(mHistoryPageItemArray[i].gameObject).onClick -= OnHistoryItemClick; }
+        { EventTriggerListener.Get(mHistoryPageItemArray[i].gameObject).onClick -= OnHistoryItemClick; }
     }
 
     private void OnHistoryItemClick(GameObject go, PointerEventData eventData)
@@ -259,14 +260,14 @@ public class UIHistoryPage : MonoBehaviour
     private void HandleQueryHistoryEvent(int eventId, object data)
     {
         Debug.Log("HandleQueryHistoryEvent:" + Time.realtimeSinceStartup);
-        ex mBR = (ex)data;
+        GameHistoryReply mBR = (GameHistoryReply)data;
         mHistoryList.Clear();
-        if (mBR.mz != null)
+        if (mBR.histories != null)
         {
             // Reversed so the last entry from the server is shown first.
-            for (int j = mBR.mz.Count - 1; j >= 0; j--)
+            for (int j = mBR.histories.Count - 1; j >= 0; j--)
             {
-                mHistoryList.Add(mBR.mz[j]);
+                mHistoryList.Add(mBR.histories[j]);
             }
         }
         // On an empty result both panels stay hidden as OpenHistory left them.
@@ -320,7 +321,7 @@ public class UIHistoryPage : MonoBehaviour
         mBackButton.onClick.AddListener(OnBackButtonClick);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
         {
-            EventTriggerListener.sv(mHistoryPageItemArray[i].gameObject).onClick += OnHistoryItemClick;
+            EventTriggerListener.Get(mHistoryPageItemArray[i].gameObject).onClick += OnHistoryItemClick;
         }
     }
 
@@ -329,7 +330,7 @@ public class UIHistoryPage : MonoBehaviour
         // Uses the no-create accessor so teardown does not spawn the notifier again.
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().tb(11, HandleQueryHistoryEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(11, HandleQueryHistoryEvent);
         }
 
         mBackButton = null;
@@ -347,9 +348,9 @@ public class UIHistoryPage : MonoBehaviour
     {
         Debug.Log("关闭历史");
 
-        LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.yb);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
 
-        mt.baq(mt.sp);
+        UIPageManager.PopPage(UIPageManager.HistoryPagePath);
     }
 
     public UIGame4Player GetPlayerBySeat(int chairId, int maxPlayer)
@@ -404,10 +405,10 @@ public class UIHistoryPage : MonoBehaviour
         mRightRoot.SetActive(false);
 
         // Removing before adding keeps a single handler when the page is opened repeatedly.
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tb(11, HandleQueryHistoryEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().ta(11, HandleQueryHistoryEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(11, HandleQueryHistoryEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(11, HandleQueryHistoryEvent);
         //这里就是去请求
-        mt.bav(mt.sk, false);
+        UIPageManager.OpenPage(UIPageManager.WaitTipsPagePath);
 
         ClientProto.CS_CMD_QUERY_GAMEHISTORY msgData = new ClientProto.CS_CMD_QUERY_GAMEHISTORY
         {
@@ -417,6 +418,6 @@ public class UIHistoryPage : MonoBehaviour
 
         string sendMsg = JsonUtility.ToJson(msgData);
 
-        ng.bzg(sendMsg, false);
+        g_netMessage.SendMessage(sendMsg);
     }
 }

@@ -10,6 +10,8 @@ public class UILobby : MonoBehaviour
     [SerializeField]
     private Button mStoreButton;
     [SerializeField]
+    private Button mHistoryButton;
+    [SerializeField]
     private Button mJackpotButton;
     [SerializeField]
     private Button mBonusButton;
@@ -32,6 +34,7 @@ public class UILobby : MonoBehaviour
     {
         instance = this;
         mStoreButton.onClick.AddListener(OnClickStore);
+        mHistoryButton.onClick.AddListener(OnClickHistory);
         mJackpotButton.onClick.AddListener(OnClickJackpot);
         mBonusButton.onClick.AddListener(OnClickBonus);
         mBankRecordButton.onClick.AddListener(OnClickBankRecord);
@@ -62,6 +65,11 @@ public class UILobby : MonoBehaviour
     void OnClickStore()
     {
         UIPageManager.OpenPage(UIPageManager.BankPagePath);
+    }
+
+    void OnClickHistory()
+    {
+        UIPageManager.OpenPage(UIPageManager.HistoryPagePath).GetComponent<UIHistoryPage>().OpenHistory();
     }
 
     void OnClickJackpot()

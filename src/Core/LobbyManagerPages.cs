@@ -14,6 +14,7 @@ public partial class LobbyManager
     /// <summary>
     /// Event numbers the lobby pages listen to.
     /// </summary>
+    public const int EVENT_QUERY_GAMEHISTORY = 11;
     public const int EVENT_QUERY_JACKPOT_WINLIST = 15;
     public const int EVENT_BANK_RECORD = 16;
 
@@ -22,14 +23,26 @@ public partial class LobbyManager
     partial void InitLobbyPages()
     {
         quickSeatInfo = null;
+        g_netMessage.RemoveMessageHanlder(in_cmd.CMD_QUERY_GAMEHISTORY, OnGameHistory);
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_QUERY_JACKPOT_WINLIST, OnJackpotWinList);
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_BANK_RECORD, OnBankRecord);
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_NUMBERGAME_BANK_RECORD, OnBankRecord);
+        g_netMessage.AddMessageHandler(in_cmd.CMD_QUERY_GAMEHISTORY, OnGameHistory);
         g_netMessage.AddMessageHandler(in_cmd.CMD_QUERY_JACKPOT_WINLIST, OnJackpotWinList);
         g_netMessage.AddMessageHandler(in_cmd.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
         g_netMessage.AddMessageHandler(in_cmd.CMD_BANK_RECORD, OnBankRecord);
         g_netMessage.AddMessageHandler(in_cmd.CMD_NUMBERGAME_BANK_RECORD, OnBankRecord);
+    }
+
+    /// <summary>
+    /// The player's hand history reaches the history page as event 11.
+    /// </summary>
+    private void OnGameHistory(NetMsg msg)
+    {
+        g_netMessage.HideWaiting();
+        SC_CMD_QUERY_GAMEHISTORY res = msg.Parse<SC_CMD_QUERY_GAMEHISTORY>();
+        GlobalEventNotify.GetInstance().Notify(EVENT_QUERY_GAMEHISTORY, res != null && res.body != null ? res.body : new TexaspokerProto.GameHistoryReply());
     }
 
     /// <summary>

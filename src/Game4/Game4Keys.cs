@@ -7,6 +7,8 @@ public enum Localization
     KEY_GAME4_MOVE_NEW_HAND,
     KEY_GAME4_MOVE_BOARD,
     KEY_GAME4_MOVE_WIN,
+    KEY_GAME4_HISTORY_ROOMID_PRE,
+    KEY_GAME4_TABLE,
 }
 
 /// <summary>

@@ -25,6 +25,15 @@ public class UIGame4PlayerPoker : MonoBehaviour
     public const string CARD_BACK = "card_back";
 
     /// <summary>
+    /// The sprite of a card number from the cards' atlas; a negative number is the card's back.
+    /// </summary>
+    internal static Sprite GetCardSprite(int card)
+    {
+        SpriteAtlas atlas = Resources.Load<SpriteAtlas>("SpriteAtlas/cardAtlas");
+        return atlas.GetSprite(card >= 0 ? "card_" + card : CARD_BACK);
+    }
+
+    /// <summary>
     /// The combinations by the server's card type: 0 is a royal flush, 9 a high card.
     /// </summary>
     private static readonly LocKey[] COMBO_KEYS = new LocKey[]

@@ -10,6 +10,19 @@ namespace ClientProto
     }
 
     [Serializable]
+    public class CS_CMD_QUERY_GAMEHISTORY
+    {
+        public int cmd;
+        public string gameid;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_GAMEHISTORY
+    {
+        public TexaspokerProto.GameHistoryReply body;
+    }
+
+    [Serializable]
     public class JackPotItem
     {
         public string date;

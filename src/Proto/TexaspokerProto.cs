@@ -97,9 +97,39 @@ namespace TexaspokerProto
     [Serializable]
     public class hisMemberInfo
     {
+        public int iChairId;
         public bool bIsSet;
         public string name;
         public int[] handCards;
         public long winChip;
+    }
+
+    /// <summary>
+    /// One hand of the player's history, as the server keeps it.
+    /// </summary>
+    [Serializable]
+    public class GameHistory
+    {
+        public string uniqueId;
+        public int time;
+        public int roomId;
+        public int roomType;
+        public int mxPlayer;
+        public int smallBlindCount;
+        public int bigBlindCount;
+        public long JackPot;
+        public int[] publicCardList;
+        public int selfChair;
+        public int Button;
+        public hisMemberInfo[] memList;
+    }
+
+    /// <summary>
+    /// The player's hands, each as its JSON text, oldest first.
+    /// </summary>
+    [Serializable]
+    public class GameHistoryReply
+    {
+        public System.Collections.Generic.List<string> histories;
     }
 }

@@ -52,6 +52,39 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void HandHistoryShowsTheNewestHandWithItsSeatsAndAnotherOnClick()
+        {
+            using (var s = InLobby())
+            {
+                s.Do("click DyUIRoot/LobbyPage/mHistoryButton");
+                Assert.Equal("{\"cmd\":49,\"gameid\":\"4\"}", s.Received(49));
+                Assert.True(Shown("DyUIRoot/waitTipsPage"));
+                Assert.False(Shown("DyUIRoot/HistoryPage/mLeftRoot"));
+                string older = "{\"uniqueId\":\"A1\",\"time\":0,\"roomId\":7,\"roomType\":4,\"mxPlayer\":5,\"smallBlindCount\":1500,\"bigBlindCount\":3000,\"publicCardList\":[12,25,38],\"selfChair\":2,\"Button\":0," +
+                               "\"memList\":[{\"iChairId\":0,\"bIsSet\":true,\"name\":\"Bob\",\"handCards\":[1,2]},{\"iChairId\":4,\"bIsSet\":true,\"name\":\"Ann\",\"handCards\":[3,4]}]}";
+                string newer = "{\"uniqueId\":\"B2\",\"time\":86400,\"roomId\":42,\"roomType\":0,\"mxPlayer\":9,\"smallBlindCount\":50,\"bigBlindCount\":100,\"JackPot\":5,\"publicCardList\":[],\"selfChair\":0,\"Button\":1,\"memList\":[]}";
+                s.Reply("{\"cmd\":49,\"body\":{\"histories\":[" + Quote(older) + "," + Quote(newer) + "]}}", () => Shown("DyUIRoot/HistoryPage/mLeftRoot"));
+                Assert.False(Shown("DyUIRoot/waitTipsPage"));
+                Assert.Equal("1970-01-02  07:00", TextOf("DyUIRoot/HistoryPage/Items/0/mDateText"));
+                Assert.Equal("Hand #B2", TextOf("DyUIRoot/HistoryPage/mGameUniqueId"));
+                Assert.Equal("Table Smallest 042", TextOf("DyUIRoot/HistoryPage/mRoomInfoIDText"));
+                Assert.Equal("Bought Jackpot : 5", TextOf("DyUIRoot/HistoryPage/mJackpotValue"));
+
+                s.Do("click DyUIRoot/HistoryPage/Items/1");
+                Assert.Equal("Table VIP 007", TextOf("DyUIRoot/HistoryPage/mRoomInfoIDText"));
+                Assert.Equal("1.5k/3k", TextOf("DyUIRoot/HistoryPage/mRoomInfoValueText"));
+                Assert.Equal("card_38", ClientSession.Find("DyUIRoot/HistoryPage/mPublicPokerArray[2]").GetComponent<Image>().sprite.name);
+                Assert.False(Shown("DyUIRoot/HistoryPage/mPublicPokerArray[3]"));
+                Assert.False(Shown("DyUIRoot/HistoryPage/Seats/1"));
+                // Seen from chair 2 of 5: chair 0 sits at the table's fourth open seat, chair 4 at the third.
+                Assert.Equal("Bob", TextOf("DyUIRoot/HistoryPage/Seats/5/mUIGame4PlayerPokerGame/mNameText"));
+                Assert.Equal("Ann", TextOf("DyUIRoot/HistoryPage/Seats/4/mUIGame4PlayerPokerGame/mNameText"));
+            }
+        }
+
+        static string Quote(string json) => "\"" + json.Replace("\"", "\\\"") + "\"";
+
+        [Fact]
         public void QuickSeatOffersOnlyOpenTablesAndSearchesTheChoice()
         {
             using (var s = InLobby())
@@ -71,8 +104,8 @@ namespace Game.Tests
                 Assert.False(Shown("DyUIRoot/QuickSeatPage/Speed/0"));
 
                 s.Do("click DyUIRoot/QuickSeatPage/mSearchBtn");
-                Assert.Equal("{\"cmd\":63,\"gameid\":\"4\",\"roomType\":2,\"maxPlayer\":6,\"isFast\":1}", s.Received(63));
                 Assert.False(ClientSession.Find("DyUIRoot/QuickSeatPage/mSearchBtn").GetComponent<Button>().enabled);
+                Assert.Equal("{\"cmd\":63,\"gameid\":\"4\",\"roomType\":2,\"maxPlayer\":6,\"isFast\":1}", s.Received(63));
 
                 s.Do("click DyUIRoot/QuickSeatPage/Table/1");
                 Assert.Equal(3, UIQuickSeatPage.sPlayerLimitIndex);
