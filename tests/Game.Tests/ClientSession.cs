@@ -77,13 +77,17 @@ namespace Game.Tests
         }
 
         // Runs frames (with real time for the network) until the condition holds.
-        public void Until(Func<bool> condition, float seconds = 10f)
+        public void Until(Func<bool> condition, float seconds = 10f) => Until(condition, seconds, 1f / 30f);
+
+        // Frames of the given length; waiting for the network with frames of no length keeps the
+        // game's time where it was, however long the message takes.
+        void Until(Func<bool> condition, float seconds, float frame)
         {
             DateTime end = DateTime.UtcNow.AddSeconds(seconds);
             while (!condition())
             {
                 if (DateTime.UtcNow > end) throw new TimeoutException("condition not met");
-                PlayerLoop.Step(1f / 30f);
+                PlayerLoop.Step(frame);
                 Thread.Sleep(2);
             }
         }
@@ -101,7 +105,7 @@ namespace Game.Tests
                     if (line.StartsWith("client> ") && Regex.IsMatch(line, "^client> \\{\"cmd\":" + cmd + "[,}]")) found = line.Substring(8);
                 }
                 return found != null;
-            });
+            }, 10f, 0f);
             return found;
         }
 
@@ -109,7 +113,7 @@ namespace Game.Tests
         public void Reply(string json, Func<bool> taken)
         {
             Server.Send(json);
-            Until(taken);
+            Until(taken, 10f, 0f);
         }
 
         public void Do(string command) => Commands.Execute(command);
