@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using ClientProto;
 using UnityEngine;
 
@@ -19,10 +20,14 @@ public partial class LobbyManager
     public const int EVENT_BANK_RECORD = 16;
 
     private SC_CMD_QUICKSEAT_INFO_body quickSeatInfo;
+    private readonly Queue<string> infoQueue = new Queue<string>();
 
     partial void InitLobbyPages()
     {
         quickSeatInfo = null;
+        infoQueue.Clear();
+        g_netMessage.RemoveMessageHanlder(in_cmd.CMD_BROADCAST, OnBroadcast);
+        g_netMessage.AddMessageHandler(in_cmd.CMD_BROADCAST, OnBroadcast);
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_QUERY_GAMEHISTORY, OnGameHistory);
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_QUERY_JACKPOT_WINLIST, OnJackpotWinList);
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
@@ -33,6 +38,24 @@ public partial class LobbyManager
         g_netMessage.AddMessageHandler(in_cmd.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
         g_netMessage.AddMessageHandler(in_cmd.CMD_BANK_RECORD, OnBankRecord);
         g_netMessage.AddMessageHandler(in_cmd.CMD_NUMBERGAME_BANK_RECORD, OnBankRecord);
+    }
+
+    /// <summary>
+    /// Announcements waiting for the scrolling banners, each with the id of the game it is for in
+    /// front ("0" for every game).
+    /// </summary>
+    public Queue<string> GetInfoQueue()
+    {
+        return infoQueue;
+    }
+
+    private void OnBroadcast(NetMsg msg)
+    {
+        SC_CMD_BROADCAST res = msg.Parse<SC_CMD_BROADCAST>();
+        if (res != null && res.body != null && !string.IsNullOrEmpty(res.body.info))
+        {
+            infoQueue.Enqueue(res.body.info);
+        }
     }
 
     /// <summary>

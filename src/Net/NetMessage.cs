@@ -14,6 +14,7 @@ public enum in_cmd
     CMD_SERVERLIST = 4,
     CMD_ASSET_CHG = 5,
     CMD_GAME_MESSAGE = 6,
+    CMD_BROADCAST = 7,
     CMD_ROOM_ENTER = 28,
     CMD_ROOM_SITDOWN = 29,
     CMD_ADD_CHIPS = 30,
@@ -39,6 +40,7 @@ public enum in_cmd
 public enum GameCommand
 {
     CMD_GAME_MESSAGE = 6,
+    CMD_BROADCAST = 7,
 }
 
 /// <summary>

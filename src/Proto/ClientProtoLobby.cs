@@ -10,6 +10,18 @@ namespace ClientProto
     }
 
     [Serializable]
+    public class SC_CMD_BROADCAST
+    {
+        public SC_CMD_BROADCAST_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_BROADCAST_body
+    {
+        public string info;
+    }
+
+    [Serializable]
     public class CS_CMD_QUERY_GAMEHISTORY
     {
         public int cmd;

@@ -72,11 +72,13 @@ namespace UnityEngine
             return s_Views.TryGetProperty(path, out entry);
         }
 
-        internal static bool TryGetFieldValue(Type componentType, string field, out JsonElement value)
+        // A view's own "fields" come before the common ones.
+        internal static bool TryGetFieldValue(Type componentType, string field, JsonElement viewFields, out JsonElement value)
         {
             EnsureData();
             for (Type t = componentType; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
+                if (viewFields.ValueKind == JsonValueKind.Object && viewFields.TryGetProperty(t.Name + "." + field, out value)) return true;
                 if (s_Fields.TryGetProperty(t.Name + "." + field, out value)) return true;
             }
             value = default;
@@ -218,7 +220,7 @@ namespace UnityEngine
                     if (t != null) t.gameObject.m_ActiveSelf = false;
                 }
             }
-            Fill(root);
+            Fill(root, entry.TryGetProperty("fields", out JsonElement viewFields) ? viewFields : default);
             if (!asset)
             {
                 foreach (Transform t in root.transform.SelfAndDescendants()) t.gameObject.m_IsAsset = false;
@@ -264,7 +266,7 @@ namespace UnityEngine
             return cur.gameObject;
         }
 
-        static void Fill(GameObject root)
+        static void Fill(GameObject root, JsonElement viewFields)
         {
             var queue = new Queue<(GameObject, int)>();
             foreach (Transform t in root.transform.SelfAndDescendants()) queue.Enqueue((t.gameObject, 0));
@@ -274,12 +276,12 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components.ToArray())
                 {
                     if (c is Transform) continue;
-                    FillComponent(c, depth, queue);
+                    FillComponent(c, depth, queue, viewFields);
                 }
             }
         }
 
-        static void FillComponent(Component c, int depth, Queue<(GameObject, int)> queue)
+        static void FillComponent(Component c, int depth, Queue<(GameObject, int)> queue, JsonElement viewFields)
         {
             bool stub = Cloner.IsStubType(c.GetType());
             foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
@@ -288,7 +290,7 @@ namespace UnityEngine
                 if (f.DeclaringType == typeof(Behaviour)) continue;
                 Type ft = f.FieldType;
                 object value = f.GetValue(c);
-                if (Resources.TryGetFieldValue(c.GetType(), f.Name, out JsonElement given))
+                if (Resources.TryGetFieldValue(c.GetType(), f.Name, viewFields, out JsonElement given))
                 {
                     if (given.ValueKind == JsonValueKind.Number && IsObjectList(ft) && given.TryGetInt32(out int count))
                     {
