@@ -3,6 +3,7 @@ using PelriRel.PBCommonProtoESLive;
 public partial class GameManager
 {
     HelperFunc_Type mCurFuncType = HelperFunc_Type.enFunc_Default;
+    bool mOpenSpecialFunc = false;
 
     internal string[] getGameMode()
     {
@@ -27,6 +28,29 @@ public partial class GameManager
     public void SetCurFuncType(HelperFunc_Type funcType)
     {
         mCurFuncType = funcType;
+    }
+
+    /// <summary>
+    /// The special function is the horizontal layout of the number-game table; it starts off and
+    /// the table turns it on and off as the device turns.
+    /// </summary>
+    public void SetOpenSpecialFunc(bool isOpen)
+    {
+        mOpenSpecialFunc = isOpen;
+    }
+
+    public bool CanUseSpecialFunction()
+    {
+        return mOpenSpecialFunc;
+    }
+
+    /// <summary>
+    /// The player asked to leave the game's room: the screen waits for the server's answer, which
+    /// goes back to the lobby.
+    /// </summary>
+    public void SendLeaveRoomReq(string gameId)
+    {
+        g_netMessage.ShowWaiting("CStateGame");
     }
 
     /// <summary>

@@ -10,4 +10,22 @@ public class UIWhirlScp : MonoBehaviour
         Horizontal,
         Vertical,
     }
+
+    [SerializeField] private GameObject[] mHorizontal;
+    [SerializeField] private GameObject[] mVertical;
+
+    /// <summary>
+    /// Shows the parts of the given layout and hides those of the other.
+    /// </summary>
+    public void SetOrientation(Orientation orientation)
+    {
+        foreach (GameObject go in mHorizontal)
+        {
+            go.SetActive(orientation == Orientation.Horizontal);
+        }
+        foreach (GameObject go in mVertical)
+        {
+            go.SetActive(orientation == Orientation.Vertical);
+        }
+    }
 }

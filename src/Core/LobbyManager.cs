@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using ClientProto;
+
 /// <summary>
 /// Lobby state: the game and room the player is in.
 /// </summary>
@@ -7,6 +10,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     private string currentRoomId;
     private long currentTakeMoney;
     private object videoYule;
+    private readonly List<FixRoomInfo> vipFixRoomPool = new List<FixRoomInfo>();
 
     public void Init()
     {
@@ -24,6 +28,14 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     partial void InitRoom();
 
     partial void InitLobbyPages();
+
+    /// <summary>
+    /// The VIP rooms the lobby knows of; a table empties it when it opens.
+    /// </summary>
+    public List<FixRoomInfo> GetVIPFixRoomPool()
+    {
+        return vipFixRoomPool;
+    }
 
     public void SetVideoYuleClear(object value)
     {

@@ -15,6 +15,11 @@ public partial class LobbyManager
 
     private SC_CMD_ROOM_ENTER_body roomEnterPack;
 
+    /// <summary>
+    /// Why the server sent the player back to the lobby, as a text to show there; empty for none.
+    /// </summary>
+    public string backReason = string.Empty;
+
     partial void InitRoom()
     {
         roomEnterPack = null;
@@ -91,6 +96,8 @@ public partial class LobbyManager
     {
         switch (msg.gameid)
         {
+            case "7":
+                return RouletteProto.SC_NOTY_GAME_MESSAGE.FromGameMessage(msg);
             default:
                 return msg;
         }

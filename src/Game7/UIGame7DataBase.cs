@@ -80,9 +80,9 @@ namespace Game7
         }
         public void OpenDefaultPage()
         {
-            // Opens payout only if nothing is shown and bets are open, so a page the user picked
-            // is never replaced.
-            if (null == CurShowingPage && UIGame7Root.Instance.GetCurScenceStatus() == enScenceStatus.OpenForBet)
+            // Opens payout only if nothing is shown and the table is horizontal, where a page
+            // stays open beside it, so a page the user picked is never replaced.
+            if (null == CurShowingPage && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
             {
                 CurShowingPage = mDataPayout;
                 CurShowingPage.Show();
@@ -90,7 +90,7 @@ namespace Game7
         }
         public void TryOpenDefaultPage()
         {
-            if (null == CurShowingPage && UIGame7Root.Instance.GetCurScenceStatus() == enScenceStatus.OpenForBet)
+            if (null == CurShowingPage && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
             {
                 CurShowingPage = mDataPayout;
                 CurShowingPage.Show();
@@ -201,6 +201,7 @@ namespace Game7
             // Index 1 takes the second payout component in hierarchy order. The hierarchy needs at
             // least two, or this throws; index 0 is the same one the payout page uses.
             mDataLimit = GetComponentsInChildren<UIGame7DataPayout>()[1];
+            mDataLimit.CurType = UIGame7DataPayout.PayoutOrLimit.Limit;
             mDataStatistic.Init();
 
             mDataPayout.Close();
@@ -214,6 +215,7 @@ namespace Game7
             mDataStatistic = GetComponentInChildren<UIGame7DataStatistic>();
             mDataHistory = GetComponentInChildren<UIGame7DataHistory>();
             mDataLimit = GetComponentsInChildren<UIGame7DataPayout>()[1];
+            mDataLimit.CurType = UIGame7DataPayout.PayoutOrLimit.Limit;
             mDataStatistic.Init();
 
             mDataPayout.Close();

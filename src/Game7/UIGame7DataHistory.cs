@@ -113,14 +113,14 @@ namespace Game7
                     item.SetActive(true);
                     // The label indices rely on the child order in the prefab: game, round, type,
                     // amount, balance. The click handler depends on this order too.
-                    item.GetComponentsInChildren<Text>()[0].text = total.game;
-                    item.GetComponentsInChildren<Text>()[1].text = total.periode;
-                    item.GetComponentsInChildren<Text>()[2].text = total.type;
-                    item.GetComponentsInChildren<Text>()[3].text = GameCommonTools.FormatReadableRechargebat(total.amount);
-                    item.GetComponentsInChildren<Text>()[4].text = GameCommonTools.FormatReadableRechargebat(total.balance);
+                    item.GetComponentsInChildren<Text>(true)[0].text = total.game;
+                    item.GetComponentsInChildren<Text>(true)[1].text = total.periode;
+                    item.GetComponentsInChildren<Text>(true)[2].text = total.type;
+                    item.GetComponentsInChildren<Text>(true)[3].text = WriteAllCoinData.coinFomat(total.amount);
+                    item.GetComponentsInChildren<Text>(true)[4].text = WriteAllCoinData.coinFomat(total.balance);
                     // Keeps formatted amounts fitting in the cell; the 18 is passed as given.
-                    UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
-                    UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
+                    UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>(true)[3], 18);
+                    UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>(true)[4], 18);
                     // The name stores the room id so the click handler can recover it.
                     item.name = total.roomId.ToString();
                     // The ScrollRect sits two levels above the content. Setting it to 1 scrolls to
@@ -132,7 +132,7 @@ namespace Game7
                     {
                         HandleWinLoseClick(item.gameObject);
                     });
-                    UIGame7Root.Instance.AddXiahuaxian(item.GetComponentsInChildren<Text>()[2]);
+                    UIGame7Root.Instance.AddXiahuaxian(item.GetComponentsInChildren<Text>(true)[2]);
                 }
                 catch (System.Exception _e)
                 {

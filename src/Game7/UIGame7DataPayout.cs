@@ -37,13 +37,13 @@ namespace Game7
             mItem.SetActive(true);
             // The prefab needs at least two Text children: the first gets the bet-type label and
             // the second gets the value.
-            Text[] mTexts = mItem.GetComponentsInChildren<Text>();
+            Text[] mTexts = mItem.GetComponentsInChildren<Text>(true);
             mTexts[0].text = type;
             string text = string.Empty;
             switch (CurType)
             {
                 case PayoutOrLimit.Payout:
-                    text = LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_VALUE);
+                    text = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_VALUE);
                     // Placeholders are replaced as plain text, not through string.Format. For
                     // example, a template of "{0}:{1}" with param 1 and 35 gives "1:35".
                     text = text.Replace(STR_TYPE_LEFT, param[0] + string.Empty);
@@ -106,49 +106,49 @@ namespace Game7
             if (pd.straight != null && pd.straight.Length == 2 && pd.straight[1] != 0)
             {
                 CreateItem(pd.straight, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
             }
 
             if (pd.redblack != null && pd.redblack.Length == 2 && pd.redblack[1] != 0)
             {
                 CreateItem(pd.redblack, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
             }
 
             if (pd.smallbig != null && pd.smallbig.Length == 2 && pd.smallbig[1] != 0)
             {
                 CreateItem(pd.smallbig, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
             }
 
             if (pd.evenodd != null && pd.evenodd.Length == 2 && pd.evenodd[1] != 0)
             {
                 CreateItem(pd.evenodd, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_EVENODD));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
             }
 
             if (pd.dozen != null && pd.dozen.Length == 2 && pd.dozen[1] != 0)
             {
                 CreateItem(pd.dozen, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_DOZEN));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
             }
 
             if (pd.head != null && pd.head.Length == 2 && pd.head[1] != 0)
             {
                 CreateItem(pd.head, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_HEAD));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
             }
 
             if (pd.evenoddbig != null && pd.evenoddbig.Length == 2 && pd.evenoddbig[1] != 0)
             {
                 CreateItem(pd.evenoddbig, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
             }
 
             if (pd.evenoddsmall != null && pd.evenoddsmall.Length == 2 && pd.evenoddsmall[1] != 0)
             {
                 CreateItem(pd.evenoddsmall, obj, itemObj,
-                    LMMonoSingleton<LocManager>.GetInstance().getValue(k.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
+                    LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
             }
         }
 

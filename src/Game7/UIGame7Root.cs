@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using RouletteProto;
-using ClientProto;
+using PelriRel.PBCommonProtoESLive;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -90,8 +90,8 @@ namespace Game7
         {
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnregistEvent(9, HandleGameMessageEvent);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().UnregistEvent(14, HandleRoomRevertEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(9, HandleGameMessageEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(14, HandleRoomRevertEvent);
             }
             UIGame7Root._instance = null;
             this.mTextInfoScp = null;
@@ -132,13 +132,13 @@ namespace Game7
             this.mDataBaseScp.MyStart();
             this.mTableButtonsScp.MyStart();
             this.m_LiveStream.MyStart();
-            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_BG), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayBgMusic(SoundManager.ROULETTE_BG);
             if (LMMonoSingleton<GameManager>.GetInstance().CanUseSpecialFunction()){
                 //如果是打开全局，那么在打开时显示赔率，并显示按钮状态
                 this.HandleSpecialOpen();
             }
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RegistEvent(9, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RegistEvent(14, HandleRoomRevertEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(9, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(14, HandleRoomRevertEvent);
 
             this.CurErrorOddsIndex = -1;
             this.IsFirst = true;
@@ -180,7 +180,7 @@ namespace Game7
         public void ShowTipsWithTime0()
         {
             this.mTableTipsScp.Show(this.mArtFontChipsBugouSpt, 2f);
-            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_NOMOREBET));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_NOMOREBET);
         }
 
         public void SendDataRequest(string a, bool b = true)
@@ -193,7 +193,7 @@ namespace Game7
                 case "历史":
                     RouletteProto.SC_SUBS_QUERY_ROW_HISTORY reqBody = new RouletteProto.SC_SUBS_QUERY_ROW_HISTORY();
                     string reqJson = JsonUtility.ToJson(reqBody);
-                    LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_QUERY_ROW_HISTORY, reqJson);
+                    UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_QUERY_ROW_HISTORY, reqJson);
                     break;
                 default:
                     break;
@@ -214,7 +214,7 @@ namespace Game7
                 historyUniqueId = historyUniqueId
             };
             string reqJson = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_QUERY_HISTORY_Detail, reqJson);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_QUERY_HISTORY_Detail, reqJson);
         }
 
         public void HandlePayoutClick()
@@ -236,6 +236,15 @@ namespace Game7
         /// <summary>
         /// Rebuilds the whole table state from the stored room-enter pack. It runs on first start
         /// and again on every room revert, so everything it sets has to be safe to reset.
+        /// The pack's roomInfo is {"roomtype":24|36|50,"fixRoomPrivate":"<snapshot JSON>"}, the
+        /// snapshot {"gameStatus":{"gameStatus":0-4 (enGameState),"logicSeq","gameUniqueId",
+        /// "curOpAllSce","curOpRemainSec" (ms),"vedioAddress","nowPlayer":{"playerid",
+        /// "playerNickName","jetton","notSureBetList":[bet],"confirmBetLists":[bet]},
+        /// "allConfirmBetLists":[bet],"bigBallList":{"evenLists":[even,odd],"bigLists":[big,small],
+        /// "balls":[...]},"lastResult":result},"blindMin","blindMax","blindShow":[chip values],
+        /// "odds","blindMinLists","blindMaxLists"}; the last three are indexed by enOneOdds. A bet is
+        /// {"betType","betStart","betCount"}. jetton is the balance after confirmed stakes; the
+        /// unconfirmed ones are not taken off it.
         /// </summary>
         private void UpdateRoom()
         {
@@ -444,10 +453,9 @@ namespace Game7
                         SaveBetDicFormOneBet(true, item);
                     }
                 }
-                // The unconfirmed sum is taken off the shown balance, because the balance from the
-                // snapshot does not yet include it.
+                // The unconfirmed sum is kept apart from the balance, as the bet echoes keep it, so
+                // the snapshot's balance is shown as it is.
                 this.CurTotalChips = CurUnConfirmChips;
-                this.CurTotalJotten -= CurUnConfirmChips;
                 this.ResetPlayerInfoText(false);
             }
 
@@ -595,7 +603,7 @@ namespace Game7
 
         private void HandleLeaveRequest()
         {
-            LMMonoSingleton<GameManager>.GetInstance().LeaveGame(enFuncPage.enFunc_NumbergamePage);
+            LMMonoSingleton<GameManager>.GetInstance().SetCurFuncType(HelperFunc_Type.enFunc_NumbergamePage);
             LMMonoSingleton<GameManager>.GetInstance().SendLeaveRoomReq(CurGameId);
             ScreenOrientationMgr.SetOrientation(ScreenOrientationMgr.TargetOrientation.HomeTarget, false);
             ClientProto.CS_CMD_ROOM_BACKLOBBY reqBody = new ClientProto.CS_CMD_ROOM_BACKLOBBY()
@@ -603,7 +611,7 @@ namespace Game7
                 cmd = 32
             };
             string reqJsonStr = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(reqJsonStr, false);
+            g_netMessage.SendMessage(reqJsonStr);
         }
 
         public void SetOneChips(long a)
@@ -633,28 +641,28 @@ namespace Game7
 
             RouletteProto.SC_SUBS_SEND_BET_2X reqBody = new RouletteProto.SC_SUBS_SEND_BET_2X();
             string reqJson = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_2X, reqJson);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_2X, reqJson);
         }
 
         public void SendClearBet()
         {
             RouletteProto.SC_SUBS_SEND_BET_CLEAR reqBody = new RouletteProto.SC_SUBS_SEND_BET_CLEAR();
             string reqJson = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_CLEAR, reqJson);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_CLEAR, reqJson);
         }
 
         public void SendSameBet()
         {
             RouletteProto.SC_SUBS_SEND_SAME_GAME reqBody = new RouletteProto.SC_SUBS_SEND_SAME_GAME();
             string reqJson = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_SAME_GAME, reqJson);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_SAME_GAME, reqJson);
         }
 
         public void SendUndoBet()
         {
             RouletteProto.SC_SUBS_SEND_BET_UNDO reqBody = new RouletteProto.SC_SUBS_SEND_BET_UNDO();
             string reqJson = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_UNDO, reqJson);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_UNDO, reqJson);
         }
 
         public void SendConfirmBet()
@@ -665,7 +673,7 @@ namespace Game7
             {
                 RouletteProto.SC_SUBS_SEND_BET_CONFIRM reqBody = new RouletteProto.SC_SUBS_SEND_BET_CONFIRM();
                 string reqJson = JsonUtility.ToJson(reqBody);
-                LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_CONFIRM, reqJson);
+                UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET_CONFIRM, reqJson);
             }
             else
             {
@@ -732,7 +740,7 @@ namespace Game7
                 betCount = this.CurOneChips
             };
             string reqJson = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET, reqJson);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET, reqJson);
 
         }
 
@@ -775,7 +783,7 @@ namespace Game7
                 betCount = this.CurOneChips
             };
             string reqJson = JsonUtility.ToJson(reqBody);
-            LMMonoSingleton<GameNetManager>.GetInstance().SendMsg(NetMsgType.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET, reqJson);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, CurGameId, (int)fbGameMessageType.SC_SUBS_SEND_BET, reqJson);
         }
 
         public Color GetNumberColor(int now)
@@ -1108,14 +1116,13 @@ namespace Game7
             Debug.LogError("ISEQ:" + nGameLogID + ":" + LogicSeq);
             // A message is accepted only if its sequence is the stored one or at most two ahead;
             // anything else (older, or three or more ahead) marks the state stale, sets LogicSeq
-            // to -1 and schedules a reconnect two seconds out. Example: LogicSeq 10 accepts 10, 11
+            // to -1 and reconnects, as after a lost connection. Example: LogicSeq 10 accepts 10, 11
             // or 12 and rejects 9 or 13.
             if (this.LogicSeq != nGameLogID && this.LogicSeq != (nGameLogID - 1) && this.LogicSeq != (nGameLogID - 2))
             {
                 Debug.LogError("ProcessNeedRevertGame:" + nGameLogID+":"+LogicSeq);
                 this.LogicSeq = -1;
-                LMMonoSingleton<ServerTimeChecker>.GetInstance().SetNeedReconnectTimeNow(UnityEngine.Time.realtimeSinceStartup + 2);
-                LMMonoSingleton<ServerTimeChecker>.GetInstance().Shutdown();
+                ChatNetMgrController.ReconnectToUsefulnessServer(true);
                 return true;
             }
             // On acceptance the stored sequence jumps to the incoming one, so a skipped step
@@ -1133,8 +1140,7 @@ namespace Game7
             {
                 Debug.LogError("ProcessNeedRevertGame:" + nGameLogID + ":" + LogicSeq);
                 this.LogicSeq = -1;
-                LMMonoSingleton<ServerTimeChecker>.GetInstance().SetNeedReconnectTimeNow(UnityEngine.Time.realtimeSinceStartup + 2);
-                LMMonoSingleton<ServerTimeChecker>.GetInstance().Shutdown();
+                ChatNetMgrController.ReconnectToUsefulnessServer(true);
                 return true;
             }
             this.LogicSeq = nGameLogID;
@@ -1186,7 +1192,7 @@ namespace Game7
             //设置anddon和verify
             this.mTableButtonsScp.SetMidBetButtonShow();
             //播放下注声音
-            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_CHIPADDON);
 
             // SaveBetDicFormOneBet above has just set CurErrorOddsIndex, so a stake outside the
             // limits is reported right after it lands.
@@ -1237,7 +1243,7 @@ namespace Game7
                 return;
             }
             //播放下注声音
-            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_CHIPADDON);
         }
 
         private void ProcessClearBet(SC_SUBS_SEND_BET_CLEAR a)
@@ -1286,7 +1292,7 @@ namespace Game7
                 }
                 this.mTextInfoScp.SetTotalBetText(this.CurUnConfirmChips);
                 //播放下注声音
-                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_CHIPADDON);
 
                 if(mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
                 {
@@ -1337,7 +1343,7 @@ namespace Game7
                 }
 
                 //播放下注声音
-                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_CHIPADDON));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_CHIPADDON);
 
                 //由多到少，需要显示确认按钮
                 this.mTableButtonsScp.SetMidBetButtonShow();
@@ -1367,7 +1373,7 @@ namespace Game7
                 this.ShowTips(this.mArtFontBetConfirmSpt);
 
                 //播放下注声音
-                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_BETCONFIRM));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_BETCONFIRM);
 
                 if (mDataBaseScp.CurPageIsHistory)
                 {
@@ -1402,7 +1408,7 @@ namespace Game7
             Debug.Log("cur waite time is " + a.waitTime);
             this.SetGameStatus(enGameState.enGameState_bet, a.waitTime, a.waitTime);
             ShowTips(mArtFontPlaceBetsSpt, 2f);
-            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_PLACEYOURBETS));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_PLACEYOURBETS);
             this.m_LiveStream.InitVideo(a.vedioAddress, true);
         }
 
@@ -1454,10 +1460,10 @@ namespace Game7
                 mResultScp.SetResult(a.nowPlayer.winLose >= 0, a.ball, a.nowPlayer.winLose, !(a.nowPlayer.confirmBet == 0));
                 this.mResultScp.Show((a.nowPlayer.confirmBet != 0 && a.winBet != null && a.winBet.Length > 0) ? true : false);
                 mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
-                // The ball number picks one of the per-number sound clips, which start at key 11.
-                // Example: ball 7 plays clip 17.
-                int k = 11 + ((a.ball == 0) ? 50 : a.ball) - 1;
-                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip((AudioKey)k));
+                // The ball number picks one of the per-number sound clips. Example: ball 7 plays
+                // RouletteBall7.
+                int k = (a.ball == 0) ? 50 : a.ball;
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_BALL + k);
                 if (a.nowPlayer.confirmBet != 0)
                 {
                     if (a.winBet != null)
@@ -1482,7 +1488,7 @@ namespace Game7
                             //播放赔率大于10倍的赔钱音效
                             if (CurTenWinType.Contains(a.winBet[i].betType))
                             {
-                                LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_LUCKYWIN));
+                                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_LUCKYWIN);
                                 isPlayed = true;
                                 break;
                             }
@@ -1491,7 +1497,7 @@ namespace Game7
                         if (!isPlayed)
                         {
                             //播放赔钱音效
-                            LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_BETWIN));
+                            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_BETWIN);
                         }
                     }
                 }
@@ -1750,11 +1756,11 @@ namespace Game7
                     {
                         // The lobby balance is updated before the scene change, so the home screen
                         // shows the amount after leaving.
-                        LMMonoSingleton<LoginManager>.GetInstance().SetJettonNumber(a.jetton);
+                        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(a.jetton);
                     }
-                    if (MonoStateMgr.GetCurStateKey() == "CStateGame")
+                    if (appTopState.GetCurStateName() == "CStateGame")
                     {
-                        MonoStateMgr.ChangeState("CStateHome", false);
+                        appTopState.LoadState("CStateHome", false);
                         LMMonoSingleton<LobbyManager>.GetInstance().backReason = string.Empty;
                         if (!string.IsNullOrEmpty(a.reason) && a.reason != "0")
                         {
@@ -1764,7 +1770,7 @@ namespace Game7
                             // as it is.
                             if (int.TryParse(a.reason, out wordId))
                             {
-                                LMMonoSingleton<LobbyManager>.GetInstance().backReason = LMMonoSingleton<LocManager>.GetInstance().GetWord((WordKey)wordId);
+                                LMMonoSingleton<LobbyManager>.GetInstance().backReason = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)wordId);
                             }
                             else
                             {
@@ -1799,6 +1805,25 @@ namespace Game7
             }
         }
 
+        /// <summary>
+        /// A game message arrives as {"cmd":6,"gameid":"7","subcmd":N,"body":{"privatedata":"<pack>"}}
+        /// and LobbyManager hands it on as an SC_NOTY_GAME_MESSAGE with the pack of that sub-command.
+        /// Requests go out the same way under the number of the reply they ask for. Packs:
+        /// 1 start {"gameUniqueId","waitTime" (ms),"vedioAddress","logicSeq"};
+        /// 2 bet {"playerid","bet":bet,"totalJetton","logicSeq"}, asked with a bet;
+        /// 3 double and 5 same {"playerid","errorMsg","newBetLists":[bet],"logicSeq"};
+        /// 4 clear {"playerid","logicSeq"}; 6 undo {"playerid","newBetLists":[bet],"logicSeq"};
+        /// 7 confirm {"playerid","betConfirm":[bet],"logicSeq"}; 8 error {"errorMsg","logicSeq"};
+        /// 9 stop bet and 10 dealing {"gameStatus","gameUniqueId","logicSeq"};
+        /// 11 result {"nowPlayer":{"playerid","nickName","confirmBet","bet","totalJetton",
+        /// "winLose"},"ball","bigBallList","winBet":[{"betType","winJetton"}],"logicSeq"};
+        /// 12 statistic {"bigBallList"}; 13 rounds {"his":[{"periode","type","amount",
+        /// "finalJetton","historyUniqueId","gameId","roomType"}]}; 14 round detail {"betLists":[bet],
+        /// "ball","gameId"}, asked with {"historyUniqueId"}; 15 leave {"levelPlayerId","result",
+        /// "jetton","reason"}. The double, clear, same, undo, confirm and rounds requests are sent
+        /// as their reply class with nothing set. totalJetton is the balance as in the snapshot;
+        /// in a result it is the balance before winJetton is added.
+        /// </summary>
         private void HandleGameMessageEvent(int a, object b)
         {
             if (b.GetType() != typeof(SC_NOTY_GAME_MESSAGE))
@@ -1913,7 +1938,7 @@ namespace Game7
             if (roomEnterPack.isReconnect)
             {
                 ClientProto.FixRoomInfo roomInfo = roomEnterPack.roomInfo;
-                Poker7Proto.PveRoomPoker7Info m_pveRoomTaxasPokerInfo = JsonUtility.FromJson<Poker7Proto.PveRoomPoker7Info>(roomInfo.fixRoomPrivate);
+                RouletteProto.PveRoomRouletteInfo m_pveRoomTaxasPokerInfo = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(roomInfo.fixRoomPrivate);
                 // On reconnect, a room snapshot whose nonzero sequence equals the current one
                 // carries nothing new, so the rebuild is skipped; a sequence of 0 always rebuilds.
                 if (m_pveRoomTaxasPokerInfo.gameStatus.logicSeq != 0 && (m_pveRoomTaxasPokerInfo.gameStatus.logicSeq == this.LogicSeq))
@@ -1969,7 +1994,7 @@ namespace Game7
                     this.mResultScp.Hide();
                     this.mTableChipsScp.HideTableMask();
                     this.ShowTips(this.mArtFontStartdealingSpt);
-                    LMMonoSingleton<SoundManager>.GetInstance().PlayAudio(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(AudioKey.ROULETTE_STARTDEALING));
+                    LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_STARTDEALING);
                 break;
                 case enGameState.enGameState_result:
                     this.mTableChipsScp.TableTo3D(true, d);

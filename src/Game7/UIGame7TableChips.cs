@@ -120,7 +120,7 @@ public class UIGame7TableChips : MonoBehaviour {
             // scaled this rect while it was the active layout.
             CurTableChipsItem.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             CurTableChipsItem.gameObject.SetActive(true);
-            CurTableChipsItem.Init();
+            CurTableChipsItem.Init(type);
             // Plain assignment replaces any earlier handler, so calling this more than once never
             // stacks callbacks.
             CurTableChipsItem.onNumberClickEvent = HandleNumberBetClick;
@@ -433,7 +433,7 @@ public class UIGame7TableChips : MonoBehaviour {
         if (CurTableChipsItem != null) {
             CurTableChipsItem.GetComponent<RectTransform>().localScale = new Vector3(1, 1, 1);
             CurTableChipsItem.gameObject.SetActive(true);
-            CurTableChipsItem.Init();
+            CurTableChipsItem.Init(tableType);
             CurTableChipsItem.onNumberClickEvent = HandleNumberBetClick;
             CurTableChipsItem.onExternClickEvent = HanldeExternBetClick;
         }

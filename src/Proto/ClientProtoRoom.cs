@@ -58,6 +58,13 @@ namespace ClientProto
     public class FixRoomInfo
     {
         public string fixRoomPrivate;
+        public int roomtype;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_BACKLOBBY
+    {
+        public int cmd;
     }
 
     [Serializable]
