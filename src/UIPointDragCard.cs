@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
-using LM;
 
 
 /// <summary>
@@ -263,7 +262,7 @@ public class UIPointDragCard : MonoBehaviour
         mIsBackStart = true;
         mCardGo.transform.localPosition = m_CardStartTf.localPosition;
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectName(EffectName.DOMINO_PEEP_CARD));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(EffectName.DOMINO_PEEP_CARD));
 
 
     }

@@ -89,7 +89,7 @@ public class CStateGame : CState
             case "4":
                 return "Prefabs/Game4/UIGame4Root";
             case "5":
-                return "Prefabs/Game5/UIGame5Root";
+                return LoginManager.IsSkin11 ? PointGame.UGUIHelper.S_ROOMPAGE_POINTGAME : "Prefabs/Game5/UIGame5Root";
             case "6":
                 return "Prefabs/Game6/UIGame6Root";
             case "7":

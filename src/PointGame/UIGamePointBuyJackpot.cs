@@ -1,7 +1,6 @@
 using DominoProto;
 using ClientProto;
 using DG.Tweening;
-using LM;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
@@ -63,9 +62,6 @@ namespace PointGame
 
         void OnEnable()
         {
-            // Registering here and unregistering in OnDisable keeps exactly one handler per
-            // enabled panel. A hidden panel therefore misses server replies.
-            MessageHandler.RegisteRespond("5", 6, OnSCBuyJackpot);//SC_SUBS_BUY_JACKPOT
             m500Button.onClick.AddListener(OnSelectBuyJackpot1);
             m1000Button.onClick.AddListener(OnSelectBuyJackpot2);
             m2000Button.onClick.AddListener(OnSelectBuyJackpot3);
@@ -73,9 +69,9 @@ namespace PointGame
 
         void OnSelectBuyJackpot1()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect( LMMonoSingleton<LocManager>.GetInstance().GetEffectName(EffectName.DOMINO_CLICK) );
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect( LMMonoSingleton<LocManager>.GetInstance().GetText(EffectName.DOMINO_CLICK) );
 
-            AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetLocalPlayerBaseInfo();
+            AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             // With no local account info, the click plays the sound and then does nothing.
             if (accountInfo != null)
             {
@@ -85,7 +81,7 @@ namespace PointGame
                 // a coin of 300 and a tier of 500 that is unticked, only the tip is shown.
                 if (my_money < mBuyJackpotMoney1 && m500CheckImg.gameObject.activeSelf == false)
                 {
-                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetString(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                     return;
                 }
                 else
@@ -97,15 +93,15 @@ namespace PointGame
 
         void OnSelectBuyJackpot2()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectName(EffectName.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(EffectName.DOMINO_CLICK));
 
-            AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetLocalPlayerBaseInfo();
+            AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if (accountInfo != null)
             {
                 long my_money = accountInfo.coin;
                 if (my_money < mBuyJackpotMoney2 && m1000CheckImg.gameObject.activeSelf == false)
                 {
-                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetString(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                     return;
                 }
                 else
@@ -117,15 +113,15 @@ namespace PointGame
 
         void OnSelectBuyJackpot3()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetEffectName(EffectName.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(EffectName.DOMINO_CLICK));
 
-            AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetLocalPlayerBaseInfo();
+            AccountBaseInfo accountInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
             if (accountInfo != null)
             {
                 long my_money = accountInfo.coin;
                 if (my_money < mBuyJackpotMoney3 && m2000CheckImg.gameObject.activeSelf == false)
                 {
-                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetString(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                     return;
                 }
                 else
@@ -140,24 +136,23 @@ namespace PointGame
         /// privatedata. A result with a value of 0 means a success that leaves no tier ticked, and
         /// it gets its own tip.
         /// </summary>
-        void OnSCBuyJackpot(MessageHandler handle)
+        public void OnSCBuyJackpot(ClientProto.SC_CMD_GAME_MESSAGE scMsg)
         {
-            if (handle != null)
+            if (scMsg != null)
             {
                 string strTips = string.Empty;
 
-                ClientProto.SC_CMD_GAME_MESSAGE scMsg = handle.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
                 DominoProto.SC_SUBS_BUY_JACKPOT jackpot = JsonUtility.FromJson<DominoProto.SC_SUBS_BUY_JACKPOT>(scMsg.body.privatedata);
 
                 if (jackpot.result)
                 {
                     if (jackpot.jackpotVal == 0)
                     {
-                        strTips = LMMonoSingleton<LocManager>.GetInstance().GetString(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_4);
+                        strTips = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_4);
                     }
                     else
                     {
-                        strTips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetString(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_1), jackpot.jackpotVal);
+                        strTips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_1), jackpot.jackpotVal);
                     }
 
                     // The tick follows the value the server echoes back, which may differ from the
@@ -172,7 +167,7 @@ namespace PointGame
                 else
                 {
                     // Failure leaves the current ticks unchanged and only shows the tip.
-                    strTips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetString(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_2), jackpot.jackpotVal);
+                    strTips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_2), jackpot.jackpotVal);
                 }
 
                 m_CallFunc(strTips);
@@ -222,9 +217,9 @@ namespace PointGame
             mBuyJackpotMoney2 = val2;
             mBuyJackpotMoney3 = val3;
 
-            m500Text.text = Utility.formatMoney(val1); 
-            m1000Text.text = Utility.formatMoney(val2);
-            m2000Text.text = Utility.formatMoney(val3);
+            m500Text.text = WriteAllCoinData.coinFomat(val1); 
+            m1000Text.text = WriteAllCoinData.coinFomat(val2);
+            m2000Text.text = WriteAllCoinData.coinFomat(val3);
 
 
             if (val1 <=0)
@@ -243,7 +238,7 @@ namespace PointGame
 
         void m_CallFunc(string str)
         {
-            GameManager.PopupPanelMessage(str, GameManager.PopupPanelType.enType_Tip);
+            GameManager.ShowMessage(str, GameManager.EnDialogType.enType_Tip);
         }
 
         void SendBuyJackpotToServer(int val)
@@ -251,13 +246,13 @@ namespace PointGame
             CS_SUBS_BUY_JACKPOT jackpot = new CS_SUBS_BUY_JACKPOT();
             jackpot.jackpotVal = val;
             string privateData = JsonUtility.ToJson(jackpot);
-            // The sub-command 6 used here matches the reply id registered in OnEnable.
-            MessageProto.sendToGameServer(MessageProto.CMD_GAME_MESSAGE, RootForPointGame.Self().mGameID, 6, privateData);
+            // The answer comes back under the same sub-command, and the root hands it to
+            // OnSCBuyJackpot.
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 6, privateData);
         }
 
         void OnDisable()
         {
-            MessageHandler.UnRegisteRespond("5", 6, OnSCBuyJackpot);//SC_SUBS_BUY_JACKPOT
             m500Button.onClick.RemoveListener(OnSelectBuyJackpot1);
             m1000Button.onClick.RemoveListener(OnSelectBuyJackpot2);
             m2000Button.onClick.RemoveListener(OnSelectBuyJackpot3);

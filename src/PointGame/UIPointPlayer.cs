@@ -36,7 +36,7 @@ namespace PointGame
         [SerializeField]
         private UIPointPlayerChip mPlayerStartUpChip = null;
         [SerializeField]
-        private enPlayerMode mMode;
+        private PlayerMode mMode;
 
         string mRoomID;
         int mChairID = -1;
@@ -103,14 +103,14 @@ namespace PointGame
         {
             // The pattern used throughout: forward only to the view for the current mode. In any
             // other mode, or when that view is null, the call does nothing.
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.SetPlayerFold(fold);
                 }
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -151,14 +151,14 @@ namespace PointGame
         //玩家头像位置
         public Transform GetHeadStartup()
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     return mUIGame4PlayerPokerGame.GetHeadStartup();
                 }
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -216,7 +216,7 @@ namespace PointGame
         {
         }
 
-        public void UpdateMode(enPlayerMode mode, bool active)
+        public void UpdateMode(PlayerMode mode, bool active)
         {
             // Clears identity and chip data before the mode changes. SetActive then fires OnEnable
             // or OnDisable, which add or remove the button listeners.
@@ -227,14 +227,14 @@ namespace PointGame
 
         public UIPointSendCardAnimation GetSendCardAnimation()
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     return mUIGame4PlayerPokerGame.GetSendCardAnimation();
                 }
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -247,7 +247,7 @@ namespace PointGame
         //前端主观推断下注筹码大小
         public void SetTurnBetting(long iTurnJetton)
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -255,7 +255,7 @@ namespace PointGame
                 }
 
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -275,7 +275,7 @@ namespace PointGame
         }
 
         //下注
-        public void BettingFromServer(enBetAction betAction, long iAddJetton, bool noAnimation = false)
+        public void BettingFromServer(EnBetType betAction, long iAddJetton, bool noAnimation = false)
         {
             // Keeps a running total for the round. For example, bets of 100 and then 50 pass 150
             // to SetPlayerAction. SetPoolCount and ClearTurnBettingChip overwrite the total, and
@@ -285,14 +285,14 @@ namespace PointGame
             // as a plain int.
             mBetState = (int)betAction;
             
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.SetPlayerAction(betAction, mTurnAllChip, noAnimation);
                 }
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -326,14 +326,14 @@ namespace PointGame
         //正在比牌
         public void SetComparing()
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.SetCompareRoot();
                 }
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -346,7 +346,7 @@ namespace PointGame
         {
             // The bubble is shown only when the two views are different objects and the seat is in
             // game mode. This compares references, so when both fields are null it is skipped too.
-            if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == enPlayerMode.enPlayerMode_Game)
+            if (mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == PlayerMode.enPlayerMode_Game)
             {
                 mUIGame4PlayerPokerGame.ShowProgress(text, time);
             }
@@ -355,7 +355,7 @@ namespace PointGame
         //回合结束
         public void ShowTurnWin()
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -363,7 +363,7 @@ namespace PointGame
                 }
 
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -383,7 +383,7 @@ namespace PointGame
 
         public void ShowThinking()
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -391,7 +391,7 @@ namespace PointGame
                 }
 
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -402,7 +402,7 @@ namespace PointGame
 
         public void SetPlayerGiveUp()
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -410,7 +410,7 @@ namespace PointGame
                     IsPlayerFold = true;
                 }
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -464,7 +464,7 @@ namespace PointGame
                 if (mSitdownRootObj != null) mSitdownRootObj.gameObject.SetActive(false);
                 // Only the view for the current mode is activated and filled. The other view is
                 // hidden so the two never show at once.
-                if (mMode == enPlayerMode.enPlayerMode_Game)
+                if (mMode == PlayerMode.enPlayerMode_Game)
                 {
                     if (mUIGame4PlayerPokerWatch != null) mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
                     if (mUIGame4PlayerPokerGame != null)
@@ -475,7 +475,7 @@ namespace PointGame
                         IsPlayerFold = false;
                     }
                 }
-                else if (mMode == enPlayerMode.enPlayerMode_Watch)
+                else if (mMode == PlayerMode.enPlayerMode_Watch)
                 {
                     if (mUIGame4PlayerPokerGame != null) mUIGame4PlayerPokerGame.gameObject.SetActive(false);
                     if (mUIGame4PlayerPokerWatch != null)
@@ -493,12 +493,12 @@ namespace PointGame
 
 
 
-                if (mMode == enPlayerMode.enPlayerMode_Game)
+                if (mMode == PlayerMode.enPlayerMode_Game)
                 {
                     if (mInviteRootObj != null) mInviteRootObj.gameObject.SetActive(true);
                     if (mSitdownRootObj != null) mSitdownRootObj.gameObject.SetActive(false);
                 }
-                else if (mMode == enPlayerMode.enPlayerMode_Watch)
+                else if (mMode == PlayerMode.enPlayerMode_Watch)
                 {
                     if (mInviteRootObj != null) mInviteRootObj.gameObject.SetActive(false);
                     if (mSitdownRootObj != null) ShowSitdownRootObj(); 
@@ -512,7 +512,7 @@ namespace PointGame
             if(mSitdownRootObj != null)
             {
                 mSitdownRootObj.gameObject.SetActive(true);
-                if(LMMonoSingleton<LoginManager>.GetInstance().getLocalPlayer().coin < RootForPointGame.GetInstance().GetInitCoinNeedForJoin() * 2)
+                if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForPointGame.GetInstance().GetInitCoinNeedForJoin() * 2)
                 {
                     mSitdownButton.enabled = true;
                 }
@@ -565,7 +565,7 @@ namespace PointGame
         //筹码
         public long GetBettingChip()
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -573,7 +573,7 @@ namespace PointGame
                 }
 
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -586,7 +586,7 @@ namespace PointGame
         public void ForceCmpPlayer(DominoProto.CmpPlayer pCmpPlayer, int[] nPokerVals)
         {
 
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -594,7 +594,7 @@ namespace PointGame
                 }
 
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -606,30 +606,30 @@ namespace PointGame
         private void _OnInviteButtonClick()
         {
             //本地交互效果
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundOneShot(LMMonoSingleton<LocManager>.GetInstance().getString(LocManager.eStr.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(EffectName.DOMINO_CLICK));
             
             Debug.Log("邀请好友");
         }
 
         private void OnSitdownButtonClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body roomInfo = LMMonoSingleton<LobbyManager>.GetInstance().getEnteredRoomInfo();
+            ClientProto.SC_CMD_ROOM_ENTER_body roomInfo = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
             // Room limits come from JSON kept in the entered room's info. minGold is checked
             // before anything is shown or requested.
             DominoProto.FixRoomTexasInfo info = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(roomInfo.roomInfo.fixRoomPrivate);
             // When the player has too few coins, a tip is shown and the take-coin page never
             // opens.
-            if (LMMonoSingleton<LoginManager>.GetInstance().getLocalPlayer().coin < info.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < info.minGold)
             {
-                RootForPointGame.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().getKeyString(LocManager.eKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(game5locKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH), GameManager.EnDialogType.enType_Tip);
                 return;
             }
             Debug.Log("坐下:" + mChairID);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundOneShot(LMMonoSingleton<LocManager>.GetInstance().getString(LocManager.eStr.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(EffectName.DOMINO_CLICK));
             // The balance is read again after the check and passed to the take-coin page as the
             // upper bound of what the player holds.
-            long iUserCoin = LMMonoSingleton<LoginManager>.GetInstance().getLocalPlayer().coin;
-            GameObject wait = LMUIManager.pushPage(LMUIManager.getTakeCoinPagePath(), false);
+            long iUserCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+            GameObject wait = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
             if (wait != null)
             {
                 UITakeCoinPage takeCoin = wait.GetComponent<UITakeCoinPage>();
@@ -637,7 +637,7 @@ namespace PointGame
                 {
                     // Passes the room's min and max buy-in with this seat's chair and room IDs, so
                     // the page can send the sit-down for this exact seat.
-                    takeCoin.init_parameter(iUserCoin, info.minGold, info.maxGold, roomInfo.gameid, mRoomID, 1, mChairID, true, 0);
+                    takeCoin.showChips(iUserCoin, info.minGold, info.maxGold, roomInfo.gameid, mRoomID, 1, mChairID, true, 0);
                 }
             }
 
@@ -689,7 +689,7 @@ namespace PointGame
         //牌局通知,通知胜利者，比大小玩家
         public void PotCmpRes(DominoProto.PotCmpRes notice)
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -697,7 +697,7 @@ namespace PointGame
                 }
 
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -709,7 +709,7 @@ namespace PointGame
         //玩家房间里操作对应的时间或者计时结果
         public void InitPlayerBetTimer(int time, int leftTime)
         {
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
@@ -717,7 +717,7 @@ namespace PointGame
                 }
 
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
@@ -799,7 +799,7 @@ namespace PointGame
             // it, and it is null if that view is missing.
             if (move)
             {
-                if (mMode == enPlayerMode.enPlayerMode_Game)
+                if (mMode == PlayerMode.enPlayerMode_Game)
                 {
                     if (mUIGame4PlayerPokerGame != null)
                     {
@@ -807,7 +807,7 @@ namespace PointGame
                     }
 
                 }
-                else if (mMode == enPlayerMode.enPlayerMode_Watch)
+                else if (mMode == PlayerMode.enPlayerMode_Watch)
                 {
                     if (mUIGame4PlayerPokerWatch != null)
                     {
@@ -888,13 +888,13 @@ namespace PointGame
 
 		public void BettingFromLocal(long iAddJetton, bool noAnimation = false)
         {
-            if(mMode == enPlayerMode.enPlayerMode_Game)
+            if(mMode == PlayerMode.enPlayerMode_Game)
             {
                 if(mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.SetGambleEnable(iAddJetton, mIsPlaying, noAnimation);
                 }
-            }else if(mMode == enPlayerMode.enPlayerMode_Watch)
+            }else if(mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if(mUIGame4PlayerPokerWatch != null)
                 {
@@ -938,12 +938,12 @@ namespace PointGame
             // After this the seat is treated as empty: cards are hidden and invite or sit-down is
             // shown by mode, as for a null member.
             if (mPokerRootObj != null) mPokerRootObj.gameObject.SetActive(false);
-            if (mMode == enPlayerMode.enPlayerMode_Game)
+            if (mMode == PlayerMode.enPlayerMode_Game)
             {
                 if (mInviteRootObj != null) mInviteRootObj.gameObject.SetActive(true);
                 if (mSitdownRootObj != null) mSitdownRootObj.gameObject.SetActive(false);
             }
-            else if (mMode == enPlayerMode.enPlayerMode_Watch)
+            else if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 if (mInviteRootObj != null) mInviteRootObj.gameObject.SetActive(false);
                 if (mSitdownRootObj != null) ShowSitdownRootObj();
@@ -969,7 +969,7 @@ namespace PointGame
         {
             // The local player's seat is recognised only by this exact object name, and only in
             // game mode. Renaming the seat object in the scene makes this false for every seat.
-            get { return (this.mMode == enPlayerMode.enPlayerMode_Game) && (this.gameObject.name == "PlayerInfo_0 (0)"); }
+            get { return (this.mMode == PlayerMode.enPlayerMode_Game) && (this.gameObject.name == "PlayerInfo_0 (0)"); }
         }
     }
 }
