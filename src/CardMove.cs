@@ -32,7 +32,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler , IPointerEnterHandle
     /// </summary>
     public void OnPointerDown(PointerEventData eventData)
     {
-        UIGame14Root.eid().cardManager.SelectCard(this.transform);
+        UIGame14Root.GetInstance().cardManager.SelectCard(this.transform);
     }
 
     void Start()
@@ -45,12 +45,12 @@ public class CardMove : MonoBehaviour, IPointerDownHandler , IPointerEnterHandle
     /// </summary>
     public void OnPointerEnter(PointerEventData eventData)
     {
-        UIGame14Root.eid().cardManager.CancleSelect(this.transform);
+        UIGame14Root.GetInstance().cardManager.CancleSelect(this.transform);
     }
 
     public void Twoselect(PointerEventData eventData)
     {
-        UIGame14Root.eid().cardManager.SelectCard(this.transform);
+        UIGame14Root.GetInstance().cardManager.SelectCard(this.transform);
     }
     void Chongzhi()
     {
@@ -58,6 +58,6 @@ public class CardMove : MonoBehaviour, IPointerDownHandler , IPointerEnterHandle
     } 
     public void Twocancle(PointerEventData eventData)
     {
-        UIGame14Root.eid().cardManager.CancleSelect(this.transform);
+        UIGame14Root.GetInstance().cardManager.CancleSelect(this.transform);
     }
 }

@@ -156,10 +156,6 @@ namespace Game14
         private string mHead = "0";
 
         /// <summary>
-        /// 当前房间ID
-        /// </summary>
-        private int mRoomId;
-        /// <summary>
         /// 当前玩家钱数
         /// </summary>
         private long mCurMoney;
@@ -188,7 +184,7 @@ namespace Game14
         /// <summary>
         /// 玩家进入游戏模式
         /// </summary>
-        private nq mMode;
+        private PlayerMode mMode;
         /// <summary>
         /// 玩家弹出信息标识
         /// </summary>
@@ -247,26 +243,26 @@ namespace Game14
         /// </summary>
         private void OnSitButtonClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body bdy = LMMonoSingleton<LobbyManager>.GetInstance().bkj();
+            ClientProto.SC_CMD_ROOM_ENTER_body bdy = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
             ClientProto.FixRoomInfo fixroom = bdy.roomInfo;
             Big2Proto.FixRoomBig2Info fb2 = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(fixroom.fixRoomPrivate);
             mCurMoney = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + mCurMoney);
             // The sit request is sent only when the buy-in panel opened. A panel without its
             // component still sends the request.
-            GameObject buyInObj = mt.bau(mt.uv, mx.xo);
+            GameObject buyInObj = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
             if (buyInObj != null)
             {
-                UIGame14BuyIn buyIn = buyInObj.GetComponent<UIGame14BuyIn>();
+                UITakeCoinPage buyIn = buyInObj.GetComponent<UITakeCoinPage>();
                 if (buyIn != null)
                 {
-                    buyIn.efg(mCurMoney, fb2.smallStake, mRoomId.ToString(), mCurPosition, false);
+                    buyIn.showChips(mCurMoney, fb2.minGold, fb2.maxGold, bdy.gameid, bdy.roomid, UITakeCoinPage.OPENTYPE_SITDOWN, mCurPosition, false);
                 }
                 // Opening the buy-in panel also tells the server, with command 87 for game "14",
                 // which seat is being bought into.
                 ClientProto.CS_OPEN_INPUT_MONEY request = new ClientProto.CS_OPEN_INPUT_MONEY() { cmd = 87, gameid = "14", sitNum = mCurPosition };
                 string json = JsonUtility.ToJson(request);
-                ng.bzg(json, false);
+                g_netMessage.SendMessage(json);
             }
         }
 
@@ -275,14 +271,14 @@ namespace Game14
         /// </summary>
         private void OnHeadClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(mz.xz);
-            GameObject profileObj = mt.bau(mt.ur, mx.xo);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
+            GameObject profileObj = UIPageManager.LoadPage(UIPageManager.Game14ProfilePagePath, "Game14");
             if (profileObj != null)
             {
-                Game14ProfilePage page = profileObj.GetComponent<Game14ProfilePage>();
+                UIGame14ProfilePage page = profileObj.GetComponent<UIGame14ProfilePage>();
                 if (page != null)
                 {                    
-                    page.edj(mRoomMember,0);
+                    page.ShowMember(mRoomMember);
                 }
             }
         }
@@ -342,17 +338,17 @@ namespace Game14
         /// <param name="talksprite">聊天图集</param>
         public void ShowTalk(bool mHead, string mContent, Sprite[] talksprite)
         {
-            mTalk.eky(mHead, mContent, talksprite);
+            mTalk.ShowTalk(mHead, mContent, talksprite);
         }
         /// <summary>
         /// 设置玩家进入游戏方式
         /// </summary>
         /// <param name="mode">游戏模式</param>
-        public void SetPlayerMode(nq mode)
+        public void SetPlayerMode(PlayerMode mode)
         {
             mMode = mode;
             // The sit button is offered only to spectators, and only while this seat is empty.
-            if (mMode == nq.enPlayerMode_Watch && !isHavePop)
+            if (mMode == PlayerMode.enPlayerMode_Watch && !isHavePop)
             {
                 sit.gameObject.SetActive(true);
             }
@@ -379,7 +375,7 @@ namespace Game14
             mHead = playerInfo.icon;
             // The icon string must parse as an integer, otherwise int.Parse throws and the rest of
             // the enter setup is skipped.
-            head.sprite = mt.bax(int.Parse(playerInfo.icon));
+            head.sprite = UIPageManager.getHeadSprite(int.Parse(playerInfo.icon));
             sit.gameObject.SetActive(false);
             seatParent.SetActive(true);
             isHavePop = true;
@@ -389,7 +385,7 @@ namespace Game14
             mRoomMember.icon = playerInfo.icon;
             mRoomMember.jetton = playerInfo.jetton;
             mCurMoney = playerInfo.jetton;
-            coin.text = mv.bdq(playerInfo.jetton);
+            coin.text = WriteAllCoinData.coinFomat(playerInfo.jetton);
             ShowPlayerData(true);
             sitTableNum.transform.parent.gameObject.SetActive(false);
             SetInGame(isInGame);
@@ -397,10 +393,10 @@ namespace Game14
 
         public void SetInGame(bool isInGame)
         {
-            // The flag is inverted. isInGame turns on the wait overlay and turns off isGaming, and
-            // isGaming decides whether the card-count badge shows after a move.
-            SetWait(isInGame);
-            isGaming = !isInGame;
+            // A player out of the hand waits for the next one; isGaming decides whether the
+            // card-count badge shows after a move.
+            SetWait(!isInGame);
+            isGaming = isInGame;
         }
 
 
@@ -413,7 +409,7 @@ namespace Game14
             isHavePop = false;
             head.gameObject.SetActive(false);
             seatParent.SetActive(false);
-            if (mMode == nq.enPlayerMode_Watch)
+            if (mMode == PlayerMode.enPlayerMode_Watch)
             {
                 sit.gameObject.SetActive(true);
             }
@@ -514,7 +510,7 @@ namespace Game14
                 for (int i = 0; i < cardNum.Length; i++)
                 {
                     Debug.Log("玩家出的牌："+cardNum[i]);
-                    fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.eid().ekf(cardNum[i]);
+                    fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(cardNum[i]);
                 }
             }
             else
@@ -526,14 +522,14 @@ namespace Game14
                 for (int i = 0; i < cardNum.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + cardNum[i]);
-                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.eid().ekf(cardNum[i]);
+                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(cardNum[i]);
                 }
             }
             // The played cards start at local Z -300 and tween back to 0 in 0.1 seconds. The
             // root's completion callback runs only after that tween ends, so it never fires if the
             // tween is killed first.
             fiveCard.transform.localPosition = new Vector3(fiveCard.transform.localPosition.x, fiveCard.transform.localPosition.y, -300);
-            fiveCard.transform.DOLocalMoveZ(0, .1f).OnComplete(()=> { UIGame14Root.eid().eiq(); });
+            fiveCard.transform.DOLocalMoveZ(0, .1f).OnComplete(()=> { UIGame14Root.GetInstance().PlayCardSound(); });
             ShowCarNumSprite(myCardNum);
         }
 
@@ -580,19 +576,19 @@ namespace Game14
         public void SetBuyInMoney(long buyMaxMoney, long curMoney, string curName, int curIndex = 0)
         {
             playerName.text = curName;
-            head.sprite = mt.bax(curIndex);
-            myBet.text = mv.bdq(buyMaxMoney);
+            head.sprite = UIPageManager.getHeadSprite(curIndex);
+            myBet.text = WriteAllCoinData.coinFomat(buyMaxMoney);
             ImgCoin.transform.localPosition = new Vector3(0, 35, 0);
             ImgCoin.SetActive(true);
-            coin.text = mv.bdq(curMoney);
+            coin.text = WriteAllCoinData.coinFomat(curMoney);
             // An amount of zero counts as a gain and gets the up arrow, as in ShowSettlement.
             if (buyMaxMoney >= 0)
             {
-                Arrow.sprite = UIGame14Root.eid().Arrows[0];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
             }
             else
             {
-                Arrow.sprite = UIGame14Root.eid().Arrows[1];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             seatParent.SetActive(true);
             head.gameObject.SetActive(true);
@@ -611,11 +607,11 @@ namespace Game14
             // A result of zero also counts as a win and shows the win flash.
             if (winMoney < 0)
             {
-                Arrow.sprite = UIGame14Root.eid().Arrows[1];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             else
             {
-                Arrow.sprite = UIGame14Root.eid().Arrows[0];
+                Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 ShowWinEffect(true);
             }
             // The settlement starts counting from mCurMoney, the last amount known when the player
@@ -632,7 +628,7 @@ namespace Game14
             ImgCoin.SetActive(isShow);
             myBet.transform.localPosition = new Vector3(0, 0, 0);
 
-            myBet.text = mv.bdq(maxMoney);
+            myBet.text = WriteAllCoinData.coinFomat(maxMoney);
             // The coin badge is sized from the text's preferred width, so the text is set before
             // the width is read. The icon and arrow are then placed off its left edge. For
             // example, a width of 100 gives a badge 160 wide, the icon at x -46 and the arrow at x
@@ -642,11 +638,11 @@ namespace Game14
             ImgCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(preWidth + 60, 25);
             ImgCoin.transform.Find("Image").localPosition = new Vector3(-(preWidth / 2 - 4), 0, 0);
             ImgCoin.transform.Find("ImgArrow").localPosition = new Vector3(-(preWidth / 2 + 20), 0, 0);
-            // The coin badge rises to y 40 over one second, and then the root animates the coin
-            // text from startMoney to moneyCount.
+            // The coin badge rises to y 40 over one second, and then the coin text counts from
+            // startMoney to moneyCount.
             ImgCoin.transform.DOLocalMoveY(40, 1).OnComplete(() =>
             {
-                UIGame14Root.eid().ekh(moneyCount, coin, false, true, null, startMoney, false, 0.5f);
+                coin.TweenNumber(startMoney, moneyCount, true);
             });
         }
 
@@ -677,8 +673,8 @@ namespace Game14
             selfSit = curIndex;
             mySelfSit = curIndex;
             // SitNum is indexed by seat + 1, so index 0 matches seat -1, the unassigned value.
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[curIndex + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[curIndex + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
         }
 
         /// <summary>
@@ -688,8 +684,8 @@ namespace Game14
         public void SetPosition(int position = -1)
         {
             mCurPosition = position;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
         }
 
         /// <summary>
@@ -698,8 +694,8 @@ namespace Game14
         /// <param name="curIndex">座位号</param>
         public void SetSitImage(int curIndex)
         {
-            sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[curIndex + 1];
-            sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[curIndex + 1];
+            sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
+            sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
             sitTableNum.gameObject.SetActive(true);
         }
 
@@ -712,12 +708,12 @@ namespace Game14
         {
             seatParent.SetActive(false);
             mCurPosition = position;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = sitIndex;
             // A seat of -1 parks this view on the local player's spot. Any other seat uses the
             // table slot for sitIndex.
-            transform.position = position == -1 ? mPlayerPosition.position : UIGame14Root.eid().eie(sitIndex).position;
+            transform.position = position == -1 ? mPlayerPosition.position : UIGame14Root.GetInstance().GetSeatPlace(sitIndex).position;
             Debug.Log(position + "    " + sitIndex);
         }
 
@@ -730,10 +726,10 @@ namespace Game14
         {
             seatParent.SetActive(false);
             mCurPosition = position;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.eid().SitNum[mCurPosition + 1];
+            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = sitIndex;
-            transform.position = position == -1 ? mPlayerPosition.position : UIGame14Root.eid().eif(sitIndex).position;
+            transform.position = position == -1 ? mPlayerPosition.position : UIGame14Root.GetInstance().GetSeatPlaceS(sitIndex).position;
             Debug.Log(position + "    " + sitIndex);
         }
 
@@ -754,13 +750,13 @@ namespace Game14
             // the target slot must sit exactly on mPlayerPosition.
             for (int i = selfSit; i < 4 && !arrived; i++)
             {
-                path.Add(UIGame14Root.eid().eie(i));
+                path.Add(UIGame14Root.GetInstance().GetSeatPlace(i));
                 if (path[path.Count - 1].position == mPlayerPosition.position)
                     arrived = true;
             }
             for (int i = 0; i < selfSit && !arrived; i++)
             {
-                path.Add(UIGame14Root.eid().eie(i));
+                path.Add(UIGame14Root.GetInstance().GetSeatPlace(i));
                 if (path[path.Count - 1].position == mPlayerPosition.position)
                     arrived = true;
             }
@@ -795,7 +791,7 @@ namespace Game14
                                 // The seat whose position equals the root's mCurSitNum is the
                                 // local player's. It moves on to the head target instead of
                                 // showing the card-count badge.
-                                if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+                                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                     MoveToHeadTarget(stepTime);
                                 else
                                     CardNum.SetActive(isGaming);
@@ -809,7 +805,7 @@ namespace Game14
                     sequence.Append(transform.DOMove(path[1].position, stepTime).SetEase(Ease.Linear)).OnComplete(() =>
                     {
                         seatParent.SetActive(true);
-                        if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+                        if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                             MoveToHeadTarget(stepTime);
                         else
                             CardNum.SetActive(isGaming);
@@ -820,7 +816,7 @@ namespace Game14
             else
             {
                 seatParent.SetActive(true);
-                if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                     MoveToHeadTarget(1f);
                 else
                     CardNum.SetActive(isGaming);
@@ -846,13 +842,13 @@ namespace Game14
             bool arrived = false;
             for (int i = selfSit; i < 4 && !arrived; i++)
             {
-                path.Add(UIGame14Root.eid().eif(i));
+                path.Add(UIGame14Root.GetInstance().GetSeatPlaceS(i));
                 if (path[path.Count - 1].position == mPlayerPosition.position)
                     arrived = true;
             }
             for (int i = 0; i < selfSit && !arrived; i++)
             {
-                path.Add(UIGame14Root.eid().eif(i));
+                path.Add(UIGame14Root.GetInstance().GetSeatPlaceS(i));
                 if (path[path.Count - 1].position == mPlayerPosition.position)
                     arrived = true;
             }
@@ -875,7 +871,7 @@ namespace Game14
                             if (isLast)
                             {
                                 seatParent.SetActive(true);
-                                if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+                                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                     MoveToHeadTargetS(stepTime);
                                 else
                                     CardNum.SetActive(isGaming);
@@ -890,7 +886,7 @@ namespace Game14
                         seatParent.SetActive(true);
                         sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
                         // With a single step, the head move is 0.1 s shorter than the seat step.
-                        if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+                        if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                             MoveToHeadTargetS(stepTime - 0.1f);
                         else
                             CardNum.SetActive(isGaming);
@@ -901,7 +897,7 @@ namespace Game14
             {
                 seatParent.SetActive(true);
                 sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
-                if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+                if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                     MoveToHeadTargetS(0.9f);
                 else
                     CardNum.SetActive(isGaming);
@@ -919,14 +915,14 @@ namespace Game14
             // animation. StopMoveS leaves coroutines running.
             StopAllCoroutines();
             DOTween.Kill("Move" + mCurPosition);
-            if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+            if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 MoveToHeadTarget(0f);
             else
                 seatParent.SetActive(isGaming);
             sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
             // StopMove snaps straight to this seat's own slot, whatever point the tween had
             // reached.
-            transform.position = UIGame14Root.eid().eie(mySelfSit).position;
+            transform.position = UIGame14Root.GetInstance().GetSeatPlace(mySelfSit).position;
             selfSit = mySelfSit;
         }
 
@@ -936,12 +932,12 @@ namespace Game14
         public void StopMoveS()
         {
             DOTween.Kill("MoveS" + mCurPosition);
-            if (mCurPosition == UIGame14Root.eid().mCurSitNum)
+            if (mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 MoveToHeadTargetS(0f);
             else
                 seatParent.SetActive(isGaming);
             sitTableNum.transform.parent.gameObject.SetActive(!isHavePop);
-            transform.position = UIGame14Root.eid().eif(mySelfSit).position;
+            transform.position = UIGame14Root.GetInstance().GetSeatPlaceS(mySelfSit).position;
             selfSit = mySelfSit;
         }
 
@@ -959,7 +955,7 @@ namespace Game14
             {
                 for (int i = 0; i < cardNum.Length; i++)
                 {
-                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.eid().ekf(cardNum[i]);
+                    fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(cardNum[i]);
                     fiveCard.transform.GetChild(i).gameObject.SetActive(isShow);
                 }
             }
@@ -1076,14 +1072,14 @@ namespace Game14
         }
         private void ShowSelf()
         {
-            ClientProto.AccountBaseInfo data = LMMonoSingleton<LoginManager>.GetInstance().bxv();
-            ClientProto.SC_CMD_ROOM_ENTER_body bdy = LMMonoSingleton<LobbyManager>.GetInstance().bkj();
+            ClientProto.AccountBaseInfo data = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
+            ClientProto.SC_CMD_ROOM_ENTER_body bdy = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
             ClientProto.FixRoomInfo fixroom = bdy.roomInfo;
 
             Big2Proto.FixRoomBig2Info fb2 = JsonUtility.FromJson<Big2Proto.FixRoomBig2Info>(fixroom.fixRoomPrivate);
             Big2Proto.SC_SUBS_GAME_STATUS gameStatus = fb2.gameStatus;
             (transform.GetComponent<RectTransform>()).anchoredPosition = headRecive;
-            UIGame14Root.eid().eji(data, gameStatus);
+            UIGame14Root.GetInstance().ShowOwnHand(data, gameStatus);
         }
 
         /// <summary>

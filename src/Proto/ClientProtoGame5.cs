@@ -10,5 +10,7 @@ namespace ClientProto
     {
         public string id;
         public string name;
+        public string icon;
+        public long jetton;
     }
 }

@@ -197,9 +197,11 @@ namespace Player
             Vector2 step = total / DragSteps;
             for (int i = 0; i < DragSteps; i++)
             {
+                Touch(data.position + step, step, TouchPhase.Moved);
                 PlayerLoop.Step(FrameTime);
                 data.position += step;
                 data.delta = step;
+                Hover(data);
                 if (data.pointerDrag == null) continue;
                 if (!data.dragging)
                 {
@@ -250,11 +252,57 @@ namespace Player
             data.rawPointerPress = go;
             data.pointerDrag = ExecuteEvents.GetEventHandler<IDragHandler>(go);
             if (data.pointerDrag != null) ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.initializePotentialDrag);
+            Touch(data.position, Vector2.zero, TouchPhase.Began);
             return data;
+        }
+
+        // The finger on the screen as the engine's Input reports it, for code that reads touches in Update.
+        static void Touch(Vector2 position, Vector2 delta, TouchPhase phase)
+        {
+            UnityEngine.Input.SetTouches(new Touch { fingerId = 0, position = position, deltaPosition = delta, phase = phase, tapCount = 1 });
+        }
+
+        // The pointer moved over another object: the objects it left get pointer exit, the ones it entered pointer enter.
+        static void Hover(PointerEventData data)
+        {
+            GameObject over = RaycastTop(data.position);
+            if (over == data.pointerEnter) return;
+            var chain = new List<GameObject>();
+            for (Transform t = over != null ? over.transform : null; t != null; t = t.parent) chain.Add(t.gameObject);
+            foreach (GameObject left in data.hovered.ToArray())
+            {
+                if (chain.Contains(left)) continue;
+                if (left != null) ExecuteEvents.Execute(left, data, ExecuteEvents.pointerExitHandler);
+                data.hovered.Remove(left);
+            }
+            for (int i = chain.Count - 1; i >= 0; i--)
+            {
+                if (data.hovered.Contains(chain[i])) continue;
+                ExecuteEvents.Execute(chain[i], data, ExecuteEvents.pointerEnterHandler);
+                data.hovered.Add(chain[i]);
+            }
+            data.pointerEnter = over;
+            data.pointerCurrentRaycast = new RaycastResult { gameObject = over, screenPosition = data.position };
+        }
+
+        // The topmost active raycast target under a point: the last one drawn, in hierarchy order.
+        static GameObject RaycastTop(Vector2 point)
+        {
+            GameObject top = null;
+            foreach (GameObject root in Roots())
+            {
+                if (!root.activeInHierarchy) continue;
+                foreach (Graphic g in root.GetComponentsInChildren<Graphic>())
+                {
+                    if (g.enabled && g.raycastTarget && g.rectTransform != null && RectTransformUtility.RectangleContainsScreenPoint(g.rectTransform, point)) top = g.gameObject;
+                }
+            }
+            return top;
         }
 
         static void Release(PointerEventData data, GameObject over)
         {
+            Touch(data.position, Vector2.zero, TouchPhase.Ended);
             ExecuteEvents.Execute(data.pointerPress, data, ExecuteEvents.pointerUpHandler);
             GameObject clickHandler = ExecuteEvents.GetEventHandler<IPointerClickHandler>(over);
             if (data.pointerPress != null && data.pointerPress == clickHandler && data.eligibleForClick)
@@ -332,6 +380,8 @@ namespace Player
         public static string Describe(GameObject go)
         {
             var sb = new StringBuilder();
+            Vector3 p = go.transform.localPosition;
+            if (p.x != 0f || p.y != 0f) sb.Append(" pos=(").Append(Number(p.x)).Append(',').Append(Number(p.y)).Append(')');
             foreach (Component c in go.GetComponents<Component>())
             {
                 if (c is Behaviour b && !b.enabled) continue;
@@ -360,6 +410,8 @@ namespace Player
             }
             return sb.ToString();
         }
+
+        static string Number(float f) => f.ToString("0.##", CultureInfo.InvariantCulture);
 
         static string Escape(string s)
         {

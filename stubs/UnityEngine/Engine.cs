@@ -54,6 +54,7 @@ namespace UnityEngine
             LateUpdating?.Invoke();
             Engine.RunCoroutines(Engine.WaitKind.EndOfFrame);
             Engine.RunDestroys();
+            Input.EndFrame();
         }
 
         public static void Step(float deltaTime, int frames)
@@ -102,6 +103,7 @@ namespace UnityEngine
             Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = Time.realtimeSinceStartup = Time.timeSinceLevelLoad = 0f;
             Time.frameCount = 0;
             Time.timeScale = 1f;
+            Input.SetTouches();
         }
     }
 

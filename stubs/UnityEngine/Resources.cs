@@ -304,6 +304,12 @@ namespace UnityEngine
                         f.SetValue(c, MakeList(c, f, ft, paths, depth, queue));
                         continue;
                     }
+                    if (given.ValueKind == JsonValueKind.String && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
+                    {
+                        // A path: the field holds the object at that path below the component.
+                        if ((value as Object) == null) f.SetValue(c, Placeholder(c, given.GetString(), ft, depth, queue, true));
+                        continue;
+                    }
                     if (!typeof(Object).IsAssignableFrom(ft))
                     {
                         f.SetValue(c, JsonSerializer.Deserialize(given.GetRawText(), ft, JsonUtility.Options));

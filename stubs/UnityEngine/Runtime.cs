@@ -243,6 +243,19 @@ namespace UnityEngine
             s_Touches.AddRange(touches);
         }
 
+        // The end of a frame for the touches: one that ended or was cancelled is gone, one that began or moved stands still.
+        internal static void EndFrame()
+        {
+            s_Touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+            for (int i = 0; i < s_Touches.Count; i++)
+            {
+                Touch t = s_Touches[i];
+                t.phase = TouchPhase.Stationary;
+                t.deltaPosition = Vector2.zero;
+                s_Touches[i] = t;
+            }
+        }
+
         // Presses a key during the next frame.
         public static void PressKey(KeyCode key)
         {
