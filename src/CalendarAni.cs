@@ -36,11 +36,11 @@ public class CalendarAni : MonoBehaviour {
 		// left showing and the mask is hidden.
 		if (pailiangg == targetNumm)
 		{
-			UIGame40Root.ier().iff();
+			UIGame40Root.GetIns().OnAniEnd();
 			this.iamgeUp.gameObject.SetActive(true);
 			this.imageMid.gameObject.SetActive(false);
 			this.imageMid.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
-			UIGame40Root.ier().imageMask.SetActive(false);
+			UIGame40Root.GetIns().imageMask.SetActive(false);
 		}
 		else
 		{
@@ -49,16 +49,16 @@ public class CalendarAni : MonoBehaviour {
 			Debug.Log("当前的值为：" + this.curLucklyN + "  目标值为：" + targetNumm);
 			// All three halves start on the current digit so the first frames show no change
 			// before the flip.
-			this.imageDown.sprite = UIGame40Root.ier().betNums[pailiangg];
-			this.imageMid.sprite = UIGame40Root.ier().betNums[pailiangg];
-			this.iamgeUp.sprite = UIGame40Root.ier().betNums[pailiangg];
+			this.imageDown.sprite = UIGame40Root.GetIns().betNums[pailiangg];
+			this.imageMid.sprite = UIGame40Root.GetIns().betNums[pailiangg];
+			this.iamgeUp.sprite = UIGame40Root.GetIns().betNums[pailiangg];
 			base.gameObject.SetActive(true);
 			this.imageMid.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 			// The middle half fills from origin 1 while folding down, and is switched to origin 0
 			// at frame 3 for the second half of the flip.
 			this.imageMid.fillOrigin = 1;
 			this.imageMid.gameObject.SetActive(true);
-			this.calendarAni.cds(false);
+			this.calendarAni.PlayAnimateWithSpriteColor(false);
 		}
 	}
 
@@ -71,12 +71,12 @@ public class CalendarAni : MonoBehaviour {
 	{
 		// Subscribing in OnEnable and removing in OnDisable keeps exactly one frame handler
 		// attached while the object is active.
-		calendarAni.curDelegete += new UISpriteAnimation.a(onAniIndex);
+		calendarAni.curDelegete += new UISpriteAnimation.GetCurFrame(onAniIndex);
 	}
 
 	void OnDisable()
 	{
-		calendarAni.curDelegete -= new UISpriteAnimation.a(onAniIndex);
+		calendarAni.curDelegete -= new UISpriteAnimation.GetCurFrame(onAniIndex);
 	}
 
 	void onAniIndex(int pdl)
@@ -108,9 +108,9 @@ public class CalendarAni : MonoBehaviour {
 			}
 			// The sprites change only at frame 3, while the middle half is squashed to 0.4, which
 			// hides the swap.
-			this.iamgeUp.sprite = UIGame40Root.ier().betNums[this.curLucklyN];
-			this.imageMid.sprite = UIGame40Root.ier().betNums[this.curLucklyN];
-			this.imageDown.sprite = UIGame40Root.ier().betNums[this.curLucklyN];
+			this.iamgeUp.sprite = UIGame40Root.GetIns().betNums[this.curLucklyN];
+			this.imageMid.sprite = UIGame40Root.GetIns().betNums[this.curLucklyN];
+			this.imageDown.sprite = UIGame40Root.GetIns().betNums[this.curLucklyN];
 			this.iamgeUp.gameObject.SetActive(true);
 			this.imageDown.gameObject.SetActive(false);
 			this.imageMid.fillOrigin = 0;
@@ -134,9 +134,8 @@ public class CalendarAni : MonoBehaviour {
 		this.calendarAni.Stop();
 		this.state = CalendarAni.AniState.stop;
 		base.gameObject.SetActive(false);
-		// The stored target is handed back to the root so the final digit is shown even if the
-		// flip is cut short.
-		UIGame40Root.ier().iev(myTarget);
+		// The root counts the draw as shown even if the flip is cut short.
+		UIGame40Root.GetIns().FinishDraw();
 	}
 
 	public void close()
@@ -144,6 +143,6 @@ public class CalendarAni : MonoBehaviour {
 		this.calendarAni.Stop();
 		this.state = CalendarAni.AniState.stop;
 		base.gameObject.SetActive(false);
-		UIGame40Root.ier().iev(myTarget);
+		UIGame40Root.GetIns().FinishDraw();
 	}
 }

@@ -93,9 +93,6 @@ public class Game16Item2 : MonoBehaviour, IListenOdds
                     // Parses the whole label text written by OnMonNormal. A label that isn't a
                     // number makes float.Parse throw before the game screen is told.
                     odds = float.Parse(oddsT[id].text.Substring(0, oddsT[id].text.Length - 0));
-                    UIGame40Root.GetIns().SetClicked();
-                    UIGame40Root.GetIns().PlayAni(curItemId);
-                    UIGame40Root.GetIns().AddBetRoot();
 
                     // Maps button index to code: 0→3, 1→4, 2→1, 3→2. This matches OnMonNormal,
                     // which puts the odds for 701 on label 2 and for 703 on label 0.
@@ -125,8 +122,12 @@ public class Game16Item2 : MonoBehaviour, IListenOdds
                             break;
                     }
 
-                    // Example: clicking button 0 gives 700 + 3 = 703.
+                    // Example: clicking button 0 gives 700 + 3 = 703. The code is set before the
+                    // game screen is told, which reads it for the bet slip.
                     betType = 700 + typeLast;
+                    UIGame40Root.GetIns().SetClicked();
+                    UIGame40Root.GetIns().PlayAni(curItemId);
+                    UIGame40Root.GetIns().AddBetRoot();
                 }
 
             }

@@ -4,6 +4,10 @@ public partial class GameManager
 {
     HelperFunc_Type mCurFuncType = HelperFunc_Type.enFunc_Default;
     bool mOpenSpecialFunc = false;
+    /// <summary>
+    /// The game a screen asked to open by its id on arrival, or empty.
+    /// </summary>
+    string mCurEnterGameId = string.Empty;
 
     internal string[] getGameMode()
     {
@@ -28,6 +32,21 @@ public partial class GameManager
     public void SetCurFuncType(HelperFunc_Type funcType)
     {
         mCurFuncType = funcType;
+    }
+
+    public HelperFunc_Type GetCurFuncType()
+    {
+        return mCurFuncType;
+    }
+
+    public string GetCurEnterFunctionId1()
+    {
+        return mCurEnterGameId;
+    }
+
+    public void SetCurEnterFunctionId1(string gameId)
+    {
+        mCurEnterGameId = gameId;
     }
 
     /// <summary>

@@ -15,12 +15,14 @@ public class LastAmountManager : MonoBehaviour {
 	private int[] pos3 = new int[]{-77, -2, 72};
 	private int[] pos4 = new int[]{-113, -40, 35, 110};
 	int pos1 = 0;
-	[SerializeField]
-	private TextAnimationtest[] localBounS;
+	private int rolling;
 
 	private void aniEnd()
 	{
-		UIGame40Root.ier().ifg();
+		if (--rolling <= 0)
+		{
+			UIGame40Root.GetIns().OnAniEnd();
+		}
 	}
 
 	/// <summary>
@@ -32,6 +34,7 @@ public class LastAmountManager : MonoBehaviour {
 	public void init(int dd=4, int pailiang=0, int target = 9999)
 	{
 		this.target = target;
+		this.rolling = 0;
 		if (pailiang == target)
 		{
 			aniEnd();
@@ -74,6 +77,7 @@ public class LastAmountManager : MonoBehaviour {
 				if (tarList[i] != curList[i])
 				{
 					// Positions whose digit is unchanged are just shown, with no roll.
+					this.rolling++;
 					this.localBouns[i].refiesh(int.Parse(curList[i].ToString()), int.Parse(tarList[i].ToString()));
 				}
 				else
@@ -91,14 +95,19 @@ public class LastAmountManager : MonoBehaviour {
 
 	private void OnEnable()
 	{
-		// Only the first digit's end event is handled, so the finish is tied to digit 0's roll,
-		// and it only fires when digit 0 actually changes.
-		localBouns[0].AniEnd += new LastAmountAni.AniEndHandler(aniEnd);
+		// Every rolling digit reports its end; the counter has arrived with the last of them.
+		for (int i = 0; i < localBouns.Length; i++)
+		{
+			localBouns[i].AniEnd += new LastAmountAni.AniEndHandler(aniEnd);
+		}
 	}
 
 	private void OnDisable()
 	{
-		localBouns[0].AniEnd -= new LastAmountAni.AniEndHandler(aniEnd);
+		for (int i = 0; i < localBouns.Length; i++)
+		{
+			localBouns[i].AniEnd -= new LastAmountAni.AniEndHandler(aniEnd);
+		}
 	}
 
 	public void stopAll()
@@ -108,7 +117,7 @@ public class LastAmountManager : MonoBehaviour {
 		{
 			this.localBouns [i].stop ();
 		}
-		UIGame40Root.ier().iev(target);
+		UIGame40Root.GetIns().FinishDraw();
 		gameObject.SetActive(false);
 	}
 

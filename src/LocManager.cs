@@ -39,6 +39,9 @@ public class LocManager : LMMonoSingleton<LocManager>
 public enum KEY
 {
     KEY_NOTICE_TITLE = 1000,
+    KEY_GAME10BDADuQ_TITLE1,
+    KEY_GAME10BDADuQ_TITLE2,
+    KEY_GAME10BDADuQ_TITLE3,
 }
 
 public enum Loc
@@ -78,6 +81,7 @@ public enum LocGame5Key
 
 public enum d
 {
+    KEY_GAME10BDADuQ_RULE = 1,
 }
 
 public enum KeyWords

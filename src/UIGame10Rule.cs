@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Rules panel: shows three localized titles and closes through either of two buttons, playing a
-/// sound and popping the game layer.
+/// sound and closing itself.
 /// </summary>
 public class UIGame10Rule : MonoBehaviour
 {
@@ -28,9 +28,9 @@ public class UIGame10Rule : MonoBehaviour
     {
         RenRoom = GameObject.Find("ButtonHoom");
 
-        string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE1);
-        string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE2);
-        string menuTit3 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE3);
+        string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE1);
+        string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE2);
+        string menuTit3 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE3);
 
         // Localized strings carry "{CM}" where a comma belongs; every occurrence is replaced
         // before display.
@@ -52,9 +52,9 @@ public class UIGame10Rule : MonoBehaviour
     {
         RenRoom = GameObject.Find("ButtonHoom");
 
-        string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE1);
-        string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE2);
-        string menuTit3 = LMMonoSingleton<LocManager>.GetInstance().GetLocText(KEY.KEY_GAME10BDADuQ_TITLE3);
+        string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE1);
+        string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE2);
+        string menuTit3 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE3);
 
         title1.text = menuTit1.Replace("{CM}", ",");
         title2.text = menuTit2.Replace("{CM}", ",");
@@ -63,8 +63,8 @@ public class UIGame10Rule : MonoBehaviour
 
     private void PlaySoundClose()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().Getbgm(BANDERA.BANDERADuQ_UICLOSE));
-        UIFrame.PopCanvas(UIFrame.GameLayer);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(BANDERA.BANDERADuQ_UICLOSE));
+        UIPageManager.PopPage(UIPageManager.BandarADuQRulePagePath);
     }
 
     /// <summary>
@@ -93,13 +93,9 @@ public class UIGame10Rule : MonoBehaviour
         close_v.onClick.AddListener(Close);
     }
 
-    /// <summary>
-    /// Close pops UIFrame.GameLayer, so it assumes this panel sits on top of that layer's stack
-    /// when pressed.
-    /// </summary>
     void Close()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(LMMonoSingleton<LocManager>.GetInstance().Getbgm(BANDERA.BANDERADuQ_UICLOSE));
-        UIFrame.PopCanvas(UIFrame.GameLayer);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(BANDERA.BANDERADuQ_UICLOSE));
+        UIPageManager.PopPage(UIPageManager.BandarADuQRulePagePath);
     }
 }

@@ -56,6 +56,10 @@ public class UILobby : MonoBehaviour
     {
         switch (gameName)
         {
+            case "17":
+                LMMonoSingleton<GameManager>.GetInstance().SetCurFuncType(PelriRel.PBCommonProtoESLive.HelperFunc_Type.enFunc_SlotMachine);
+                UIPageManager.OpenPage(UIPageManager.game15RoomPagePath).GetComponent<Game17.UIRoomSlotMachine>().OnEnterWithEtryAnimOver();
+                break;
             default:
                 Debug.LogError("No room page for game " + gameName);
                 break;

@@ -136,7 +136,7 @@ public class UISpriteAnimation : MonoBehaviour
             // The sound fires when leaving the matching frame, one step after it was drawn.
             if (m_SpriteIndex == m_SoundBeginFrame)
             {
-                SoundManager.GetInstance().PlaySE(m_SoundName);
+                SoundManager.GetInstance().PlayEffect(m_SoundName);
             }
 
             if (Foward)

@@ -70,7 +70,7 @@ public class UISpriteAnimationPro : MonoBehaviour
             timeCount = 0;
             if (m_SpriteIndex == m_SoundBeginFrame)
             {
-                SoundManager.GetInstance().PlaySE(m_SoundName);
+                SoundManager.GetInstance().PlayEffect(m_SoundName);
             }
 
             if (Foward)

@@ -1,4 +1,5 @@
 using System.Globalization;
+using UnityEngine.UI;
 
 /// <summary>
 /// Money as the screens show it.
@@ -11,5 +12,13 @@ public static class WriteAllCoinData
     public static string coinFomat(long coin)
     {
         return coin.ToString("N0", CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The label shows the value as coinFomat writes it.
+    /// </summary>
+    public static void InitAllCoinDataValue(Text text, long value)
+    {
+        text.text = coinFomat(value);
     }
 }

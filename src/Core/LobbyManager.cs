@@ -21,6 +21,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         InitStore();
         InitRoom();
         InitLobbyPages();
+        InitSlot();
     }
 
     partial void InitStore();
@@ -28,6 +29,8 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     partial void InitRoom();
 
     partial void InitLobbyPages();
+
+    partial void InitSlot();
 
     /// <summary>
     /// The VIP rooms the lobby knows of; a table empties it when it opens.

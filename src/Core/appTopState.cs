@@ -94,8 +94,12 @@ public class CStateGame : CState
                 return "Prefabs/Game6/UIGame6Root";
             case "7":
                 return "Prefabs/Game7/UIGame7Root";
+            case "10":
+                return "Prefabs/Game10/UIGame10Root";
             case "14":
                 return "Prefabs/Game14/UIGame14Root";
+            case "40":
+                return "Prefabs/Game40/UIGame40Root";
             case "42":
                 return "Prefabs/Game42/UIGame42Root";
             default:

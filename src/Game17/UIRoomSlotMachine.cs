@@ -3,6 +3,7 @@ namespace Game17
     #region 引用
     using ClientProto;
     using DG.Tweening;
+    using PelriRel.PBCommonProtoESLive;
     using System;
     using System.Collections.Generic;
     using UnityEngine;
@@ -131,18 +132,18 @@ namespace Game17
 
         List<string> tempCurGameIdFromServer = new List<string>();
         /// <summary>
-        /// Opens a room by numeric game id through GameCommon's asset table. It returns true if the
-        /// room page for that id is already the one on record. The previous page is unloaded before
-        /// the download check runs. A non-numeric id, a pending download, or a page that fails to
-        /// instantiate or comes up inactive all return false, and _pageOpenByGameIDStr is then left
-        /// unchanged.
+        /// Opens a room by numeric game id through UIPageManager's page table. It returns true if
+        /// the room page for that id is already the one on record. The previous page is unloaded
+        /// before the download check runs. A non-numeric id, a pending download, or a page that
+        /// fails to instantiate or comes up inactive all return false, and _pageOpenByGameIDStr is
+        /// then left unchanged.
         /// </summary>
         private bool JudgeIsOpenNostruemGems(string gameID)
         {
             int tempGame = 0;
             if (int.TryParse(gameID, out tempGame))
             {
-                string tempPage = GameCommon.GetGameAsset(tempGame, GameCommon.GameSource.RoomPage);
+                string tempPage = UIPageManager.GetPageName(tempGame, UIPageManager.PageType.RoomPage);
                 if (_pageOpenByGameIDStr == tempPage)
                 {
                     // 與上次相同遊戲 
@@ -151,14 +152,14 @@ namespace Game17
 
                 if (!string.IsNullOrEmpty(_pageOpenByGameIDStr))
                 {
-                    GameCommon.UnLoadAsset(_pageOpenByGameIDStr);
+                    UIPageManager.PopPage(_pageOpenByGameIDStr);
                 }
                 if (DownLoadToEnterRoom(((GameDefine.EnFunctionType)tempGame).ToString(), LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(gameID)))
                 {
                     return false;
                 }
 
-                GameObject pageGo = GameCommon.InstantiateAssetByPage(tempPage, ((GameDefine.EnFunctionType)tempGame).ToString());
+                GameObject pageGo = UIPageManager.LoadPage(tempPage, ((GameDefine.EnFunctionType)tempGame).ToString());
                 if (pageGo != null)
                 {
                     if (pageGo.activeSelf)
@@ -190,7 +191,7 @@ namespace Game17
                 }
                 else
                 {
-                    _NostrumGemsPageGo = GameCommon.InstantiateAssetByPage(GameCommon.GameNostrumGemsRoom, GameDefine.EnFunctionType.NostrumGems.ToString());
+                    _NostrumGemsPageGo = UIPageManager.LoadPage(UIPageManager.game25GamblePath, GameDefine.EnFunctionType.NostrumGems.ToString());
                 }
 
                 if (_NostrumGemsPageGo != null)
@@ -222,7 +223,7 @@ namespace Game17
                 }
                 else
                 {
-                    _sdDeluxePageGo = GameCommon.InstantiateAssetByPage(GameCommon.GameSDDeluxeRoom, GameDefine.EnFunctionType.SuperDragonDeluxe.ToString());
+                    _sdDeluxePageGo = UIPageManager.LoadPage(UIPageManager.game20RoomPagePath, GameDefine.EnFunctionType.SuperDragonDeluxe.ToString());
                 }
 
                 if (_sdDeluxePageGo != null)
@@ -249,10 +250,8 @@ namespace Game17
         private void Start()
         {
             #region 音效
-            // Music playback is first set up so that a repeat request does not restart the same
-            // track, then the lobby track loops.
-            SoundManager.GetInstance().PlayBGMWithNoSamePlay();
-            SoundManager.GetInstance().PlayBGM(LocManager.GetInstance().GetSoundKey(BindingSoundKey.FIVEDRAGON_BG_LOBBY), true);
+            // The lobby track loops.
+            SoundManager.GetInstance().PlayBgMusic(LocManager.GetInstance().GetText(BindingSoundKey.FIVEDRAGON_BG_LOBBY));
             #endregion
 
             #region 绑定事件
@@ -269,12 +268,12 @@ namespace Game17
             if (m_DragonScroll != null)
             {
                 m_DragonScroll.MyStart();
-                m_DragonScroll.Test(1);
+                m_DragonScroll.SetDragonImage(1);
             }
             if (m_DragonScrollV != null)
             {
                 m_DragonScrollV.MyStart();
-                m_DragonScrollV.Test(1);
+                m_DragonScrollV.SetDragonImage(1);
             }
             if (m_BankButton != null)
             {
@@ -293,7 +292,7 @@ namespace Game17
         /// </summary>
         private void OnEnable()
         {
-            GameCommon.UnLoadAsset(GameCommon.RoomHelpPage);
+            UIPageManager.PopPage(UIPageManager.TipsPagePath);
             _slotGameList.Clear();
             RefreshDataWithGameList();
             _nextRequreTime = Time.time;
@@ -355,7 +354,7 @@ namespace Game17
             #region 事件监听
             if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
             {
-                GlobalEventNotify.GetInstanceWithoutCreate().Remove(EventLobbyMsgInformation, OnGetGameListAck);
+                GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(EventLobbyMsgInformation, OnGetGameListAck);
             }
             #endregion
 
@@ -364,7 +363,7 @@ namespace Game17
             {
                 // The lobby music started in Start is replaced by the restore sound when this
                 // screen is destroyed, if the sound manager still exists.
-                SoundManager.GetInstanceWithoutCreate().PlayBGM(SoundDefine.RESTORE_BG_SOUND, true);
+                SoundManager.GetInstanceWithoutCreate().PlayBgMusic(SoundDefine.RESTORE_BG_SOUND);
             }
             #endregion
         }
@@ -393,7 +392,7 @@ namespace Game17
                     temp = i.GetComponent<UIDoItemDownScp>();
                     if (temp != null)
                     {
-                        temp.Init();
+                        temp.SyncDownloadState();
                     }
                 }
             }
@@ -405,38 +404,38 @@ namespace Game17
                     temp = i.GetComponent<UIDoItemDownScp>();
                     if (temp != null)
                     {
-                        temp.Init();
+                        temp.SyncDownloadState();
                     }
                 }
             }
             // The function id from the previous screen picks which room opens directly on entry.
             // If none matches and the generic id path fails, the win-rate tip is shown instead.
-            if (GameManager.GetInstance().GetCurEnterFunctionId() == EnFunc.enFunc_FiveDragon)
+            if (GameManager.GetInstance().GetCurFuncType() == HelperFunc_Type.enFunc_FiveDragon)
             {
                 // 进入 五龙
                 JudgeIsOpenFiveDragon();
             }
-            else if (GameManager.GetInstance().GetCurEnterFunctionId() == EnFunc.enFunc_CashCove)
+            else if (GameManager.GetInstance().GetCurFuncType() == HelperFunc_Type.enFunc_CashCove)
             {
                 // 进入 聚宝柜
                 JudgeIsOpenCashCove();
             }
-            else if (GameManager.GetInstance().GetCurEnterFunctionId() == EnFunc.enFunc_SDDeluxe)
+            else if (GameManager.GetInstance().GetCurFuncType() == HelperFunc_Type.enFunc_SDDeluxe)
             {
                 // 进入 SD 豪華
                 JudgeIsOpenSDDeluxe();
             }
-            else if (GameManager.GetInstance().GetCurEnterFunctionId() == EnFunc.enFunc_SuperDragon)
+            else if (GameManager.GetInstance().GetCurFuncType() == HelperFunc_Type.enFunc_SuperDragon)
             {
                 // 进入 強勁
                 JudgeIsOpenSuperDragon();
             }
-            else if (GameManager.GetInstance().GetCurEnterFunctionId() == EnFunc.enFunc_BirdParty)
+            else if (GameManager.GetInstance().GetCurFuncType() == HelperFunc_Type.enFunc_BirdParty)
             {
                 // 进入 聚宝嘉年华
                 JudgeIsOpenBirdParty();
             }
-            else if (GameManager.GetInstance().GetCurEnterFunctionId() == EnFunc.enFunc_NostrumGems)
+            else if (GameManager.GetInstance().GetCurFuncType() == HelperFunc_Type.enFunc_NostrumGems)
             {
                 // 进入 NostrumGems
                 JudgeIsOpenNostrumGems();
@@ -448,7 +447,7 @@ namespace Game17
             }
             else
             {
-                GameObject panelInAni = GameCommon.InstantiateAssetByPage(GameCommon.GetRoomHelpPage(), false);
+                GameObject panelInAni = UIPageManager.OpenPage(UIPageManager.TipsPagePath);
                 if (panelInAni != null)
                 {
                     var panel = panelInAni.GetComponent<UITipsPage>();
@@ -457,7 +456,7 @@ namespace Game17
                         // The localized text takes the two tip values as format arguments {0} and
                         // {1}.
                         string desc = string.Format(LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
-                        panel.ShowTips(desc, 2);
+                        panel.ShowTipPage(desc, 2);
                     }
                 }
             }
@@ -466,7 +465,7 @@ namespace Game17
             // The list listener is registered only after the entry animation. Replies before that
             // are not received. OnDestroy removes it, using GetInstanceWithoutCreate so that
             // teardown does not create the notifier.
-            GlobalEventNotify.GetInstance().add(EventLobbyMsgInformation, OnGetGameListAck);
+            GlobalEventNotify.GetInstance().AddEvent(EventLobbyMsgInformation, OnGetGameListAck);
             #endregion
         }
         #endregion
@@ -477,9 +476,9 @@ namespace Game17
         /// </summary>
         internal void OpenBankPage()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSoundKey(BindingSoundKey.FIVEDRAGON_CLICK));
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(BindingSoundKey.FIVEDRAGON_CLICK));
             // The bank is opened with false; the same click sound is used as the other buttons.
-            ClickManager.OpenBankPage(false);
+            GapleAPIUtil.OpenBankPage(false);
         }
 
         /// <summary>
@@ -487,17 +486,17 @@ namespace Game17
         /// </summary>
         internal void OpenBankRecordPage()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSoundKey(BindingSoundKey.FIVEDRAGON_CLICK));
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(BindingSoundKey.FIVEDRAGON_CLICK));
 
             // The bank record page is created from the alert page asset and told it was opened
             // from the lobby.
-            GameObject canvasFront = GameCommon.InstantiateAssetByPage(GameCommon.GetAlertPage(), false);
+            GameObject canvasFront = UIPageManager.OpenPage(UIPageManager.BankRecordPagePath);
             if (canvasFront != null)
             {
                 UIBankRecordPage uiBankRecordPage = canvasFront.GetComponent<UIBankRecordPage>();
                 if (uiBankRecordPage != null)
                 {
-                    uiBankRecordPage.SetWindowType(UIBankRecordPageWlClick.WindowType.Lobby);
+                    uiBankRecordPage.SetWindowType(UIBankRecordPageWlClick.RecordSource.Lobby);
                 }
             }
         }
@@ -523,7 +522,7 @@ namespace Game17
             CloseOtherPages();
 
             RefreshDataWithGameList();
-            GameManager.GetInstance().SetCurEnterFunctionId(EnFunc.enFunc_SlotMachine);
+            GameManager.GetInstance().SetCurFuncType(HelperFunc_Type.enFunc_SlotMachine);
             _enCurGameStatus = EnGameStatus.None;
             // Polling is due again after the fast-player request, so the list refreshes on the
             // next frame.
@@ -615,15 +614,15 @@ namespace Game17
             GS2CSlotInfoPush slotRecvPush = (GS2CSlotInfoPush)msg;
 
             // 龍舟 台球 fishing 房間號在線上才打開
-            if (LoginManager.GetInstance().GetOpenKindId() != null && LoginManager.GetInstance().GetOpenKindId().Length > 0)
+            if (LoginManager.GetInstance().GameIds != null && LoginManager.GetInstance().GameIds.Length > 0)
             {
                 // The allow-list is filled only while it is empty. Later changes to the open kind
                 // ids are not picked up until they become null or empty and the list is cleared.
                 if (tempCurGameIdFromServer.Count == 0)
                 {
-                    for (int i = 0; i < LoginManager.GetInstance().GetOpenKindId().Length; i++)
+                    for (int i = 0; i < LoginManager.GetInstance().GameIds.Length; i++)
                     {
-                        tempCurGameIdFromServer.Add(LoginManager.GetInstance().GetOpenKindId()[i].ToString());
+                        tempCurGameIdFromServer.Add(LoginManager.GetInstance().GameIds[i].ToString());
                     }
                 }
             }
@@ -666,12 +665,12 @@ namespace Game17
 
         internal void OnClickClose()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetSoundKey(BindingSoundKey.FIVEDRAGON_CLICK));
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(BindingSoundKey.FIVEDRAGON_CLICK));
             // Closing hands control back to the main lobby page if it exists; otherwise only the
             // click sound plays.
-            if (UILobbyForVerticalReal.GetInstance() != null)
+            if (UILobby.GetInstance() != null)
             {
-                UILobbyForVerticalReal.GetInstance().transToGamePageByClickClose();
+                UIPageManager.PopPage(UIPageManager.game15RoomPagePath);
             }
         }
 
@@ -695,7 +694,7 @@ namespace Game17
                 }
                 else
                 {
-                    _dragonPageGo = GameCommon.InstantiateAssetByPage(GameCommon.GameDragonRoom, GameDefine.FiveDragonKey);
+                    _dragonPageGo = UIPageManager.LoadPage(UIPageManager.game16RoomPagePath, GameDefine.FiveDragonKey);
                 }
 
                 if (_dragonPageGo != null)
@@ -729,7 +728,7 @@ namespace Game17
                 }
                 else
                 {
-                    _cashcovePageGo = GameCommon.InstantiateAssetByPage(GameCommon.GameCashCoveRoom, GameDefine.EnFunctionType.CashCove.ToString());
+                    _cashcovePageGo = UIPageManager.LoadPage(UIPageManager.game18RoomPagePath, GameDefine.EnFunctionType.CashCove.ToString());
                 }
                 if (_cashcovePageGo != null)
                 {
@@ -762,7 +761,7 @@ namespace Game17
                 }
                 else
                 {
-                    _superDragonPageGo = GameCommon.InstantiateAssetByPage(GameCommon.GameSuperDragonRoom, GameDefine.EnFunctionType.SuperDragon.ToString());
+                    _superDragonPageGo = UIPageManager.LoadPage(UIPageManager.game19RoomPagePath, GameDefine.EnFunctionType.SuperDragon.ToString());
                 }
 
                 if (_superDragonPageGo != null)
@@ -795,7 +794,7 @@ namespace Game17
                 }
                 else
                 {
-                    _birdpartyPageGo = GameCommon.InstantiateAssetByPage(GameCommon.GameBirdPartyRoom, GameDefine.EnFunctionType.BirdsParty.ToString());
+                    _birdpartyPageGo = UIPageManager.LoadPage(UIPageManager.game21RoomPagePath, GameDefine.EnFunctionType.BirdsParty.ToString());
                 }
 
                 if (_birdpartyPageGo != null)
@@ -840,11 +839,11 @@ namespace Game17
                 // game show the same progress.
                 if (downScps[0].IsNeedDownload() && downScps[0].ShowDownloadPrompt(promptContent, () =>
                 {
-                    UIDoItemDownPageScp.ClearTargets();
-                    UIDoItemDownPageScp.AddTarget(downScps[0].gameObject);
+                    UIDoItemDownPageScp.Dispose();
+                    UIDoItemDownPageScp.GShow(downScps[0].gameObject);
                     for (int i = 1; i < downScps.Count; i++)
                     {
-                        UIDoItemDownPageScp.AddTarget(downScps[i].gameObject);
+                        UIDoItemDownPageScp.GShow(downScps[i].gameObject);
                         downScps[i].SyncDownloadState();
                     }
                 }))
@@ -990,32 +989,32 @@ namespace Game17
             // the next open instantiates it anew. It runs on return to the list and on destroy.
             if (_dragonPageGo != null)
             {
-                GameCommon.UnLoadAsset(GameCommon.GameDragonRoom);
+                UIPageManager.PopPage(UIPageManager.game16RoomPagePath);
                 _dragonPageGo = null;
             }
             if (_cashcovePageGo != null)
             {
-                GameCommon.UnLoadAsset(GameCommon.GameCashCoveRoom);
+                UIPageManager.PopPage(UIPageManager.game18RoomPagePath);
                 _cashcovePageGo = null;
             }
             if (_sdDeluxePageGo != null)
             {
-                GameCommon.UnLoadAsset(GameCommon.GameSDDeluxeRoom);
+                UIPageManager.PopPage(UIPageManager.game20RoomPagePath);
                 _sdDeluxePageGo = null;
             }
             if (_superDragonPageGo != null)
             {
-                GameCommon.UnLoadAsset(GameCommon.GameSuperDragonRoom);
+                UIPageManager.PopPage(UIPageManager.game19RoomPagePath);
                 _superDragonPageGo = null;
             }
             if (_birdpartyPageGo != null)
             {
-                GameCommon.UnLoadAsset(GameCommon.GameBirdPartyRoom);
+                UIPageManager.PopPage(UIPageManager.game21RoomPagePath);
                 _birdpartyPageGo = null;
             }
             if (_NostrumGemsPageGo != null)
             {
-                GameCommon.UnLoadAsset(GameCommon.GameNostrumGemsRoom);
+                UIPageManager.PopPage(UIPageManager.game25GamblePath);
                 _NostrumGemsPageGo = null;
             }
 
@@ -1023,7 +1022,7 @@ namespace Game17
             // id-based open does not count as the same game.
             if (_pageOpenByGameIDStr != null)
             {
-                GameCommon.UnLoadAsset(_pageOpenByGameIDStr);
+                UIPageManager.PopPage(_pageOpenByGameIDStr);
                 _pageOpenByGameIDStr = null;
             }
         }

@@ -32,6 +32,8 @@ public enum in_cmd
     CMD_NUMBERGAME_BANK_RECORD = 88,
     CMD_STORE_ADD_CHIPS = 90,
     CMD_STORE_GOLD_CHANGED = 91,
+    CMD_SLOT_INFO = 120,
+    CMD_FAST_PLAYER = 121,
 }
 
 /// <summary>

@@ -4,5 +4,12 @@ namespace PelriRel.PBCommonProtoESLive
     {
         enFunc_Default = 0,
         enFunc_NumbergamePage,
+        enFunc_SlotMachine,
+        enFunc_FiveDragon,
+        enFunc_CashCove,
+        enFunc_SuperDragon,
+        enFunc_SDDeluxe,
+        enFunc_BirdParty,
+        enFunc_NostrumGems,
     }
 }

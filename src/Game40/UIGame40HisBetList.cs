@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// The lottery's bet history list, as far as its rows go.
+/// </summary>
+public class UIGame40HisBetList : MonoBehaviour
+{
+    /// <summary>
+    /// A title row: typeIndex is the bet kind it heads, 0 or less for none.
+    /// </summary>
+    public struct TitleData
+    {
+        public int typeIndex;
+    }
+}
