@@ -92,4 +92,12 @@ public sealed partial class LoginManager
     {
         PlayerPrefs.SetInt(LastGameKey, gameId);
     }
+
+    /// <summary>
+    /// The account belongs to a group: its tables show no cashier.
+    /// </summary>
+    public bool IsInGroup()
+    {
+        return mAccountBaseInfo != null && mAccountBaseInfo.isInGroup;
+    }
 }

@@ -379,6 +379,19 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		this.audioSources[0].mute = ((soundState != 0) ? true : false);
 	}
 
+	public bool IsMusicMute()
+	{
+		return this.audioSources[0].mute;
+	}
+
+	/// <summary>
+	/// Silences the music without stopping it; RefreshBgmMute brings back the player's setting.
+	/// </summary>
+	public void MuteMusic()
+	{
+		this.audioSources[0].mute = true;
+	}
+
 	public void PauseSoundAll()
 	{
 		this.audioSources[0].Pause();

@@ -21,7 +21,6 @@ public class UIBankPageForVertical : MonoBehaviour
     {
         mIsSave = isSave;
         mRoomId = roomId;
-        mCloseButton.gameObject.SetActive(showBack);
     }
 
     void OnClickClose()

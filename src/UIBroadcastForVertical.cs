@@ -152,9 +152,9 @@ public class UIBroadcastForVertical : MonoBehaviour
         string[] strArr = info.Split('^');
         if (mCurGameId.CompareTo("6") == 0 && strArr.Length >= 2)
         {
-            if (UIGame6Root.Instance() != null)
+            if (UIGame6Root.GetInstance() != null)
             {
-                UIGame6Root.Instance().OnHistoryScroll(strArr[1]);
+                UIGame6Root.GetInstance().OnHistoryScroll(strArr[1]);
             }
         }
 

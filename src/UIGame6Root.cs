@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using DG.Tweening;
 using UnityEngine.UI;
 
 using Game6;
@@ -35,6 +33,8 @@ public class UIGame6Root : MonoBehaviour
     UnityEngine.UI.Text mTishiText;
     [SerializeField]
     UnityEngine.UI.Text mViewModeText;
+    [SerializeField]
+    UnityEngine.UI.Text mHistoryText;
     /// <summary>
     /// 退出场景动画
     /// </summary>
@@ -361,8 +361,8 @@ public class UIGame6Root : MonoBehaviour
             SetLogicSeq(-1);
             // The request time is moved two seconds ahead before asking for the revert, so the
             // client's request timer lines up with the revert round trip.
-            NetGameClient.SetRequestTime(Time.realtimeSinceStartup + 2f);
-            NetGameClient.RequestRevertGame();
+            g_netMessage.SetRequestTime(Time.realtimeSinceStartup + 2f);
+            LMMonoSingleton<LobbyManager>.GetInstance().SendRoomEnter(GetGameID(), GetRoomID(), 0);
             return true;
         }
         // An accepted message stores its own sequence, so the next check is measured from the
@@ -400,6 +400,11 @@ public class UIGame6Root : MonoBehaviour
             Screen.autorotateToLandscapeRight = true;
             Screen.autorotateToPortraitUpsideDown = false;
         }
+    }
+
+    void Start()
+    {
+        MyStart();
     }
 
     #endregion
@@ -461,11 +466,11 @@ public class UIGame6Root : MonoBehaviour
         Screen.autorotateToLandscapeRight = true;
         Screen.autorotateToPortraitUpsideDown = false;
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayMusic(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_BG), true);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_GAME_IN));
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventHandler(6, HandleUpdateRoomDataEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventHandler(9, HandleMessageEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventHandler(14, RevertGameScene);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayBgMusic(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_BG));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_IN));
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(6, HandleUpdateRoomDataEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(9, HandleMessageEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(14, RevertGameScene);
         AddAllEventHandler();
         mGameResulet.mMurniWin = BeginMurniWinMediator;
         mGameResulet.mJpWin = BeginJpWinMediator;
@@ -475,7 +480,7 @@ public class UIGame6Root : MonoBehaviour
         mGameResulet.mShadowWin = BeginShadowWinMediator;
 
         // The cashier is shown when the bank rule allows it, but always hidden for group accounts.
-        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsShowBankRule());
+        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsShowCashier());
         if (LMMonoSingleton<LoginManager>.GetInstance().IsInGroup())
         {
             mCashierButton.gameObject.SetActive(false);
@@ -483,7 +488,7 @@ public class UIGame6Root : MonoBehaviour
         RoomData();
         LMMonoSingleton<LobbyManager>.GetInstance().GetTempMessageBoxList().Clear();
         // The scale notice fills {CASH} with the coin-to-cash ratio and {CHIPS} with 1.
-        OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetGame6String(Game6LangKeys.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, GetCoinToCash().ToString()).Replace(INFO_CHIPS, "1"));
+        OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, GetCoinToCash().ToString()).Replace(INFO_CHIPS, "1"));
         // Setting SPROT and toggling once leaves the card view active at start.
         CurGameType = GameType.SPROT;
         OnClickSwitchCardButton();
@@ -522,7 +527,7 @@ public class UIGame6Root : MonoBehaviour
             {
                 if (LMMonoSingleton<SoundManager>.GetInstance().IsMusicMute())
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().UnMuteMusic();
+                    LMMonoSingleton<SoundManager>.GetInstance().RefreshBgmMute();
                 }
             }
             else
@@ -552,7 +557,7 @@ public class UIGame6Root : MonoBehaviour
         // either way, and the muted source keeps it silent.
         if (IsPlayBGEffectSound)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().UnMuteMusic();
+            LMMonoSingleton<SoundManager>.GetInstance().RefreshBgmMute();
         }
         mEffectAudioSource.clip = clip;
         mEffectAudioSource.Play();
@@ -631,8 +636,8 @@ public class UIGame6Root : MonoBehaviour
         GameSoundTypeEnum item = GameSoundTypeEnum.SevenPoker_GAME_IN;
         while (true)
         {
-            string path = LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(item);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(path);
+            string path = LMMonoSingleton<LocManager>.GetInstance().GetText(item);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(path);
             print("cur sound is " + path);
             yield return new WaitForSeconds(5f);
             // Steps through the sound enum from GAME_IN to JIPPY_LOOP, five seconds apart. This
@@ -679,40 +684,38 @@ public class UIGame6Root : MonoBehaviour
     void OnClickExitButton()
     {
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_CLICK));
-        LMMonoSingleton<GameManager>.GetInstance().SetEngineState(EngineState.enFunc_SevenPage);
-        LMMonoSingleton<GameManager>.GetInstance().SendReBackLobbyMsg(GetGameID());
-        // The lobby state and back-lobby message are sent before the confirm box appears, and sent
-        // again on OK.
-        ShowMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetString(LangKeys.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetString(LangKeys.KEY_ESCAPE_TABLE), ExitMessageMediator);
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CLICK));
+        LMMonoSingleton<GameManager>.GetInstance().SetCurFuncType(PelriRel.PBCommonProtoESLive.HelperFunc_Type.enFunc_SevenPage);
+        // The lobby state is set before the confirm box appears; the leave request waits for OK.
+        ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK_CANCEL, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_ESCAPE_TABLE), ExitMessageMediator);
     }
 
     /// <summary>
     /// 退出确认框回调
     /// </summary>
-    void ExitMessageMediator(MessageBoxResult result)
+    void ExitMessageMediator(UIMessageBoxPage.CallbackTag result)
     {
-        PublicLogicTools.ClosePage(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (result == MessageBoxResult.OK)
+        UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
+        if (result == UIMessageBoxPage.CallbackTag.OK)
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetEngineState(EngineState.enFunc_SevenPage);
-            LMMonoSingleton<GameManager>.GetInstance().SendReBackLobbyMsg(GetGameID());
-            PublicLogicTools.OpenPage(PublicLogicTools.KEY_PAGE_WAITING, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetCurFuncType(PelriRel.PBCommonProtoESLive.HelperFunc_Type.enFunc_SevenPage);
+            LMMonoSingleton<GameManager>.GetInstance().SendLeaveRoomReq(GetGameID());
+            UIPageManager.OpenPage(UIPageManager.WaitTipsPagePath);
             ClientProto.CS_CMD_ROOM_BACKLOBBY data = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
             // Command 32 goes to the lobby connection, not the game message channel.
             data.cmd = 32;
             string json = JsonUtility.ToJson(data);
-            NetGameClient.SendLobbyMsg(json, false);
+            g_netMessage.SendMessage(json);
         }
     }
 
-    void ShowMessageBox(MessageBoxType type, string title, string tip, MessageBoxCallback callBack)
+    void ShowMessageBox(UIMessageBoxPage.enMessageBoxType type, string title, string tip, Action<UIMessageBoxPage.CallbackTag> callBack)
     {
-        GameObject obj = PublicLogicTools.OpenPage(UIGame6Config.S_GAME6_TISHIPAGE, false);
-        UIGame6TishiPage mUIGame6TishiPage = obj.GetComponent<UIGame6TishiPage>();
+        GameObject obj = UIPageManager.OpenPage(UIPageManager.MessageBoxPagePath);
+        UIMessageBoxPage mUIGame6TishiPage = obj.GetComponent<UIMessageBoxPage>();
         if (mUIGame6TishiPage != null)
         {
-            mUIGame6TishiPage.OpenMessageBox(type, title, tip, callBack);
+            mUIGame6TishiPage.ShowMessageBox(type, title, tip, callBack);
         }
     }
 
@@ -741,7 +744,7 @@ public class UIGame6Root : MonoBehaviour
             mEffectAudioSource.mute = false;
             if (mEffectAudioSource.isPlaying)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().UnMuteMusic();
+                LMMonoSingleton<SoundManager>.GetInstance().RefreshBgmMute();
             }
         }
     }
@@ -758,7 +761,7 @@ public class UIGame6Root : MonoBehaviour
         bet.nowCoin = GetTotalJetton();
         bet.callCoinCount = blind;
         string json = JsonUtility.ToJson(bet);
-        PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 1, json);
+        UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 1, json);
 
         Debug.Log("call in + " + json);
     }
@@ -772,7 +775,7 @@ public class UIGame6Root : MonoBehaviour
         bet.nowCoin = GetTotalJetton();
         bet.callCoinCount = blind;
         string json = JsonUtility.ToJson(bet);
-        PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 2, json);
+        UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 2, json);
         Debug.Log("call out + " + json);
     }
 
@@ -809,10 +812,10 @@ public class UIGame6Root : MonoBehaviour
     /// <summary>
     /// 下分确认框回调
     /// </summary>
-    void EvertMessageMediator(MessageBoxResult result)
+    void EvertMessageMediator(UIMessageBoxPage.CallbackTag result)
     {
-        PublicLogicTools.ClosePage(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (result == MessageBoxResult.OK)
+        UIPageManager.PopPage(UIPageManager.MessageBoxPagePath);
+        if (result == UIMessageBoxPage.CallbackTag.OK)
         {
             Evert(1);
         }
@@ -834,7 +837,7 @@ public class UIGame6Root : MonoBehaviour
         Poker7Proto.CS_SUBS_SEND_BET bet = new Poker7Proto.CS_SUBS_SEND_BET();
         bet.betType = type;
         string json = JsonUtility.ToJson(bet);
-        PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 4, json);
+        UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 4, json);
         AfterSendBet();
         return true;
     }
@@ -847,7 +850,7 @@ public class UIGame6Root : MonoBehaviour
         Poker7Proto.CS_SUBS_SEND_BET bet = new Poker7Proto.CS_SUBS_SEND_BET();
         bet.betType = onlyType;
         string json = JsonUtility.ToJson(bet);
-        PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 4, json);
+        UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 4, json);
         AfterSendBet();
         return true;
     }
@@ -860,7 +863,7 @@ public class UIGame6Root : MonoBehaviour
         print("----------------------------send save-----------------------------");
         Poker7Proto.CS_SUBS_SEND_BET bet = new Poker7Proto.CS_SUBS_SEND_BET();
         string json = JsonUtility.ToJson(bet);
-        PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 8, json);
+        UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 8, json);
     }
 
     void AfterSendBet()
@@ -870,7 +873,7 @@ public class UIGame6Root : MonoBehaviour
         // sequence passes the gap check in ProcessNeedRevertGame.
         SetLogicSeq(GetLogicSeq() + 1);
         // The request timestamp is taken at send time for the network client's timing of this bet.
-        NetGameClient.SetRequestTime(Time.realtimeSinceStartup);
+        g_netMessage.SetRequestTime(Time.realtimeSinceStartup);
     }
 
     /// <summary>
@@ -882,7 +885,7 @@ public class UIGame6Root : MonoBehaviour
         Poker7Proto.CS_SUBS_SET_FULL data = new Poker7Proto.CS_SUBS_SET_FULL();
         data.card = val;
         string json = JsonUtility.ToJson(data);
-        PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 3, json);
+        UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 3, json);
     }
 
     /// <summary>
@@ -890,10 +893,10 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     public void PlayGetBonusAwardReq()
     {
-        PublicLogicTools.OpenPage(PublicLogicTools.KEY_PAGE_LOADING, false);
+        UIPageManager.OpenPage(UIPageManager.WaitTipsPagePath);
         Poker7Proto.SC_SUBS_REFRESH_BALANCE data = new Poker7Proto.SC_SUBS_REFRESH_BALANCE();
         string json = JsonUtility.ToJson(data);
-        PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 15, json);
+        UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 15, json);
     }
 
     public void ShowSaveButton()
@@ -971,6 +974,24 @@ public class UIGame6Root : MonoBehaviour
 
     /// <summary>
     /// 消息处理入口
+    /// The server's game messages ({"cmd":6,"gameid":"6","subcmd":N,"body":{"privatedata":JSON}}),
+    /// by sub-command, with the fields of their privatedata:
+    /// 1, 2 call in / out: {logicSeq, nowCoin, allPacketJetton}
+    /// 3 FUL set: {logicSeq, card}
+    /// 4, 5 bet reply (a bet is betType 5, a fold 1): {logicSeq, betType, betLists, totalJetton,
+    ///   allPacketJetton, mGameState, murniWinGet}
+    /// 6 deal: {logicSeq, cardList}
+    /// 7 settlement, 8 compare: {logicSeq, cardList, ShowKeyCard, cardType, jPCardType,
+    ///   nowPlayer: {winJetton, fullWin, murniWin, jpWin, shadowWin, totalJetton}}
+    /// 9 round start: {logicSeq, gameUniqueId, murniWinGet, gameStatus, nowPlayer}
+    /// 10 dealing over: {logicSeq}
+    /// 13 leave reply: {result, reason, levelPlayerId, jetton}
+    /// 15 balance: {logicSeq, allPacketJetton}
+    /// nowPlayer is a seat: {playerid (null: empty), playerNickName, holeCards, totalJetton (credit),
+    /// allPacketJetton (cash), betLists, fullSet}; cards are 1-13 D, 17-29 H, 33-45 C, 49-61 S;
+    /// card types 1 (ace pair) to 10 (royal flush); arrays by card type have 11 entries.
+    /// The table sends 1 call in / 2 call out {nowCoin, callCoinCount}, 3 {card}, 4 bet {betType},
+    /// 8 save {betType}, 14 collect {card}, 15 balance {logicSeq, allPacketJetton}.
     /// </summary>
     /// <param name="eventID"></param>
     /// <param name="data"></param>
@@ -1082,7 +1103,7 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void RevertGameScene(int evtType, object data)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetTempRoomEnterBody();
+        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
         if (body == null)
         {
             return;
@@ -1131,8 +1152,8 @@ public class UIGame6Root : MonoBehaviour
     {
         if (!data.result)
         {
-            PublicLogicTools.ClosePage(PublicLogicTools.KEY_PAGE_WAITING);
-            GameManager.ShowMessageByType(data.reason, GameManager.EngineLanguageTip.enType_Tip, string.Empty);
+            UIPageManager.PopPage(UIPageManager.WaitTipsPagePath);
+            GameManager.ShowMessage(data.reason, GameManager.EnDialogType.enType_Tip, string.Empty);
             return;
         }
 
@@ -1142,16 +1163,16 @@ public class UIGame6Root : MonoBehaviour
         {
             if (data.jetton > -999999999)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().changeMasterCoin(data.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(data.jetton);
             }
-            if (SceneStateManager.GetCurState() == "CStateGame")
+            if (appTopState.GetCurStateName() == "CStateGame")
             {
-                SceneStateManager.ChangeScene("CStateHome", false);
+                appTopState.LoadState("CStateHome", false);
                 // The join id is cleared and then set to the tip number for the leave reason,
                 // which the lobby reads after the scene change.
-                LMMonoSingleton<LobbyManager>.GetInstance().SetCurRoomJoinID(string.Empty);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetCurRoomJoinID(GameManager.GetTipNumByType(data.reason));
-                Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetCurRoomJoinID() + ":");
+                LMMonoSingleton<LobbyManager>.GetInstance().backReason = string.Empty;
+                LMMonoSingleton<LobbyManager>.GetInstance().backReason = GameManager.GetLocalizedMessage(data.reason);
+                Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().backReason + ":");
                 if (LoginManager.IsVerticalMode)
                 {
                     switch (LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType)
@@ -1173,19 +1194,22 @@ public class UIGame6Root : MonoBehaviour
 
                 }
             }
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_GAME_OUT));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_OUT));
         }
 
     }
 
     /// <summary>
     /// 更新房间数据
+    /// roomInfo.fixRoomPrivate: {blind, coinToCash, callInCoin, gameStatus: {logicSeq, gameUniqueId,
+    /// gameStatus (enGameState number), fullSet, mWinGet, bBet, nowPlayer (seat, its credit before
+    /// any result), gameResult (as message 7/8, in the CompareCard phases)}}.
     /// </summary>
     void RoomData()
     {
         // Room state always comes from the cached room-enter body kept by LobbyManager. Without
         // one, nothing is loaded.
-        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetTempRoomEnterBody();
+        ClientProto.SC_CMD_ROOM_ENTER_body body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
         if (body == null)
         {
             return;
@@ -1249,7 +1273,7 @@ public class UIGame6Root : MonoBehaviour
         mStopWinButoon.gameObject.SetActive(false);
         mTishiText.gameObject.SetActive(false);
         mViewModeText.gameObject.SetActive(false);
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetGame6String(Game6LangKeys.KEY_GAME6_INFO_ROOM) + " " + GetRoomID();    //房间ID
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_INFO_ROOM) + " " + GetRoomID();    //房间ID
 
         mPlayerNameText.text = CurPlayerInfo.playerNickName;    //玩家名字
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(GetGameUniqueId());
@@ -1272,7 +1296,7 @@ public class UIGame6Root : MonoBehaviour
             mGameChips.HideCash();
             mCurGameState = StateEnum.Watcher;
             mViewModeText.gameObject.SetActive(true);
-            OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetGame6String(Game6LangKeys.KEY_GAME6_INFO_PALYING));
+            OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_INFO_PALYING));
         }
 
         mCardPoker.Init(CurPlayerInfo.holeCards, false);
@@ -1282,8 +1306,9 @@ public class UIGame6Root : MonoBehaviour
         mGameChips.SetTFBetValue(GetCoinToCash().ToString());
         mUserBar.Init(mCurGameState, true);
         // The table is rebuilt to match the server's game phase. In the CompareCard states, the
-        // result cards and credit are restored before the settlement or compare handler replays
-        // the result.
+        // result cards are restored before the settlement or compare handler replays the result;
+        // the settlement also restores the settled credit, the compare counts the win onto the
+        // seat's credit.
         switch (pve.gameStatus.gameStatus)
         {
             case enGameState.enGameState_betOver_Deal_0:
@@ -1320,11 +1345,9 @@ public class UIGame6Root : MonoBehaviour
             case enGameState.enGameState_CompareCard_2:
                 {
                     CurCard = pve.gameStatus.gameResult.cardList;
-                    SetTotalJetton(pve.gameStatus.gameResult.nowPlayer.totalJetton);
                     mUserBar.ShowCoinButton(false, false, 3);
                     Poker7Proto.SC_SUBS_GAME_STATUS status = pve.gameStatus;
                     mGameChips.SetChipsCount(enGameState.enGameState_waitBet_3, false, status.nowPlayer.betLists);
-                    mGameChips.SetTFCrditValue(status.gameResult.nowPlayer.totalJetton, false, true, false);
                     SC_GAME_SEND_COMPARE_HANDLER(status.gameResult);
                 }
                 break;
@@ -1339,7 +1362,7 @@ public class UIGame6Root : MonoBehaviour
         }
         if (body.isReconnect)
         {
-            OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetGame6String(Game6LangKeys.KEY_GAME6_REVERT_OVER));
+            OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_REVERT_OVER));
             // The reconnect flag is cleared after the notice, so later reloads from the same
             // cached body do not show it again.
             body.isReconnect = false;
@@ -1370,9 +1393,9 @@ public class UIGame6Root : MonoBehaviour
         }
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventHandler(6, HandleUpdateRoomDataEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventHandler(9, HandleMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventHandler(14, RevertGameScene);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(6, HandleUpdateRoomDataEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(9, HandleMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(14, RevertGameScene);
         }
         RemoveAllEventHandler();
         ResetReferenceUIComponent();
@@ -1421,10 +1444,10 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void CloseAllPage()
     {
-        PublicLogicTools.ClosePage(UIGame6Config.S_GAME6_TIPSPAGE);
-        PublicLogicTools.ClosePage(UIGame6Config.S_GAME6_EDITFULPAGE);
-        PublicLogicTools.ClosePage(UIGame6Config.S_GAME6_CHIPSPAGE);
-        PublicLogicTools.ClosePage(PublicLogicTools.KEY_PAGE_WAITING);
+        UIPageManager.PopPage(UIPageManager.TipsPagePath);
+        UIPageManager.PopPage(UIGame6Config.S_GAME6_EDITFULPAGE);
+        UIPageManager.PopPage(UIGame6Config.S_GAME6_CHIPSPAGE);
+        UIPageManager.PopPage(UIPageManager.WaitTipsPagePath);
     }
     #endregion
 
@@ -1515,16 +1538,15 @@ public class UIGame6Root : MonoBehaviour
     #region 基础待机动画
     public void OpenTipsPage(string tipsMsg)
     {
-        PublicLogicTools.ClosePage(UIGame6Config.S_GAME6_TIPSPAGE);
-        GameObject obj = PublicLogicTools.OpenPage(UIGame6Config.S_GAME6_TIPSPAGE, false);
-        if (obj != null)
-        {
-            UIGame6TipsPage mUIGame6TipsPage = obj.GetComponent<UIGame6TipsPage>();
-            if (mUIGame6TipsPage != null)
-            {
-                mUIGame6TipsPage.OpenTipsPage(tipsMsg);
-            }
-        }
+        GameManager.ShowMessage(tipsMsg, GameManager.EnDialogType.enType_Tip);
+    }
+
+    /// <summary>
+    /// The game's part of a lobby broadcast: the latest wins of the table.
+    /// </summary>
+    public void OnHistoryScroll(string history)
+    {
+        mHistoryText.text = history;
     }
 
     /// <summary>
@@ -1615,6 +1637,14 @@ public class UIGame6Root : MonoBehaviour
         }));
     }
 
+    /// <summary>
+    /// A shown win goes into the credit: the credit counts up to the total the server settled.
+    /// </summary>
+    public void DoFlyNum()
+    {
+        mGameChips.SetTFCrditValue(GetTotalJetton(), true, true, false);
+    }
+
     void StarCounting(long count)
     {
         // Counts above 100000 play the big-win sound. For example, 100000 plays the normal win
@@ -1622,11 +1652,11 @@ public class UIGame6Root : MonoBehaviour
         bool isBig = count > 100000;
         if (isBig)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_GAME_WIN_BIG));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_WIN_BIG));
         }
         else
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_GAME_WIN));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_WIN));
         }
     }
 
@@ -1698,19 +1728,19 @@ public class UIGame6Root : MonoBehaviour
         // of a kind, straight flush and four of a kind. Other types play no card-type sound here.
         if (10 - cardType == 0)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_CARDTYPE_ROYALFLUSH));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CARDTYPE_ROYALFLUSH));
         }
         else if (10 - cardType == 1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_CARDTYPE_5OFKIND));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CARDTYPE_5OFKIND));
         }
         else if (10 - cardType == 2)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_CARDTYPE_STRAIGHTFLUSH));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CARDTYPE_STRAIGHTFLUSH));
         }
         else if (10 - cardType == 3)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_CARDTYPE_4OFKIND));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CARDTYPE_4OFKIND));
         }
 
 
@@ -1721,7 +1751,7 @@ public class UIGame6Root : MonoBehaviour
     }
     void BeginFullWinMediator(long fullWin)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_FUL_GOLD));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_FUL_GOLD));
         mCardPoker.ShowFulWin();
         mSprotPoker.ShowFulWin();
         mGameChips.SetFullWin(fullWin);
@@ -1777,7 +1807,7 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void OnClickRulerButton()
     {
-        PublicLogicTools.OpenPage(UIGame6Config.S_GAME6_RULERPAGE, false);
+        UIPageManager.OpenPage(UIGame6Config.S_GAME6_RULERPAGE);
     }
     /// <summary>
     /// 按钮点击事件
@@ -1811,7 +1841,7 @@ public class UIGame6Root : MonoBehaviour
         }
         StopAllCoroutine();
         CloseAllPage();
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllSFX();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllVoice();
         mUserBar.ShowFulButton(false);
         IsStart = false;
         // The total award sums all five win kinds. For example, jp 0, murni 30, win 20, full 0 and
@@ -1854,7 +1884,7 @@ public class UIGame6Root : MonoBehaviour
         }
         // Effects are stopped again just before the win sound so nothing started during the setup
         // above overlaps it.
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllSFX();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllVoice();
         StarCounting(mGetAwardCoins);
         // The handle is kept so a new deal, bet or reload can cut the win sequence short through
         // StopAllCoroutine.
@@ -1863,11 +1893,11 @@ public class UIGame6Root : MonoBehaviour
 
     void OnClickCashierButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CLICK));
         print("cashier button click");
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID || Application.platform == RuntimePlatform.WindowsPlayer)
         {//其他的渠道都可以显示这个界面
-            GameObject bankPage = PublicLogicTools.OpenPage(PublicLogicTools.GetBankPageKey(), false);
+            GameObject bankPage = UIPageManager.OpenPage(UIPageManager.BankPagePathForVertical);
             if (bankPage != null)
             {
                 if (LoginManager.IsBankRequireRule)
@@ -1880,7 +1910,7 @@ public class UIGame6Root : MonoBehaviour
                 }
                 else
                 {
-                    UIBankPage mUIBaccaratBankPage = bankPage.GetComponent<UIBankPage>();
+                    UIBankPageForVertical mUIBaccaratBankPage = bankPage.GetComponent<UIBankPageForVertical>();
                     if (mUIBaccaratBankPage != null)
                     {
                         mUIBaccaratBankPage.OpenBankPage(true, false, GetRoomID());
@@ -1891,10 +1921,10 @@ public class UIGame6Root : MonoBehaviour
         }
         else
         {
-            GameObject bankPage = PublicLogicTools.OpenPage(PublicLogicTools.GetBankGartaroPageKey(), false);
+            GameObject bankPage = UIPageManager.OpenPage(UIPageManager.BankPageForVerticalPathForNewApi);
             if (bankPage != null)
             {
-                UIBankGartaroPage mUIBaccaratBankPage = bankPage.GetComponent<UIBankGartaroPage>();
+                UIBankPageForVertical mUIBaccaratBankPage = bankPage.GetComponent<UIBankPageForVertical>();
                 if (mUIBaccaratBankPage != null)
                 {
                     mUIBaccaratBankPage.OpenBankPage(true, false, GetRoomID());
@@ -1913,7 +1943,7 @@ public class UIGame6Root : MonoBehaviour
         {
             Poker7Proto.CS_SUBS_SET_FULL data = new Poker7Proto.CS_SUBS_SET_FULL();
             string json = JsonUtility.ToJson(data);
-            PublicLogicTools.PlayGameMsg(CMD.CMD_GAME_MESSAGE, GetGameID(), 14, json);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, GetGameID(), 14, json);
         }
     }
 
@@ -2011,7 +2041,7 @@ public class UIGame6Root : MonoBehaviour
         mSprotPoker.StopCardAnimator();
         mGameChips.Init(false);
         IsStart = false;
-        PublicLogicTools.ClosePage(PublicLogicTools.KEY_PAGE_WAITING);
+        UIPageManager.PopPage(UIPageManager.WaitTipsPagePath);
         // Credit, cash, chip counts and prize values are refreshed only for bet type 5. Other bet
         // types only reset the animations and chips.
         if (body.betType == 5)
@@ -2031,8 +2061,8 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void SC_SUBS_SET_FULL_Handler(Poker7Proto.SC_SUBS_SET_FULL data)
     {
-        PublicLogicTools.ClosePage(PublicLogicTools.KEY_PAGE_WAITING);
-        PublicLogicTools.ClosePage(UIGame6Config.S_GAME6_EDITFULPAGE);
+        UIPageManager.PopPage(UIPageManager.WaitTipsPagePath);
+        UIPageManager.PopPage(UIGame6Config.S_GAME6_EDITFULPAGE);
         UpdateFulVal(data.card);
     }
 
@@ -2052,7 +2082,7 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void OpenFullPage()
     {
-        GameObject obj = PublicLogicTools.OpenPage(UIGame6Config.S_GAME6_EDITFULPAGE, false);
+        GameObject obj = UIPageManager.OpenPage(UIGame6Config.S_GAME6_EDITFULPAGE);
         if (obj != null)
         {
             UIGame6EditFULPage fulPagePanel = obj.GetComponent<UIGame6EditFULPage>();
@@ -2102,7 +2132,7 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void BetOverDealHandler()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllSFX();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllVoice();
         ResetGameView();
         DisplayDingZhen(new int[0]);
         mUserBar.ShowCoinButton(false, false, 1);
@@ -2112,7 +2142,7 @@ public class UIGame6Root : MonoBehaviour
 
     void StartClickHandler()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopAllSFX();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllVoice();
         ResetGameView();
         mGameChips.SetTFCrditValue(GetTotalJetton(), false, true, false);
         mUserBar.SetGameStart();
@@ -2135,7 +2165,7 @@ public class UIGame6Root : MonoBehaviour
         IsCountWin = false;
         mTishiText.gameObject.SetActive(false);
         CurCard = CurPlayerInfo.holeCards;
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetGame6String(Game6LangKeys.KEY_GAME6_INFO_ROOM) + " " + GetRoomID();
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_INFO_ROOM) + " " + GetRoomID();
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(GetGameUniqueId());
         // The player id is compared without a null check, so this path expects a seated player.
@@ -2173,7 +2203,7 @@ public class UIGame6Root : MonoBehaviour
         // are shown again only while a round accepts bets.
         if (data.nowCoin == 0)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySFX(LMMonoSingleton<LocManager>.GetInstance().GetGameMusic(GameSoundTypeEnum.SevenPoker_CHIPS_TAKEOUT));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CHIPS_TAKEOUT));
         }
         else if (IsStart)
         {
@@ -2181,7 +2211,7 @@ public class UIGame6Root : MonoBehaviour
 
         }
 
-        PublicLogicTools.ClosePage(PublicLogicTools.KEY_PAGE_WAITING);
+        UIPageManager.PopPage(UIPageManager.WaitTipsPagePath);
         SetTotalJetton(data.nowCoin);
         SetAllPacketJetton(data.allPacketJetton);
         mGameChips.SetTFCrditValue(data.nowCoin, true, true, false);
@@ -2195,7 +2225,7 @@ public class UIGame6Root : MonoBehaviour
     void SC_GET_TAKE_AWARD_RESULT_Handler(Poker7Proto.SC_SUBS_REFRESH_BALANCE body)
     {
         // Closes the loading page opened by PlayGetBonusAwardReq, then shows the refreshed cash.
-        PublicLogicTools.ClosePage(PublicLogicTools.KEY_PAGE_LOADING);
+        UIPageManager.PopPage(UIPageManager.WaitTipsPagePath);
         SetAllPacketJetton(body.allPacketJetton);
         mGameChips.SetCash(body.allPacketJetton, false);
 

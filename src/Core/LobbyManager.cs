@@ -11,6 +11,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     private long currentTakeMoney;
     private object videoYule;
     private readonly List<FixRoomInfo> vipFixRoomPool = new List<FixRoomInfo>();
+    private readonly List<string> tempMessageBoxList = new List<string>();
 
     public void Init()
     {
@@ -38,6 +39,14 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public List<FixRoomInfo> GetVIPFixRoomPool()
     {
         return vipFixRoomPool;
+    }
+
+    /// <summary>
+    /// Message boxes kept for the lobby to show later; a table empties it when it opens.
+    /// </summary>
+    public List<string> GetTempMessageBoxList()
+    {
+        return tempMessageBoxList;
     }
 
     public void SetVideoYuleClear(object value)

@@ -96,6 +96,8 @@ public partial class LobbyManager
     {
         switch (msg.gameid)
         {
+            case "6":
+                return Game6MessageData.FromMessage(msg);
             case "7":
                 return RouletteProto.SC_NOTY_GAME_MESSAGE.FromGameMessage(msg);
             default:

@@ -115,7 +115,7 @@ namespace Game6
         /// </summary>
         private float OnlyWinTextJump(long targetCount, Text targetText, bool isAddComma = false, bool isAddLeftZero = false, UIGame6Config.CountJumpDelegate OnCountJumpEvent = null, float delayTime = 0, float playTime = -1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().Play(LMMonoSingleton<LocManager>.GetInstance().GetAudioStr(AudioKeys.SevenPoker_CHIPS_MOVETO_TABLE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayVoiceLoop(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CHIPS_MOVETO_TABLE));
 
             float oldTime = 0;
             long curCount = -1;
@@ -218,7 +218,7 @@ namespace Game6
                         }, 0, oldTime, oldTime).SetDelay(delayTime).SetEase(Ease.Linear).OnComplete(()=>
                             {
                                 SetTextFormat(targetCount, targetText, isAddComma, isAddLeftZero, strs);
-                                LMMonoSingleton<SoundManager>.GetInstance().PlayFinish();
+                                LMMonoSingleton<SoundManager>.GetInstance().StopVoiceLoop();
                             });
                     mCountJumpTweenLst.Add(mJumpTweener);
                 }
@@ -297,7 +297,7 @@ namespace Game6
         /// The bonus shown is ten times the sum of all bets. For bets {1, 2, 3} that is 60. lastBet
         /// is the last entry and scales the jackpot column.
         /// </summary>
-        public void SetChipsCount(GameState state, bool isHaveAni, int[] betLists)
+        public void SetChipsCount(enGameState state, bool isHaveAni, int[] betLists)
         {
             int bonusCount = 0;
             int lastBet = 0;
@@ -314,26 +314,26 @@ namespace Game6
 
             switch (state)
             {
-                case GameState.enGameState_sendCard_1:
-                case GameState.enGameState_waitBet_2:
+                case enGameState.enGameState_sendCard_1:
+                case enGameState.enGameState_waitBet_2:
                     SetChipsShow(betLists, mChipsValueTexts, true);
                     SetBonus(bonusCount, isHaveAni, 0);
                     SetJappyValue(betLists.Length, enJoppyType.FourOfKind, isHaveAni, lastBet);
                     break;
-                case GameState.enGameState_sendCard_2:
-                case GameState.enGameState_waitBet_3:
+                case enGameState.enGameState_sendCard_2:
+                case enGameState.enGameState_waitBet_3:
                     SetChipsShow(betLists, mChipsValueTexts, true);
                     SetBonus(bonusCount, isHaveAni, 0);
                     SetJappyValue(betLists.Length, enJoppyType.FullHouse, isHaveAni, lastBet);
                     break;
-                case GameState.enGameState_sendCard_3:
-                case GameState.enGameState_waitBet_4:
+                case enGameState.enGameState_sendCard_3:
+                case enGameState.enGameState_waitBet_4:
                     SetChipsShow(betLists, mChipsValueTexts, true);
                     SetBonus(bonusCount, isHaveAni, 0);
                     SetJappyValue(betLists.Length, enJoppyType.FullHouse, isHaveAni, lastBet);
                     break;
-                case GameState.enGameState_sendCard_4:
-                case GameState.enGameState_waitCompareCard:
+                case enGameState.enGameState_sendCard_4:
+                case enGameState.enGameState_waitCompareCard:
                     SetChipsShow(betLists, mChipsValueTexts, true);
                     SetBonus(bonusCount, isHaveAni, 0);
                     SetJappyValue(betLists.Length, enJoppyType.FullHouse, isHaveAni, lastBet);
@@ -390,12 +390,12 @@ namespace Game6
         {
             // The base chip array needs at least 11 entries, because SetJappyText reads indexes
             // 1..10.
-            int[] temp = new int[UIGame6Root.Instance.GetDefaultChips().Length];
+            int[] temp = new int[UIGame6Root.GetInstance().GetWinGetList().Length];
             int jpBlind = times == -1 ? 1 : blind * times;  //-1 用于无牌型时查看（应该显示四个A）
 
             for (int i = 0; i < temp.Length; i++)
             {
-                temp[i] = UIGame6Root.Instance.GetDefaultChips()[i] * jpBlind;
+                temp[i] = UIGame6Root.GetInstance().GetWinGetList()[i] * jpBlind;
             }
 
             if (isHaveAni)
@@ -430,16 +430,16 @@ namespace Game6
         /// </summary>
         private void SetJappyText(int[] jappyValue)
         {
-            mJappyValueTexts[0].text = StringTools.PadLeft(jappyValue[10]);
-            mJappyValueTexts[1].text = StringTools.PadLeft(jappyValue[9]);
-            mJappyValueTexts[2].text = StringTools.PadLeft(jappyValue[8]);
-            mJappyValueTexts[3].text = StringTools.PadLeft(jappyValue[7]);
-            mJappyValueTexts[4].text = StringTools.PadLeft(jappyValue[6]);
-            mJappyValueTexts[5].text = StringTools.PadLeft(jappyValue[5]);
-            mJappyValueTexts[6].text = StringTools.PadLeft(jappyValue[4]);
-            mJappyValueTexts[7].text = StringTools.PadLeft(jappyValue[3]);
-            mJappyValueTexts[8].text = StringTools.PadLeft(jappyValue[2]);
-            mJappyValueTexts[9].text = StringTools.PadLeft(jappyValue[1]);
+            mJappyValueTexts[0].text = jappyValue[10].ToString().PadLeft(9, '0');
+            mJappyValueTexts[1].text = jappyValue[9].ToString().PadLeft(9, '0');
+            mJappyValueTexts[2].text = jappyValue[8].ToString().PadLeft(9, '0');
+            mJappyValueTexts[3].text = jappyValue[7].ToString().PadLeft(9, '0');
+            mJappyValueTexts[4].text = jappyValue[6].ToString().PadLeft(9, '0');
+            mJappyValueTexts[5].text = jappyValue[5].ToString().PadLeft(9, '0');
+            mJappyValueTexts[6].text = jappyValue[4].ToString().PadLeft(9, '0');
+            mJappyValueTexts[7].text = jappyValue[3].ToString().PadLeft(9, '0');
+            mJappyValueTexts[8].text = jappyValue[2].ToString().PadLeft(9, '0');
+            mJappyValueTexts[9].text = jappyValue[1].ToString().PadLeft(9, '0');
 
             for (int i = 0; i < mJappyValueTexts.Length; i++)
             {
@@ -519,7 +519,7 @@ namespace Game6
 
             if (isSetChipsCount)
             {
-                SetChipsCount(GameState.enGameState_noStart, false, null);
+                SetChipsCount(enGameState.enGameState_noStart, false, null);
             }
 
             ResetColor();
@@ -550,7 +550,7 @@ namespace Game6
             mJappyTween[3] = null;
             mJappyTween[4] = null;
 
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioStr(AudioKeys.SevenPoker_JIPPY_LOOP));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_JIPPY_LOOP));
 
             enJoppyType lastJp = startType;
             bool isHighLightNext = false;
@@ -631,7 +631,7 @@ namespace Game6
                 tempText.color = Color.red;
 
                 LetNumberJump(jappyCount, tempText, true);
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetAudioStr(AudioKeys.SevenPoker_JIPPY_WIN));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_JIPPY_WIN));
 
                 if (soundAction != null)
                 {
@@ -639,7 +639,7 @@ namespace Game6
                 }
             }
 
-            UIGame6Root.Instance.PlayJappyEnd();
+            UIGame6Root.GetInstance().DoFlyNum();
         }
 
         /// <summary>
@@ -755,7 +755,7 @@ namespace Game6
             long curValue = long.Parse(mJappyValueTexts[index].text.Replace(",", string.Empty));
             curValue = curValue - value < 0 ? 0 : curValue - value;
 
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_TEXT_CRDIT);
 
             mJappyValueTexts[index].color = Color.red;
 
@@ -829,7 +829,7 @@ namespace Game6
             long curValue = long.Parse(mChipsCountTexts[index].text.Replace(",", string.Empty));
             curValue = curValue - value < 0 ? 0 : curValue - value;
 
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_TEXT_CRDIT);
             return OnlyWinTextJump(curValue, mChipsCountTexts[index], true);
         }
         #endregion
@@ -849,7 +849,7 @@ namespace Game6
             }
             else if (isAddComma)
             {
-                newText = StringTools.RebuildString(value);
+                newText = WriteAllCoinData.coinFomat(value);
             }
             else
             {
@@ -1078,7 +1078,7 @@ namespace Game6
                 value += long.Parse(mTFCrditText.GetComponentsInChildren<Text>()[1].text.Replace(",", string.Empty));
             }
             // The label is rewritten every call, and the number lives in the child text.
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_TEXT_CRDIT);
 
             if (isShow)
             {
@@ -1109,7 +1109,7 @@ namespace Game6
         {
             if (!string.IsNullOrEmpty(fulCount))
             {
-                mTFFULText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_TEXT_FUL) + " " + fulCount;
+                mTFFULText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_GAME6_TEXT_FUL) + " " + fulCount;
             }
             else
             {
@@ -1148,7 +1148,7 @@ namespace Game6
 
         public void SetTFBetValue(string blind)
         {
-            mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KET_GAME6_TEXT_BET);
+            mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KET_GAME6_TEXT_BET);
             // A null or empty blind shows "error"; otherwise it is shown as a multiplier such as
             // "5X".
             mTFBetText.GetComponentsInChildren<Text>()[1].text = string.IsNullOrEmpty(blind) ? "error" : (blind + "X");
@@ -1208,7 +1208,7 @@ namespace Game6
             }
             else
             {
-                mCashText.text = "CASH: " + StringTools.RebuildString(value);
+                mCashText.text = "CASH: " + WriteAllCoinData.coinFomat(value);
             }
         }
         #endregion

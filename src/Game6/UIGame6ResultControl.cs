@@ -65,7 +65,7 @@ namespace Game6
             {
                 Debug.Log("执行1");
                 isDirectWin = false;
-                gameRoot.Deal(6f, resultData.cardList);
+                gameRoot.WaitAniShow(6f, resultData.cardList);
                 // Waits one TWEEN_SHOWCARD_TIME per card dealt.
                 mNextToThingTime = Time.time + resultData.cardList.Length * UIGame6Config.TWEEN_SHOWCARD_TIME;
             }
@@ -75,7 +75,7 @@ namespace Game6
                 // Only the cards not yet on the table add to the wait.
                 mNextToThingTime = Time.time + (resultData.cardList.Length - gameRoot.CurCard.Length) * UIGame6Config.TWEEN_SHOWCARD_TIME;
                 isDirectWin = false;
-                gameRoot.Deal(6f, resultData.cardList);
+                gameRoot.WaitAniShow(6f, resultData.cardList);
             }
 
             if (isDirectWin)
@@ -183,7 +183,7 @@ namespace Game6
                     }
                     else
                     {
-                        LMMonoSingleton<SoundManager>.GetInstance().PlayEnity(LMMonoSingleton<LocManager>.GetInstance().GetContext(bi.SevenPoker_GAME_LOSE));
+                        LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_LOSE));
                     }
 
                     Debug.Log("not win");

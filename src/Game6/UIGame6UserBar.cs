@@ -93,8 +93,8 @@ namespace Game6
         private Color fulTextColor = new Color(0x00 / 255f, 0x00 / 255f, 0x00 / 255f, 1);
         private void HandleFullHouseOpenEvent()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioByKey(AudioKey.SevenPoker_CLICK));
-            UIGame6Root.Instance.OpenFullHouse();
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CLICK));
+            UIGame6Root.GetInstance().OpenFullPageEx();
         }
         /// <summary>
         /// Swaps between the active and gray sprites and attaches or detaches the open handler. It
@@ -140,13 +140,13 @@ namespace Game6
             if (a)
             {
                 var tempImageColor = mBetButton.GetComponent<Image>().color;
-                var tempTextColor = mBetButton.GetComponentInChildren<Text>().color;
+                var tempTextColor = mBetButton.GetComponentInChildren<Text>(true).color;
                 mBetButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, 0.5f);
-                mBetButton.GetComponentInChildren<Text>().color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, 0.5f);
+                mBetButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, 0.5f);
                 tempImageColor = mFoldButton.GetComponent<Image>().color;
-                tempTextColor = mFoldButton.GetComponentInChildren<Text>().color;
+                tempTextColor = mFoldButton.GetComponentInChildren<Text>(true).color;
                 mFoldButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, 0.5f);
-                mFoldButton.GetComponentInChildren<Text>().color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, 0.5f);
+                mFoldButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, 0.5f);
             }
             else
             {
@@ -160,24 +160,24 @@ namespace Game6
                     mFoldButton.onClick.AddListener(HandleFlodEvent);
                 }
                 var tempImageColor = mBetButton.GetComponent<Image>().color;
-                var tempTextColor = mBetButton.GetComponentInChildren<Text>().color;
+                var tempTextColor = mBetButton.GetComponentInChildren<Text>(true).color;
                 mBetButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, c ? 1f : 0.5f);
-                mBetButton.GetComponentInChildren<Text>().color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, c ? 1f : 0.5f);
+                mBetButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, c ? 1f : 0.5f);
                 tempImageColor = mFoldButton.GetComponent<Image>().color;
-                tempTextColor = mFoldButton.GetComponentInChildren<Text>().color;
+                tempTextColor = mFoldButton.GetComponentInChildren<Text>(true).color;
                 mFoldButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, d ? 1f : 0.5f);
-                mFoldButton.GetComponentInChildren<Text>().color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, d ? 1f : 0.5f);
+                mFoldButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, d ? 1f : 0.5f);
             }
         }
         private void HandleFlodEvent()
         {
             // A false result is reported with the same no-chips message used for betting.
-            if (!UIGame6Root.Instance.Flod(1))
+            if (!UIGame6Root.GetInstance().DoOnlyBet(1))
             {
-                UIGame6Root.Instance.ShowInfo(LocManager.GetInstance().GetTextValue(LocKey.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().OpenTipsPage(LocManager.GetInstance().GetText(Game6LangKeys.KEY_GAME6_INFO_NOCHIPS));
                 return;
             }
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioByKey(AudioKey.SevenPoker_GAME_FOLD));
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_FOLD));
         }
         /// <summary>
         /// Does not show anything now: Update shows bet and fold once one real-time second has
@@ -262,7 +262,7 @@ namespace Game6
             mCrditAsCoinButton.onClick.AddListener(HandleConvertEvent);
             mCoinOutButton.onClick.AddListener(HandleCoinOutEvent);
             mLogoAsBetButton.onClick.AddListener(HandleBetEvent);
-            mCashRefreshButton.onClick.AddListener(UIGame6Root.Instance.OnCashRefreshClick);
+            mCashRefreshButton.onClick.AddListener(UIGame6Root.GetInstance().PlayGetBonusAwardReq);
         }
         private void DestoryAnimator()
         {
@@ -285,13 +285,13 @@ namespace Game6
         #region Button Event
         private void HandleConvertEvent()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioByKey(AudioKey.SevenPoker_CHIPS_REDEEM));
-            UIGame6Root.Instance.Convert(1);
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CHIPS_REDEEM));
+            UIGame6Root.GetInstance().DoCallCoin(1);
         }
         private void HandleCoinOutEvent()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioByKey(AudioKey.SevenPoker_CLICK));
-            UIGame6Root.Instance.Convert(2);
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CLICK));
+            UIGame6Root.GetInstance().DoCallCoin(2);
         }
         private bool IsShowSave;
         Coroutine ShowBetBtnCor;
@@ -300,7 +300,7 @@ namespace Game6
         }
         public void ShowBFButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LocManager.GetInstance().GetTextValue(LocKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>(true).text = LocManager.GetInstance().GetText(Game6LangKeys.KEY_GAME6_BUTTON_BET);
             // Keeps the current fold state and then switches the bet button and card-as-bet
             // buttons to the bet handler.
             ShowBetFoldButton(false, true, true, IsShowFold);
@@ -308,7 +308,7 @@ namespace Game6
         }
         public void ShowSaveButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LocManager.GetInstance().GetTextValue(LocKey.KEY_GAME6_BUTTON_SAVE);
+            mBetButton.GetComponentInChildren<Text>(true).text = LocManager.GetInstance().GetText(Game6LangKeys.KEY_GAME6_BUTTON_SAVE);
             // Fold is disabled here, and the bet button is relabelled and rewired to open the save
             // view instead of betting.
             ShowBetFoldButton(false, false, true, false);
@@ -332,18 +332,18 @@ namespace Game6
         }
         private void HandleSaveEvent()
         {
-            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioByKey(AudioKey.SevenPoker_CLICK));
-            UIGame6Root.Instance.OpenSaveView();
+            SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CLICK));
+            UIGame6Root.GetInstance().DoSave();
         }
         private void HandleBetEvent()
         {
             // Bets 5. A false result is reported as not enough chips.
-            if (UIGame6Root.Instance.Bet(5))
+            if (UIGame6Root.GetInstance().DoBet(5))
             {
-                SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetAudioByKey(AudioKey.SevenPoker_GAME_BET));
+                SoundManager.GetInstance().PlayEffect(LocManager.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_BET));
                 return;
             }
-            UIGame6Root.Instance.ShowInfo(LocManager.GetInstance().GetTextValue(LocKey.KEY_GAME6_INFO_NOCHIPS));
+            UIGame6Root.GetInstance().OpenTipsPage(LocManager.GetInstance().GetText(Game6LangKeys.KEY_GAME6_INFO_NOCHIPS));
         }
         #endregion
         /// <summary>
@@ -394,20 +394,20 @@ namespace Game6
         /// cash text visibility is left unchanged. The bet label is always reset, undoing
         /// ShowSaveButton.
         /// </summary>
-        public void Init(UIGame6Root.ShowViewType gameStatus, bool Enalble = true)
+        public void Init(UIGame6Root.StateEnum gameStatus, bool Enalble = true)
         {
             // Stops tweens first so a slide still in progress cannot move buttons after this
             // layout is applied.
             StopAllTween();
-            mBetButton.gameObject.SetActive(gameStatus != UIGame6Root.ShowViewType.Watcher);
-            mFoldButton.gameObject.SetActive(gameStatus != UIGame6Root.ShowViewType.Watcher);
-            mCoinBtnRoot.SetActive(gameStatus != UIGame6Root.ShowViewType.Watcher);
-            mFullCahRoot.SetActive(gameStatus != UIGame6Root.ShowViewType.Watcher);
+            mBetButton.gameObject.SetActive(gameStatus != UIGame6Root.StateEnum.Watcher);
+            mFoldButton.gameObject.SetActive(gameStatus != UIGame6Root.StateEnum.Watcher);
+            mCoinBtnRoot.SetActive(gameStatus != UIGame6Root.StateEnum.Watcher);
+            mFullCahRoot.SetActive(gameStatus != UIGame6Root.StateEnum.Watcher);
             if (Enalble)
             {
-                mCashText.gameObject.SetActive(gameStatus != UIGame6Root.ShowViewType.Watcher);
+                mCashText.gameObject.SetActive(gameStatus != UIGame6Root.StateEnum.Watcher);
             }
-            mBetButton.GetComponentInChildren<Text>().text = LocManager.GetInstance().GetTextValue(LocKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>(true).text = LocManager.GetInstance().GetText(Game6LangKeys.KEY_GAME6_BUTTON_BET);
         }
         void Update()
         {

@@ -73,6 +73,16 @@ public static class g_netMessage
 
     private static readonly Dictionary<int, List<Action<NetMsg>>> handlers = new Dictionary<int, List<Action<NetMsg>>>();
 
+    private static float requestTime;
+
+    /// <summary>
+    /// When the last game request went out, or, set ahead, when the next one is due.
+    /// </summary>
+    public static void SetRequestTime(float time)
+    {
+        requestTime = time;
+    }
+
     public static void SendMessage(string json)
     {
         SocketBridge.SendText(json);

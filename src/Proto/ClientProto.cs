@@ -9,6 +9,7 @@ namespace ClientProto
         public string name;
         public string icon;
         public long coin;
+        public bool isInGroup;
     }
 
     [Serializable]

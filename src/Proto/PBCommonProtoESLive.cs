@@ -4,6 +4,7 @@ namespace PelriRel.PBCommonProtoESLive
     {
         enFunc_Default = 0,
         enFunc_NumbergamePage,
+        enFunc_SevenPage,
         enFunc_SlotMachine,
         enFunc_FiveDragon,
         enFunc_CashCove,

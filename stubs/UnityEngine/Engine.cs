@@ -47,9 +47,9 @@ namespace UnityEngine
             Engine.Broadcast("FixedUpdate");
             Engine.RunCoroutines(Engine.WaitKind.FixedUpdate);
             Engine.Broadcast("Update");
+            Updating?.Invoke();
             Engine.RunInvokes();
             Engine.RunCoroutines(Engine.WaitKind.Frame);
-            Updating?.Invoke();
             Engine.Broadcast("LateUpdate");
             LateUpdating?.Invoke();
             Engine.RunCoroutines(Engine.WaitKind.EndOfFrame);

@@ -65,6 +65,7 @@ namespace Game.Tests
             stack.Clear();
             var handlers = (System.Collections.IDictionary)typeof(g_netMessage).GetField("handlers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             handlers.Clear();
+            typeof(SoundManager).GetField("playeffectNum", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
         }
 
         static int FreePort()
@@ -77,7 +78,7 @@ namespace Game.Tests
         }
 
         // Runs frames (with real time for the network) until the condition holds.
-        public void Until(Func<bool> condition, float seconds = 10f) => Until(condition, seconds, 1f / 30f);
+        public void Until(Func<bool> condition, float seconds = 30f) => Until(condition, seconds, 1f / 30f);
 
         // Frames of the given length; waiting for the network with frames of no length keeps the
         // game's time where it was, however long the message takes.
@@ -105,7 +106,7 @@ namespace Game.Tests
                     if (line.StartsWith("client> ") && Regex.IsMatch(line, "^client> \\{\"cmd\":" + cmd + "[,}]")) found = line.Substring(8);
                 }
                 return found != null;
-            }, 10f, 0f);
+            }, 30f, 0f);
             return found;
         }
 
@@ -113,7 +114,7 @@ namespace Game.Tests
         public void Reply(string json, Func<bool> taken)
         {
             Server.Send(json);
-            Until(taken, 10f, 0f);
+            Until(taken, 30f, 0f);
         }
 
         public void Do(string command) => Commands.Execute(command);

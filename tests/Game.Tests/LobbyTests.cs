@@ -44,6 +44,24 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BannerScrollsTheLobbysAnnouncementsAndSkipsOtherGames()
+        {
+            using (var s = InLobby())
+            {
+                s.Until(() => ClientSession.Page<UILobby>("LobbyPage") != null);
+                Assert.False(ClientSession.Find("DyUIRoot/LobbyPage/Banner/m_ShowRootV").activeSelf);
+                // The game-5 message is dropped in the lobby, so the next one plays at once.
+                s.Reply("{\"cmd\":7,\"body\":{\"info\":\"5Domino tables are full\"}}", () => true);
+                s.Reply("{\"cmd\":7,\"body\":{\"info\":\"0Welcome back\"}}", () => TextOf("DyUIRoot/LobbyPage/Banner/m_ValueTextH") == "Welcome back");
+                Assert.True(ClientSession.Find("DyUIRoot/LobbyPage/Banner/m_ShowRootV").activeSelf);
+                Transform text = ClientSession.Find("DyUIRoot/LobbyPage/Banner/m_ValueTextH").transform;
+                float x = text.localPosition.x;
+                PlayerLoop.Run(1f);
+                Assert.True(text.localPosition.x < x - 50f);
+            }
+        }
+
+        [Fact]
         public void DraggingTheCarouselTurnsItAndSettlesOnAnEntry()
         {
             using (var s = InLobby())
