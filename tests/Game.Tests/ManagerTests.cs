@@ -35,6 +35,16 @@ namespace Game.Tests
                 Assert.True(slots[1].isPlaying);
                 sound.StopVoiceLoop();
                 Assert.False(slots[1].isPlaying || slots[2].isPlaying);
+
+                PlayerPrefs.SetInt(SoundConfig.BgmKey, 0);
+                sound.PlayBgMusic("ButtonClick");
+                sound.ChangeBgmClip("LobbyBg");
+                Assert.Equal("LobbyBg", slots[0].clip.name);
+                Assert.True(slots[0].isPlaying);
+                sound.PauseBgMusci();
+                sound.ChangeBgmClip("SevenPoker_BG");
+                Assert.Equal("SevenPoker_BG", slots[0].clip.name);
+                Assert.False(slots[0].isPlaying);
             }
         }
 
@@ -69,6 +79,11 @@ namespace Game.Tests
                 Assert.False(UIPageManager.IsPageInPageStackByName("TipsPageVertical"));
                 Assert.Same(box, UIPageManager.GetTopPage());
                 Assert.Equal("actor_head_3", UIPageManager.getHeadSprite(3).name);
+
+                Assert.Equal("UIRoomFiveDragonNewForVertical", UIPageManager.GetPageName(1017, UIPageManager.PageType.RoomPage));
+                Assert.Equal("UIGame17NewBigWinPage", UIPageManager.GetPageName(1017, UIPageManager.PageType.ExtraPage, 2));
+                Assert.Equal("", UIPageManager.GetPageName(1017, UIPageManager.PageType.ExtraPage, 3));
+                Assert.Equal("", UIPageManager.GetPageName(1016, UIPageManager.PageType.RootPage));
             }
         }
 
