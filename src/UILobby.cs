@@ -56,6 +56,9 @@ public class UILobby : MonoBehaviour
     {
         switch (gameName)
         {
+            case "42":
+                UIPageManager.LoadPage(UIPageManager.Game42RoomPageName, "Game42").GetComponent<Valravik.UIRoomGaplePage>().ShowPage(gameName, 0);
+                break;
             case "17":
                 LMMonoSingleton<GameManager>.GetInstance().SetCurFuncType(PelriRel.PBCommonProtoESLive.HelperFunc_Type.enFunc_SlotMachine);
                 UIPageManager.OpenPage(UIPageManager.game15RoomPagePath).GetComponent<Game17.UIRoomSlotMachine>().OnEnterWithEtryAnimOver();

@@ -11,6 +11,11 @@ public class UIWhirlScp : MonoBehaviour
         Vertical,
     }
 
+    /// <summary>
+    /// Raised with the layout the screen turned to.
+    /// </summary>
+    public event System.Action<Orientation> onWhirlEventHandle;
+
     [SerializeField] private GameObject[] mHorizontal;
     [SerializeField] private GameObject[] mVertical;
 
@@ -26,6 +31,10 @@ public class UIWhirlScp : MonoBehaviour
         foreach (GameObject go in mVertical)
         {
             go.SetActive(orientation == Orientation.Vertical);
+        }
+        if (onWhirlEventHandle != null)
+        {
+            onWhirlEventHandle(orientation);
         }
     }
 }

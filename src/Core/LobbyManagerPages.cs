@@ -24,6 +24,10 @@ public partial class LobbyManager
 
     partial void InitLobbyPages()
     {
+        g_netMessage.RemoveMessageHanlder(in_cmd.CMD_SUBS_QUERY_ROOMLIST, OnSubsQueryRoomList);
+        g_netMessage.RemoveMessageHanlder(in_cmd.CMD_LOBBY_WORD_GAME, OnLobbyWordGame);
+        g_netMessage.AddMessageHandler(in_cmd.CMD_SUBS_QUERY_ROOMLIST, OnSubsQueryRoomList);
+        g_netMessage.AddMessageHandler(in_cmd.CMD_LOBBY_WORD_GAME, OnLobbyWordGame);
         quickSeatInfo = null;
         infoQueue.Clear();
         g_netMessage.RemoveMessageHanlder(in_cmd.CMD_BROADCAST, OnBroadcast);

@@ -12,5 +12,7 @@ namespace ClientProto
         public string name;
         public string icon;
         public long jetton;
+        public int chair;
+        public bool bReady;
     }
 }

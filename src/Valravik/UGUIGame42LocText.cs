@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -19,7 +18,7 @@ namespace Valravik
 		{
 			if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
 			{
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().removeEventListener(5, new GlobalEventCallback(this.OnLanguageChanged));
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(5, this.OnLanguageChanged);
 			}
 		}
 		public void SetText()
@@ -29,11 +28,11 @@ namespace Valravik
             // falls back to locType.
             if (this.locID > 0)
             {
-                text = Game42LocManager.GetInstance().GetGAPLELanguageString((GapleTextType)this.locID);
+                text = LMMonoSingleton<LocManager>.GetInstance().GetText((GapleTextType)this.locID);
             }
             else
             {
-                text = Game42LocManager.GetInstance().GetGAPLELanguageString(this.locType);
+                text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
             }
 
             if (text != null && text.Length > 0)
@@ -58,14 +57,9 @@ namespace Valravik
 
 		private void Awake()
 		{
-			// Loads the tables on first use so text can resolve before any explicit Init call.
-			if (Game42LocManager.GetInstanceWithoutCreate() == null)
-			{
-				Game42LocManager.GetInstance().Init();
-			}
 			// Event 5 is treated as the language-change event; the listener is removed in
 			// OnDestroy.
-			LMMonoSingleton<GlobalEventNotify>.GetInstance().addEventListener(5, new GlobalEventCallback(this.OnLanguageChanged));
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(5, this.OnLanguageChanged);
 		}
 
 		private void OnEnable()

@@ -13,8 +13,8 @@ namespace Valravik
 			{
 				// Children are read by sibling index: 0 is back, 1 is front, 2 is mask, 3 is
 				// light. Reordering the prefab's children silently swaps which look each state
-				// shows.
-				if (this.backCache == null)
+				// shows. A card without them (a bare slot) only takes its value and name.
+				if (this.backCache == null && base.transform.childCount > 0)
 				{
 					this.backCache = base.transform.GetChild(0);
 				}
@@ -26,7 +26,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.frontCache == null)
+				if (this.frontCache == null && base.transform.childCount > 1)
 				{
 					this.frontCache = base.transform.GetChild(1);
 				}
@@ -38,7 +38,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.maskCache == null)
+				if (this.maskCache == null && base.transform.childCount > 2)
 				{
 					this.maskCache = base.transform.GetChild(2);
 				}
@@ -64,7 +64,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.upImageCache == null)
+				if (this.upImageCache == null && this.transformFront != null && this.transformFront.childCount > 1)
 				{
 					// The up pip picture is the front's first child and the down picture is its
 					// second.
@@ -78,7 +78,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.downImageCache == null)
+				if (this.downImageCache == null && this.transformFront != null && this.transformFront.childCount > 1)
 				{
 					this.downImageCache = this.transformFront.GetChild(1).GetComponent<Image>();
 				}
@@ -332,7 +332,7 @@ namespace Valravik
 			this.value = value;
 			if (this.FixUpImage != null)
 			{
-				this.FixUpImage.sprite = UIGame42ResHelper.GetInstance().GetPointSprite(this.upPoint);
+				this.FixUpImage.sprite = UIGame42ResHelper.Instance.GetPointCardSpt(this.upPoint);
 				// The image is turned off when the resource helper returns no sprite for a pip, so
 				// an empty picture is never drawn.
 				this.FixUpImage.enabled = (this.FixUpImage.sprite != null);
@@ -342,7 +342,7 @@ namespace Valravik
 			}
 			if (this.FixDownImage != null)
 			{
-				this.FixDownImage.sprite = UIGame42ResHelper.GetInstance().GetPointSprite(this.downPoint);
+				this.FixDownImage.sprite = UIGame42ResHelper.Instance.GetPointCardSpt(this.downPoint);
 				this.FixDownImage.enabled = (this.FixDownImage.sprite != null);
 				this.FixDownImage.SetNativeSize();
 			}
@@ -405,13 +405,13 @@ namespace Valravik
 			this.value = number;
 			if (this.FixUpImage != null)
 			{
-				this.FixUpImage.sprite = UIGame42ResHelper.GetInstance().GetPointSprite(this.upPoint);
+				this.FixUpImage.sprite = UIGame42ResHelper.Instance.GetPointCardSpt(this.upPoint);
 				this.FixUpImage.enabled = (this.FixUpImage.sprite != null);
 				this.FixUpImage.SetNativeSize();
 			}
 			if (this.FixDownImage != null)
 			{
-				this.FixDownImage.sprite = UIGame42ResHelper.GetInstance().GetPointSprite(this.downPoint);
+				this.FixDownImage.sprite = UIGame42ResHelper.Instance.GetPointCardSpt(this.downPoint);
 				this.FixDownImage.enabled = (this.FixDownImage.sprite != null);
 				this.FixDownImage.SetNativeSize();
 			}

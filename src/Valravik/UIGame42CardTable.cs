@@ -133,13 +133,13 @@ namespace Valravik
 
             _isMePlaying = playing;
             if (m_DeckTrackerH != null) {
-                if (playing) m_DeckTrackerH.gpv();
-                else m_DeckTrackerH.gpw();
+                if (playing) m_DeckTrackerH.Show();
+                else m_DeckTrackerH.Hide();
             }
 
             if (m_DeckTrackerV != null) {
-                if (playing) m_DeckTrackerV.gpv();
-                else m_DeckTrackerV.gpw();
+                if (playing) m_DeckTrackerV.Show();
+                else m_DeckTrackerV.Hide();
             }
 
             // Counts are only kept while the local player plays, so they are refreshed as soon as
@@ -178,12 +178,12 @@ namespace Valravik
             if (_flycardScaleV != null) {
                 _flycardScaleV.Kill(); _flycardScaleV = null;
             }
-            if (m_CardFlyH != null) m_CardFlyH.gll();
-            if (m_CardFlyV != null) m_CardFlyV.gll();
-            if (m_TableFlyHorizntalH != null) m_TableFlyHorizntalH.gll();
-            if (m_TableFlyVerticalH != null) m_TableFlyVerticalH.gll();
-            if (m_TableFlyHorizntalV != null) m_TableFlyHorizntalV.gll();
-            if (m_TableFlyVerticalV != null) m_TableFlyVerticalV.gll();
+            if (m_CardFlyH != null) m_CardFlyH.Hide();
+            if (m_CardFlyV != null) m_CardFlyV.Hide();
+            if (m_TableFlyHorizntalH != null) m_TableFlyHorizntalH.Hide();
+            if (m_TableFlyVerticalH != null) m_TableFlyVerticalH.Hide();
+            if (m_TableFlyHorizntalV != null) m_TableFlyHorizntalV.Hide();
+            if (m_TableFlyVerticalV != null) m_TableFlyVerticalV.Hide();
             // Must run before the Show calls below, because TryInvalid removes preview tiles from
             // the left and right lists.
             TryInvalid();
@@ -276,17 +276,17 @@ namespace Valravik
         /// <summary>
         /// @brief play anim of a card flying from the hand onto the table.
         /// </summary>
-        internal IEnumerator PlayPutAnim(UIGame42CardTable.PutSide type, int card, Vector3 position, UIWhirlScp.a whirl)
+        internal IEnumerator PlayPutAnim(UIGame42CardTable.PutSide type, int card, Vector3 position, UIWhirlScp.Orientation whirl)
         {
             // Waits one frame before moving the fly card.
             yield return null;
 
-            UIGame42Card flyCard = (whirl == UIWhirlScp.a.Horizontal) ? m_CardFlyH : m_CardFlyV;
+            UIGame42Card flyCard = (whirl == UIWhirlScp.Orientation.Horizontal) ? m_CardFlyH : m_CardFlyV;
             if (flyCard == null) yield break;
-            flyCard.gmg(Vector3.one * 1.5f);
-            flyCard.glv(card);
-            flyCard.gme(flyCard.transform.parent.localEulerAngles * -1f);
-            flyCard.gly(position);
+            flyCard.SetScale(Vector3.one * 1.5f);
+            flyCard.SetValue(card);
+            flyCard.SetRotation(flyCard.transform.parent.localEulerAngles * -1f);
+            flyCard.SetPosition(position);
             // Puts the fly card above every pooled tile. The table content holds the pool plus a
             // few fixed cards, so the +5 keeps the index past all of them.
             flyCard.transform.SetSiblingIndex(_itemCacheLst.Count + 5);
@@ -309,7 +309,7 @@ namespace Valravik
             // removes it.
             if ( other != null ) { other.Release(); other = null; }
             if ( target == null ) yield break;
-            flyCard.glk();
+            flyCard.Show();
             Vector3 rotate = Vector3.zero;
             // The rotation makes the flying card match the target's pose: ±90 for a horizontal
             // tile, 0 or 180 for a vertical one, with the sign or flip following reversed.
@@ -322,39 +322,39 @@ namespace Valravik
             Vector2 targetPos = target.GetPos();
             // The flight stops just short of the target, and a second card on the table layer
             // covers the last stretch.
-            Vector2 nearPos = CalcOffset(flyCard.gmb(), targetPos);
+            Vector2 nearPos = CalcOffset(flyCard.GetAnchoredPosition(), targetPos);
             float duration = 0.2f;
             // The first 80% of the time is spent on the flight and 20% on the final approach: 0.2s
             // gives 0.16s and 0.04s.
-            _flycardPstH = flyCard.glz(nearPos, duration * 0.8f);
-            _flycardRotH = flyCard.gmf(rotate, duration * 0.8f);
-            _flycardScaleH = flyCard.gmi( Vector3.one * 1.3f, duration * 0.8f );
-            LMMonoSingleton< SoundManager>.GetInstance().cbo(LMMonoSingleton<Game42LocManager>.GetInstance().hec( br.GAME_TURN ));
+            _flycardPstH = flyCard.AnchorMoveTo(nearPos, duration * 0.8f);
+            _flycardRotH = flyCard.RotateTo(rotate, duration * 0.8f);
+            _flycardScaleH = flyCard.ScaleTo( Vector3.one * 1.3f, duration * 0.8f );
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GapleSoundClip.GAME_TURN));
             yield return _flycardPstH.WaitForCompletion();
             yield return _flycardRotH.WaitForCompletion();
             yield return _flycardScaleH.WaitForCompletion();
 
-            flyCard.gll();
+            flyCard.Hide();
             UIGame42Card tableFly = null;
             // Uses the table fly card for the active layout that has the target's orientation. In
             // the vertical layout the H and V prefabs are swapped, matching how the content is
             // rotated.
-            if (whirl == UIWhirlScp.a.Vertical) {
+            if (whirl == UIWhirlScp.Orientation.Vertical) {
                 tableFly = target.orientation == UIGame42CardTable.Orientation.Horizontal ? m_TableFlyVerticalV : m_TableFlyHorizntalV;
             }
             else {
                 tableFly = target.orientation == UIGame42CardTable.Orientation.Horizontal ? m_TableFlyHorizntalH : m_TableFlyVerticalH;
             }
-            tableFly.glv(card);
-            if (target.reversed) tableFly.glw();
-            tableFly.glk();
-            tableFly.glp();
-            tableFly.glx(nearPos);
+            tableFly.SetValue(card);
+            if (target.reversed) tableFly.SwapPoints();
+            tableFly.Show();
+            tableFly.ShowFront();
+            tableFly.SetAnchoredPosition(nearPos);
             tableFly.transform.SetSiblingIndex(_itemCacheLst.Count + 5);
-            _flycardPstH = tableFly.glz(targetPos, duration * 0.2f);
+            _flycardPstH = tableFly.AnchorMoveTo(targetPos, duration * 0.2f);
             yield return _flycardPstH.WaitForCompletion();
 
-            tableFly.gll();
+            tableFly.Hide();
             // Only now is the placed preview tile shown normally, after the fly card has landed on
             // it.
             target.SetNormal();
@@ -396,8 +396,8 @@ namespace Valravik
             else {
                 rotate = hook.reversed ? new Vector3(0, 0, -180) : Vector3.zero;
             }
-            Vector2 targetH = hook.cardH.gmb();
-            Vector2 targetV = hook.cardV.gmb();
+            Vector2 targetH = hook.cardH.GetAnchoredPosition();
+            Vector2 targetV = hook.cardV.GetAnchoredPosition();
             Vector2 nearH = Vector2.zero;
             Vector2 nearV = Vector2.zero;
             float duration = 0.0f;
@@ -406,74 +406,74 @@ namespace Valravik
             if (fromCards[ 0 ] != null && m_ContentH != null && m_CardFlyH != null) {
                 // fly row card
                 Transform parent = fromCards[ 0 ].transform.parent;
-                // Reparenting for a moment lets gmb read the source position in the fly card's
-                // space. The source is then moved back and hidden.
+                // Reparenting for a moment lets GetAnchoredPosition read the source position in the
+                // fly card's space. The source is then moved back and hidden.
                 fromCards[ 0 ].transform.SetParent(m_CardFlyH.transform.parent);
-                m_CardFlyH.glv(card);
-                m_CardFlyH.glx(fromCards[ 0 ].gmb());
-                m_CardFlyH.gme(Vector3.zero);
-                m_CardFlyH.gmg(fromCards[ 0 ].gmh());
+                m_CardFlyH.SetValue(card);
+                m_CardFlyH.SetAnchoredPosition(fromCards[ 0 ].GetAnchoredPosition());
+                m_CardFlyH.SetRotation(Vector3.zero);
+                m_CardFlyH.SetScale(fromCards[ 0 ].GetScale());
                 m_CardFlyH.transform.SetSiblingIndex(_itemCacheLst.Count + 5);
-                m_CardFlyH.glk();
+                m_CardFlyH.Show();
                 fromCards[ 0 ].transform.SetParent(parent);
-                fromCards[ 0 ].gll();
+                fromCards[ 0 ].Hide();
 
                 duration = 0.7f;
-                nearH = CalcOffset(m_CardFlyH.gmb(), targetH);
-                _flycardPstH = m_CardFlyH.glz(nearH, duration * 0.8f);
-                _flycardRotH = m_CardFlyH.gmf(rotate, duration * 0.8f);
-                _flycardScaleH = m_CardFlyH.gmi(Vector3.one * 1.3f, duration * 0.8f);
+                nearH = CalcOffset(m_CardFlyH.GetAnchoredPosition(), targetH);
+                _flycardPstH = m_CardFlyH.AnchorMoveTo(nearH, duration * 0.8f);
+                _flycardRotH = m_CardFlyH.RotateTo(rotate, duration * 0.8f);
+                _flycardScaleH = m_CardFlyH.ScaleTo(Vector3.one * 1.3f, duration * 0.8f);
             }
             // The condition checks m_CardFlyH, but the block uses m_CardFlyV.
             if (fromCards[ 1 ] != null && m_ContentV != null && m_CardFlyH != null) {
                 // fly vertical card
                 Transform parent = fromCards[ 1 ].transform.parent;
                 fromCards[ 1 ].transform.SetParent(m_CardFlyV.transform.parent);
-                m_CardFlyV.glv(card);
-                m_CardFlyV.glx(fromCards[ 1 ].gmb());
-                m_CardFlyV.gme(Vector3.zero);
-                m_CardFlyV.gmg(fromCards[ 1 ].gmh());
+                m_CardFlyV.SetValue(card);
+                m_CardFlyV.SetAnchoredPosition(fromCards[ 1 ].GetAnchoredPosition());
+                m_CardFlyV.SetRotation(Vector3.zero);
+                m_CardFlyV.SetScale(fromCards[ 1 ].GetScale());
                 m_CardFlyV.transform.SetSiblingIndex(_itemCacheLst.Count + 5);
-                m_CardFlyV.glk();
+                m_CardFlyV.Show();
                 fromCards[ 1 ].transform.SetParent(parent);
-                fromCards[ 1 ].gll();
+                fromCards[ 1 ].Hide();
 
                 duration = 0.7f;
-                nearV = CalcOffset(m_CardFlyV.gmb(), targetV);
-                _flycardPstV = m_CardFlyV.glz(nearV, duration * 0.8f);
-                _flycardRotV = m_CardFlyV.gmf(rotate, duration * 0.8f);
-                _flycardScaleV = m_CardFlyV.gmi(Vector3.one * 1.3f, duration * 0.8f);
+                nearV = CalcOffset(m_CardFlyV.GetAnchoredPosition(), targetV);
+                _flycardPstV = m_CardFlyV.AnchorMoveTo(nearV, duration * 0.8f);
+                _flycardRotV = m_CardFlyV.RotateTo(rotate, duration * 0.8f);
+                _flycardScaleV = m_CardFlyV.ScaleTo(Vector3.one * 1.3f, duration * 0.8f);
             }
             // duration is still 0 only when neither layout flew, and then the landing step is
             // skipped.
             if (duration > 0.0f) {
-                LMMonoSingleton<SoundManager>.GetInstance().cbo(LMMonoSingleton<Game42LocManager>.GetInstance().hec(br.POKER_PLAY));
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GapleSoundClip.POKER_PLAY));
                 yield return new WaitForSeconds(duration * 0.8f);
-                if (m_CardFlyH != null) m_CardFlyH.gll();
-                if (m_CardFlyV != null) m_CardFlyV.gll();
+                if (m_CardFlyH != null) m_CardFlyH.Hide();
+                if (m_CardFlyV != null) m_CardFlyV.Hide();
 
                 UIGame42Card tableFlyH = hook.orientation == UIGame42CardTable.Orientation.Horizontal ? m_TableFlyHorizntalH : m_TableFlyVerticalH;
                 UIGame42Card tableFlyV = hook.orientation == UIGame42CardTable.Orientation.Horizontal ? m_TableFlyVerticalV : m_TableFlyHorizntalV;
-                tableFlyH.glv(card);
-                tableFlyH.glk();
-                tableFlyH.glp();
-                tableFlyH.glx(nearH);
-                if (hook.reversed) { tableFlyH.glw(); }
+                tableFlyH.SetValue(card);
+                tableFlyH.Show();
+                tableFlyH.ShowFront();
+                tableFlyH.SetAnchoredPosition(nearH);
+                if (hook.reversed) { tableFlyH.SwapPoints(); }
                 tableFlyH.transform.SetSiblingIndex(_itemCacheLst.Count + 5);
-                _flycardPstH = tableFlyH.glz(targetH, duration * 0.2f);
+                _flycardPstH = tableFlyH.AnchorMoveTo(targetH, duration * 0.2f);
 
-                tableFlyV.glv(card);
-                tableFlyV.glk();
-                tableFlyV.glp();
-                if (hook.reversed) { tableFlyV.glw();}
-                tableFlyV.glx(nearV);
+                tableFlyV.SetValue(card);
+                tableFlyV.Show();
+                tableFlyV.ShowFront();
+                if (hook.reversed) { tableFlyV.SwapPoints();}
+                tableFlyV.SetAnchoredPosition(nearV);
                 tableFlyV.transform.SetSiblingIndex(_itemCacheLst.Count + 5);
-                _flycardPstV = tableFlyV.glz(targetV, duration * 0.2f);
+                _flycardPstV = tableFlyV.AnchorMoveTo(targetV, duration * 0.2f);
                 yield return _flycardPstH.WaitForCompletion();
                 yield return _flycardPstV.WaitForCompletion();
 
-                tableFlyH.gll();
-                tableFlyV.gll();
+                tableFlyH.Hide();
+                tableFlyV.Hide();
             }
 
             hook.SetNormal();
@@ -508,8 +508,9 @@ namespace Valravik
         {
             // Dims every placed tile except the two open ends. When card matches an end tile, the
             // tile before it also stays normal, falling back to the mid tile when that end has
-            // only one tile. Passing -1 matches no card. _midItem must be set, or this throws.
-            if ( card != -1 && _midItem.card == card ) { _midItem.SetNormal(); } else { _midItem.SetDim(); }
+            // only one tile. Passing -1 matches no card. _midItem must be set, or this throws. The
+            // mid tile is itself an open end while a side has no tile.
+            if ( _leftItems.Count == 0 || _rightItems.Count == 0 || ( card != -1 && _midItem.card == card ) ) { _midItem.SetNormal(); } else { _midItem.SetDim(); }
             if ( _leftItems.Count > 0 ) {
                 int last = _leftItems.Count - 1;
                 _leftItems[ last ].SetNormal();
@@ -538,8 +539,8 @@ namespace Valravik
             _data.rightCards = null;
             Clear();
 
-            if ( m_DeckTrackerH != null ) m_DeckTrackerH.gqa();
-            if ( m_DeckTrackerV != null ) m_DeckTrackerV.gqa();
+            if ( m_DeckTrackerH != null ) m_DeckTrackerH.DisShow();
+            if ( m_DeckTrackerV != null ) m_DeckTrackerV.DisShow();
         }
 
         internal void TryInvalid()
@@ -606,7 +607,7 @@ namespace Valravik
             // The mid tile stands vertical for en66 and lies horizontal otherwise. A horizontal
             // tile is reversed when the type is en61. A vertical tile counts 1 unit, a horizontal
             // one 2.
-            if (put.connectType == jr.en66) {
+            if (put.connectType == connectType.en66) {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
                 item.direction = UIGame42CardTable.Direction.Mid;
                 item.SetPos(Vector2.zero);
@@ -617,7 +618,7 @@ namespace Valravik
                 item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
                 item.direction = UIGame42CardTable.Direction.Mid;
                 item.SetPos(Vector2.zero);
-                item.SetCard(put.card, put.connectType == jr.en61);
+                item.SetCard(put.card, put.connectType == connectType.en61);
                 item.length = 2;
                 item.remain = 0;
             }
@@ -657,14 +658,14 @@ namespace Valravik
         private Item CreateLeftFirst(cardPutInTable put)
         {
             Item item;
-            if (put.connectType == jr.en66) {
+            if (put.connectType == connectType.en66) {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
                 item.SetCard(put.card, true);
                 item.length = 1;
             }
             else {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
-                item.SetCard(put.card, put.connectType == jr.en61);
+                item.SetCard(put.card, put.connectType == connectType.en61);
                 item.length = 2;
             }
             item.direction = UIGame42CardTable.Direction.Left;
@@ -683,7 +684,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
             item.direction = UIGame42CardTable.Direction.Left;
-            item.SetCard(put.card, put.connectType == jr.en61);
+            item.SetCard(put.card, put.connectType == connectType.en61);
             Vector2 pos = prev.GetPos();
             // A turn starts a new row above the connector. A non-double is shifted one prev width
             // so it starts beside the connector instead of being centred on it.
@@ -705,7 +706,7 @@ namespace Valravik
             item.direction = UIGame42CardTable.Direction.Right;
             // In a row running right the halves are read the other way, so en16 sets reversed
             // instead of en61.
-            item.SetCard(put.card, put.connectType == jr.en16);
+            item.SetCard(put.card, put.connectType == connectType.en16);
             Vector2 pos = prev.GetPos();
             pos.y += prev.GetSize().y + item.GetSize().y;
             if (!item.IsDouble()) {
@@ -721,7 +722,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
             item.direction = UIGame42CardTable.Direction.Top;
-            item.SetCard(put.card, put.connectType == jr.en61);
+            item.SetCard(put.card, put.connectType == connectType.en61);
             Vector2 pos = prev.GetPos();
             // The connector rises from the row end. When prev is not a double, it is set half a
             // tile inward to line up under the open half.
@@ -740,7 +741,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
             item.direction = UIGame42CardTable.Direction.Top;
-            item.SetCard(put.card, put.connectType == jr.en61);
+            item.SetCard(put.card, put.connectType == connectType.en61);
             Vector2 pos = prev.GetPos();
             pos.y += prev.GetSize().y + item.GetSize().y;
             if (!prev.IsDouble()) {
@@ -755,14 +756,14 @@ namespace Valravik
         private Item CreateLeftGoLeft(cardPutInTable put, Item prev)
         {
             Item item;
-            if (put.connectType == jr.en66) {
+            if (put.connectType == connectType.en66) {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
                 item.SetCard(put.card, false);
                 item.length = 1;
             }
             else {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
-                item.SetCard(put.card, put.connectType == jr.en61);
+                item.SetCard(put.card, put.connectType == connectType.en61);
                 item.length = 2;
             }
             item.direction = UIGame42CardTable.Direction.Left;
@@ -777,14 +778,14 @@ namespace Valravik
         private Item CreateLeftGoRight(cardPutInTable put, Item prev)
         {
             Item item;
-            if (put.connectType == jr.en66) {
+            if (put.connectType == connectType.en66) {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
                 item.SetCard(put.card, true);
                 item.length = 1;
             }
             else {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
-                item.SetCard(put.card, put.connectType == jr.en16);
+                item.SetCard(put.card, put.connectType == connectType.en16);
                 item.length = 2;
             }
             item.direction = UIGame42CardTable.Direction.Right;
@@ -825,14 +826,14 @@ namespace Valravik
         private Item CreateRightFirst(cardPutInTable put)
         {
             Item item;
-            if (put.connectType == jr.en66) {
+            if (put.connectType == connectType.en66) {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
                 item.SetCard(put.card, true);
                 item.length = 1;
             }
             else {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
-                item.SetCard(put.card, put.connectType == jr.en61);
+                item.SetCard(put.card, put.connectType == connectType.en61);
                 item.length = 2;
             }
             item.direction = UIGame42CardTable.Direction.Right;
@@ -847,7 +848,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
             item.direction = UIGame42CardTable.Direction.Right;
-            item.SetCard(put.card, put.connectType == jr.en61);
+            item.SetCard(put.card, put.connectType == connectType.en61);
             Vector2 pos = prev.GetPos();
             pos.y -= prev.GetSize().y + item.GetSize().y;
             if (!item.IsDouble()) {
@@ -863,7 +864,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
             item.direction = UIGame42CardTable.Direction.Left;
-            item.SetCard(put.card, put.connectType == jr.en16);
+            item.SetCard(put.card, put.connectType == connectType.en16);
             Vector2 pos = prev.GetPos();
             pos.y -= prev.GetSize().y + item.GetSize().y;
             if (!item.IsDouble()) {
@@ -879,7 +880,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
             item.direction = UIGame42CardTable.Direction.Bot;
-            item.SetCard(put.card, put.connectType == jr.en16);
+            item.SetCard(put.card, put.connectType == connectType.en16);
             Vector2 pos = prev.GetPos();
             pos.y -= prev.GetSize().y + item.GetSize().y;
             if (!prev.IsDouble()) {
@@ -895,7 +896,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
             item.direction = UIGame42CardTable.Direction.Bot;
-            item.SetCard(put.card, put.connectType == jr.en61);
+            item.SetCard(put.card, put.connectType == connectType.en61);
             Vector2 pos = prev.GetPos();
             pos.y -= prev.GetSize().y + item.GetSize().y;
             if (!prev.IsDouble()) {
@@ -910,14 +911,14 @@ namespace Valravik
         private Item CreateRightGoLeft(cardPutInTable put, Item prev)
         {
             Item item;
-            if (put.connectType == jr.en66) {
+            if (put.connectType == connectType.en66) {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
                 item.SetCard(put.card, true);
                 item.length = 1;
             }
             else {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
-                item.SetCard(put.card, put.connectType == jr.en16);
+                item.SetCard(put.card, put.connectType == connectType.en16);
                 item.length = 2;
             }
             item.direction = UIGame42CardTable.Direction.Left;
@@ -931,14 +932,14 @@ namespace Valravik
         private Item CreateRightGoRight(cardPutInTable put, Item prev)
         {
             Item item;
-            if (put.connectType == jr.en66) {
+            if (put.connectType == connectType.en66) {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
                 item.SetCard(put.card, false);
                 item.length = 1;
             }
             else {
                 item = GetCacheItem(UIGame42CardTable.Orientation.Horizontal);
-                item.SetCard(put.card, put.connectType == jr.en61);
+                item.SetCard(put.card, put.connectType == connectType.en61);
                 item.length = 2;
             }
             item.direction = UIGame42CardTable.Direction.Right;
@@ -993,7 +994,7 @@ namespace Valravik
             // Joins the known cards with the table tiles, skipping duplicates so no tile counts
             // twice. Each tile then adds one to the counter of each of its halves, which are
             // values 0 to 6.
-            int[] knownCards = UIGame42Root.gyu().hav();
+            int[] knownCards = UIGame42Root.Instance.GetMyHandCards();
             List<int> cards = new List<int>();
             cards.AddRange(knownCards);
             if (_midItem != null && !cards.Contains(_midItem.card)) {
@@ -1002,12 +1003,12 @@ namespace Valravik
             _leftItems.ForEach((item) => { if (!cards.Contains(item.card)) cards.Add(item.card); });
             _rightItems.ForEach((item) => { if (!cards.Contains(item.card)) cards.Add(item.card); });
             cards.ForEach((value) => {
-                int[] halves = UIGame42Card.glj(value);
+                int[] halves = UIGame42Card.GetPoints(value);
                 counts[halves[0]]++;
                 counts[halves[1]]++;
             });
-            if (m_DeckTrackerH != null) m_DeckTrackerH.gpz(counts);
-            if (m_DeckTrackerV != null) m_DeckTrackerV.gpz(counts);
+            if (m_DeckTrackerH != null) m_DeckTrackerH.UpdateCurCardPowInfo(counts);
+            if (m_DeckTrackerV != null) m_DeckTrackerV.UpdateCurCardPowInfo(counts);
         }
 
         /// <summary>
@@ -1022,15 +1023,15 @@ namespace Valravik
             if (_leftItems.Count > 0) {
                 Item left = _leftItems[this._leftItems.Count - 1];
                 if (left.cardH != null) {
-                    if (left.cardH.gmb().y > _content_card_top_nomove_max_) index += 2;
-                    else if (left.cardH.gmb().y > _content_card_top_nomove__) index += 1;
+                    if (left.cardH.GetAnchoredPosition().y > _content_card_top_nomove_max_) index += 2;
+                    else if (left.cardH.GetAnchoredPosition().y > _content_card_top_nomove__) index += 1;
                 }
             }
             if (_rightItems.Count > 0) {
                 Item right = _rightItems[this._rightItems.Count - 1];
                 if (right.cardH != null) {
-                    if (right.cardH.gmb().y < _content_card_bot_nomove_max_) index -= 2;
-                    else if (right.cardH.gmb().y < _content_card_bot_nomove__) index -= 1;
+                    if (right.cardH.GetAnchoredPosition().y < _content_card_bot_nomove_max_) index -= 2;
+                    else if (right.cardH.GetAnchoredPosition().y < _content_card_bot_nomove__) index -= 1;
                 }
             }
             return _content_mid_x_[index];
@@ -1171,25 +1172,25 @@ namespace Valravik
                 inUse = false;
 
                 if (cardH != null)
-                    cardH.gll();
+                    cardH.Hide();
                 if (cardV != null)
-                    cardV.gll();
+                    cardV.Hide();
             }
 
             internal int GetHeadValue()
             {
-                if (cardH != null) return cardH.glf();
-                else if (cardV != null) return cardV.glf();
+                if (cardH != null) return cardH.UpPoint;
+                else if (cardV != null) return cardV.UpPoint;
                 return 0;
             }
 
             internal int GetTailValue()
             {
                 if (cardH != null) {
-                    return cardH.glg();
+                    return cardH.DownPoint;
                 }
                 else if (cardV != null) {
-                    return cardV.glg();
+                    return cardV.DownPoint;
                 }
                 return 0;
             }
@@ -1197,12 +1198,12 @@ namespace Valravik
             internal void SetCard(int value, bool isReversed)
             {
                 if (cardH != null) {
-                    cardH.glv(value);
-                    if (isReversed) cardH.glw();
+                    cardH.SetValue(value);
+                    if (isReversed) cardH.SwapPoints();
                 }
                 if (cardV != null) {
-                    cardV.glv(value);
-                    if (isReversed) cardV.glw();
+                    cardV.SetValue(value);
+                    if (isReversed) cardV.SwapPoints();
                 }
 
                 reversed = isReversed;
@@ -1212,18 +1213,18 @@ namespace Valravik
             // set view item pos
             internal void SetPos(Vector2 pos)
             {
-                if (cardH != null) cardH.glx(pos);
-                if (cardV != null) cardV.glx(pos);
+                if (cardH != null) cardH.SetAnchoredPosition(pos);
+                if (cardV != null) cardV.SetAnchoredPosition(pos);
             }
 
             // get view item pos
             internal Vector2 GetPos()
             {
                 if (cardH != null) {
-                    return cardH.gmb();
+                    return cardH.GetAnchoredPosition();
                 }
                 else if (cardV != null) {
-                    return cardV.gmb();
+                    return cardV.GetAnchoredPosition();
                 }
                 return Vector2.zero;
             }
@@ -1232,10 +1233,10 @@ namespace Valravik
             internal Vector2 GetSize()
             {
                 if (cardH != null) {
-                    return cardH.gmj();
+                    return cardH.GetHalfSize();
                 }
                 else if (cardV != null) {
-                    return cardV.gmj();
+                    return cardV.GetHalfSize();
                 }
                 return Vector2.zero;
             }
@@ -1244,10 +1245,10 @@ namespace Valravik
             internal bool IsDouble()
             {
                 if (cardH != null) {
-                    return cardH.glf() == cardH.glg();
+                    return cardH.UpPoint == cardH.DownPoint;
                 }
                 else if (cardV != null) {
-                    return cardV.glf() == cardV.glg();
+                    return cardV.UpPoint == cardV.DownPoint;
                 }
                 return false;
             }
@@ -1258,9 +1259,9 @@ namespace Valravik
                 // Marks a view that does not exist with 7777 in every axis.
                 Vector3[] positions = {Vector3.one * 7777.0f, Vector3.one * 7777.0f};
                 if (cardH != null)
-                    positions[0] = cardH.gmc();
+                    positions[0] = cardH.GetPosition2D();
                 if (cardV != null)
-                    positions[1] = cardV.gmc();
+                    positions[1] = cardV.GetPosition2D();
                 return positions;
             }
 
@@ -1269,38 +1270,38 @@ namespace Valravik
             {
                 // Shows the views and then sets them to the normal look, so recycled views lose
                 // any preview or dim state.
-                if (cardH != null) { cardH.glk(); cardH.glp(); }
-                if (cardV != null) { cardV.glk(); cardV.glp(); }
+                if (cardH != null) { cardH.Show(); cardH.ShowFront(); }
+                if (cardV != null) { cardV.Show(); cardV.ShowFront(); }
             }
 
             internal void SetNormal()
             {
-                if (cardH != null) { cardH.glp(); }
-                if (cardV != null) { cardV.glp(); }
+                if (cardH != null) { cardH.ShowFront(); }
+                if (cardV != null) { cardV.ShowFront(); }
             }
 
             internal void SetPreview()
             {
-                if (cardH != null) { cardH.glt(); }
-                if (cardV != null) { cardV.glt(); }
+                if (cardH != null) { cardH.ShowLight(); }
+                if (cardV != null) { cardV.ShowLight(); }
             }
 
             internal void SetSelected()
             {
-                if (cardH != null) { cardH.gls(); }
-                if (cardV != null) { cardV.gls(); }
+                if (cardH != null) { cardH.ShowFrontWithLight(); }
+                if (cardV != null) { cardV.ShowFrontWithLight(); }
             }
 
             internal void SetDim()
             {
-                if (cardH != null) { cardH.glr(); }
-                if (cardV != null) { cardV.glr(); }
+                if (cardH != null) { cardH.ShowFrontWithMask(); }
+                if (cardV != null) { cardV.ShowFrontWithMask(); }
             }
 
             internal void SetPending()
             {
-                if (cardH != null) { cardH.glu(); }
-                if (cardV != null) { cardV.glu(); }
+                if (cardH != null) { cardH.HideCard(); }
+                if (cardV != null) { cardV.HideCard(); }
             }
         }
         #endregion class

@@ -99,23 +99,23 @@ namespace Valravik
 
             // Tiles in either collected list count as collected; duplicates do no harm because
             // only Contains is used.
-            hadCollect.AddRange(UIGame42Root.Instance().GetHideCardUnfocusColCard());
-            hadCollect.AddRange(UIGame42Root.Instance().GetHideCardDownFiveCollectCard());
+            hadCollect.AddRange(UIGame42Root.Instance.GetHideCardUnfocusColCard());
+            hadCollect.AddRange(UIGame42Root.Instance.GetHideCardDownFiveCollectCard());
 
             var ary = _cardDis[index];
             for (int cardIndex = 0; cardIndex < ary.Length; cardIndex++)
             {
                 // Assumes seven card slots, matching each row's length; a shorter m_DisCardAry
                 // throws here.
-                m_DisCardAry[cardIndex].UpdateCard(ary[cardIndex]);
+                m_DisCardAry[cardIndex].SetValue(ary[cardIndex]);
 
                 if (hadCollect.Contains(ary[cardIndex]))
                 {
-                    m_DisCardAry[cardIndex].ShowReady();
+                    m_DisCardAry[cardIndex].ShowFrontWithMask();
                 }
                 else
                 {
-                    m_DisCardAry[cardIndex].CloseReady();
+                    m_DisCardAry[cardIndex].ShowFront();
                 }
             }
 

@@ -1,5 +1,6 @@
 using System.Collections;
 using DG.Tweening;
+using GAPLEProto;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -86,9 +87,9 @@ namespace Valravik
         {
             // Pads the sequence id to at least three digits, so "7" shows as "007"; longer ids are
             // left as they are. A null id throws here.
-            var _roomId = UI42UtilityManager.GetGameTypeStr((GameType)type) + " " + ciSeqIdTxt.PadLeft(3, '0');
-            UI42UtilityManager.SetText(m_RoomIdTxtH, _roomId, 22);
-            UI42UtilityManager.SetText(m_RoomIdTxtV, _roomId, 22);
+            var _roomId = GapleAPIUtil.GetRoomTypeName((RoomType)type) + " " + ciSeqIdTxt.PadLeft(3, '0');
+            m_RoomIdTxtH.SetFitText(_roomId, 22);
+            m_RoomIdTxtV.SetFitText(_roomId, 22);
         }
 
         /// <summary>
@@ -98,7 +99,7 @@ namespace Valravik
         {
             if (m_CardStartAni != null)
             {
-                m_CardStartAni.StopAni();
+                m_CardStartAni.StopAnim();
             }
         }
 
@@ -108,9 +109,9 @@ namespace Valravik
         /// <param name="winLimit">赢分上限</param>
         internal void SetWinLimit(int winLimit)
         {
-            var _sWinLimitTxt = "<color=#ECABFFFF>Bind: </color>" + StringKit.IntToCommaStr(winLimit);
-            UI42UtilityManager.SetText(m_BindTxtH, _sWinLimitTxt, 22);
-            UI42UtilityManager.SetText(m_BindTxtV, _sWinLimitTxt, 22);
+            var _sWinLimitTxt = "<color=#ECABFFFF>Bind: </color>" + WriteAllCoinData.coinFomat(winLimit);
+            m_BindTxtH.SetFitText(_sWinLimitTxt, 22);
+            m_BindTxtV.SetFitText(_sWinLimitTxt, 22);
         }
 
         /// <summary>
@@ -120,8 +121,8 @@ namespace Valravik
         internal void SetRoundTurn(int roundTurn)
         {
             var _sRoundTurn = "P : " + roundTurn;
-            UI42UtilityManager.SetText(m_PeriodeTxtH, _sRoundTurn, 22);
-            UI42UtilityManager.SetText(m_PeriodeTxtV, _sRoundTurn, 22);
+            m_PeriodeTxtH.SetFitText(_sRoundTurn, 22);
+            m_PeriodeTxtV.SetFitText(_sRoundTurn, 22);
         }
 
         internal void SetAutoState(bool state)
@@ -131,15 +132,15 @@ namespace Valravik
         internal Transform[] StopAniAndGetPushGoldTransforms()
         {
             // Both slots start null; any slot left null, whether by the missing animator or by
-            // GetTransforms, falls back to this transform, so callers always get two non-null
+            // PopLastCards, falls back to this transform, so callers always get two non-null
             // anchors when the array has two entries.
             Transform[] _curPushAnimBasePos = new Transform[2];
             if (m_CardStartAni != null)
             {
-                _curPushAnimBasePos = m_CardStartAni.GetTransforms();
+                _curPushAnimBasePos = m_CardStartAni.PopLastCards();
             }
 
-            // Assumes GetTransforms returns at least two entries; a shorter array would throw
+            // Assumes PopLastCards returns at least two entries; a shorter array would throw
             // here.
             if (_curPushAnimBasePos[0] == null)
             {
@@ -162,7 +163,7 @@ namespace Valravik
             // The server value is turned into the seconds left on this client, then truncated to
             // whole seconds; zero or less builds an empty sequence that completes at once and
             // hides the countdown.
-            var _clientDt = (int)UI42UtilityManager.GetCurRoundDownTime(serverDT);
+            var _clientDt = (int)GapleAPIUtil.ToSeconds(serverDT);
             // Killing without completing skips OnComplete, so a restart does not hide the panel it
             // is about to show again.
             if (_countdownTwSeq != null)
@@ -172,12 +173,12 @@ namespace Valravik
 
             if (m_WaitCountdownTxtH != null)
             {
-                m_WaitCountdownTxtH.transform.parent.gameObject.SetActive(true);
+                m_WaitCountdownTxtH.gameObject.SetActive(true);
             }
 
             if (m_WaitCountdownTxtV != null)
             {
-                m_WaitCountdownTxtV.transform.parent.gameObject.SetActive(true);
+                m_WaitCountdownTxtV.gameObject.SetActive(true);
             }
 
             _countdownTwSeq = DOTween.Sequence();
@@ -194,14 +195,14 @@ namespace Valravik
                     // just as the pulse begins.
                     _countdownTwSeq.Insert((float)(_clientDt - i), m_WaitCountdownTxtH.rectTransform.DOScale(1.2f, 0.15f)
                             .SetLoops(2, LoopType.Yoyo)
-                            .OnStart(() => { UI42UtilityManager.SetTextColor(m_WaitCountdownTxtH, _tmpi, false, 44); }));
+                            .OnStart(() => { m_WaitCountdownTxtH.SetFitText(_tmpi, false, 44); }));
                 }
 
                 if (m_WaitCountdownTxtV != null)
                 {
                     _countdownTwSeq.Insert((float)(_clientDt - i), m_WaitCountdownTxtV.rectTransform.DOScale(1.2f, 0.15f)
                             .SetLoops(2, LoopType.Yoyo)
-                            .OnStart(() => { UI42UtilityManager.SetTextColor(m_WaitCountdownTxtV, _tmpi, false, 44); }));
+                            .OnStart(() => { m_WaitCountdownTxtV.SetFitText(_tmpi, false, 44); }));
                 }
 
                 // Appended items stack one after another, 0.8 s each, so the ticks follow the
@@ -219,7 +220,7 @@ namespace Valravik
         /// </summary>
         private static void _CountdownSound()
         {
-            SoundManager.GetInstance().PlayButtonClickSound(Game42LocManager.GetInstance().GetMusicClip(EAudioClip.START_COUNTDOWN));
+            SoundManager.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GapleSoundClip.START_COUNTDOWN));
         }
 
         /// <summary>
@@ -229,12 +230,12 @@ namespace Valravik
         {
             if (m_WaitCountdownTxtH != null)
             {
-                m_WaitCountdownTxtH.transform.parent.gameObject.SetActive(false);
+                m_WaitCountdownTxtH.gameObject.SetActive(false);
             }
 
             if (m_WaitCountdownTxtV != null)
             {
-                m_WaitCountdownTxtV.transform.parent.gameObject.SetActive(false);
+                m_WaitCountdownTxtV.gameObject.SetActive(false);
             }
         }
 
@@ -252,7 +253,7 @@ namespace Valravik
             _StopCountdown();
             if (m_CardStartAni != null)
             {
-                m_CardStartAni.StopAni();
+                m_CardStartAni.StopAnim();
             }
         }
 
@@ -260,7 +261,7 @@ namespace Valravik
         {
             if (m_CardStartAni != null)
             {
-                yield return m_CardStartAni.PlayAniCoroutine();
+                yield return m_CardStartAni.SendAnim();
             }
         }
 
@@ -269,7 +270,7 @@ namespace Valravik
         /// </summary>
         private void _OnClickBackButton()
         {
-            SoundManager.GetInstance().PlayButtonClickSound(Game42LocManager.GetInstance().GetMusicClip(EAudioClip.CLICK));
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
             UIGame42BackPage.ShowPage();
         }
 
@@ -278,8 +279,8 @@ namespace Valravik
         /// </summary>
         private void _OnClickChatButton()
         {
-            SoundManager.GetInstance().PlayButtonClickSound(Game42LocManager.GetInstance().GetMusicClip(EAudioClip.CLICK));
-            UIGame42ChatPage.ShowPage();
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
+            UIPageManager.LoadPage(UIPageManager.ChatPage, "Game42");
         }
 
         /// <summary>

@@ -1,5 +1,7 @@
 using System.Collections.Generic;
+using GAPLEProto;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace Valravik {
 	class UIGame42MoveHistory : MonoBehaviour {
@@ -19,6 +21,25 @@ namespace Valravik {
 		/// </summary>
 		internal static List<string> history = new List<string> ();
 
+		[SerializeField]
+		Text m_HistoryTxt;
+
+		[SerializeField]
+		Button m_CloseBtn;
+
+		/// <summary>
+		/// The history page shows the entries after the marker slot, in slot order.
+		/// </summary>
+		void OnEnable ()
+		{
+			m_HistoryTxt.text = history.Count > 1 ? string.Join ("\n", history.GetRange (1, history.Count - 1)) : string.Empty;
+		}
+
+		void Start ()
+		{
+			m_CloseBtn.onClick.AddListener (() => UIPageManager.PopPage (UIPageManager.HistoryPage));
+		}
+
 		internal static void AddMoveHistory (string name, enTPBetState state, int card, string song, long bet, long pot)
 		{
 			string message = string.Empty;
@@ -26,12 +47,12 @@ namespace Valravik {
 			case enTPBetState.enTPBetState_WAIT:
 				break;
 			case enTPBetState.enTPBetState_PLAY:
-				message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_PLAY);
-				var usrCards = UIGame42Card.GetColorType (card);
+				message = LMMonoSingleton<LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_PLAY);
+				var usrCards = UIGame42Card.GetPoints (card);
 				message = message.Replace (STR_CARD, usrCards [0].ToString () + " / " + usrCards [1].ToString ());
 				break;
 			case enTPBetState.enTPBetState_PASS:
-				message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_PASS);
+				message = LMMonoSingleton<LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_PASS);
 				break;
 			default:
 				break;
@@ -51,7 +72,7 @@ namespace Valravik {
 			// An empty entry is added before each game-start line as a separator.
 			AddMoveHistory (string.Empty);
 
-			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_GAME_START);
+			string message = LMMonoSingleton<LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_GAME_START);
 			message = message.Replace (STR_GAMENUM, gameNum.ToString ());
 			message += "\n";
 			AddMoveHistory (message);
@@ -59,23 +80,23 @@ namespace Valravik {
 
 		internal static void AddMoveHistory (string name, int winColor, long fee, long allBet)
 		{
-			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_WIN);
+			string message = LMMonoSingleton<LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_WIN);
 			message = message.Replace (STR_NAME, name);
-			string strMoney = UIUtility.Comma3Money (fee);
+			string strMoney = WriteAllCoinData.coinFomat (fee);
 			message = message.Replace (STR_MONEY, strMoney);
 			AddMoveHistory (message);
 		}
 
 		internal static void AddSitDown (string name)
 		{
-			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_SITDOWN);
+			string message = LMMonoSingleton<LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_SITDOWN);
 			message = message.Replace (STR_NAME, name);
 			AddMoveHistory (message);
 		}
 
 		internal static void AddStandUp (string name)
 		{
-			string message = LMMonoSingleton<Game42LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_STANDUP);
+			string message = LMMonoSingleton<LocManager>.GetInstance ().GetText (LTID.KEY_VALRAVIK_MOVEHISTORY_STANDUP);
 			message = message.Replace (STR_NAME, name);
 			AddMoveHistory (message);
 		}
@@ -94,11 +115,14 @@ namespace Valravik {
 				} else {
 					history [UIDefine.MOVE_HISTORY_MAX_CNT] = (_cnt).ToString ();
 				}
-				// Every add resets slot 0 to "UnDone", even while the list is still growing.
+				// Every wrapped add resets slot 0 to "UnDone".
 				history [0] = "UnDone";
 			} else {
+				// Slot 0 is the marker, so the first entry goes after it.
+				if (history.Count == 0) {
+					history.Add ("UnDone");
+				}
 				history.Add (message);
-				history [0] = "UnDone";
 			}
 		}
 

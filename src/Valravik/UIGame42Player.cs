@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using DG.Tweening;
 using GAPLEProto;
 
@@ -182,11 +181,11 @@ namespace Valravik
             _data.willLobby = enAutoLobby;
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetAutoLobbyFlag(enAutoLobby);
+                m_UIScpH.ShowWillLobby(enAutoLobby);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetAutoLobbyFlag(enAutoLobby);
+                m_UIScpV.ShowWillLobby(enAutoLobby);
             }
         }
 
@@ -195,11 +194,11 @@ namespace Valravik
             _data.willStandUp = enAutoStand;
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetAutoStandFlag(enAutoStand);
+                m_UIScpH.ShowWillStandup(enAutoStand);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetAutoStandFlag(enAutoStand);
+                m_UIScpV.ShowWillStandup(enAutoStand);
             }
         }
 
@@ -207,11 +206,11 @@ namespace Valravik
         {
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetTotalChips(chips);
+                m_UIScpH.SetChips(chips);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetTotalChips(chips);
+                m_UIScpV.SetChips(chips);
             }
         }
 
@@ -222,11 +221,11 @@ namespace Valravik
         {
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetTotalChips(chips, bStream);
+                m_UIScpH.JumpChips(chips, bStream);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetTotalChips(chips, bStream);
+                m_UIScpV.JumpChips(chips, bStream);
             }
             _data.totalJetton = chips;
         }
@@ -239,11 +238,11 @@ namespace Valravik
             _isD = en;
             if (m_UIScpH != null)
             {
-                m_UIScpH.SwitchDState(en);
+                m_UIScpH.ShowDealer(en);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SwitchDState(en);
+                m_UIScpV.ShowDealer(en);
             }
         }
 
@@ -251,16 +250,19 @@ namespace Valravik
         {
             if (m_CardScpH != null)
             {
-                m_CardScpH.ShowCardBack(actID);
+                m_CardScpH.SetHandCardCnt(actID);
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.ShowCardBack(actID);
+                m_CardScpV.SetHandCardCnt(actID);
             }
             _data.cardCount = actID;
         }
 
-        public void SelectCard(bool enable, int cardA, int cardB)
+        /// <summary>
+        /// Every tile of your own hand back to the plain highlight.
+        /// </summary>
+        public void ClearSelectCard()
         {
             if (!_isMySeat)
             {
@@ -269,11 +271,11 @@ namespace Valravik
 
             if (m_CardScpH != null)
             {
-                m_CardScpH.SetSelectCard(enable, cardA, cardB);
+                m_CardScpH.HighlightAllCard();
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.SetSelectCard(enable, cardA, cardB);
+                m_CardScpV.HighlightAllCard();
             }
         }
 
@@ -284,24 +286,17 @@ namespace Valravik
         {
             if (IsMySeat)
             {
-                if (m_CardScpH != null)
-                {
-                    m_CardScpH.SetSelectCard(false, -1, -1);
-                }
-                if (m_CardScpV != null)
-                {
-                    m_CardScpV.SetSelectCard(false, -1, -1);
-                }
+                ClearSelectCard();
             }
             else
             {
                 if (m_CardScpH != null)
                 {
-                    m_CardScpH.ShowOtherHandCards(cards);
+                    m_CardScpH.RefreshDisplayCard(cards);
                 }
                 if (m_CardScpV != null)
                 {
-                    m_CardScpV.ShowOtherHandCards(cards);
+                    m_CardScpV.RefreshDisplayCard(cards);
                 }
             }
         }
@@ -314,12 +309,12 @@ namespace Valravik
 
         private void OnHeadBtnClick()
         {
-            UIGame42ProfilePage.ShowPanel(_headIcon, _data.playerNickName, _data.totalJetton, _data.allPacketJetton, _isMySeat);
+            UIGame42ProfilePage.ShowGame42Profile(_headIcon, _data.playerNickName, _data.totalJetton, _data.allPacketJetton, _isMySeat);
         }
 
         private void OnNoSeatBtnClick()
         {
-            UIGame42Root.GetInstance().DoPlayerChangeSeat(1, ChairId);
+            UIGame42Root.Instance.DoPlayerChangeSeat(1, ChairId);
         }
 
         /// <summary>
@@ -333,11 +328,11 @@ namespace Valravik
             RefreshDisplayCard();
             if (m_CardScpH != null)
             {
-                m_CardScpH.RefreshDisplayCard();
+                m_CardScpH.RefreshMyCardPst();
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.RefreshDisplayCard();
+                m_CardScpV.RefreshMyCardPst();
             }
         }
 
@@ -365,9 +360,9 @@ namespace Valravik
             int index = _isMySeat ? _cardDisplayLst.FindIndex(e => e == cardID) : 0;
             if (m_CardScpH != null)
             {
-                ret[0] = !_isMySeat ? m_CardScpH.TakeIdleCard() :
+                ret[0] = !_isMySeat ? m_CardScpH.GetFlyCardFromCnt() :
                         (index == -1 ? null :
-                                        m_CardScpH.GetOccupiedCard(index));
+                                        m_CardScpH.GetFlyCardFromHand(index));
             }
             else
             {
@@ -376,9 +371,9 @@ namespace Valravik
 
             if (m_CardScpV != null)
             {
-                ret[1] = !_isMySeat ? m_CardScpV.TakeIdleCard() :
+                ret[1] = !_isMySeat ? m_CardScpV.GetFlyCardFromCnt() :
                         (index == -1 ? null :
-                                        m_CardScpV.GetOccupiedCard(index));
+                                        m_CardScpV.GetFlyCardFromHand(index));
             }
             else
             {
@@ -407,7 +402,7 @@ namespace Valravik
 
         private void PlayCardFlightOut(UIGame42PlayerCard cardScp, int index, Transform startPos)
         {
-            UIGame42Card card = _isMySeat ? cardScp.GetOccupiedCard(index) : cardScp.TakeIdleCard();
+            UIGame42Card card = _isMySeat ? cardScp.GetFlyCardFromHand(index) : cardScp.GetFlyCardFromCnt();
             if (card == null)
             {
                 return;
@@ -434,36 +429,9 @@ namespace Valravik
                 // After the flight, index + 1 cards count as dealt. Example: the card at index 2
                 // lands and the seat then shows 3 card backs. This also writes _data.cardCount.
                 ChangeSelfShowOtherHole(index + 1);
-                cardScp.RfreashHaandCard();
-                cardScp.SetFlyCardIndex(index + 1);
+                cardScp.RefreshHand();
+                cardScp.HideFlyCard();
             }));
-        }
-
-        public void PlayNickNameChangeAni()
-        {
-            if (m_UIScpH != null)
-            {
-                m_UIScpH.ChangeNicknameEffect();
-            }
-            if (m_UIScpV != null)
-            {
-                m_UIScpV.ChangeNicknameEffect();
-            }
-        }
-
-        /// <summary>
-        /// Only the layout matching whirlType plays the effect.
-        /// </summary>
-        public void PlayWhirlEffect(UIWhirlScp.WhirlType whirlType)
-        {
-            if (m_UIScpH != null && whirlType == UIWhirlScp.WhirlType.Horizontal)
-            {
-                m_UIScpH.PlayWhirlEffect();
-            }
-            if (m_UIScpV != null && whirlType == UIWhirlScp.WhirlType.Vertical)
-            {
-                m_UIScpV.PlayWhirlEffect();
-            }
         }
 
         public float PlayChipFlightOut(Transform[] potToPos)
@@ -479,8 +447,8 @@ namespace Valravik
             Ease curEase = Ease.InOutQuint;
             if (m_UIScpH != null)
             {
-                m_UIScpH.RefreshHeadFlyChips();
-                var flyChipsImgLst = m_UIScpH.GetHeadFLyChipsImgLst();
+                m_UIScpH.PlayFlyChips();
+                var flyChipsImgLst = m_UIScpH.GetFlyChips();
                 for (int i = 0; i < flyChipsImgLst.Length; i++)
                 {
                     flyChipsImgLst[i].rectTransform.anchoredPosition = Vector3.zero;
@@ -494,8 +462,8 @@ namespace Valravik
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.RefreshHeadFlyChips();
-                var flyChipsImgLst = m_UIScpV.GetHeadFLyChipsImgLst();
+                m_UIScpV.PlayFlyChips();
+                var flyChipsImgLst = m_UIScpV.GetFlyChips();
                 for (int i = 0; i < flyChipsImgLst.Length; i++)
                 {
                     flyChipsImgLst[i].rectTransform.anchoredPosition = Vector3.zero;
@@ -510,11 +478,11 @@ namespace Valravik
             {
                 if (m_UIScpH != null)
                 {
-                    m_UIScpH.ClearHeadFlyChips();
+                    m_UIScpH.HideFlyChips();
                 }
                 if (m_UIScpV != null)
                 {
-                    m_UIScpV.ClearHeadFlyChips();
+                    m_UIScpV.HideFlyChips();
                 }
                 // Cleared here so that WaitChipFlightOut and the next call see that no flight is
                 // running.
@@ -562,11 +530,11 @@ namespace Valravik
             _isD = false;
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetInitStatus(false);
+                m_UIScpH.SetSitdown(false);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetInitStatus(false);
+                m_UIScpV.SetSitdown(false);
             }
         }
 
@@ -592,11 +560,11 @@ namespace Valravik
             ShowRobot(false);
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetInitStatus(false);
+                m_UIScpH.SetSitdown(false);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetInitStatus(false);
+                m_UIScpV.SetSitdown(false);
             }
         }
 
@@ -656,7 +624,7 @@ namespace Valravik
             // UpdatePlayerInfo runs before the chip totals are written, so the chip text shows the
             // old totalJetton until the next refresh.
             UpdatePlayerInfo();
-            SelectCard(false, -1, -1);
+            ClearSelectCard();
             _data.totalJetton = player.finalJetton;
             _data.allPacketJetton = player.allPacketJetton;
         }
@@ -680,12 +648,12 @@ namespace Valravik
 
             if (m_CardScpH != null)
             {
-                m_CardScpH.Init(UIWhirlScp.WhirlType.Horizontal);
+                m_CardScpH.Init(UIWhirlScp.Orientation.Horizontal);
                 m_CardScpH.onDragEndCardSync += OnDragEndCardSync;
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.Init(UIWhirlScp.WhirlType.Vertical);
+                m_CardScpV.Init(UIWhirlScp.Orientation.Vertical);
                 m_CardScpV.onDragEndCardSync += OnDragEndCardSync;
             }
         }
@@ -699,47 +667,47 @@ namespace Valravik
             InitPlayerState();
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetInitStatus(_data.bIsSet);
-                m_UIScpH.SetMySeatFlag(_isMySeat);
+                m_UIScpH.SetSitdown(_data.bIsSet);
+                m_UIScpH.SetNicknameHidden(_isMySeat);
                 if (_data.bIsSet)
                 {
-                    m_UIScpH.SetNicknameText(_data.playerNickName);
-                    m_UIScpH.SetChipsText(_data.totalJetton);
+                    m_UIScpH.SetNickname(_data.playerNickName);
+                    m_UIScpH.SetChips(_data.totalJetton);
                     // The wait-for-next-round flag shows only on your own seat, when you are not
                     // playing.
-                    m_UIScpH.SetWaitNextFlag(!_data.isPlaying && _isMySeat);
+                    m_UIScpH.ShowWait(!_data.isPlaying && _isMySeat);
                     // A seated player who is not in this round gets a gray head.
                     Color headColor = _data.isPlaying ? Color.white : Color.gray;
-                    Sprite headSprite = HeadIconHelper.GetHeadSprite(_headIcon);
-                    m_UIScpH.SetHeadIcon(headSprite, headColor);
+                    Sprite headSprite = UIPageManager.loadHeadSprite(_headIcon);
+                    m_UIScpH.SetHead(headSprite, headColor);
                 }
-                m_UIScpH.SetCountDownInfo(0f, 0f);
+                m_UIScpH.SetCountdown(0f, 0f);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetInitStatus(_data.bIsSet);
-                m_UIScpV.SetMySeatFlag(_isMySeat);
+                m_UIScpV.SetSitdown(_data.bIsSet);
+                m_UIScpV.SetNicknameHidden(_isMySeat);
                 if (_data.bIsSet)
                 {
-                    m_UIScpV.SetNicknameText(_data.playerNickName);
-                    m_UIScpV.SetChipsText(_data.totalJetton);
-                    m_UIScpV.SetWaitNextFlag(!_data.isPlaying && _isMySeat);
+                    m_UIScpV.SetNickname(_data.playerNickName);
+                    m_UIScpV.SetChips(_data.totalJetton);
+                    m_UIScpV.ShowWait(!_data.isPlaying && _isMySeat);
                     Color headColor = _data.isPlaying ? Color.white : Color.gray;
-                    Sprite headSprite = HeadIconHelper.GetHeadSprite(_headIcon);
-                    m_UIScpV.SetHeadIcon(headSprite, headColor);
+                    Sprite headSprite = UIPageManager.loadHeadSprite(_headIcon);
+                    m_UIScpV.SetHead(headSprite, headColor);
                 }
-                m_UIScpV.SetCountDownInfo(0f, 0f);
+                m_UIScpV.SetCountdown(0f, 0f);
             }
             RefreshDisplayCard();
             if (m_CardScpH != null)
             {
-                m_CardScpH.RefreshDisplayCard(_isMySeat, _data.isPlaying);
-                m_CardScpH.ShowCardBack(_data.cardCount);
+                m_CardScpH.SetWaitState(_isMySeat, _data.isPlaying);
+                m_CardScpH.SetHandCardCnt(_data.cardCount);
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.RefreshDisplayCard(_isMySeat, _data.isPlaying);
-                m_CardScpV.ShowCardBack(_data.cardCount);
+                m_CardScpV.SetWaitState(_isMySeat, _data.isPlaying);
+                m_CardScpV.SetHandCardCnt(_data.cardCount);
             }
             if (m_LackScpH != null)
             {
@@ -763,17 +731,17 @@ namespace Valravik
             _SortCards(_data.holeCards);
             if (m_CardScpH != null)
             {
-                m_CardScpH.RefreshDisplayCard(_isMySeat, _data.isPlaying);
-                m_CardScpH.ResetDisplayCard(_cardDisplayLst.ToArray());
-                m_CardScpH.RefreshDisplayCardCount(_data.cardCount);
-                m_CardScpH.RefreshDisplayCardChange();
+                m_CardScpH.SetWaitState(_isMySeat, _data.isPlaying);
+                m_CardScpH.SetHandCard(_cardDisplayLst.ToArray());
+                m_CardScpH.SetHandCardCnt(_data.cardCount);
+                m_CardScpH.RefreshTipsState();
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.RefreshDisplayCard(_isMySeat, _data.isPlaying);
-                m_CardScpV.ResetDisplayCard(_cardDisplayLst.ToArray());
-                m_CardScpV.RefreshDisplayCardCount(_data.cardCount);
-                m_CardScpV.RefreshDisplayCardChange();
+                m_CardScpV.SetWaitState(_isMySeat, _data.isPlaying);
+                m_CardScpV.SetHandCard(_cardDisplayLst.ToArray());
+                m_CardScpV.SetHandCardCnt(_data.cardCount);
+                m_CardScpV.RefreshTipsState();
             }
         }
 
@@ -782,11 +750,11 @@ namespace Valravik
             int[] emptyCards = new int[] { };
             if (m_CardScpH != null)
             {
-                m_CardScpH.ResetDisplayCard(emptyCards);
+                m_CardScpH.SetHandCard(emptyCards);
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.ResetDisplayCard(emptyCards);
+                m_CardScpV.SetHandCard(emptyCards);
             }
         }
 
@@ -801,11 +769,11 @@ namespace Valravik
                 _data.holeCards = _cardDisplayLst.ToArray();
                 if (m_CardScpH != null)
                 {
-                    m_CardScpH.ChangeCard2CardBack(index);
+                    m_CardScpH.ShrinkHandCard(index);
                 }
                 if (m_CardScpV != null)
                 {
-                    m_CardScpV.ChangeCard2CardBack(index);
+                    m_CardScpV.ShrinkHandCard(index);
                 }
             }
         }
@@ -814,24 +782,11 @@ namespace Valravik
         {
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetWhirlState(true);
+                m_UIScpH.ShowPass(true);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetWhirlState(true);
-            }
-        }
-
-        public void UpdateDark(bool dark)
-        {
-            // 暗牌/明牌
-            if (m_CardScpH != null)
-            {
-                m_CardScpH.SwitchHoleCardMask(dark);
-            }
-            if (m_CardScpV != null)
-            {
-                m_CardScpV.SwitchHoleCardMask(dark);
+                m_UIScpV.ShowPass(true);
             }
         }
 
@@ -844,37 +799,34 @@ namespace Valravik
 
             if (m_UIScpH != null)
             {
-                m_UIScpH.SwitchDState(_isD);
-                m_UIScpH.ChangeBgState(Color.white);
-                m_UIScpH.SetRobotState(_isRobot, _isMySeat);
-                m_UIScpH.SetLayer1Info(false);
-                m_UIScpH.SetWhirlState(false);
-                m_UIScpH.SetAutoLobbyFlag(_data.willLobby);
-                m_UIScpH.SetAutoStandFlag(_data.willStandUp);
-                m_UIScpH.ClearHeadFlyChips();
+                m_UIScpH.ShowDealer(_isD);
+                m_UIScpH.SetHeadColor(Color.white);
+                m_UIScpH.SetRobot(_isRobot, _isMySeat);
+                m_UIScpH.ShowPass(false);
+                m_UIScpH.ShowWillLobby(_data.willLobby);
+                m_UIScpH.ShowWillStandup(_data.willStandUp);
+                m_UIScpH.HideFlyChips();
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SwitchDState(_isD);
-                m_UIScpV.ChangeBgState(Color.white);
-                m_UIScpV.SetRobotState(_isRobot, _isMySeat);
-                m_UIScpV.SetLayer1Info(false);
-                m_UIScpV.SetWhirlState(false);
-                m_UIScpV.SetAutoLobbyFlag(_data.willLobby);
-                m_UIScpV.SetAutoStandFlag(_data.willStandUp);
-                m_UIScpV.ClearHeadFlyChips();
+                m_UIScpV.ShowDealer(_isD);
+                m_UIScpV.SetHeadColor(Color.white);
+                m_UIScpV.SetRobot(_isRobot, _isMySeat);
+                m_UIScpV.ShowPass(false);
+                m_UIScpV.ShowWillLobby(_data.willLobby);
+                m_UIScpV.ShowWillStandup(_data.willStandUp);
+                m_UIScpV.HideFlyChips();
             }
             ClearDisplayCards();
-            UpdateDark(true);
             if (m_CardScpH != null)
             {
-                m_CardScpH.SetDarkCard();
-                m_CardScpH.HideCardTimer();
+                m_CardScpH.HideDisplayCard();
+                m_CardScpH.HideCardOpen(7);
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.SetDarkCard();
-                m_CardScpV.HideCardTimer();
+                m_CardScpV.HideDisplayCard();
+                m_CardScpV.HideCardOpen(7);
             }
         }
 
@@ -882,15 +834,15 @@ namespace Valravik
         /// Unlike the other members, this calls the card script without a null check. The matching
         /// layout must be assigned.
         /// </summary>
-        public void TakeShow(UIWhirlScp.WhirlType whirlType)
+        public void TakeShow(UIWhirlScp.Orientation whirlType)
         {
-            if (whirlType == UIWhirlScp.WhirlType.Horizontal)
+            if (whirlType == UIWhirlScp.Orientation.Horizontal)
             {
-                m_CardScpH.ClearFlyCardCache();
+                m_CardScpH.HideFlyCard();
             }
             else
             {
-                m_CardScpV.ClearFlyCardCache();
+                m_CardScpV.HideFlyCard();
             }
         }
 
@@ -899,7 +851,7 @@ namespace Valravik
             Transform[] trans = new Transform[2];
             if (m_UIScpH != null)
             {
-                trans[0] = m_UIScpH.GetShowPosTransform();
+                trans[0] = m_UIScpH.GetTransform();
             }
             else
             {
@@ -907,7 +859,7 @@ namespace Valravik
             }
             if (m_UIScpV != null)
             {
-                trans[1] = m_UIScpV.GetShowPosTransform();
+                trans[1] = m_UIScpV.GetTransform();
             }
             else
             {
@@ -932,31 +884,31 @@ namespace Valravik
 
             if (m_CardScpH != null)
             {
-                m_CardScpH.ResetFlyCardCache();
-                m_CardScpH.RfreashHaandCard();
-                m_CardScpH.StopCardRunningIn();
+                m_CardScpH.HideFlyCard();
+                m_CardScpH.RefreshHand();
+                m_CardScpH.LockDrag();
                 // The argument 7 is passed to both layouts, unlike the per-step counts in the
                 // reboot animation.
-                m_CardScpH.RefreashCardBack(7);
+                m_CardScpH.HideCardOpen(7);
                 // Shows backs from the local display list, not from _data.cardCount. On other
                 // seats that list is empty.
-                m_CardScpH.ShowCardBack(_cardDisplayLst.Count);
+                m_CardScpH.SetHandCardCnt(_cardDisplayLst.Count);
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.ResetFlyCardCache();
-                m_CardScpV.RfreashHaandCard();
-                m_CardScpV.StopCardRunningIn();
-                m_CardScpV.RefreashCardBack(7);
-                m_CardScpV.ShowCardBack(_cardDisplayLst.Count);
+                m_CardScpV.HideFlyCard();
+                m_CardScpV.RefreshHand();
+                m_CardScpV.LockDrag();
+                m_CardScpV.HideCardOpen(7);
+                m_CardScpV.SetHandCardCnt(_cardDisplayLst.Count);
             }
             if (m_UIScpH != null)
             {
-                m_UIScpH.ChipFlightOut();
+                m_UIScpH.ResetEffects();
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.ChipFlightOut();
+                m_UIScpV.ResetEffects();
             }
         }
 
@@ -964,11 +916,11 @@ namespace Valravik
         {
             if (m_UIScpH != null)
             {
-                m_UIScpH.SwitchStandUpEffect(actID);
+                m_UIScpH.PlayHeadExplosion();
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SwitchStandUpEffect(actID);
+                m_UIScpV.PlayHeadExplosion();
             }
         }
 
@@ -976,11 +928,11 @@ namespace Valravik
         {
             if (m_TalkScpH != null)
             {
-                m_TalkScpH.ShowTalk(open, content, UIGame42ResHelper.GetInstance().GetAnimSpriteArray());
+                m_TalkScpH.ShowTalk(open, content, UIGame42ResHelper.Instance.GetEmojAllSpriteLists());
             }
             if (m_TalkScpV != null)
             {
-                m_TalkScpV.ShowTalk(open, content, UIGame42ResHelper.GetInstance().GetAnimSpriteArray());
+                m_TalkScpV.ShowTalk(open, content, UIGame42ResHelper.Instance.GetEmojAllSpriteLists());
             }
         }
 
@@ -989,11 +941,43 @@ namespace Valravik
             _isRobot = isRobot;
             if (m_UIScpH != null)
             {
-                m_UIScpH.SetRobotState(isRobot, _isMySeat);
+                m_UIScpH.SetRobot(isRobot, _isMySeat);
             }
             if (m_UIScpV != null)
             {
-                m_UIScpV.SetRobotState(isRobot, _isMySeat);
+                m_UIScpV.SetRobot(isRobot, _isMySeat);
+            }
+        }
+
+        /// <summary>
+        /// On your own turn the hand takes the drag of a tile and tints the tiles that fit the open
+        /// ends (every tile on the first turn); otherwise it ends any drag and takes none.
+        /// </summary>
+        internal void SetMyTurn(bool isMyTurn, bool isFirstTurn, int leftPoint, int rightPoint)
+        {
+            if (m_CardScpH != null)
+            {
+                if (isMyTurn)
+                {
+                    m_CardScpH.OpenMyTurn();
+                    m_CardScpH.SetTipsState(isFirstTurn, leftPoint, rightPoint);
+                }
+                else
+                {
+                    m_CardScpH.LockDrag();
+                }
+            }
+            if (m_CardScpV != null)
+            {
+                if (isMyTurn)
+                {
+                    m_CardScpV.OpenMyTurn();
+                    m_CardScpV.SetTipsState(isFirstTurn, leftPoint, rightPoint);
+                }
+                else
+                {
+                    m_CardScpV.LockDrag();
+                }
             }
         }
 
@@ -1002,7 +986,7 @@ namespace Valravik
             // Waits one frame before reading sprites, so layout work started in the same frame can
             // finish first.
             yield return null;
-            var cardSpriteLst = UIGame42ResHelper.GetInstance().GetCardBackSprites();
+            var cardSpriteLst = UIGame42ResHelper.Instance.GetCardOpenSpt();
             int cardFlipDuration = 0;
             // Starts negative, so the sweep begins with only card 0 touched. Example: with 4 back
             // sprites the value starts at -3. The wave then needs holeCards.Length + 4 steps
@@ -1023,23 +1007,23 @@ namespace Valravik
                     {
                         if (m_CardScpH != null)
                         {
-                            m_CardScpH.SetCardSprite(i, cardSpriteLst[cardFlipDuration - i]);
+                            m_CardScpH.OpenCardImage(i, cardSpriteLst[cardFlipDuration - i]);
                         }
                         if (m_CardScpV != null)
                         {
-                            m_CardScpV.SetCardSprite(i, cardSpriteLst[cardFlipDuration - i]);
+                            m_CardScpV.OpenCardImage(i, cardSpriteLst[cardFlipDuration - i]);
                         }
                     }
                 }
                 if (m_CardScpH != null)
                 {
-                    m_CardScpH.RefreashCardBack(cardReboundDuration);
-                    m_CardScpH.PlayOutlineAnim(cardReboundDuration);
+                    m_CardScpH.HideCardOpen(cardReboundDuration);
+                    m_CardScpH.ShowHandCard(cardReboundDuration);
                 }
                 if (m_CardScpV != null)
                 {
-                    m_CardScpV.RefreashCardBack(cardReboundDuration);
-                    m_CardScpV.PlayOutlineAnim(cardReboundDuration);
+                    m_CardScpV.HideCardOpen(cardReboundDuration);
+                    m_CardScpV.ShowHandCard(cardReboundDuration);
                 }
                 cardFlipDuration++;
                 cardReboundDuration++;
@@ -1078,7 +1062,7 @@ namespace Valravik
         public void SetPlayerCountDown(int leftClock, int actTotalClock)
         {
             // Kill(true) completes the old tween before dropping it. Its OnComplete therefore
-            // runs: it zeroes the bars, hides the card timers and stops the looping warning sound
+            // runs: it zeroes the bars, stops the hand's card moves and the looping warning sound
             // before the new countdown starts.
             if (_countdownTw != null)
             {
@@ -1086,17 +1070,8 @@ namespace Valravik
                 _countdownTw = null;
             }
 
-            if (m_CardScpH != null)
-            {
-                m_CardScpH.RefreshCardTimerImageSize();
-            }
-            if (m_CardScpV != null)
-            {
-                m_CardScpV.RefreshCardTimerImageSize();
-            }
-
-            float totalTime = ClockHelper.ToSeconds(actTotalClock);
-            float leftTime = ClockHelper.ToSeconds(leftClock);
+            float totalTime = GapleAPIUtil.ToSeconds(actTotalClock);
+            float leftTime = GapleAPIUtil.ToSeconds(leftClock);
             bool last5sPlayed = false;
 
             // Tweens leftTime from its start value down to 0 over leftTime seconds, linearly, so
@@ -1107,11 +1082,11 @@ namespace Valravik
                                     leftTime = x;
                                     if (m_UIScpH != null)
                                     {
-                                        m_UIScpH.SetCountDownInfo(leftTime, totalTime);
+                                        m_UIScpH.SetCountdown(leftTime, totalTime);
                                     }
                                     if (m_UIScpV != null)
                                     {
-                                        m_UIScpV.SetCountDownInfo(leftTime, totalTime);
+                                        m_UIScpV.SetCountdown(leftTime, totalTime);
                                     }
                                     // Fires once per countdown, when 3 seconds or less remain. If
                                     // the tween starts at 3 s or less it fires on the first
@@ -1120,49 +1095,36 @@ namespace Valravik
                                     if (leftTime <= 3f && !last5sPlayed)
                                     {
                                         last5sPlayed = true;
-                                        LMMonoSingleton<SoundManager>.GetInstance().PlayLoopReply(LMMonoSingleton<Game42LocManager>.GetInstance().GetText(BackstageTextEnum.PLAYER_LAST5S));
+                                        LMMonoSingleton<SoundManager>.GetInstance().PlayVoiceLoop(LMMonoSingleton<LocManager>.GetInstance().GetText(GapleSoundClip.PLAYER_LAST5S));
                                     }
                                 }, 0f, leftTime).
                                 OnComplete(() =>
                                 {
                                     if (m_UIScpH != null)
                                     {
-                                        m_UIScpH.SetCountDownInfo(0f, 0f);
+                                        m_UIScpH.SetCountdown(0f, 0f);
                                     }
                                     if (m_UIScpV != null)
                                     {
-                                        m_UIScpV.SetCountDownInfo(0f, 0f);
+                                        m_UIScpV.SetCountdown(0f, 0f);
                                     }
 
                                     if (m_CardScpH != null)
                                     {
-                                        m_CardScpH.HideCardTimer();
-                                        m_CardScpH.StopCardRunningIn();
+                                        m_CardScpH.LockDrag();
                                     }
                                     if (m_CardScpV != null)
                                     {
-                                        m_CardScpV.HideCardTimer();
-                                        m_CardScpV.StopCardRunningIn();
+                                        m_CardScpV.LockDrag();
                                     }
 
-                                    // Stops the same clip that the 3-second warning started with
-                                    // PlayLoopReply. The key must match PlayLoopReply's, or the
-                                    // loop keeps playing after the turn ends.
-                                    LMMonoSingleton<SoundManager>.GetInstance().StopLoopReply(LMMonoSingleton<Game42LocManager>.GetInstance().GetText(BackstageTextEnum.PLAYER_LAST5S));
+                                    // Stops the loop the 3-second warning started with
+                                    // PlayVoiceLoop; the sound manager counts the loops, so each
+                                    // start needs this stop, or the loop keeps playing after the
+                                    // turn ends.
+                                    LMMonoSingleton<SoundManager>.GetInstance().StopVoiceLoop();
                                 }).
                                 SetEase(Ease.Linear);
-        }
-
-        public void UpdatePlayerCountDown(bool isPause)
-        {
-            if (m_UIScpH != null)
-            {
-                m_UIScpH.SetLayer1Info(isPause);
-            }
-            if (m_UIScpV != null)
-            {
-                m_UIScpV.SetLayer1Info(isPause);
-            }
         }
     }
 }

@@ -88,8 +88,8 @@ namespace Valravik
         private Vector3 _rightPutPst;
 
         private bool _isMyDragTurn;
-        private UIGame42CardTable.b _curChoiceType = UIGame42CardTable.b.Mid;
-        private UIWhirlScp.a _curForwardType;
+        private UIGame42CardTable.PutSide _curChoiceType = UIGame42CardTable.PutSide.Mid;
+        private UIWhirlScp.Orientation _curForwardType;
 
         private int[] _cards;
 
@@ -106,7 +106,7 @@ namespace Valravik
         /// <summary>
         /// 初始化牌逻辑
         /// </summary>
-        internal void Init(UIWhirlScp.a forwardType)
+        internal void Init(UIWhirlScp.Orientation forwardType)
         {
             // Init and RefreshForward run the same steps; keep them in step when changing either
             // one.
@@ -127,10 +127,10 @@ namespace Valravik
                 for (int i = 0; i < m_CardDragAry.Length; i++)
                 {
                     _cardPstLst.Add(orignPst + stepPst * i);
-                    m_CardDragAry[i].InitPst(_cardPstLst[i]);
+                    m_CardDragAry[i].SetAnchoredPosition(_cardPstLst[i]);
                     // Each stored point is the slot position shifted right by half a card width
                     // (35), which GetInsertIndex uses as the card's centre.
-                    _cardWorldPst.Add(m_CardDragAry[i].GetPst() + halfPst);
+                    _cardWorldPst.Add(m_CardDragAry[i].GetPosition2D() + halfPst);
                 }
             }
 
@@ -154,7 +154,7 @@ namespace Valravik
             // scale 0.01 gives 70*2*0.01 = 1.4 world units.
             _cardHeight = playerCardDrag == null
                 ? 0
-                : playerCardDrag.GetComponent<UIGame42Card>().GetNormalSize().y * 2 * transform.lossyScale.y;
+                : playerCardDrag.GetComponent<UIGame42Card>().GetHalfSize().y * 2 * transform.lossyScale.y;
             for (int i = 0; i < m_CardDisplayAry.Length; i++)
                 m_CardDisplayAry[i].Init();
         }
@@ -167,7 +167,7 @@ namespace Valravik
         /// <summary>
         /// 切牌视角
         /// </summary>
-        internal void RefreshForward(UIWhirlScp.a forwardType)
+        internal void RefreshForward(UIWhirlScp.Orientation forwardType)
         {
             _curForwardType = forwardType;
             if (m_FlyCard != null)
@@ -184,8 +184,8 @@ namespace Valravik
                 for (int i = 0; i < m_CardDragAry.Length; i++)
                 {
                     _cardPstLst.Add(orignPst + stepPst * i);
-                    m_CardDragAry[i].InitPst(_cardPstLst[i]);
-                    _cardWorldPst.Add(m_CardDragAry[i].GetPst() + halfPst);
+                    m_CardDragAry[i].SetAnchoredPosition(_cardPstLst[i]);
+                    _cardWorldPst.Add(m_CardDragAry[i].GetPosition2D() + halfPst);
                 }
             }
 
@@ -204,7 +204,7 @@ namespace Valravik
             }
             _cardHeight = playerCardDrag == null
                 ? 0
-                : playerCardDrag.GetComponent<UIGame42Card>().GetNormalSize().y * 2 * transform.lossyScale.y;
+                : playerCardDrag.GetComponent<UIGame42Card>().GetHalfSize().y * 2 * transform.lossyScale.y;
             for (int i = 0; i < m_CardDisplayAry.Length; i++)
                 m_CardDisplayAry[i].Init();
         }
@@ -231,12 +231,12 @@ namespace Valravik
                 for (int i = 0; i < m_CardDragAry.Length; i++)
                 {
                     _cardPstLst.Add(orignPst + stepPst * i);
-                    m_CardDragAry[i].InitPst(_cardPstLst[i]);
-                    _cardWorldPst.Add(m_CardDragAry[i].GetPst() + halfPst);
+                    m_CardDragAry[i].SetAnchoredPosition(_cardPstLst[i]);
+                    _cardWorldPst.Add(m_CardDragAry[i].GetPosition2D() + halfPst);
                 }
 
                 // This assumes every drag card has the same size as the first.
-                _cardHeight = m_CardDragAry[0].GetNormalSize().y * 2 * transform.lossyScale.y;
+                _cardHeight = m_CardDragAry[0].GetHalfSize().y * 2 * transform.lossyScale.y;
             }
         }
 
@@ -260,14 +260,14 @@ namespace Valravik
             {
                 // A tile is playable if either half matches either open end. On the first turn
                 // every tile is playable.
-                if (m_CardDragAry[i].GetPoint1() == tableLeftPutPoint ||
-                    m_CardDragAry[i].GetPoint1() == tableRightPutPoint ||
-                    m_CardDragAry[i].GetPoint2() == tableLeftPutPoint ||
-                    m_CardDragAry[i].GetPoint2() == tableRightPutPoint ||
+                if (m_CardDragAry[i].UpPoint == tableLeftPutPoint ||
+                    m_CardDragAry[i].UpPoint == tableRightPutPoint ||
+                    m_CardDragAry[i].DownPoint == tableLeftPutPoint ||
+                    m_CardDragAry[i].DownPoint == tableRightPutPoint ||
                     _isFirstTurn)
-                    m_CardDragAry[i].SetHighlightState();
+                    m_CardDragAry[i].ShowFrontWithLight();
                 else
-                    m_CardDragAry[i].SetDarkenState();
+                    m_CardDragAry[i].ShowFrontWithMask();
             }
         }
 
@@ -289,7 +289,7 @@ namespace Valravik
             if (_enType != ManageState.Play)
                 return;
             for (int i = 0; i < m_CardDragAry.Length; i++)
-                m_CardDragAry[i].SetHighlightState();
+                m_CardDragAry[i].ShowFrontWithLight();
         }
 
         /// <summary>
@@ -302,9 +302,9 @@ namespace Valravik
             if (maxCardCnt < 0 || m_CardDragAry.Length <= maxCardCnt)
                 return;
             for (int i = 0; i < maxCardCnt; i++)
-                m_CardDragAry[i].SetShakeState();
+                m_CardDragAry[i].Show();
             for (int i = maxCardCnt; i < m_CardDragAry.Length; i++)
-                m_CardDragAry[i].SetHideState();
+                m_CardDragAry[i].Hide();
         }
 
         /// <summary>
@@ -316,13 +316,12 @@ namespace Valravik
                 return;
             for (int i = 0; i < cardCnt; i++)
             {
-                // SetShakeState is called before the normal tint in every show path; keep that
-                // order.
-                m_CardDragAry[i].SetShakeState();
-                m_CardDragAry[i].SetNormalState();
+                // Show is called before the look in every show path; keep that order.
+                m_CardDragAry[i].Show();
+                m_CardDragAry[i].ShowFront();
             }
             for (int i = cardCnt; i < m_CardDragAry.Length; i++)
-                m_CardDragAry[i].SetHideState();
+                m_CardDragAry[i].Hide();
         }
 
         /// <summary>
@@ -334,8 +333,8 @@ namespace Valravik
                 return;
             for (int i = 0; i < cardCnt; i++)
             {
-                m_CardDragAry[i].SetShakeState();
-                m_CardDragAry[i].SetHighlightState();
+                m_CardDragAry[i].Show();
+                m_CardDragAry[i].ShowFrontWithLight();
             }
         }
 
@@ -349,12 +348,12 @@ namespace Valravik
             int validCnt = Mathf.Min(m_CardDragAry.Length, cards.Length);
             for (int i = 0; i < validCnt; i++)
             {
-                m_CardDragAry[i].SetShakeState();
-                m_CardDragAry[i].SetHighlightState();
-                m_CardDragAry[i].InitPoint(cards[i]);
+                m_CardDragAry[i].Show();
+                m_CardDragAry[i].ShowFrontWithLight();
+                m_CardDragAry[i].SetValue(cards[i]);
             }
             for (int i = validCnt; i < m_CardDragAry.Length; i++)
-                m_CardDragAry[i].SetHideState();
+                m_CardDragAry[i].Hide();
         }
 
         /// <summary>
@@ -372,12 +371,12 @@ namespace Valravik
             int validCnt = Mathf.Min(m_CardDisplayAry.Length, cards.Length);
             for (int i = 0; i < validCnt; i++)
             {
-                m_CardDisplayAry[i].InitPoint(cards[i]);
-                m_CardDisplayAry[i].SetShakeState();
-                m_CardDisplayAry[i].SetDarkenState();
+                m_CardDisplayAry[i].SetValue(cards[i]);
+                m_CardDisplayAry[i].Show();
+                m_CardDisplayAry[i].ShowFrontWithMask();
             }
             for (int i = validCnt; i < m_CardDisplayAry.Length; i++)
-                m_CardDisplayAry[i].SetHideState();
+                m_CardDisplayAry[i].Hide();
         }
 
         /// <summary>
@@ -405,22 +404,24 @@ namespace Valravik
             if (_curDragType == DragType.Table)
             {
                 // The turn flag is cleared before the yield, so a second drop cannot also place a
-                // card this turn.
-                if (_isMyDragTurn)
+                // card this turn. A tile that fits no end it was dropped at stays in the hand.
+                if (_isMyDragTurn && IsChoiceFit())
                 {
                     _isMyDragTurn = false;
-                    m_CardDragAry[index].SetHideState();
+                    m_CardDragAry[index].Hide();
                     _cardsDragDisLst.Remove(m_CardDragAry[index]);
 
                     isPlayerTrue = true;
-                    cardPoint = m_CardDragAry[index].GetPoint();
+                    cardPoint = m_CardDragAry[index].Value;
                     // Wait for the table to take the tile before the hand closes the gap.
-                    yield return UIGame42Root.Instance.TablePutCard(_curChoiceType, m_CardDragAry[index].GetPoint(), targetPst, _curForwardType);
+                    yield return UIGame42Root.Instance.TablePutCard(_curChoiceType, m_CardDragAry[index].Value, targetPst, _curForwardType);
                 }
                 else
                 {
-                    // When it is not this player's turn, a table drop only reorders the hand at
-                    // the drop's x position.
+                    if (_isMyDragTurn)
+                        GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LTID.KEY_VALRAVIK_PUT_CARD_NOT_FIT), GameManager.EnDialogType.enType_Tip);
+                    // When it is not this player's turn, or the tile does not fit, a table drop
+                    // only reorders the hand at the drop's x position.
                     int pstIndex = GetInsertIndex(targetPst);
                     if (pstIndex != curIndex)
                     {
@@ -428,14 +429,14 @@ namespace Valravik
                         _cardsDragDisLst.Remove(m_CardDragAry[index]);
                         _cardsDragDisLst.Insert(pstIndex, m_CardDragAry[index]);
                     }
-                    _cardsDragDisLst[curIndex].SetHighlightState();
-                    _cardsDragDisLst[curIndex].SetGizmosPstImmediately(targetPst);
+                    _cardsDragDisLst[curIndex].ShowFrontWithLight();
+                    _cardsDragDisLst[curIndex].SetPosition(targetPst);
                 }
             }
             else
             {
-                _cardsDragDisLst[curIndex].SetHighlightState();
-                _cardsDragDisLst[curIndex].SetGizmosPstImmediately(targetPst);
+                _cardsDragDisLst[curIndex].ShowFrontWithLight();
+                _cardsDragDisLst[curIndex].SetPosition(targetPst);
             }
 
             #endregion
@@ -461,7 +462,7 @@ namespace Valravik
             {
                 int[] nameLst = new int[_cardsDragDisLst.Count];
                 for (int i = 0; i < _cardsDragDisLst.Count; i++)
-                    nameLst[i] = _cardsDragDisLst[i].GetPoint();
+                    nameLst[i] = _cardsDragDisLst[i].Value;
                 onDragEndCardSync(nameLst);
             }
 
@@ -494,7 +495,7 @@ namespace Valravik
             if (m_CardCntRootGo != null)
                 m_CardCntRootGo.SetActive(_enType == ManageState.Watch);
             if (m_FlyCard != null)
-                m_FlyCard.transform.parent.gameObject.SetActive(false);
+                m_FlyCard.Hide();
         }
 
         /// <summary>
@@ -506,7 +507,7 @@ namespace Valravik
             {
                 // This snaps to the stored slots without tweening. It needs the layout to have
                 // been built first.
-                m_CardDragAry[i].InitPst(_cardPstLst[i]);
+                m_CardDragAry[i].SetAnchoredPosition(_cardPstLst[i]);
             }
         }
 
@@ -608,8 +609,8 @@ namespace Valravik
                 return;
             if (_isFirstTurn)
             {
-                _curChoiceType = UIGame42CardTable.b.Mid;
-                UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.b.Mid);
+                _curChoiceType = UIGame42CardTable.PutSide.Mid;
+                UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.PutSide.Mid);
             }
             else
             {
@@ -619,13 +620,13 @@ namespace Valravik
                 // Ties go to the right end.
                 if (leftDis < rightDis)
                 {
-                    _curChoiceType = UIGame42CardTable.b.Left;
-                    UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.b.Left);
+                    _curChoiceType = UIGame42CardTable.PutSide.Left;
+                    UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.PutSide.Left);
                 }
                 else
                 {
-                    _curChoiceType = UIGame42CardTable.b.Right;
-                    UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.b.Right);
+                    _curChoiceType = UIGame42CardTable.PutSide.Right;
+                    UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.PutSide.Right);
                 }
             }
         }
@@ -642,12 +643,12 @@ namespace Valravik
 
             _curCardDragIndex = index;
             _curDragType = DragType.Hand;
-            m_CardDragAry[index].SetOpenState();
+            m_CardDragAry[index].ShowFront();
 
             _cardsDragDisLst.Clear();
             // Only visible cards join the reorder list; hidden slots keep no place in it.
             for (int i = 0; i < m_CardDragAry.Length; i++)
-                if (m_CardDragAry[i].GetState()) //牌可显示
+                if (m_CardDragAry[i].IsVisible()) //牌可显示
                     _cardsDragDisLst.Add(m_CardDragAry[i]);
 
             if (_isMyDragTurn)
@@ -655,7 +656,7 @@ namespace Valravik
                 if (_isFirstTurn)
                 {
                     cardPutInTable cardPutInTable = new cardPutInTable();
-                    cardPutInTable.card = m_CardDragAry[index].GetPoint();
+                    cardPutInTable.card = m_CardDragAry[index].Value;
                     cardPutInTable.connectType = GetConnectType(m_CardDragAry[index]);
 
                     Vector3[][] vResult = UIGame42Root.Instance.GetTablePutPst(cardPutInTable, null, null);
@@ -680,14 +681,14 @@ namespace Valravik
                     if (CheckCardTipsData(m_CardDragAry[index], _tableLeftPutPoint, true, out connectType))
                     {
                         cardPutInTable1 = new cardPutInTable();
-                        cardPutInTable1.card = m_CardDragAry[index].GetPoint();
+                        cardPutInTable1.card = m_CardDragAry[index].Value;
                         cardPutInTable1.connectType = connectType;
                     }
                     //加载提示(右)
                     if (CheckCardTipsData(m_CardDragAry[index], _tableRightPutPoint, false, out connectType))
                     {
                         cardPutInTable2 = new cardPutInTable();
-                        cardPutInTable2.card = m_CardDragAry[index].GetPoint();
+                        cardPutInTable2.card = m_CardDragAry[index].Value;
                         cardPutInTable2.connectType = connectType;
                     }
                     Vector3[][] vResult = UIGame42Root.Instance.GetTablePutPst(null, cardPutInTable1, cardPutInTable2);
@@ -709,12 +710,24 @@ namespace Valravik
         }
 
         /// <summary>
+        /// A tile dropped on the table fits on the first turn, or at the chosen end when the table
+        /// could preview it there; an end it cannot join keeps the 7777 mark.
+        /// </summary>
+        private bool IsChoiceFit()
+        {
+            if (_isFirstTurn)
+                return true;
+            Vector3 choicePst = _curChoiceType == UIGame42CardTable.PutSide.Left ? _leftPutPst : (_curChoiceType == UIGame42CardTable.PutSide.Right ? _rightPutPst : Vector3.one * 7777);
+            return choicePst != Vector3.one * 7777;
+        }
+
+        /// <summary>
         /// 检测提示(左右桌位)
         /// </summary>
         private bool CheckCardTipsData(UIGame42Card card, int point, bool isLeft, out connectType connectType)
         {
             // A tile that matches neither half of the end cannot be placed there.
-            if (card.GetPoint1() != point && card.GetPoint2() != point)
+            if (card.UpPoint != point && card.DownPoint != point)
             {
                 connectType = connectType.en66;
                 return false;
@@ -722,10 +735,10 @@ namespace Valravik
 
             // A double joins either way. Otherwise the matching half must face the end: point1
             // matching gives en61 on the left and en16 on the right.
-            if (card.GetPoint1() == card.GetPoint2())
+            if (card.UpPoint == card.DownPoint)
                 //任意接
                 connectType = connectType.en66;
-            else if (card.GetPoint1() == point)
+            else if (card.UpPoint == point)
                 connectType = isLeft ? connectType.en61 : connectType.en16;
             else
                 connectType = isLeft ? connectType.en16 : connectType.en61;
@@ -749,12 +762,12 @@ namespace Valravik
             int validCnt = Mathf.Min(m_CardDisplayAry.Length, cards.Length);
             for (int i = 0; i < validCnt; i++)
             {
-                m_CardDisplayAry[i].InitPoint(cards[i]);
-                m_CardDisplayAry[i].SetShakeState();
-                m_CardDisplayAry[i].SetDarkenState();
+                m_CardDisplayAry[i].SetValue(cards[i]);
+                m_CardDisplayAry[i].Show();
+                m_CardDisplayAry[i].ShowFrontWithMask();
             }
             for (int i = validCnt; i < m_CardDisplayAry.Length; i++)
-                m_CardDisplayAry[i].SetHideState();
+                m_CardDisplayAry[i].Hide();
         }
 
         #endregion
@@ -766,7 +779,7 @@ namespace Valravik
         internal void HideDisplayCard()
         {
             for (int i = 0; i < m_CardDisplayAry.Length; i++)
-                m_CardDisplayAry[i].SetHideState();
+                m_CardDisplayAry[i].Hide();
         }
 
         /// <summary>
@@ -778,7 +791,7 @@ namespace Valravik
             {
                 // The count badge shows only in Watch and only for a non-zero count. The last-one
                 // marker is always hidden here.
-                m_HandCardCntTxt.transform.parent.gameObject.SetActive(_enType == ManageState.Watch && cardCnt != 0);
+                m_HandCardCntTxt.gameObject.SetActive(_enType == ManageState.Watch && cardCnt != 0);
                 m_HandCardCntTxt.text = cardCnt.ToString();
             }
             if (m_HandCardLastOneGo != null)
@@ -799,7 +812,7 @@ namespace Valravik
                 m_CardOpenAry[index].SetNativeSize();
                 // This hides the drag card with the same index, so the hand array must be at least
                 // as long as the open-image array.
-                m_CardDragAry[index].SetHideState();
+                m_CardDragAry[index].Hide();
             }
         }
 
@@ -824,12 +837,14 @@ namespace Valravik
                 return null;
             if (m_HandCardCntTxt == null)
                 return null;
-            m_FlyCard.SetShakeState();
-            m_FlyCard.SetNormalState();
-            m_FlyCard.InitPst(Vector2.zero);
+            m_FlyCard.Show();
+            m_FlyCard.ShowFront();
+            m_FlyCard.SetAnchoredPosition(Vector2.zero);
             m_FlyCard.SetRotation(Vector3.zero);
-            Transform flyRoot = m_FlyCard.transform.parent;
-            Transform cntRoot = m_HandCardCntTxt.transform.parent;
+            // The fly card and the count badge are their own roots: a root above them would be
+            // the hand itself when they sit right under it, and hiding it would hide the hand.
+            Transform flyRoot = m_FlyCard.transform;
+            Transform cntRoot = m_HandCardCntTxt.transform;
             // The fly root is moved under the count's parent and takes its world pose, so the
             // flight starts on the count badge.
             flyRoot.SetParent(cntRoot.parent);
@@ -849,12 +864,12 @@ namespace Valravik
                 return null;
             if (index < 0 || m_CardDragAry.Length <= index)
                 return null;
-            m_FlyCard.SetShakeState();
-            m_FlyCard.SetNormalState();
-            m_FlyCard.InitPst(Vector2.zero);
+            m_FlyCard.Show();
+            m_FlyCard.ShowFront();
+            m_FlyCard.SetAnchoredPosition(Vector2.zero);
             m_FlyCard.SetRotation(Vector3.zero);
             m_FlyCard.SetScale(Vector3.one);
-            Transform flyRoot = m_FlyCard.transform.parent;
+            Transform flyRoot = m_FlyCard.transform;
             Transform handTrans = m_CardDragAry[index].transform;
             // The fly root copies the hand card's pose, so the fly card appears exactly over that
             // card.
@@ -872,7 +887,7 @@ namespace Valravik
         internal void HideFlyCard()
         {
             if (m_FlyCard != null)
-                m_FlyCard.transform.parent.gameObject.SetActive(false);
+                m_FlyCard.Hide();
         }
 
         #endregion
@@ -889,10 +904,10 @@ namespace Valravik
 
             // Hide the opened card first so the rebuilt order leaves it out. The others then close
             // the gap after 0.8 s.
-            m_CardDragAry[index].SetHideState();
+            m_CardDragAry[index].Hide();
             _cardsDragDisLst.Clear();
             for (int i = 0; i < m_CardDragAry.Length; i++)
-                if (m_CardDragAry[i].GetState())
+                if (m_CardDragAry[i].IsVisible())
                     _cardsDragDisLst.Add(m_CardDragAry[i]);
             RefreshMyCardMove(0.8f);
         }
@@ -927,7 +942,7 @@ namespace Valravik
             if (pst.y - playerOffsetPy > _cardPutTableHeight)
                 CalculateTableChoice(index, pst);
             else
-                UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.b.None);
+                UIGame42Root.Instance.CardTableSelect(UIGame42CardTable.PutSide.None);
         }
 
         /// <summary>
@@ -989,7 +1004,7 @@ namespace Valravik
             _cardMoveSeq = DOTween.Sequence();
             for (int i = 0; i < _cardsDragDisLst.Count; i++)
             {
-                _cardMoveSeq.Insert(0, _cardsDragDisLst[i].GetToSTween(_cardPstLst[i], 0.2f));
+                _cardMoveSeq.Insert(0, _cardsDragDisLst[i].AnchorMoveTo(_cardPstLst[i], 0.2f));
             }
             _cardMoveSeq.SetDelay(startCd);
             _cardMoveSeq.OnComplete(DragTweenOnComplete);
@@ -1005,11 +1020,11 @@ namespace Valravik
         /// </summary>
         private connectType GetConnectType(UIGame42Card card)
         {
-            if (card.GetPoint1() == card.GetPoint2())
+            if (card.UpPoint == card.DownPoint)
                 //任意接
                 return connectType.en66;
             // A non-double's direction follows which half is smaller; the lower first gives en16.
-            if (card.GetPoint1() < card.GetPoint2())
+            if (card.UpPoint < card.DownPoint)
                 return connectType.en16;
             return connectType.en61;
         }

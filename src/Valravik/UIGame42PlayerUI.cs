@@ -1,4 +1,3 @@
-using System;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
@@ -89,7 +88,7 @@ namespace Valravik
             if (m_SeatNumTxt != null)
             {
                 // Seat numbers are shown starting at 1, so seat index 0 is displayed as "1".
-                oi.hek(m_SeatNumTxt, seatIndex + 1, false, 30);
+                m_SeatNumTxt.SetFitText(seatIndex + 1, false, 30);
             }
         }
 
@@ -140,7 +139,7 @@ namespace Valravik
             {
                 m_RobortCancelBtn.enabled = false;
             }
-            UIGame42Root.gyu().hal();
+            UIGame42Root.Instance.CancelRobot();
         }
 
         internal void HideFlyChips()
@@ -195,7 +194,7 @@ namespace Valravik
             int seconds = (int)remain + 1;
             if (m_CountdownTxt != null)
             {
-                m_CountdownTxt.grd(seconds);
+                m_CountdownTxt.SetText(seconds);
             }
         }
 
@@ -205,7 +204,7 @@ namespace Valravik
             {
                 m_FlyChips[num].gameObject.SetActive(true);
                 // Each fly chip must carry a UISpriteAnimation component.
-                m_FlyChips[num].GetComponent<UISpriteAnimation>().cds(true);
+                m_FlyChips[num].GetComponent<UISpriteAnimation>().PlayAnimateWithSpriteColor(true);
             }
         }
 
@@ -344,7 +343,7 @@ namespace Valravik
 
         private void HandleNoSeatBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(LMMonoSingleton<Game42LocManager>.GetInstance().hec(br.CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
             if (onNoSeatBtnClick != null)
             {
                 onNoSeatBtnClick();
@@ -374,13 +373,13 @@ namespace Valravik
             {
                 // Zero and gains get a "+" prefix and the gain colour. Losses use the grey colour,
                 // with no prefix added here.
-                string text = (amount >= 0L ? "+" : string.Empty) + mv.bdq(amount);
+                string text = (amount >= 0L ? "+" : string.Empty) + WriteAllCoinData.coinFomat(amount);
                 Color color = (amount >= 0L) ? _winTextWinCol : _winTextLoseCol;
                 Color color2 = color;
                 color2.a = 1f;
                 Color color3 = color;
                 color3.a = 0f;
-                oi.hel(m_ChipsWinTxt, text, 32);
+                m_ChipsWinTxt.SetFitText(text, 32);
                 // Each call restarts from below the seat and fully transparent, so an earlier run
                 // that was killed part way leaves no trace.
                 m_ChipsWinTxt.rectTransform.anchoredPosition = new Vector2(0f, -44f);
@@ -397,7 +396,7 @@ namespace Valravik
         {
             if (m_ChipsTxt != null)
             {
-                oi.hek(m_ChipsTxt, chips, true, 22);
+                m_ChipsTxt.SetFitText(chips, true, 22);
             }
         }
 
@@ -425,10 +424,10 @@ namespace Valravik
                 // On completion the text is rewritten through the same formatter SetChips uses, so
                 // the final display matches a plain SetChips call. Clearing the field first lets a
                 // later JumpChips or ResetEffects skip the kill.
-                _chipsTxtJumpTw = DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(oi.hen(m_ChipsTxt, num, chips, true), new TweenCallback(() =>
+                _chipsTxtJumpTw = DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(m_ChipsTxt.TweenNumber(num, chips, true), new TweenCallback(() =>
                 {
                     _chipsTxtJumpTw = null;
-                    oi.hek(m_ChipsTxt, chips, true, 22);
+                    m_ChipsTxt.SetFitText(chips, true, 22);
                 }));
             }
         }
@@ -444,7 +443,7 @@ namespace Valravik
 
         private void HandleHeadBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().cbo(LMMonoSingleton<Game42LocManager>.GetInstance().hec(br.CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
             if (onHeadBtnClick != null)
             {
                 onHeadBtnClick();
@@ -517,7 +516,7 @@ namespace Valravik
         {
             if (m_NicknameTxt != null)
             {
-                oi.hel(m_NicknameTxt, nickname, 24);
+                m_NicknameTxt.SetFitText(nickname, 24);
             }
         }
     }

@@ -40,7 +40,7 @@ namespace Valravik
 				_ptr.ShowPanel(iconId, playerNickName, playerCurChips, playerTotalChips, isShowTotalChips);
 				return;
 			}
-			GameObject obj = ManagerCenter.UIRes.LoadRes(ManagerCenter.UIRes.TableUIRoot, Game42ConstConfig.GameNode.Gaple.ToString());
+			GameObject obj = UIPageManager.LoadPage(UIPageManager.ProfilePage, "Game42");
 			if (obj != null)
 			{
 				_ptr = obj.GetComponent<UIGame42ProfilePage>();
@@ -97,13 +97,13 @@ namespace Valravik
 
 		private void _OnClickCloseBtn()
 		{
-			SoundManager.GetInstance().PlaySound(SoundConfig.ButtonClick);
+			SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 			_ClosePanelInternal();
 		}
 
 		private void _ClosePanelInternal()
 		{
-			SoundManager.GetInstance().PlaySound(Game42LocManager.GetInstance().GetCommArrayItemText(CommTextArray.UICLOSE));
+			SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
 
 			Tweener HTween = m_RootH.DOAnchorPosX(555, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
 			HTween.OnComplete(() =>{});
@@ -120,7 +120,7 @@ namespace Valravik
                 // Clearing the static reference before unloading makes the next show call load a
                 // fresh panel instead of reusing the destroyed one.
                 _ptr = null;
-                ManagerCenter.UIRes.UnLoadPanel(ManagerCenter.UIRes.TableUIRoot);
+                UIPageManager.PopPage(UIPageManager.ProfilePage);
             });
             // Only the landscape mask's tween unloads the panel, so the portrait mask needs no
             // completion handler.
@@ -140,7 +140,7 @@ namespace Valravik
 
 		private void ShowPanel(int iconId, string playerNickName, long playerCurChips, long playerTotalChips, bool isShowTotalChips)
 		{
-			Sprite tempSprite = ComFunction.GetHeadSpriteByIconId(iconId);
+			Sprite tempSprite = UIPageManager.loadHeadSprite(iconId);
 
 			if (null != m_HeadImgH)
 			{
@@ -154,29 +154,29 @@ namespace Valravik
             string pn = playerNickName;
             if (null != m_PlayerNameTxtH)
 			{
-				ComFunction.SetText(m_PlayerNameTxtH, pn, 32);
+				m_PlayerNameTxtH.SetFitText(pn, 32);
 			}
 			if (null != m_PlayerNameTxtV)
 			{
-				ComFunction.SetText(m_PlayerNameTxtV, pn, 32);
+				m_PlayerNameTxtV.SetFitText(pn, 32);
 			}
 
             if (null != m_CurChipsTxtH)
 			{
-				ComFunction.SetText(m_CurChipsTxtH, playerCurChips, true, 18);
+				m_CurChipsTxtH.SetFitText(playerCurChips, true, 18);
 			}
 			if (null != m_CurChipsTxtV)
 			{
-				ComFunction.SetText(m_CurChipsTxtV, playerCurChips, true, 18);
+				m_CurChipsTxtV.SetFitText(playerCurChips, true, 18);
 			}
 
             if (null != m_TotalChipsTxtH)
 			{
-				ComFunction.SetText(m_TotalChipsTxtH, playerTotalChips, true, 18);
+				m_TotalChipsTxtH.SetFitText(playerTotalChips, true, 18);
 			}
 			if (null != m_TotalChipsTxtV)
 			{
-				ComFunction.SetText(m_TotalChipsTxtV, playerTotalChips, true, 18);
+				m_TotalChipsTxtV.SetFitText(playerTotalChips, true, 18);
 			}
 			if (null != m_TotalChipsRootH)
 			{

@@ -1,8 +1,4 @@
-using Assets.Scripts.Game;
 using UnityEngine;
-using UnityEngine.UI;
-
-using CardMessage;
 
 namespace Valravik
 {

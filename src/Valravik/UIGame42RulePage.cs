@@ -53,7 +53,7 @@ namespace Valravik
          }
 
          if (Equals(m_whirlScp, null) == false) {
-            m_whirlScp.AddCallback(UpdateView);
+            m_whirlScp.onWhirlEventHandle += UpdateView;
          }
       }
 
@@ -73,47 +73,13 @@ namespace Valravik
       {
          Debug.Log("pop");
          _myPointer = null;
-         ScenesManager.Pop(StaticGameObjectDepository.STAGE_UI);
+         UIPageManager.PopPage(UIPageManager.RulePage);
       }
-
-      int
-      SetTextSizeMin(Text[] texts, int downValue)
-      {
-         if (texts == null) return 0;
-         if (texts.Length == 0) return 0;
-
-         int tempDecrement = 0;
-         int sumDecrement = 0;
-
-         for (int i = 0; i < texts.Length; i++)
-         {
-            texts[i].fontSize -= downValue;
-            // When a shrunken text still overflows, every text drops by the same extra step, so
-            // all sizes stay matched. The return value is the total of those extra steps, not
-            // counting downValue.
-            tempDecrement = NGUIText.CalculateOffsetToFit(texts[i], texts[i].fontSize);
-            if (tempDecrement <= 0)
-            {
-               continue;
-            }
-
-            for (int j = 0; j < texts.Length; j++)
-            {
-               texts[j].fontSize -= tempDecrement;
-            }
-
-            sumDecrement += tempDecrement;
-         }
-
-         return sumDecrement;
-      }
-
-
 
       internal static void
       MyShowMe()
       {
-         GameObject go = ScenesManager.PushGet(StaticGameObjectDepository.STAGE_UI, Team.Gaple.ToString());
+         GameObject go = UIPageManager.LoadPage(UIPageManager.RulePage, "Game42");
          if(Equals(go, null)) { return; }
          UIGame42RulePage rulePage = go.GetComponent<UIGame42RulePage>();
          if(Equals(rulePage, null)) { return; }
@@ -134,7 +100,7 @@ namespace Valravik
       void
       OnClickRuleCloseButton()
       {
-         LMMonoSingleton<SoundManager>.GetInstance().ASPlay(LMMonoSingleton<Game42LocManager>.GetInstance().GetText(Game42STR.UICLOSE));
+         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
          FadeBack();
       }
 
@@ -207,7 +173,7 @@ namespace Valravik
       internal static void
       MyShowMeOthresCase()
       {
-         GameObject go = ScenesManager.PushGet(StaticGameObjectDepository.STAGE_UI, Team.Gaple.ToString());
+         GameObject go = UIPageManager.LoadPage(UIPageManager.RulePage, "Game42");
          if(Equals(go, null)) { return; }
          UIGame42RulePage rulePage = go.GetComponent<UIGame42RulePage>();
          if(Equals(rulePage, null)) { return; }
@@ -248,16 +214,16 @@ namespace Valravik
       }
 
       void 
-      UpdateView(UIWhirlScp.DIR dir)
+      UpdateView(UIWhirlScp.Orientation dir)
       {
         // A swipe in one layout copies its selected index into the other layout's view, so both
         // show the same dragon.
-        if (dir == UIWhirlScp.DIR.Horizontal)
+        if (dir == UIWhirlScp.Orientation.Horizontal)
         {
            m_ViewForDragon.SetDragonImage(m_ViewForDragonV.GetNowSelectIndex());
         }
 
-        else if (dir == UIWhirlScp.DIR.Vertical)
+        else if (dir == UIWhirlScp.Orientation.Vertical)
         {
            m_ViewForDragonV.SetDragonImage(m_ViewForDragon.GetNowSelectIndex());
         }

@@ -92,8 +92,8 @@ namespace Valravik
         {
             if (_ptr != null)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<Game42LocManager>.GetInstance().GetSoundName(Game42SoundID.UICLOSE));
-                UIManager.CloseUI(UIManager.UI_VALRAVIK_TAKE_COIN);
+                LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
+                UIPageManager.PopPage(UIPageManager.TakeCoinPage);
                 _ptr = null;
             }
         }
@@ -141,7 +141,7 @@ namespace Valravik
 
         private void UpdateTakeMoneyText()
         {
-            this.mTakeMoneyText.text = Utils.FormatBalanceForCoin(this.mTakeMoney);
+            this.mTakeMoneyText.text = WriteAllCoinData.coinFomat(this.mTakeMoney);
         }
 
         /// <summary>
@@ -160,18 +160,18 @@ namespace Valravik
 
         /// <summary>
         /// With mIsBuyNow set, the button opens the store instead of sending. This only happens for
-        /// logged-in non-guest users, and only off the live app id or on a Windows player.
+        /// players who may buy, and only off the live app id or on a Windows player.
         /// </summary>
         private void OnBuyBtnClk()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UISoundID.UIBTN);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
             if (this.mIsBuyNow)
             {
-                if (LMMonoSingleton<LoginManager>.GetInstance().IsLogined() && !LMMonoSingleton<LoginManager>.GetInstance().IsLoginGuest())
+                if (LMMonoSingleton<LoginManager>.GetInstance().IsShopAppUserOrIAP3Open() && !LMMonoSingleton<LoginManager>.GetInstance().IsCanNotBuy)
                 {
                     if ((Application.identifier != LoginManager.NORMAL_APP_LIVE_ID) || (Application.platform == RuntimePlatform.WindowsPlayer))
                     {
-                        GameObject obj2 = UIManager.OpenUI(UIManager.GetBankPageName(), false);
+                        GameObject obj2 = UIPageManager.OpenPage(UIPageManager.BankPagePathForVertical);
                         if (obj2 != null)
                         {
                             if (LoginManager.IsBankRequireRule)
@@ -184,7 +184,7 @@ namespace Valravik
                             }
                             else
                             {
-                                UIBankPage page = obj2.GetComponent<UIBankPage>();
+                                UIBankPageForVertical page = obj2.GetComponent<UIBankPageForVertical>();
                                 if (page != null)
                                 {
                                     page.OpenBankPage(true, false, this.mRoomId);
@@ -198,11 +198,11 @@ namespace Valravik
             {
                 // If another player already holds the chosen chair, the player is told so and the
                 // page closes without sending anything.
-                if (UIGame42Root.GetInstance().IsHaveSitDownPlayer(this.mChairId))
+                if (UIGame42Root.Instance != null && UIGame42Root.Instance.IsHaveSitDownPlayer(this.mChairId))
                 {
-                    string content = LMMonoSingleton<LocManager>.GetInstance().GetText(global::Preference.KEY_SEAT_HAVE_PLAYER);
-                    GameManager.ShowNotice(content, GameManager.GameUIType.enType_Tip, string.Empty);
-                    UIManager.CloseUI(UIManager.UI_VALRAVIK_TAKE_COIN);
+                    string content = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_SEAT_HAVE_PLAYER);
+                    GameManager.ShowMessage(content, GameManager.EnDialogType.enType_Tip);
+                    UIPageManager.PopPage(UIPageManager.TakeCoinPage);
                     return;
                 }
                 // The open type picks the request: 1 sits down at mChairId, 0 enters the room, and
@@ -217,7 +217,7 @@ namespace Valravik
                     ccmd4.body.roomid = this.mRoomId;
                     ccmd4.body.takeInJetton = this.mTakeMoney;
                     string str4 = JsonUtility.ToJson(ccmd4);
-                    NetLoading.SendNetData(str4, false);
+                    g_netMessage.SendMessage(str4);
                 }
                 else if (this.mOpenType == 0)
                 {
@@ -226,21 +226,21 @@ namespace Valravik
                 }
                 else if (this.mOpenType == 2)
                 {
-                    LMMonoSingleton<LobbyManager>.GetInstance().SendAddChips(this.mGameId, this.mTakeMoney);
+                    LMMonoSingleton<LobbyManager>.GetInstance().SendAutoAddChips(this.mGameId, this.mTakeMoney);
                 }
-                UIManager.CloseUI(UIManager.UI_VALRAVIK_TAKE_COIN);
+                UIPageManager.PopPage(UIPageManager.TakeCoinPage);
             }
         }
 
         /// <summary>
-        /// Reuses the cached page instance or looks it up from the UI manager. If the object has no
+        /// Reuses the cached page instance or loads the page. If the object has no
         /// page component, nothing is initialised.
         /// </summary>
         public static void Show(long totalMoney, long minBet, long maxBet, string gameId, string roomId, int openType, int chairId = -1, bool isOpenInput = true, long loanAmountInChips = 0L)
         {
             if (_ptr == null)
             {
-                GameObject uIObject = UIManager.GetUIObject(UIManager.UI_VALRAVIK_TAKE_COIN, GameConfig.GameType.Gaple.ToString());
+                GameObject uIObject = UIPageManager.LoadPage(UIPageManager.TakeCoinPage, "Game42");
                 if (uIObject != null)
                 {
                     _ptr = uIObject.GetComponent<UIGame42TakeCoinPage>();
@@ -255,14 +255,14 @@ namespace Valravik
 
         private void OnCloseBtnClk()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<Game42LocManager>.GetInstance().GetSoundName(Game42SoundID.UICLOSE));
-            UIManager.CloseUI(UIManager.UI_VALRAVIK_TAKE_COIN);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
+            UIPageManager.PopPage(UIPageManager.TakeCoinPage);
         }
 
         private void OnShowInputBtnClk()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(UISoundID.UIBTN);
-            this.mInputNumPage.ShowInput();
+            LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
+            this.mInputNumPage.ClearNumberEvent();
             this.mInputNumPage.gameObject.SetActive(true);
         }
 
@@ -295,10 +295,10 @@ namespace Valravik
             {
                 this.mMinMoney = loanAmountInChips;
             }
-            // Logged-in non-guests may pick up to maxBet even above their balance, which leads to
+            // Players who may buy may pick up to maxBet even above their balance, which leads to
             // the store button. The exception is on the live app id or when adding chips, where
-            // the maximum is capped at the balance. Guests are always capped at the balance.
-            if (!LMMonoSingleton<LoginManager>.GetInstance().IsLoginGuest() && LMMonoSingleton<LoginManager>.GetInstance().IsLogined())
+            // the maximum is capped at the balance. Others are always capped at the balance.
+            if (!LMMonoSingleton<LoginManager>.GetInstance().IsCanNotBuy && LMMonoSingleton<LoginManager>.GetInstance().IsShopAppUserOrIAP3Open())
             {
                 this.mMaxMoney = maxBet;
                 if ((Application.identifier == LoginManager.NORMAL_APP_LIVE_ID) || (openType == 2))
@@ -313,7 +313,7 @@ namespace Valravik
             // The step is 1/200 of the table maximum. For example, a maxBet of 20000 gives a step
             // of 100.
             this.mStepMinMoney = maxBet / 200L;
-            this.mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(global::Preference.KEY_TAKEMONEY_MIN_MAX_NOTICE) + Utils.FormatBalanceStyle(minBet, 2) + "/" + Utils.FormatBalanceStyle(maxBet, 2);
+            this.mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKEMONEY_MIN_MAX_NOTICE) + WriteAllCoinData.coinFomat(minBet) + "/" + WriteAllCoinData.coinFomat(maxBet);
             // The starting amount is the balance capped at maxBet and lifted to at least minBet.
             // It can exceed the balance, which turns on buy mode.
             this.mTakeMoney = (totalMoney > maxBet) ? maxBet : totalMoney;
@@ -322,13 +322,13 @@ namespace Valravik
                 this.mTakeMoney = minBet;
             }
             // The shown balance excludes the loan amount.
-            this.mAllMoneyText.text = Utils.FormatBalanceForCoin(totalMoney - loanAmountInChips);
+            this.mAllMoneyText.text = WriteAllCoinData.coinFomat(totalMoney - loanAmountInChips);
             this.mAddSubFrameCount = Time.frameCount;
             // When no range is left to choose from, the page closes instead of showing a
             // zero-width slider.
             if (this.mMaxMoney <= this.mMinMoney)
             {
-                UIManager.CloseUI(UIManager.UI_VALRAVIK_TAKE_COIN);
+                UIPageManager.PopPage(UIPageManager.TakeCoinPage);
                 return;
             }
             this.UpdateScrollValue();
@@ -343,7 +343,7 @@ namespace Valravik
                     sitNum = chairId
                 };
                 string str = JsonUtility.ToJson(o);
-                NetLoading.SendNetData(str, false);
+                g_netMessage.SendMessage(str);
             }
         }
 
@@ -393,8 +393,8 @@ namespace Valravik
         }
 
         /// <summary>
-        /// Buy mode is on whenever the chosen amount exceeds the full balance. Guests and
-        /// logged-out users get the gray sprite with the "add" label, and their click does nothing.
+        /// Buy mode is on whenever the chosen amount exceeds the full balance. Players who may not
+        /// buy get the gray sprite with the "add" label, and their click does nothing.
         /// </summary>
         private void UpdateBuyBtnState()
         {
@@ -408,21 +408,21 @@ namespace Valravik
             }
             if (this.mIsBuyNow)
             {
-                if (LMMonoSingleton<LoginManager>.GetInstance().IsLogined() && !LMMonoSingleton<LoginManager>.GetInstance().IsLoginGuest())
+                if (LMMonoSingleton<LoginManager>.GetInstance().IsShopAppUserOrIAP3Open() && !LMMonoSingleton<LoginManager>.GetInstance().IsCanNotBuy)
                 {
                     this.mBuyBtn.GetComponent<Image>().sprite = this.mBuySprite;
-                    this.mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(global::Preference.KEY_TAKECOIN_BTN_BUY);
+                    this.mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKECOIN_BTN_BUY);
                 }
                 else
                 {
                     this.mBuyBtn.GetComponent<Image>().sprite = this.mGraySprite;
-                    this.mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(global::Preference.KEY_TAKECOIN_BTN_ADD);
+                    this.mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKECOIN_BTN_ADD);
                 }
             }
             else
             {
                 this.mBuyBtn.GetComponent<Image>().sprite = this.mAddSprite;
-                this.mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(global::Preference.KEY_TAKECOIN_BTN_ADD);
+                this.mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKECOIN_BTN_ADD);
             }
         }
     }

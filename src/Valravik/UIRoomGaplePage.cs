@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using GAPLEProto;
 using ClientProto;
+using Game17;
 
 namespace Valravik
 {
@@ -98,6 +99,10 @@ namespace Valravik
         private const int _iConjunctionStack = 2;
         private const float _iShowHeight = 460f;
         private const float _iShowWidth = 633f;
+        /// <summary>
+        /// Seconds between the room list's refreshes while the page is shown.
+        /// </summary>
+        private const float MAX_QUERY_ROOMLIST_TIME = 10f;
 
         private int _iCurIndex = -1;
         private int _iCurIndexV = -1;
@@ -147,13 +152,17 @@ namespace Valravik
 
         protected virtual void OpenBankPage()
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
-            UIBankPage.OpenBankPage(false);
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
+            GapleAPIUtil.OpenBankPage(false);
         }
 
+        /// <summary>
+        /// A room is entered through the take-in page, within the room's take-in range.
+        /// </summary>
         protected virtual void OnEnterRoom(int iRoomID)
         {
-            LobbyManager.GetInstance().EnterRoom(_gameIdStr, iRoomID.ToString(), -1);
+            oneRoom room = _roomInfobothLst.Find(delegate(oneRoom item) { return item.roomId == iRoomID; });
+            UIGame42TakeCoinPage.Show(LoginManager.GetInstance().GetAccountBaseInfo().coin, room.minGold, room.maxGold, _gameIdStr, iRoomID.ToString(), UIGame42TakeCoinPage.OPENTYPE_ENTER_ROOM);
         }
 
         /// <summary>
@@ -253,6 +262,7 @@ namespace Valravik
                 _roomInfoShowLst.AddRange(roomAry);
             }
 
+            _curSortStatus = SortStatus.None;
             BuildRoomList();
         }
 
@@ -282,6 +292,7 @@ namespace Valravik
                     });
             }
 
+            _curSortStatus = SortStatus.None;
             BuildRoomList();
         }
 
@@ -308,18 +319,18 @@ namespace Valravik
 			
 			ResetSortButtonImage();
 			
-			GlobalEventNotify.GetInstance().AddEventListener(GnEvent.EventType.SubQueryRoomListen, OnRespSubQueryRoomList);
-            GlobalEventNotify.GetInstance().AddEventListener(GnEvent.EventType.PublicMessageListen, OnRespPublicMessage);
+			GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_SUBS_QUERY_ROOMLIST, OnRespSubQueryRoomList);
+            GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_LOBBY_WORD_GAME, OnRespPublicMessage);
 			
 			RefreshRoomList();
             
             // Starts the periodic refresh; Update fires it after this delay.
-            _nextQueryRoomList = Time.time + UIBankPage.MAX_QUERY_ROOMLIST_TIME;
+            _nextQueryRoomList = Time.time + MAX_QUERY_ROOMLIST_TIME;
 			
-            m_PlayerChipsText.text = HelpTools.GetComma(LoginManager.GetInstance().GetCurPlayer().coin);
+            m_PlayerChipsText.text = WriteAllCoinData.coinFomat(LoginManager.GetInstance().GetAccountBaseInfo().coin);
             if (m_PlayerChipsTextV != null)
             {
-                m_PlayerChipsTextV.text = HelpTools.GetComma(LoginManager.GetInstance().GetCurPlayer().coin);
+                m_PlayerChipsTextV.text = WriteAllCoinData.coinFomat(LoginManager.GetInstance().GetAccountBaseInfo().coin);
             }
             
             SendGetWillShowMessage();
@@ -447,11 +458,11 @@ namespace Valravik
             }
             if (m_TranButton != null)
             {
-                m_TranButton.onClick.AddListener(UIRoomSlotMachine.getInstance().OpenPage);
+                m_TranButton.onClick.AddListener(OnTranButton);
             }
             if (m_TranButtonV != null)
             {
-                m_TranButtonV.onClick.AddListener(UIRoomSlotMachine.getInstance().OpenPage);
+                m_TranButtonV.onClick.AddListener(OnTranButton);
             }
             if (m_ScrollRect != null)
             {
@@ -535,7 +546,7 @@ namespace Valravik
 
             if (string.IsNullOrEmpty(message)) { return; }
             
-            GameManager.ShowMessageTips(message, GameManager.EMessageTip.enType_Box, string.Empty);
+            GameManager.ShowMessage(message, GameManager.EnDialogType.enType_Box);
         }
 
         /// <summary>
@@ -552,23 +563,23 @@ namespace Valravik
             _iTotalIndex = roomDataLength / _iConjunctionStack + roomDataLength % _iConjunctionStack;
             
             m_ScrollRect.content.GetComponent<RectTransform>().sizeDelta =
-                new Vector2(_roomInfoItemLst[0].GetRectMove() * _iTotalIndex, _iShowHeight);
+                new Vector2(_roomInfoItemLst[0].itemWidth * _iTotalIndex, _iShowHeight);
 
             if (m_ScrollRectV != null)
             {
                 m_ScrollRectV.content.GetComponent<RectTransform>().sizeDelta =
-                    new Vector2(_iShowWidth, _roomInfoItemLstV[0].GetRectMoveV() * _iTotalIndex);
+                    new Vector2(_iShowWidth, _roomInfoItemLstV[0].itemHeight * _iTotalIndex);
             }
             
             _iCurIndex = -1;
             _iCurIndexV = -1;
             for (int i = 0; i < _roomInfoItemLst.Count; ++i)
             {
-                _roomInfoItemLst[i].SetCurIndex(-1);
+                _roomInfoItemLst[i].itemIndex = -1;
             }
             for (int i = 0; i < _roomInfoItemLstV.Count; ++i)
             {
-                _roomInfoItemLstV[i].SetCurIndex(-1);
+                _roomInfoItemLstV[i].itemIndex = -1;
             }
             
             SortRoomList();
@@ -589,7 +600,7 @@ namespace Valravik
             // -1 means the timer is off. Otherwise a query fires once the deadline passes.
             if (_nextQueryRoomList < Time.time && _nextQueryRoomList != -1f)
             {
-                _nextQueryRoomList = Time.time + UIBankPage.MAX_QUERY_ROOMLIST_TIME;
+                _nextQueryRoomList = Time.time + MAX_QUERY_ROOMLIST_TIME;
                 RefreshRoomList();
             }
         }
@@ -598,8 +609,8 @@ namespace Valravik
         {
             if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
             {
-                GlobalEventNotify.GetInstance().RemoveEventListener(GnEvent.EventType.SubQueryRoomListen, OnRespSubQueryRoomList);
-                GlobalEventNotify.GetInstance().RemoveEventListener(GnEvent.EventType.PublicMessageListen, OnRespPublicMessage);
+                GlobalEventNotify.GetInstance().RemoveEvent(LobbyManager.EVENT_SUBS_QUERY_ROOMLIST, OnRespSubQueryRoomList);
+                GlobalEventNotify.GetInstance().RemoveEvent(LobbyManager.EVENT_LOBBY_WORD_GAME, OnRespPublicMessage);
             }
 
             UnBindButton();
@@ -636,16 +647,16 @@ namespace Valravik
         /// right, while vertical normalized position is 1 at the top, hence the 1 - value mapping.
         /// Both scroll rects must be present or nothing is synced.
         /// </summary>
-        protected virtual void OnWhirlEventHandle(UIWhirlScp.WHIRL_TYPE type)
+        protected virtual void OnWhirlEventHandle(UIWhirlScp.Orientation type)
         {
             if (m_ScrollRect == null || m_ScrollRectV == null) { return; }
 
             switch(type) {
-            case UIWhirlScp.WHIRL_TYPE.Horizontal:
+            case UIWhirlScp.Orientation.Horizontal:
                 m_ScrollRect.horizontalNormalizedPosition = 1f - m_ScrollRectV.verticalNormalizedPosition;
                 OnScrollRectValueChange(m_ScrollRect.normalizedPosition);
                 break;
-            case UIWhirlScp.WHIRL_TYPE.Vertical:
+            case UIWhirlScp.Orientation.Vertical:
                 m_ScrollRectV.verticalNormalizedPosition = 1f - m_ScrollRect.horizontalNormalizedPosition;
                 OnScrollRectValueChangeV(m_ScrollRectV.normalizedPosition);
                 break;
@@ -655,13 +666,26 @@ namespace Valravik
 
         protected virtual void OnHomeButton()
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
-            UILobbyForVerticalReal.GetInstance().ShowPage();
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
+            UIPageManager.PopPage(UIPageManager.Game42RoomPageName);
+        }
+
+        /// <summary>
+        /// Opens the slot machine room's transfer list.
+        /// </summary>
+        protected virtual void OnTranButton()
+        {
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
+            UIPageManager.OpenPage(UIPageManager.game15RoomPagePath);
+            if (UIRoomSlotMachine.GetInstance() != null)
+            {
+                UIRoomSlotMachine.GetInstance().OnClickEnterTransPage();
+            }
         }
 
         protected virtual void OnSortNameButton()
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 
             // A flipped arrow has localRotation.x of 1 (180° about x), so each click toggles
             // between descending and ascending. The portrait arrow copies the landscape one.
@@ -687,7 +711,7 @@ namespace Valravik
 
         protected virtual void OnSortStackesButton()
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 
             Transform child = m_SortStackesButton.transform.GetChild(1);
             if (child.localRotation.x != 1)
@@ -711,7 +735,7 @@ namespace Valravik
 
         protected virtual void OnSortTableButton()
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 
             Transform child = m_SortTableButton.transform.GetChild(1);
             if (child.localRotation.x != 1)
@@ -735,7 +759,7 @@ namespace Valravik
 
         protected virtual void OnRefreshButton()
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 
             // Clears the list and search fields and resets the arrows before querying, so the new
             // reply is shown unfiltered in table order.
@@ -757,8 +781,8 @@ namespace Valravik
 
         protected virtual void OnQuickSeatButton()
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
-            UIGame42QuickSeatPage.ShowPage(_gameIdStr);
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
+            UIPageManager.OpenPage(UIPageManager.QuickSeatPagePath).GetComponent<UIQuickSeatPage>().OpenQuickSeatPage(_gameIdStr);
         }
         
         /// <summary>
@@ -766,7 +790,7 @@ namespace Valravik
         /// </summary>
         protected virtual void OnPageConvert(int iRoomType)
         {
-            SoundManager.GetInstance().PlayUICanel(ESfxType.SFX_001);
+            SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 
             // First Query date will return 2, So alwaya _iRoomTypeIndex + 2
             _iRoomTypeIndex = iRoomType + 2;
@@ -782,8 +806,7 @@ namespace Valravik
         /// </summary>
         protected virtual void OnRespSubQueryRoomList(int id, object data)
         {
-            RoomListEventData resp = (RoomListEventData)data;
-            SC_SUBS_QUERY_ROOMLIST roomListResp = resp.roomListData;
+            SC_SUBS_QUERY_ROOMLIST roomListResp = (SC_SUBS_QUERY_ROOMLIST)data;
 
             ResetSortButtonImage();
 
@@ -801,18 +824,15 @@ namespace Valravik
 
             InitRoomInfo(roomListResp.roomList);
 
-            m_PlayerChipsText.text = HelpTools.GetComma(resp.roomListData.allJetton);
+            m_PlayerChipsText.text = WriteAllCoinData.coinFomat(roomListResp.allJetton);
             if (m_PlayerChipsTextV != null)
             {
-                m_PlayerChipsTextV.text = HelpTools.GetComma(resp.roomListData.allJetton);
+                m_PlayerChipsTextV.text = WriteAllCoinData.coinFomat(roomListResp.allJetton);
             }
-
-            // Tells other listeners the room list has been replaced.
-            GlobalEventNotify.GetInstance().DispatchEvent(GnEvent.EventType.RoomListUpdated, null);
 
             if (!string.IsNullOrEmpty(roomListResp.willShowMessage))
             {
-                GameManager.ShowMessageTips(roomListResp.willShowMessage, GameManager.EMessageTip.enType_Tip, string.Empty);
+                GameManager.ShowMessage(roomListResp.willShowMessage, GameManager.EnDialogType.enType_Tip);
             }
         }
 
@@ -831,7 +851,7 @@ namespace Valravik
             CS_CMD_LOBBY_WORD_GAME cs = new CS_CMD_LOBBY_WORD_GAME { cmd = 109 };
             cs.body = new CS_CMD_LOBBY_WORD_GAME_body { gameId = _gameIdStr };
             string jsonData = JsonUtility.ToJson(cs);
-            NetworkManager.SmartSendMessage(jsonData, false);
+            g_netMessage.SendMessage(jsonData);
         }
 
         #endregion
@@ -867,7 +887,7 @@ namespace Valravik
             // The first pooled item's stored index is taken as the pool's current step.
             // BuildRoomList resets every item to -1, so the -1 check forces a full reassignment
             // after a rebuild.
-            int oldIndex = _roomInfoItemLst[0].GetCurIndex();
+            int oldIndex = _roomInfoItemLst[0].itemIndex;
             if (oldIndex == index && oldIndex != -1) { return; }
 
             // Shift _roomInfoItemLst
@@ -910,22 +930,22 @@ namespace Valravik
                     // Only an item whose data was accepted is moved and shown; otherwise it keeps
                     // its earlier position and visibility. highValue still advances, so the next
                     // slot takes the next room either way.
-                    if (_roomInfoItemLst[i].SetItemData(highValue, _roomInfoShowLst[highValue]) == true)
+                    if (_roomInfoItemLst[i].Refresh(highValue, _roomInfoShowLst[highValue]) == true)
                     {
                         if (i % _iConjunctionStack == 0)
                         {
                             // Both rooms of a step share the same x, which is step * item stride
                             // plus the top or bottom slot offset.
-                            pst.x = _roomInfoItemLst[i].GetRectMove() * (highValue / _iConjunctionStack) + _scrollStartTopPstH.x;
+                            pst.x = _roomInfoItemLst[i].itemWidth * (highValue / _iConjunctionStack) + _scrollStartTopPstH.x;
                             pst.y = _scrollStartTopPstH.y;
                         }
                         else
                         {
-                            pst.x = _roomInfoItemLst[i].GetRectMove() * (highValue / _iConjunctionStack) + _scrollStartBotPstH.x;
+                            pst.x = _roomInfoItemLst[i].itemWidth * (highValue / _iConjunctionStack) + _scrollStartBotPstH.x;
                             pst.y = _scrollStartBotPstH.y;
                         }
 
-                        _roomInfoItemLst[i].UpdatePst(pst);
+                        _roomInfoItemLst[i].SetPosition(pst);
                         _roomInfoItemLst[i].gameObject.SetActive(true);
                     }
 
@@ -964,7 +984,7 @@ namespace Valravik
             }
 
             // Same rotation logic as the landscape handler, applied to the portrait pool.
-            int oldIndex = _roomInfoItemLstV[0].GetCurIndex();
+            int oldIndex = _roomInfoItemLstV[0].itemIndex;
             if (oldIndex == index && oldIndex != -1) { return; }
 
             // Shift _roomInfoItemLst
@@ -1002,22 +1022,22 @@ namespace Valravik
             {
                 if (0 <= highValue && highValue < _roomInfoShowLst.Count)
                 {
-                    if (_roomInfoItemLstV[i].SetItemData(highValue, _roomInfoShowLst[highValue]) == true)
+                    if (_roomInfoItemLstV[i].Refresh(highValue, _roomInfoShowLst[highValue]) == true)
                     {
                         if (i % _iConjunctionStack == 0)
                         {
                             pst.x = _scrollStartTopPstV.x;
                             // Rows go downward, so y is the negative stride times the row index
                             // plus the slot offset.
-                            pst.y = -_roomInfoItemLstV[i].GetRectMoveV() * (highValue / _iConjunctionStack) + _scrollStartTopPstV.y;
+                            pst.y = -_roomInfoItemLstV[i].itemHeight * (highValue / _iConjunctionStack) + _scrollStartTopPstV.y;
                         }
                         else
                         {
                             pst.x = _scrollStartBotPstV.x;
-                            pst.y = -_roomInfoItemLstV[i].GetRectMoveV() * (highValue / _iConjunctionStack) + _scrollStartBotPstV.y;
+                            pst.y = -_roomInfoItemLstV[i].itemHeight * (highValue / _iConjunctionStack) + _scrollStartBotPstV.y;
                         }
 
-                        _roomInfoItemLstV[i].UpdatePst(pst);
+                        _roomInfoItemLstV[i].SetPosition(pst);
                         _roomInfoItemLstV[i].gameObject.SetActive(true);
                     }
 
@@ -1048,10 +1068,10 @@ namespace Valravik
 
         protected void ResetPlayerChipsText(long chips)
         {
-            m_PlayerChipsText.text = HelpTools.GetComma(chips);
+            m_PlayerChipsText.text = WriteAllCoinData.coinFomat(chips);
             if (m_PlayerChipsTextV != null)
             {
-                m_PlayerChipsTextV.text = HelpTools.GetComma(chips);
+                m_PlayerChipsTextV.text = WriteAllCoinData.coinFomat(chips);
             }
         }
 

@@ -37,7 +37,7 @@ namespace Valravik
 				for (int i = 0; i < num; i++)
 				{
 					this.m_SeatHeadAry[i].transform.parent.gameObject.SetActive(true);
-					this.m_SeatHeadAry[i].sprite = UIResUtil.GetUserHeadIcon(oneRm.playerIcon[i]);
+					this.m_SeatHeadAry[i].sprite = UIPageManager.loadHeadSprite(oneRm.playerIcon[i]);
 					// A seat whose icon resolves to no sprite is hidden rather than shown blank.
 					if (this.m_SeatHeadAry[i].sprite == null)
 					{
@@ -92,7 +92,7 @@ namespace Valravik
 
 		protected virtual void OnPlayButtonClick()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().Play_Sound(LMMonoSingleton<LocManager>.GetInstance().GetClipByID(SoundClip.SevenPoker_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 			if (this.onRoomEnterClick != null)
 			{
 				// Passes the room id stored by the last redrawing Refresh, not the list index.
