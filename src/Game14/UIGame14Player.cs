@@ -156,6 +156,10 @@ namespace Game14
         private string mHead = "0";
 
         /// <summary>
+        /// 当前房间ID
+        /// </summary>
+        private int mRoomId;
+        /// <summary>
         /// 当前玩家钱数
         /// </summary>
         private long mCurMoney;

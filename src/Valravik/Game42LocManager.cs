@@ -1,5 +1,27 @@
 namespace Valravik
 {
+	public class Game42LocManager : LMMonoSingleton<Game42LocManager>
+	{
+		internal void Init()
+		{
+			LMMonoSingleton<LocManager>.GetInstance().Init();
+		}
+
+		internal void InitData()
+		{
+		}
+
+		internal string GetSoundFile(GapleSoundClip clipID)
+		{
+			return LMMonoSingleton<LocManager>.GetInstance().GetText(clipID);
+		}
+
+        public string GetGAPLELanguageString(GapleTextType type)
+		{
+			return LMMonoSingleton<LocManager>.GetInstance().GetText(type);
+		}
+    }
+
 	/// <summary>
 	/// Texts of the Gaple table, looked up through LocManager ("LTID.KEY_...").
 	/// </summary>

@@ -76,6 +76,40 @@ namespace Valravik
          UIPageManager.PopPage(UIPageManager.RulePage);
       }
 
+      int
+      SetTextSizeMin(Text[] texts, int downValue)
+      {
+         if (texts == null) return 0;
+         if (texts.Length == 0) return 0;
+
+         int tempDecrement = 0;
+         int sumDecrement = 0;
+
+         for (int i = 0; i < texts.Length; i++)
+         {
+            texts[i].fontSize -= downValue;
+            // When a shrunken text still overflows, every text drops by the same extra step, so
+            // all sizes stay matched. The return value is the total of those extra steps, not
+            // counting downValue.
+            tempDecrement = GapleAPIUtil.FitFontSize(texts[i], texts[i].fontSize);
+            if (tempDecrement <= 0)
+            {
+               continue;
+            }
+
+            for (int j = 0; j < texts.Length; j++)
+            {
+               texts[j].fontSize -= tempDecrement;
+            }
+
+            sumDecrement += tempDecrement;
+         }
+
+         return sumDecrement;
+      }
+
+
+
       internal static void
       MyShowMe()
       {

@@ -157,6 +157,7 @@ namespace Game.Tests
                 Assert.Equal("{\"cmd\":87,\"gameid\":\"4\",\"sitNum\":2}", s.Received(87));
                 Assert.Equal("Min/Max: 1,000/10,000", TextOf(Take + "mMinMaxText"));
                 Assert.Equal("10,000", TextOf(Take + "mTakeMoneyText"));
+                s.Frames(1);
                 s.Do("click " + Take + "mBuyBtn");
                 Assert.Equal("{\"cmd\":29,\"body\":{\"chair\":2,\"roomid\":\"2\",\"takeInJetton\":10000}}", s.Received(29));
 
@@ -198,6 +199,7 @@ namespace Game.Tests
                 s.Do("click " + Seat(2) + "mSitdownButton");
                 s.Received(87);
                 SitDown(s, 1, "8", "Bob", 5000);
+                s.Frames(1);
                 s.Do("click " + Take + "mBuyBtn");
                 s.Frames(1);
                 Assert.Equal("This seat is already taken.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));

@@ -58,6 +58,7 @@ namespace Game.Tests
         {
             s.Do("click " + Seat(place) + "mSitdownButton");
             s.Received(87);
+            s.Frames(1);
             s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
             s.Received(29);
             Sit(s, place, "7", "Ann");
@@ -112,7 +113,8 @@ namespace Game.Tests
                 Assert.Equal("{\"cmd\":87,\"gameid\":\"5\",\"sitNum\":3}", s.Received(87));
                 Assert.Equal("Min/Max: 1,000/100,000", TextOf("DyUIRoot/TakeCoinPageForVertical/mMinMaxText"));
                 Assert.Equal(3, UIGame5Root.GetInstance().mCurSitNum);
-                s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
+                s.Frames(1);
+            s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
                 Assert.Equal("{\"cmd\":29,\"body\":{\"chair\":3,\"roomid\":\"1\",\"takeInJetton\":12345}}", s.Received(29));
 
                 Sit(s, 3, "7", "Ann");
@@ -144,7 +146,8 @@ namespace Game.Tests
                 s.Do("click " + Seat(1) + "mSitdownButton");
                 s.Received(87);
                 Sit(s, 1, "9", "Bob");
-                s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
+                s.Frames(1);
+            s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
                 s.Frames(1);
                 Assert.Equal("This seat is already taken.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));
                 Assert.Null(ClientSession.Page<UITakeCoinPage>("TakeCoinPageForVertical"));
