@@ -117,6 +117,17 @@ namespace Game.Tests
             Until(taken, 30f, 0f);
         }
 
+        // Sends a game message as the server (single quotes in the data stand for double quotes) and
+        // runs frames until the tables have taken it.
+        public void GameMessage(string gameId, int subcmd, string data)
+        {
+            bool taken = false;
+            GlobalEventNotify.EventHandler seen = (id, p) => taken = true;
+            GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
+            Reply("{\"cmd\":6,\"gameid\":\"" + gameId + "\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":\"" + data.Replace("'", "\\\"") + "\"}}", () => taken);
+            GlobalEventNotify.GetInstance().RemoveEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
+        }
+
         public void Do(string command) => Commands.Execute(command);
 
         public static GameObject Find(string path) => Commands.Find(path);

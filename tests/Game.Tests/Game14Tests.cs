@@ -48,14 +48,7 @@ namespace Game.Tests
         }
 
         // A game-14 message of the server, taken by the table.
-        static void Send(ClientSession s, int subcmd, string data)
-        {
-            bool taken = false;
-            GlobalEventNotify.EventHandler seen = (id, p) => taken = true;
-            GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
-            s.Reply("{\"cmd\":6,\"gameid\":\"14\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":\"" + data.Replace("'", "\\\"") + "\"}}", () => taken);
-            GlobalEventNotify.GetInstance().RemoveEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
-        }
+        static void Send(ClientSession s, int subcmd, string data) => s.GameMessage("14", subcmd, data);
 
         static void Sit(ClientSession s, int chair, string id, string name, int icon, long jetton) =>
             Send(s, UIGame14Root.SUB_SITDOWN, "{'chair':" + chair + ",'member':" + Member(id, name, icon, jetton) + "}");

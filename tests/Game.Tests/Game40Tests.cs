@@ -37,14 +37,7 @@ namespace Game.Tests
             return s;
         }
 
-        static void Send(ClientSession s, int subcmd, string data)
-        {
-            bool taken = false;
-            GlobalEventNotify.EventHandler seen = (id, p) => taken = true;
-            GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
-            s.Reply("{\"cmd\":6,\"gameid\":\"40\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":\"" + data.Replace("'", "\\\"") + "\"}}", () => taken);
-            GlobalEventNotify.GetInstance().RemoveEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
-        }
+        static void Send(ClientSession s, int subcmd, string data) => s.GameMessage("40", subcmd, data);
 
         // The codes of the next bet slip the client sent.
         static int[] Slip(ClientSession s)

@@ -41,14 +41,7 @@ namespace Game.Tests
         }
 
         // A game message of the server ('quotes' stand for "), taken by the table.
-        static void Send(ClientSession s, int subcmd, string data)
-        {
-            bool taken = false;
-            GlobalEventNotify.EventHandler seen = (id, p) => taken = true;
-            GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
-            s.Reply("{\"cmd\":6,\"gameid\":\"5\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":\"" + data.Replace("'", "\\\"") + "\"}}", () => taken);
-            GlobalEventNotify.GetInstance().RemoveEvent(LobbyManager.EVENT_GAME_MESSAGE, seen);
-        }
+        static void Send(ClientSession s, int subcmd, string data) => s.GameMessage("5", subcmd, data);
 
         static void Sit(ClientSession s, int chair, string id, string name) =>
             Send(s, UIGame5Root.SUB_SITDOWN, "{'chair':" + chair + ",'member':{'id':'" + id + "','name':'" + name + "'}}");
