@@ -376,7 +376,7 @@ namespace Player
             for (int i = 0; i < t.childCount; i++) DumpObject(t.GetChild(i), depth + 1, sb);
         }
 
-        // What an object shows: its text, sprite, toggle and slider state, input text, button.
+        // What an object shows: its text, sprite, toggle and slider state, input text, button, sound, canvas fit.
         public static string Describe(GameObject go)
         {
             var sb = new StringBuilder();
@@ -405,6 +405,15 @@ namespace Player
                         break;
                     case Button button:
                         sb.Append(" button").Append(button.interactable ? string.Empty : " (not interactable)");
+                        break;
+                    case AudioSource audio:
+                        sb.Append(" audio=").Append(audio.clip != null ? audio.clip.name : "none");
+                        if (audio.isPlaying) sb.Append(" playing");
+                        if (audio.loop) sb.Append(" loop");
+                        if (audio.mute) sb.Append(" muted");
+                        break;
+                    case CanvasScaler scaler:
+                        sb.Append(" match=").Append(Number(scaler.matchWidthOrHeight));
                         break;
                 }
             }

@@ -72,12 +72,13 @@ namespace UnityEngine
             return s_Views.TryGetProperty(path, out entry);
         }
 
-        // A view's own "fields" come before the common ones.
-        internal static bool TryGetFieldValue(Type componentType, string field, JsonElement viewFields, out JsonElement value)
+        // A view's own "fields" come before the common ones; among them, one given for the object's path ("Seat/Type.field") first.
+        internal static bool TryGetFieldValue(Type componentType, string field, JsonElement viewFields, string objectPath, out JsonElement value)
         {
             EnsureData();
             for (Type t = componentType; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
+                if (viewFields.ValueKind == JsonValueKind.Object && objectPath.Length > 0 && viewFields.TryGetProperty(objectPath + "/" + t.Name + "." + field, out value)) return true;
                 if (viewFields.ValueKind == JsonValueKind.Object && viewFields.TryGetProperty(t.Name + "." + field, out value)) return true;
                 if (s_Fields.TryGetProperty(t.Name + "." + field, out value)) return true;
             }
@@ -221,6 +222,16 @@ namespace UnityEngine
                 }
             }
             Fill(root, entry.TryGetProperty("fields", out JsonElement viewFields) ? viewFields : default);
+            if (entry.TryGetProperty("positions", out JsonElement positions))
+            {
+                // Local positions by path, as the saved prefab places its objects.
+                foreach (JsonProperty p in positions.EnumerateObject())
+                {
+                    Transform t = root.transform.Find(p.Name);
+                    if (t == null) Debug.LogError("views.json: no object " + p.Name + " in " + path);
+                    else t.localPosition = new Vector3(p.Value[0].GetSingle(), p.Value[1].GetSingle(), 0f);
+                }
+            }
             if (!asset)
             {
                 foreach (Transform t in root.transform.SelfAndDescendants()) t.gameObject.m_IsAsset = false;
@@ -276,21 +287,25 @@ namespace UnityEngine
                 foreach (Component c in go.m_Components.ToArray())
                 {
                     if (c is Transform) continue;
-                    FillComponent(c, depth, queue, viewFields);
+                    FillComponent(c, depth, queue, viewFields, root.transform);
                 }
             }
         }
 
-        static void FillComponent(Component c, int depth, Queue<(GameObject, int)> queue, JsonElement viewFields)
+        static void FillComponent(Component c, int depth, Queue<(GameObject, int)> queue, JsonElement viewFields, Transform root)
         {
             bool stub = Cloner.IsStubType(c.GetType());
+            string objectPath = string.Empty;
+            for (Transform t = c.transform; t != root && t != null; t = t.m_Parent) objectPath = objectPath.Length == 0 ? t.name : t.name + "/" + objectPath;
             foreach (FieldInfo f in Cloner.SerializedFields(c.GetType()))
             {
-                if (stub && !f.IsDefined(typeof(SerializeField), false)) continue;
                 if (f.DeclaringType == typeof(Behaviour)) continue;
+                bool isGiven = Resources.TryGetFieldValue(c.GetType(), f.Name, viewFields, objectPath, out JsonElement given);
+                // A stand-in's own field that the inspector doesn't show is set only when the view gives it.
+                if (stub && !isGiven && !f.IsDefined(typeof(SerializeField), false)) continue;
                 Type ft = f.FieldType;
                 object value = f.GetValue(c);
-                if (Resources.TryGetFieldValue(c.GetType(), f.Name, viewFields, out JsonElement given))
+                if (isGiven)
                 {
                     if (given.ValueKind == JsonValueKind.Number && IsObjectList(ft) && given.TryGetInt32(out int count))
                     {
@@ -306,8 +321,9 @@ namespace UnityEngine
                     }
                     if (given.ValueKind == JsonValueKind.String && (ft == typeof(GameObject) || typeof(Component).IsAssignableFrom(ft)))
                     {
-                        // A path: the field holds the object at that path below the component.
-                        if ((value as Object) == null) f.SetValue(c, Placeholder(c, given.GetString(), ft, depth, queue, true));
+                        // A path: the field holds the object at that path below the component, or below the view's root when it starts with "/".
+                        string at = given.GetString();
+                        if ((value as Object) == null) f.SetValue(c, at.StartsWith("/", StringComparison.Ordinal) ? Placeholder(root, at.Substring(1), ft, depth, queue, true) : Placeholder(c, at, ft, depth, queue, true));
                         continue;
                     }
                     if (!typeof(Object).IsAssignableFrom(ft))

@@ -170,8 +170,11 @@ namespace UnityEngine
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        // The device's screen: GAME_SCREEN_SIZE, else "screenSize" in Resources/settings.json, as WIDTHxHEIGHT.
+        static readonly string[] s_Size = (Environment.GetEnvironmentVariable("GAME_SCREEN_SIZE") ?? Application.Setting("screenSize", "1280x720")).Split('x');
+
+        public static int width { get; set; } = int.Parse(s_Size[0]);
+        public static int height { get; set; } = int.Parse(s_Size[1]);
         public static float dpi => 320f;
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;

@@ -137,30 +137,19 @@ namespace Game.Tests
         {
             using (var s = AtTable())
             {
-                // Places as the prefab holds them, 100 apart, each seat at its own.
-                Transform root = ClientSession.Find(Root).transform;
-                for (int i = 0; i < 4; i++)
-                {
-                    var place = new Vector3(100 * i, 0, 0);
-                    root.Find("mSeatPlaces[" + i + "]").position = place;
-                    Transform home = ClientSession.Find(Seat(i) + "mPlayerPosition").transform;
-                    home.SetParent(root);
-                    home.position = place;
-                    ClientSession.Find(Seat(i)).transform.position = place;
-                }
                 Sit(s, 1, "9", "Bob", 3, 5000);
                 Sit(s, 2, "7", "Ann", 2, 12345);
                 Assert.Equal(2, Table.mCurSitNum);
-                // Seat 0 now shows chair 2: it starts at place 2 and goes on through 3 to 0.
+                // Seat 0 now shows chair 2: it starts at place 2 (top) and goes on through 3 (left) to 0.
                 Assert.Equal("Ann", TextOf(Seat(0) + "seatParent/myDataOBj/playerName"));
                 Assert.Equal("Bob", TextOf(Seat(3) + "seatParent/myDataOBj/playerName"));
-                Assert.InRange(ClientSession.Find(Seat(0)).transform.position.x, 200f, 230f);
+                Assert.InRange(ClientSession.Find(Seat(0)).transform.position.y, 200f, 250f);
                 Assert.False(Shown(Seat(0) + "seatParent"));
                 PlayerLoop.Run(0.2f);
-                Assert.InRange(ClientSession.Find(Seat(0)).transform.position.x, 201f, 299f);
+                Assert.InRange(ClientSession.Find(Seat(0)).transform.position.x, -519f, -1f);
                 PlayerLoop.Run(0.6f);
-                Assert.Equal(300f, ClientSession.Find(Seat(3)).transform.position.x, 3);
-                Assert.Equal(200f, ClientSession.Find(Seat(2)).transform.position.x, 3);
+                Assert.Equal(new Vector3(-520, 40, 0), ClientSession.Find(Seat(3)).transform.position);
+                Assert.Equal(new Vector3(0, 250, 0), ClientSession.Find(Seat(2)).transform.position);
                 Assert.True(Shown(Seat(3) + "seatParent"));
                 Assert.Equal("SitNum[1]", SpriteOf(Seat(2) + "SitPlate/sitTableNum"));
                 // The own seat goes on to the player's corner.
@@ -449,7 +438,7 @@ namespace Game.Tests
                 Assert.True(Shown(Seat(0) + "sit"));
                 Assert.False(Shown(Seat(1) + "sit"));
                 PlayerLoop.Run(1.2f);
-                Assert.Equal(Vector3.zero, Local(Seat(0)));
+                Assert.Equal(new Vector3(0, -230, 0), Local(Seat(0)));
                 Assert.Equal(0, ClientSession.Find(Root + "cardManager").transform.childCount);
             }
         }

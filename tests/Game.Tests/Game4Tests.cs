@@ -387,6 +387,10 @@ namespace Game.Tests
                 PlayerLoop.Run(0.5f);
                 s.Do("click " + Root + "mChatButton");
                 Assert.True(Shown(Chat + "mChatTransFather"));
+                // The two tabs are one group: the move-log tab turns the chat tab off and shows the log.
+                s.Do("click " + Chat + "mTapBarGameMove");
+                Assert.True(Shown(Chat + "mGameMoveTransFather"));
+                Assert.False(Shown(Chat + "mChatTransFather"));
             }
         }
 

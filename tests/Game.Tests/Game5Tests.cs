@@ -89,17 +89,6 @@ namespace Game.Tests
         {
             using (var s = AtTable())
             {
-                // Seats and their home places as the prefab holds them, 100 apart.
-                Transform root = ClientSession.Find(Root).transform;
-                for (int i = 0; i < 5; i++)
-                {
-                    var place = new Vector3(100 * i, 0, 0);
-                    root.Find("mPlayerFive[" + i + "]").position = place;
-                    Transform home = ClientSession.Find(Seat(i) + "playerFivePosition").transform;
-                    home.SetParent(root);
-                    home.position = place;
-                    ClientSession.Find(Seat(i)).transform.position = place;
-                }
                 Sit(s, 2, "9", "Bob");
 
                 s.Do("click " + Seat(3) + "mSitdownButton");
@@ -107,17 +96,18 @@ namespace Game.Tests
                 Assert.Equal("Min/Max: 1,000/100,000", TextOf("DyUIRoot/TakeCoinPageForVertical/mMinMaxText"));
                 Assert.Equal(3, UIGame5Root.GetInstance().mCurSitNum);
                 s.Frames(1);
-            s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
+                s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
                 Assert.Equal("{\"cmd\":29,\"body\":{\"chair\":3,\"roomid\":\"1\",\"takeInJetton\":12345}}", s.Received(29));
 
                 Sit(s, 3, "7", "Ann");
-                // Chair 3 comes to the bottom seat: it starts at place 3 and goes clockwise home.
+                // Chair 3 comes to the bottom seat: it starts at place 3 (top right) and goes
+                // clockwise through place 4 home; every seat ends at its own place.
                 Assert.Equal("Ann", TextOf(Game(0) + "mNameText"));
                 Assert.Equal("Bob", TextOf(Game(4) + "mNameText"));
-                Assert.InRange(ClientSession.Find(Seat(0)).transform.position.x, 300f, 400f);
+                Assert.InRange(ClientSession.Find(Seat(0)).transform.position.y, -150f, 250f);
                 PlayerLoop.Run(0.6f);
-                Assert.Equal(0f, ClientSession.Find(Seat(0)).transform.position.x, 3);
-                Assert.Equal(400f, ClientSession.Find(Seat(4)).transform.position.x, 3);
+                Assert.Equal(new Vector3(0, -520, 0), ClientSession.Find(Seat(0)).transform.position);
+                Assert.Equal(new Vector3(280, -150, 0), ClientSession.Find(Seat(4)).transform.position);
                 // Playing now: empty seats invite instead of offering the chair.
                 Assert.True(Shown(Seat(1) + "mInviteRootObj"));
                 Assert.False(Shown(Seat(1) + "mSitdownRootObj"));
@@ -140,7 +130,7 @@ namespace Game.Tests
                 s.Received(87);
                 Sit(s, 1, "9", "Bob");
                 s.Frames(1);
-            s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
+                s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
                 s.Frames(1);
                 Assert.Equal("This seat is already taken.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));
                 Assert.Null(ClientSession.Page<UITakeCoinPage>("TakeCoinPageForVertical"));

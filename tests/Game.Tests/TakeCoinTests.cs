@@ -65,10 +65,13 @@ namespace Game.Tests
                 Assert.Equal("Take In", TextOf("mBuyBtnText"));
                 Assert.Equal(10845f / 99000f, ClientSession.Find(Page + "mTakeScrollBar").GetComponent<Scrollbar>().value, 4);
 
-                // Half the free track: 0.61 of 99,000 is 60,344, down to 60,000, plus the minimum.
+                // A tap on the track's middle brings the handle there: half of 99,000 is 49,500,
+                // a whole number of 500 steps, plus the minimum.
+                s.Frames(1);
+                s.Do("click " + Page + "mScrollClickBar");
+                Assert.Equal("50,500", TextOf("mTakeMoneyText"));
+                // A drag takes the handle along with the pointer, to the end of the track.
                 s.Do("drag " + Page + "mTakeScrollBar 40 0");
-                Assert.Equal("61,000", TextOf("mTakeMoneyText"));
-                s.Do("drag " + Page + "mTakeScrollBar 100 0");
                 Assert.Equal("100,000", TextOf("mTakeMoneyText"));
                 Assert.Equal(100f, ClientSession.Find(Page + "mDragMark").GetComponent<RectTransform>().sizeDelta.x, 3);
                 s.Do("click " + Page + "mAddBtn");

@@ -248,9 +248,16 @@ namespace UnityEngine.UI
             if (notify) m_OnValueChanged.Invoke(value);
         }
 
-        void Start()
+        void OnEnable()
         {
-            if (m_Group != null) m_Group.RegisterToggle(this);
+            if (m_Group == null) return;
+            m_Group.RegisterToggle(this);
+            if (m_IsOn) m_Group.NotifyToggleOn(this);
+        }
+
+        void OnDisable()
+        {
+            if (m_Group != null) m_Group.UnregisterToggle(this);
         }
 
         public virtual void OnPointerClick(PointerEventData eventData)
@@ -369,6 +376,7 @@ namespace UnityEngine.UI
         [SerializeField] Direction m_Direction;
         public RectTransform handleRect;
         ScrollEvent m_OnValueChanged = new ScrollEvent();
+        float m_Offset;
 
         public ScrollEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public Direction direction { get { return m_Direction; } set { m_Direction = value; } }
@@ -387,19 +395,41 @@ namespace UnityEngine.UI
             if (notify) m_OnValueChanged.Invoke(v);
         }
 
-        public virtual void OnBeginDrag(PointerEventData eventData) { }
+        // A drag that starts on the handle keeps the pointer where it took hold of it.
+        public virtual void OnBeginDrag(PointerEventData eventData)
+        {
+            m_Offset = 0f;
+            if (!Track(eventData.pressPosition, out float cursor, out float start, out float length)) return;
+            float center = start + (Reversed ? 1f - m_Value : m_Value) * length * (1f - m_Size) + length * m_Size / 2f;
+            if (Mathf.Abs(cursor - center) <= length * m_Size / 2f) m_Offset = cursor - center;
+        }
 
-        // A drag moves the handle by the pointer's travel over the bar's free length.
+        // A drag, or a press handed on as one, brings the handle's centre under the pointer.
         public virtual void OnDrag(PointerEventData eventData)
         {
             if (!IsActive() || !IsInteractable()) return;
+            if (!Track(eventData.position, out float cursor, out float start, out float length)) return;
+            float free = length * (1f - m_Size);
+            if (free <= 0f) return;
+            float v = (cursor - m_Offset - start - length * m_Size / 2f) / free;
+            value = Reversed ? 1f - v : v;
+        }
+
+        bool Reversed => m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom;
+
+        // The pointer, the start and the length of the bar along its axis, in the bar's own space.
+        bool Track(Vector2 position, out float cursor, out float start, out float length)
+        {
             RectTransform rt = transform as RectTransform;
+            cursor = start = length = 0f;
+            if (rt == null) return false;
             bool vertical = m_Direction == Direction.BottomToTop || m_Direction == Direction.TopToBottom;
-            float length = (rt != null ? (vertical ? rt.rect.height : rt.rect.width) : 0f) * (1f - m_Size);
-            if (length <= 0f) return;
-            float d = (vertical ? eventData.delta.y : eventData.delta.x) / length;
-            if (m_Direction == Direction.RightToLeft || m_Direction == Direction.TopToBottom) d = -d;
-            value = m_Value + d;
+            RectTransformUtility.ScreenPointToLocalPointInRectangle(rt, position, null, out Vector2 local);
+            Rect r = rt.rect;
+            cursor = vertical ? local.y : local.x;
+            start = vertical ? r.yMin : r.xMin;
+            length = vertical ? r.height : r.width;
+            return true;
         }
     }
 
