@@ -316,6 +316,8 @@ public class UIGame5Root : MonoBehaviour
             }
         }
         GetSeat(info.banker).ShowBankerHeadMove();
+        // The banker plays the hand: its cards are shown when dealt.
+        GetSeat(info.banker).SetPlayerIsFold(false);
         GetSeat(info.banker).ShowBankerHead();
     }
 

@@ -175,30 +175,6 @@ public class UIGame14Root : MonoBehaviour
     }
 
     /// <summary>
-    /// A play the server can take: one card, two or three of one rank, or five cards (the server
-    /// judges the five-card hands and whether a play beats the table).
-    /// </summary>
-    public static bool IsPlayable(List<int> cards)
-    {
-        if (cards.Count == 5)
-        {
-            return true;
-        }
-        if (cards.Count < 1 || cards.Count > 3)
-        {
-            return false;
-        }
-        foreach (int card in cards)
-        {
-            if (card / 4 != cards[0] / 4)
-            {
-                return false;
-            }
-        }
-        return true;
-    }
-
-    /// <summary>
     /// The cards of the own hand that are raised, lowest first.
     /// </summary>
     public List<int> GetRaisedCards()
@@ -364,6 +340,7 @@ public class UIGame14Root : MonoBehaviour
         }
         else
         {
+            GetSeat(info.chair).SetRese();
             GetSeat(info.chair).PlayerLeave();
         }
     }
@@ -473,20 +450,12 @@ public class UIGame14Root : MonoBehaviour
     }
 
     /// <summary>
-    /// The raised cards go out as the player's move; a selection that makes no play only gets a
-    /// tip.
+    /// The raised cards go out as the player's move; the server judges it.
     /// </summary>
     void OnPlayClick()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
-        List<int> cards = GetRaisedCards();
-        if (!IsPlayable(cards))
-        {
-            Game14LocKey key = cards.Count == 0 ? Game14LocKey.KEY_GAME14_CHOOSE_CARDS : Game14LocKey.KEY_GAME14_INVALID_CARDS;
-            GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(key), GameManager.EnDialogType.enType_Tip);
-            return;
-        }
-        SendPlay(cards.ToArray());
+        SendPlay(GetRaisedCards().ToArray());
     }
 
     void OnPassClick()

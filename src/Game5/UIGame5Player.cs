@@ -1660,6 +1660,9 @@ namespace Game5
                 if (mUIGame4PlayerPokerGame != null)
                 {
                     mUIGame4PlayerPokerGame.ShowBankerMove(true);
+                    // Moving the banker head also marks the player as folded, which hides the
+                    // fixed cards from then on.
+                    SetPlayerIsFold(true);
                 }
             }
             else if (mMode == EnPlayerMode.enPlayerMode_Watch)
@@ -1667,6 +1670,7 @@ namespace Game5
                 if (mUIGame4PlayerPokerWatch != null)
                 {
                     mUIGame4PlayerPokerWatch.ShowBankerMove(true);
+                    SetPlayerIsFold(true);
                 }
             }
         }

@@ -233,19 +233,16 @@ namespace Game.Tests
                 Assert.True(Shown(Root + "mPlayButton"));
                 Assert.True(Shown(Seat(0) + "arrow"));
 
-                // Nothing raised, then a three and a four: tips, and nothing goes out.
-                s.Do("click " + Root + "mPlayButton");
-                Assert.Equal("Choose the cards to play.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));
-                PlayerLoop.Run(1.5f);
+                // A three and a four go out as they are: the server judges the play.
                 Raise(s, 0, 4);
                 s.Do("click " + Root + "mPlayButton");
-                Assert.Equal("These cards do not make a play.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));
-                PlayerLoop.Run(1.5f);
+                Assert.Equal("{\"cmd\":6,\"gameid\":\"14\",\"subcmd\":5,\"body\":{\"privatedata\":\"{\\\"cards\\\":[0,4]}\"}}", s.Received(6));
+                Assert.False(Shown(Root + "mPlayButton"));
 
+                Turn(s, 2);
                 Raise(s, 4, 1);
                 s.Do("click " + Root + "mPlayButton");
                 Assert.Equal("{\"cmd\":6,\"gameid\":\"14\",\"subcmd\":5,\"body\":{\"privatedata\":\"{\\\"cards\\\":[0,1]}\"}}", s.Received(6));
-                Assert.False(Shown(Root + "mPlayButton"));
 
                 Play(s, 2, "[0,1]", 11);
                 Assert.Equal(new[] { 4, 5, 8 }, Enumerable.Range(0, 3).Select(i => int.Parse(ClientSession.Find(Root + "cardManager").transform.GetChild(i).name)));
@@ -254,20 +251,6 @@ namespace Game.Tests
                 s.Do("click " + Root + "mPassButton");
                 Assert.Equal("{\"cmd\":6,\"gameid\":\"14\",\"subcmd\":5,\"body\":{\"privatedata\":\"{\\\"cards\\\":[]}\"}}", s.Received(6));
             }
-        }
-
-        [Fact]
-        public void APlayIsOneCardTwoOrThreeOfARankOrFiveCards()
-        {
-            Assert.True(UIGame14Root.IsPlayable(new List<int> { 51 }));
-            Assert.True(UIGame14Root.IsPlayable(new List<int> { 0, 3 }));
-            Assert.True(UIGame14Root.IsPlayable(new List<int> { 4, 5, 7 }));
-            Assert.True(UIGame14Root.IsPlayable(new List<int> { 0, 4, 8, 12, 16 }));
-            Assert.False(UIGame14Root.IsPlayable(new List<int>()));
-            Assert.False(UIGame14Root.IsPlayable(new List<int> { 3, 4 }));
-            Assert.False(UIGame14Root.IsPlayable(new List<int> { 0, 1, 4 }));
-            Assert.False(UIGame14Root.IsPlayable(new List<int> { 0, 1, 2, 3 }));
-            Assert.False(UIGame14Root.IsPlayable(new List<int> { 0, 4, 8, 12, 16, 20 }));
         }
 
         [Fact]
@@ -323,6 +306,15 @@ namespace Game.Tests
                 // The seat's next turn clears its last move.
                 Turn(s, 3);
                 Assert.False(Shown(Seat(3) + "pass"));
+
+                // Players who leave take their marks along: no pass, cards or count.
+                Play(s, 3, "[]", 13);
+                Send(s, UIGame14Root.SUB_STANDUP, "{'chair':3}");
+                Send(s, UIGame14Root.SUB_STANDUP, "{'chair':0}");
+                Assert.False(Shown(Seat(3) + "pass"));
+                Assert.False(Shown(Seat(3) + "CardNum"));
+                Assert.False(Shown(Seat(0) + "fiveCard/0"));
+                Assert.False(Shown(Seat(0) + "CardNum"));
             }
         }
 

@@ -14,7 +14,7 @@ namespace Game.Tests
         const string FiveChairs = "{\"minGold\":1000,\"maxGold\":10000,\"maxPlayer\":5,\"betChip\":100}";
 
         static string Seat(int i) => Root + "Seats/" + i + "/";
-        static string Game(int i) => Seat(i) + "mUIGame4PlayerPokerGame/";
+        static string Game(int i) => Seat(i) + "mPokerRootObj/mUIGame4PlayerPokerGame/";
         static string TextOf(string path) => ClientSession.Find(path).GetComponent<Text>().text;
         static string SpriteOf(string path) => ClientSession.Find(path).GetComponent<Image>().sprite?.name;
         static bool Shown(string path) => ClientSession.Find(path) != null && ClientSession.Find(path).activeInHierarchy;
@@ -109,16 +109,16 @@ namespace Game.Tests
             using (var s = AtTable())
             {
                 SitDown(s, 1, "8", "Bob", 5000);
-                Assert.True(Shown(Seat(2) + "mUIGame4PlayerPokerWatch"));
-                Assert.Equal("Bob", TextOf(Seat(2) + "mUIGame4PlayerPokerWatch/mNameText"));
-                Assert.Equal("5,000", TextOf(Seat(2) + "mUIGame4PlayerPokerWatch/mDeskChipText"));
+                Assert.True(Shown(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch"));
+                Assert.Equal("Bob", TextOf(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mNameText"));
+                Assert.Equal("5,000", TextOf(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mDeskChipText"));
                 Assert.False(Shown(Seat(2) + "mSitdownRootObj"));
 
                 // Cid comes back in the middle of a hand with 200 bet.
                 s.Reply(Msg(1, "{\"chair\":3,\"member\":{\"id\":\"9\",\"name\":\"Cid\"},\"jetton\":800,\"turnChip\":200,\"betState\":3,\"playing\":true}"),
                     () => Table.IsSelfHavePlayer(3));
-                Assert.Equal("200", TextOf(Seat(5) + "mUIGame4PlayerPokerWatch/mBetChip/mChipText"));
-                Assert.Equal("card_back", SpriteOf(Seat(5) + "mUIGame4PlayerPokerWatch/mHandCards[0]"));
+                Assert.Equal("200", TextOf(Seat(5) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mBetChip/mChipText"));
+                Assert.Equal("card_back", SpriteOf(Seat(5) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mHandCards[0]"));
 
                 // Another game's message and a chair the table lacks change nothing.
                 s.Server.Send(Msg(1, Member(4, "10", "Dan", 100)).Replace("\"gameid\":\"4\"", "\"gameid\":\"5\""));
@@ -130,7 +130,7 @@ namespace Game.Tests
                 s.Reply(Msg(2, "{\"chair\":1,\"turnJetton\":200}"), () => !Table.IsSelfHavePlayer(1));
                 Assert.Equal("200", TextOf(Seat(2) + "mPlayerStartUpChip/mChipText"));
                 Assert.True(Shown(Seat(2) + "mSitdownRootObj"));
-                Assert.False(Shown(Seat(2) + "mUIGame4PlayerPokerWatch"));
+                Assert.False(Shown(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch"));
                 PlayerLoop.Run(0.5f);
                 Assert.False(Shown(Seat(2) + "mPlayerStartUpChip"));
             }
@@ -141,7 +141,7 @@ namespace Game.Tests
         {
             using (var s = AtTable("{\"minGold\":20000,\"maxGold\":200000,\"maxPlayer\":5,\"betChip\":1000}"))
             {
-                s.Do("click " + Seat(0) + "mSitdownButton");
+                s.Do("click " + Seat(0) + "mSitdownRootObj/mSitdownButton");
                 Assert.Equal("You don't have enough coins to sit at this table.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));
                 Assert.Null(ClientSession.Page<UITakeCoinPage>("TakeCoinPageForVertical"));
             }
@@ -153,7 +153,7 @@ namespace Game.Tests
             using (var s = AtTable())
             {
                 SitDown(s, 1, "8", "Bob", 5000);
-                s.Do("click " + Seat(4) + "mSitdownButton");
+                s.Do("click " + Seat(4) + "mSitdownRootObj/mSitdownButton");
                 Assert.Equal("{\"cmd\":87,\"gameid\":\"4\",\"sitNum\":2}", s.Received(87));
                 Assert.Equal("Min/Max: 1,000/10,000", TextOf(Take + "mMinMaxText"));
                 Assert.Equal("10,000", TextOf(Take + "mTakeMoneyText"));
@@ -170,8 +170,10 @@ namespace Game.Tests
 
                 // Ann leaves: the table turns back to watching, chair 1 on seat 2 again.
                 s.Reply(Msg(2, "{\"chair\":2,\"turnJetton\":0}"), () => Table.mCurSitNum == -1);
-                Assert.Equal("Bob", TextOf(Seat(2) + "mUIGame4PlayerPokerWatch/mNameText"));
+                Assert.Equal("Bob", TextOf(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mNameText"));
                 Assert.True(Shown(Seat(0) + "mSitdownRootObj"));
+                // The seats Ann and Bob had show no player any more: Bob shows once.
+                Assert.Equal(new[] { "Bob" }, ClientSession.Find(Root + "Seats").GetComponentsInChildren<Text>().Where(t => t.name == "mNameText").Select(t => t.text));
             }
         }
 
@@ -181,8 +183,8 @@ namespace Game.Tests
             using (var s = AtTable())
             {
                 SitDown(s, 1, "8", "Bob", 5000);
-                s.Reply(Msg(3, "{\"chairs\":[1]}"), () => Shown(Seat(2) + "mUIGame4PlayerPokerWatch/mPokerPanel"));
-                s.Reply(Msg(4, "{\"chair\":1,\"type\":1,\"chip\":50,\"jetton\":4950}"), () => Shown(Seat(2) + "mUIGame4PlayerPokerWatch/mBetChip"));
+                s.Reply(Msg(3, "{\"chairs\":[1]}"), () => Shown(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mPokerPanel"));
+                s.Reply(Msg(4, "{\"chair\":1,\"type\":1,\"chip\":50,\"jetton\":4950}"), () => Shown(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mBetChip"));
                 SitDown(s, 2, "7", "Ann", 10000);
                 Assert.Equal("4,950", TextOf(Game(7) + "mDeskChipText"));
                 Assert.Equal("50", TextOf(Game(7) + "mBetChip/mChipText"));
@@ -196,7 +198,7 @@ namespace Game.Tests
         {
             using (var s = AtTable())
             {
-                s.Do("click " + Seat(2) + "mSitdownButton");
+                s.Do("click " + Seat(2) + "mSitdownRootObj/mSitdownButton");
                 s.Received(87);
                 SitDown(s, 1, "8", "Bob", 5000);
                 s.Frames(1);
@@ -212,7 +214,7 @@ namespace Game.Tests
         {
             using (var s = Seated())
             {
-                s.Do("click " + Seat(2) + "mInviteButton");
+                s.Do("click " + Seat(2) + "mInviteRootObj/mInviteButton");
                 Assert.True(Played(SoundManager.EFFECT_CTRL));
             }
         }
@@ -240,9 +242,9 @@ namespace Game.Tests
             {
                 SitDown(s, 1, "8", "Bob", 5000);
                 SitDown(s, 3, "9", "Cid", 5000);
-                s.Reply(Msg(3, "{\"chairs\":[1,3]}"), () => Shown(Seat(2) + "mUIGame4PlayerPokerWatch/mPokerPanel"));
-                Assert.Equal("card_back", SpriteOf(Seat(2) + "mUIGame4PlayerPokerWatch/mHandCards[0]"));
-                Assert.Equal("card_back", SpriteOf(Seat(5) + "mUIGame4PlayerPokerWatch/mHandCards[1]"));
+                s.Reply(Msg(3, "{\"chairs\":[1,3]}"), () => Shown(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mPokerPanel"));
+                Assert.Equal("card_back", SpriteOf(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mHandCards[0]"));
+                Assert.Equal("card_back", SpriteOf(Seat(5) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mHandCards[1]"));
             }
         }
 
@@ -350,7 +352,7 @@ namespace Game.Tests
                 SitDown(s, 1, "8", "Bob", 5000);
                 s.Server.Send(Msg(10, "{\"chair\":1,\"isEmotion\":false,\"content\":\"Hi\"}"));
                 s.Frames(10);
-                Assert.False(Shown(Seat(2) + "mUIGame4PlayerPokerWatch/mTalkText"));
+                Assert.False(Shown(Seat(2) + "mPokerRootObj/mUIGame4PlayerPokerWatch/mTalkText"));
 
                 SitDown(s, 2, "7", "Ann", 10000);
                 s.Reply(Msg(10, "{\"chair\":1,\"isEmotion\":false,\"content\":\"Nice hand!\"}"), () => Shown(Game(7) + "mTalkText"));

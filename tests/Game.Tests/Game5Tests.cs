@@ -49,7 +49,7 @@ namespace Game.Tests
         // Ann presses the sit-down button of the seat at the place, takes in and the server seats her.
         static void SitAnn(ClientSession s, int place)
         {
-            s.Do("click " + Seat(place) + "mSitdownButton");
+            s.Do("click " + Seat(place) + "mSitdownRootObj/mSitdownButton");
             s.Received(87);
             s.Frames(1);
             s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
@@ -91,7 +91,7 @@ namespace Game.Tests
             {
                 Sit(s, 2, "9", "Bob");
 
-                s.Do("click " + Seat(3) + "mSitdownButton");
+                s.Do("click " + Seat(3) + "mSitdownRootObj/mSitdownButton");
                 Assert.Equal("{\"cmd\":87,\"gameid\":\"5\",\"sitNum\":3}", s.Received(87));
                 Assert.Equal("Min/Max: 1,000/100,000", TextOf("DyUIRoot/TakeCoinPageForVertical/mMinMaxText"));
                 Assert.Equal(3, UIGame5Root.GetInstance().mCurSitNum);
@@ -120,13 +120,13 @@ namespace Game.Tests
             using (var s = AtTable())
             {
                 LoginManager.GetInstance().SetAllCoin(999);
-                s.Do("click " + Seat(1) + "mSitdownButton");
+                s.Do("click " + Seat(1) + "mSitdownRootObj/mSitdownButton");
                 Assert.Equal("You need more coins to sit down at this table.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));
                 Assert.Null(ClientSession.Page<UITakeCoinPage>("TakeCoinPageForVertical"));
 
                 // Bob takes the chair while Ann chooses her take-in.
                 LoginManager.GetInstance().SetAllCoin(12345);
-                s.Do("click " + Seat(1) + "mSitdownButton");
+                s.Do("click " + Seat(1) + "mSitdownRootObj/mSitdownButton");
                 s.Received(87);
                 Sit(s, 1, "9", "Bob");
                 s.Frames(1);
@@ -136,7 +136,7 @@ namespace Game.Tests
                 Assert.Null(ClientSession.Page<UITakeCoinPage>("TakeCoinPageForVertical"));
 
                 SitAnn(s, 3);
-                s.Do("click " + Seat(2) + "mInviteButton");
+                s.Do("click " + Seat(2) + "mInviteRootObj/mInviteButton");
                 Assert.Contains(ClientSession.Find("MonoSingletonRoot").GetComponents<AudioSource>(), a => a.clip != null && a.clip.name == "DominoClick");
             }
         }

@@ -77,8 +77,8 @@ namespace Game.Tests
                 Assert.False(Shown("DyUIRoot/HistoryPage/mPublicPokerArray[3]"));
                 Assert.False(Shown("DyUIRoot/HistoryPage/Seats/1"));
                 // Seen from chair 2 of 5: chair 0 sits at the table's fourth open seat, chair 4 at the third.
-                Assert.Equal("Bob", TextOf("DyUIRoot/HistoryPage/Seats/5/mUIGame4PlayerPokerGame/mNameText"));
-                Assert.Equal("Ann", TextOf("DyUIRoot/HistoryPage/Seats/4/mUIGame4PlayerPokerGame/mNameText"));
+                Assert.Equal("Bob", TextOf("DyUIRoot/HistoryPage/Seats/5/mPokerRootObj/mUIGame4PlayerPokerGame/mNameText"));
+                Assert.Equal("Ann", TextOf("DyUIRoot/HistoryPage/Seats/4/mPokerRootObj/mUIGame4PlayerPokerGame/mNameText"));
             }
         }
 

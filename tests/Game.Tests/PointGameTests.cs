@@ -59,7 +59,7 @@ namespace Game.Tests
         // Ann presses the sit-down button of the seat at the place, takes in and the server seats her.
         static void SitAnn(ClientSession s, int place)
         {
-            s.Do("click " + Seat(place) + "mSitdownButton");
+            s.Do("click " + Seat(place) + "mSitdownRootObj/mSitdownButton");
             s.Received(87);
             s.Frames(1);
             s.Do("click DyUIRoot/TakeCoinPageForVertical/mBuyBtn");
@@ -112,13 +112,13 @@ namespace Game.Tests
             using (var s = AtTable())
             {
                 LoginManager.GetInstance().SetAllCoin(999);
-                s.Do("click " + Seat(3) + "mSitdownButton");
+                s.Do("click " + Seat(3) + "mSitdownRootObj/mSitdownButton");
                 Assert.Equal("You need more coins to sit down at this table.", TextOf(Tip));
                 Assert.Null(ClientSession.Page<UITakeCoinPage>("TakeCoinPageForVertical"));
 
                 LoginManager.GetInstance().SetAllCoin(12345);
                 Sit(s, 2, "9", "Bob");
-                s.Do("click " + Seat(3) + "mSitdownButton");
+                s.Do("click " + Seat(3) + "mSitdownRootObj/mSitdownButton");
                 Assert.Equal("{\"cmd\":87,\"gameid\":\"5\",\"sitNum\":3}", s.Received(87));
                 Assert.Equal("Min/Max: 1,000/100,000", TextOf("DyUIRoot/TakeCoinPageForVertical/mMinMaxText"));
                 Assert.Equal(3, RootForPointGame.GetInstance().mCurSitNum);
