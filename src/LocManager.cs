@@ -4,16 +4,25 @@ using System.Text.Json;
 using UnityEngine;
 
 /// <summary>
-/// Display texts for the key enums, read from Resources/Text/en.json as "EnumType.Member": text.
+/// Display texts for the key enums, read from Resources/Text/LANG.json ("en", "th", "in") as
+/// "EnumType.Member": text, in the language chosen on the login page; a text the language lacks
+/// is taken from English.
 /// </summary>
 public class LocManager : LMMonoSingleton<LocManager>
 {
-    private Dictionary<string, string> texts;
+    private readonly Dictionary<LanguageKey, Dictionary<string, string>> texts = new Dictionary<LanguageKey, Dictionary<string, string>>();
 
     public void Init()
     {
-        TextAsset asset = Resources.Load<TextAsset>("Text/en");
-        texts = asset != null ? JsonSerializer.Deserialize<Dictionary<string, string>>(asset.text) : new Dictionary<string, string>();
+        texts.Clear();
+    }
+
+    /// <summary>
+    /// The language chosen on the login page; its toggles are in LanguageKey order.
+    /// </summary>
+    public LanguageKey GetLanguageVer()
+    {
+        return (LanguageKey)UIDropDown.GetSelectedId();
     }
 
     /// <summary>
@@ -22,14 +31,38 @@ public class LocManager : LMMonoSingleton<LocManager>
     /// </summary>
     public string GetText<T>(T key) where T : struct, Enum
     {
-        if (texts == null)
-        {
-            Init();
-        }
         string name = key.ToString();
+        string id = typeof(T).Name + "." + name;
         string text;
-        return texts.TryGetValue(typeof(T).Name + "." + name, out text) ? text : name;
+        if (Texts(GetLanguageVer()).TryGetValue(id, out text) || Texts(LanguageKey.KEY_EN).TryGetValue(id, out text))
+        {
+            return text;
+        }
+        return name;
     }
+
+    private Dictionary<string, string> Texts(LanguageKey language)
+    {
+        Dictionary<string, string> table;
+        if (!texts.TryGetValue(language, out table))
+        {
+            // KEY_EN -> Text/en
+            TextAsset asset = Resources.Load<TextAsset>("Text/" + language.ToString().Substring(4).ToLowerInvariant());
+            table = asset != null ? JsonSerializer.Deserialize<Dictionary<string, string>>(asset.text) : new Dictionary<string, string>();
+            texts[language] = table;
+        }
+        return table;
+    }
+}
+
+/// <summary>
+/// The languages of the login page's choice, in its order.
+/// </summary>
+public enum LanguageKey
+{
+    KEY_EN,
+    KEY_TH,
+    KEY_IN,
 }
 
 /// <summary>

@@ -739,6 +739,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 				m_IsShowChat = loginRes.body.isShowChat;
                 m_IsShowChat_game5 = loginRes.body.isShowChat_game5;
                 GameIds = loginRes.body.gameId;
+                m_PurchasedList = loginRes.body.purchasedList;
                 IsChips = loginRes.body.isChips;
                 NewIconGameId = loginRes.body.newIconGameId;
                 CenterGameId = loginRes.body.centerGameId;

@@ -73,7 +73,7 @@ public sealed partial class LoginManager
     }
 
     /// <summary>
-    /// Game ids the player bought; null while nothing is bought.
+    /// Game ids the player bought, as the login reply lists them; null when it lists none.
     /// </summary>
     internal int[] GetPurchasedList()
     {

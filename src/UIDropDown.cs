@@ -2,8 +2,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The language choice the requests carry: one toggle per language, the first by default.
-/// Choosing another language tells the server.
+/// The language choice the requests carry and the texts follow: one toggle per language
+/// (LanguageKey order), the first by default. Choosing another language tells the server, the
+/// labels (event 5) and the open pages (OnChangeLanguage).
 /// </summary>
 public class UIDropDown : MonoBehaviour
 {
@@ -29,7 +30,12 @@ public class UIDropDown : MonoBehaviour
 
     void OnToggle(int id, bool isOn)
     {
-        if (!isOn || id == selectedId)
+        if (id == selectedId)
+        {
+            mLanguageToggles[id].SetIsOnWithoutNotify(true);
+            return;
+        }
+        if (!isOn)
         {
             return;
         }
@@ -39,5 +45,7 @@ public class UIDropDown : MonoBehaviour
             mLanguageToggles[i].SetIsOnWithoutNotify(i == id);
         }
         LoginManager.GetInstance().SendLanguageChoose();
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().Notify((int)GlobalEventNotify.EVENT_TYPE.LanguageChanged, null);
+        GameObject.Find("DyUIRoot").BroadcastMessage("OnChangeLanguage", null, SendMessageOptions.DontRequireReceiver);
     }
 }

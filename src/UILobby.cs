@@ -50,7 +50,8 @@ public class UILobby : MonoBehaviour
     }
 
     /// <summary>
-    /// Opens the room list or room of the game with this id.
+    /// Opens the room list of the game with this id; for a game without one, asks the server for a
+    /// room of it, whose reply opens the table.
     /// </summary>
     public void JumpByText(string gameName)
     {
@@ -64,7 +65,7 @@ public class UILobby : MonoBehaviour
                 UIPageManager.OpenPage(UIPageManager.game15RoomPagePath).GetComponent<Game17.UIRoomSlotMachine>().OnEnterWithEtryAnimOver();
                 break;
             default:
-                Debug.LogError("No room page for game " + gameName);
+                LMMonoSingleton<LobbyManager>.GetInstance().SendRoomEnter(gameName, string.Empty, 0);
                 break;
         }
     }

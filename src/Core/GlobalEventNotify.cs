@@ -7,10 +7,12 @@ using System.Collections.Generic;
 public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
     /// <summary>
-    /// Named event numbers; the player's coins changing is event 18, which the lobby header takes.
+    /// Named event numbers; the player's coins changing is event 18, which the lobby header takes,
+    /// and the language chosen on the login page changing is event 5, which the Gaple labels take.
     /// </summary>
     public enum EVENT_TYPE
     {
+        LanguageChanged = 5,
         GameCounterInfoChanged = 18,
         StoreGoldChanged = 100,
         NET_ON_DISCONNECT = 102,

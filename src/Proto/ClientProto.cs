@@ -50,6 +50,7 @@ namespace ClientProto
         public bool isShowChat;
         public bool isShowChat_game5;
         public int[] gameId;
+        public int[] purchasedList;
         public bool isChips;
         public int[] newIconGameId;
         public int centerGameId;

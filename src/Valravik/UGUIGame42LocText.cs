@@ -28,11 +28,11 @@ namespace Valravik
             // falls back to locType.
             if (this.locID > 0)
             {
-                text = LMMonoSingleton<LocManager>.GetInstance().GetText((GapleTextType)this.locID);
+                text = Game42LocManager.GetInstance().GetGAPLELanguageString((GapleTextType)this.locID);
             }
             else
             {
-                text = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
+                text = Game42LocManager.GetInstance().GetGAPLELanguageString(this.locType);
             }
 
             if (text != null && text.Length > 0)
@@ -57,6 +57,11 @@ namespace Valravik
 
 		private void Awake()
 		{
+			// Loads the tables on first use so text can resolve before any explicit Init call.
+			if (Game42LocManager.GetInstanceWithoutCreate() == null)
+			{
+				Game42LocManager.GetInstance().Init();
+			}
 			// Event 5 is treated as the language-change event; the listener is removed in
 			// OnDestroy.
 			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(5, this.OnLanguageChanged);

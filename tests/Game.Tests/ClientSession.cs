@@ -66,6 +66,7 @@ namespace Game.Tests
             var handlers = (System.Collections.IDictionary)typeof(g_netMessage).GetField("handlers", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             handlers.Clear();
             typeof(SoundManager).GetField("playeffectNum", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
+            typeof(UIDropDown).GetField("selectedId", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, 0);
         }
 
         static int FreePort()

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,13 +9,13 @@ namespace Game.Tests
         static string TextOf(string path) => ClientSession.Find(path).GetComponent<Text>().text;
 
         // Logs in as Ann (12,345 coins, games 4, 5 and 42 open) and answers with the game list.
-        static ClientSession InLobby(bool showCashier = false)
+        static ClientSession InLobby(bool showCashier = false, string purchased = "null")
         {
             var s = new ClientSession();
             s.Until(() => ClientSession.Page<UILoginPage>("LoginPage") != null);
             s.Do("click DyUIRoot/LoginPage/mLoginButton");
             s.Received(1);
-            s.Reply("{\"cmd\":1,\"body\":{\"result\":true,\"isShowCashier\":" + (showCashier ? "true" : "false") + ",\"data\":{\"id\":\"7\",\"name\":\"Ann\",\"icon\":\"2\",\"coin\":12345},\"gameId\":[4,5,42]}}",
+            s.Reply("{\"cmd\":1,\"body\":{\"result\":true,\"isShowCashier\":" + (showCashier ? "true" : "false") + ",\"data\":{\"id\":\"7\",\"name\":\"Ann\",\"icon\":\"2\",\"coin\":12345},\"gameId\":[4,5,42],\"purchasedList\":" + purchased + "}}",
                 () => LoginManager.GetInstance().GetAccountBaseInfo() != null);
             s.Reply("{\"cmd\":3,\"body\":{}}", () => LoginManager.GetInstance().GetGameListBody() != null);
             return s;
@@ -34,12 +33,24 @@ namespace Game.Tests
                 Assert.True(ClientSession.Find("DyUIRoot/LobbyPage/Carousel/42").GetComponent<Button>().interactable);
                 Assert.False(ClientSession.Find("DyUIRoot/LobbyPage/Carousel/6").GetComponent<Button>().interactable);
 
-                var logged = new List<string>();
-                Application.logMessageReceived += (m, st, t) => logged.Add(m);
                 s.Do("click DyUIRoot/LobbyPage/Carousel/m_RightButton");
                 PlayerLoop.Run(0.5f);
                 s.Do("click DyUIRoot/LobbyPage/Carousel/5");
-                Assert.Contains(logged, m => m.Contains("game 5"));
+                Assert.Equal("{\"cmd\":28,\"body\":{\"gameid\":\"5\",\"roomid\":\"\",\"takeMoney\":0}}", s.Received(28));
+                s.Reply("{\"cmd\":28,\"body\":{\"result\":true,\"gameid\":\"5\",\"roomid\":\"1\",\"roomInfo\":{\"fixRoomPrivate\":\"{}\"}}}",
+                    () => ClientSession.Page<UIGame5Root>("UIGame5Root") != null);
+            }
+        }
+
+        [Fact]
+        public void GamesNotPurchasedLeaveTheCarousel()
+        {
+            using (var s = InLobby(purchased: "[14]"))
+            {
+                s.Until(() => ClientSession.Page<UILobby>("LobbyPage") != null);
+                PlayerLoop.Run(0.5f);
+                Assert.Null(ClientSession.Find("DyUIRoot/LobbyPage/Carousel/42"));
+                Assert.NotNull(ClientSession.Find("DyUIRoot/LobbyPage/Carousel/4"));
             }
         }
 

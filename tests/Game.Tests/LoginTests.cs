@@ -136,6 +136,8 @@ namespace Game.Tests
                 s.Until(() => ClientSession.Page<UILoginPage>("LoginPage") != null);
                 s.Do("click DyUIRoot/LoginPage/mLanguageToggles[2]");
                 Assert.Equal("{\"cmd\":102,\"language\":2}", s.Received(102));
+                s.Do("click DyUIRoot/LoginPage/mLanguageToggles[2]");
+                Assert.True(ClientSession.Find("DyUIRoot/LoginPage/mLanguageToggles[2]").GetComponent<Toggle>().isOn);
                 LogIn(s, "ann", "secret");
                 Assert.Contains("\"language\":2", s.Received(1));
                 s.Reply("{\"cmd\":1,\"body\":{\"result\":true,\"data\":{\"name\":\"Ann\"}}}", () => LoginManager.GetInstance().GetAccountBaseInfo() != null);
@@ -147,6 +149,35 @@ namespace Game.Tests
                 Assert.Null(ClientSession.Find("DyUIRoot/waitTipsPage"));
                 s.Do("background 250");
                 Assert.NotNull(ClientSession.Find("DyUIRoot/waitTipsPage"));
+            }
+        }
+
+        [Fact]
+        public void TheLanguageChosenOnTheLoginPageReachesTheGameTexts()
+        {
+            using (var s = new ClientSession())
+            {
+                s.Until(() => ClientSession.Page<UILoginPage>("LoginPage") != null);
+                s.Do("click DyUIRoot/LoginPage/mLanguageToggles[1]");
+                s.Do("click DyUIRoot/LoginPage/mLoginButton");
+                s.Received(1);
+                s.Reply(LoginOk, () => LoginManager.GetInstance().GetAccountBaseInfo() != null);
+                s.Reply("{\"cmd\":3,\"body\":{}}", () => appTopState.GetCurStateName() == "CStateHome");
+                s.Reply("{\"cmd\":28,\"body\":{\"result\":true,\"gameid\":\"10\",\"roomid\":\"3\"}}", () => ClientSession.Page<UIGame10Root>("UIGame10Root") != null);
+                s.Do("click DyUIRoot/UIGame10Root/m_RuleButton");
+                s.Frames(1);
+                Assert.Equal("โดมิโน, คนละสี่ตัว", TextOf("DyUIRoot/BandarADuQRules/title1"));
+                s.Reply("{\"cmd\":28,\"body\":{\"result\":true,\"gameid\":\"42\",\"roomid\":\"12\",\"roomInfo\":{\"fixRoomPrivate\":\"{}\"}}}",
+                    () => Valravik.UIGame42Root.Instance != null);
+                s.Frames(1);
+                s.Do("click DyUIRoot/UIGame42Root/m_ForUI/m_BackBtnH");
+                Assert.Equal("กติกา", TextOf("DyUIRoot/UIGame42BackPage/m_RuleBtn/Label"));
+
+                s.Do("drop");
+                s.Until(() => ClientSession.Page<UILoginPage>("LoginPage") != null);
+                s.Do("click DyUIRoot/LoginPage/mLanguageToggles[2]");
+                Assert.Equal("Domino, empat untuk setiap pemain", TextOf("DyUIRoot/BandarADuQRules/title1"));
+                Assert.Equal("Aturan", TextOf("DyUIRoot/UIGame42BackPage/m_RuleBtn/Label"));
             }
         }
 
