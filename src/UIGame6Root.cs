@@ -686,7 +686,9 @@ public class UIGame6Root : MonoBehaviour
 
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_CLICK));
         LMMonoSingleton<GameManager>.GetInstance().SetCurFuncType(PelriRel.PBCommonProtoESLive.HelperFunc_Type.enFunc_SevenPage);
-        // The lobby state is set before the confirm box appears; the leave request waits for OK.
+        LMMonoSingleton<GameManager>.GetInstance().SendLeaveRoomReq(GetGameID());
+        // The lobby state and back-lobby message are sent before the confirm box appears, and sent
+        // again on OK.
         ShowMessageBox(UIMessageBoxPage.enMessageBoxType.enMessageBoxType_OK_CANCEL, LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(Game6LangKeys.KEY_ESCAPE_TABLE), ExitMessageMediator);
     }
 
@@ -1306,9 +1308,9 @@ public class UIGame6Root : MonoBehaviour
         mGameChips.SetTFBetValue(GetCoinToCash().ToString());
         mUserBar.Init(mCurGameState, true);
         // The table is rebuilt to match the server's game phase. In the CompareCard states, the
-        // result cards are restored before the settlement or compare handler replays the result;
-        // the settlement also restores the settled credit, the compare counts the win onto the
-        // seat's credit.
+        // result cards and credit are restored before the settlement or compare handler replays
+        // the result: the settled credit for the settlement, the seat's credit for the compare,
+        // which adds the win to it.
         switch (pve.gameStatus.gameStatus)
         {
             case enGameState.enGameState_betOver_Deal_0:
@@ -1345,9 +1347,11 @@ public class UIGame6Root : MonoBehaviour
             case enGameState.enGameState_CompareCard_2:
                 {
                     CurCard = pve.gameStatus.gameResult.cardList;
+                    SetTotalJetton(pve.gameStatus.nowPlayer.totalJetton);
                     mUserBar.ShowCoinButton(false, false, 3);
                     Poker7Proto.SC_SUBS_GAME_STATUS status = pve.gameStatus;
                     mGameChips.SetChipsCount(enGameState.enGameState_waitBet_3, false, status.nowPlayer.betLists);
+                    mGameChips.SetTFCrditValue(status.nowPlayer.totalJetton, false, true, false);
                     SC_GAME_SEND_COMPARE_HANDLER(status.gameResult);
                 }
                 break;

@@ -304,7 +304,7 @@ namespace Game7
             this.CurMinBlind = a3.blindMin;
             this.CurMaxBlind = a3.blindMax;
             // Only limits and balance are copied from the snapshot here; any unconfirmed stake is
-            // subtracted from the balance further below.
+            // counted further below, apart from the balance.
             this.BaseOneChip = a3.blindMin;
             this.CurAllBlind = a3.blindShow;
 
@@ -453,8 +453,8 @@ namespace Game7
                         SaveBetDicFormOneBet(true, item);
                     }
                 }
-                // The unconfirmed sum is kept apart from the balance, as the bet echoes keep it, so
-                // the snapshot's balance is shown as it is.
+                // The unconfirmed sum is not taken off the shown balance: the snapshot's balance,
+                // like a bet echo's, does not include it, and the funds check takes it off.
                 this.CurTotalChips = CurUnConfirmChips;
                 this.ResetPlayerInfoText(false);
             }
@@ -1103,8 +1103,7 @@ namespace Game7
 
             mUnConfirmNumberDic.Clear();
             this.CurUnConfirmChips = 0;
-            // The balance goes back to the last jetton value from the server, which drops the
-            // unconfirmed stake that had been taken off.
+            // The balance goes back to the last jetton value from the server.
             this.CurTotalJotten = this.CurPlayerInfo.jetton;
             CurErrorOddsIndex = -1;
         }

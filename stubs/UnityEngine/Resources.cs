@@ -221,6 +221,15 @@ namespace UnityEngine
                 }
             }
             Fill(root, entry.TryGetProperty("fields", out JsonElement viewFields) ? viewFields : default);
+            if (entry.TryGetProperty("texts", out JsonElement texts))
+            {
+                // A label's text as the saved prefab holds it, by the path of its Text.
+                foreach (JsonProperty p in texts.EnumerateObject())
+                {
+                    UI.Text label = root.transform.Find(p.Name)?.GetComponent<UI.Text>();
+                    if (label != null) label.text = p.Value.GetString();
+                }
+            }
             if (!asset)
             {
                 foreach (Transform t in root.transform.SelfAndDescendants()) t.gameObject.m_IsAsset = false;

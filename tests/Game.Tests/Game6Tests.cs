@@ -226,10 +226,10 @@ namespace Game.Tests
                 s.Frames(2);
                 Assert.Equal("Notice", TextOf("DyUIRoot/MessageBoxPageVertical/mTitleText"));
                 Assert.Equal("Do you want to leave this table?", TextOf("DyUIRoot/MessageBoxPageVertical/mContentText"));
+                Assert.NotNull(ClientSession.Page<UIWaitTipsPage>("waitTipsPage"));
                 s.Do("click DyUIRoot/MessageBoxPageVertical/mCancelButton");
                 s.Frames(1);
                 Assert.Null(ClientSession.Page<UIMessageBoxPage>("MessageBoxPageVertical"));
-                Assert.Null(ClientSession.Page<UIWaitTipsPage>("waitTipsPage"));
 
                 s.Do("click " + R + "/mExitButton");
                 s.Do("click DyUIRoot/MessageBoxPageVertical/mOkButton");
@@ -361,6 +361,7 @@ namespace Game.Tests
                 Assert.Equal(1f, Find("mFoldButton").GetComponent<Image>().color.a);
                 PlayerLoop.Run(2f);
                 Assert.Equal(new[] { "1D", "1H", "1C" }, new[] { Card(0), Card(1), Card(2) });
+                Assert.Equal("FOLD", TextOf("mFoldButton/Text"));
                 s.Do("click " + R + "/mFoldButton");
                 Assert.Equal("{\"betType\":1}", Sent(s, 4));
 
