@@ -134,8 +134,9 @@ public class CalendarAni : MonoBehaviour {
 		this.calendarAni.Stop();
 		this.state = CalendarAni.AniState.stop;
 		base.gameObject.SetActive(false);
-		// The root counts the draw as shown even if the flip is cut short.
-		UIGame40Root.GetIns().FinishDraw();
+		// The stored target is handed back to the root so the final digit is shown even if the
+		// flip is cut short.
+		UIGame40Root.GetIns().ShowTarget(myTarget);
 	}
 
 	public void close()
@@ -143,6 +144,6 @@ public class CalendarAni : MonoBehaviour {
 		this.calendarAni.Stop();
 		this.state = CalendarAni.AniState.stop;
 		base.gameObject.SetActive(false);
-		UIGame40Root.GetIns().FinishDraw();
+		UIGame40Root.GetIns().ShowTarget(myTarget);
 	}
 }

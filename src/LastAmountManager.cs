@@ -117,7 +117,7 @@ public class LastAmountManager : MonoBehaviour {
 		{
 			this.localBouns [i].stop ();
 		}
-		UIGame40Root.GetIns().FinishDraw();
+		UIGame40Root.GetIns().ShowTarget(target);
 		gameObject.SetActive(false);
 	}
 

@@ -308,6 +308,18 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 	}
 
+	/// <summary>
+	/// As PlayBgMusic, but a track that is already playing goes on without a restart.
+	/// </summary>
+	public void PlayBGMWithNoSamePlay(string bgName)
+	{
+		if (dicAudioClip != null && dicAudioClip.ContainsKey(bgName) && this.audioSources[0].clip == this.dicAudioClip[bgName] && this.audioSources[0].isPlaying)
+		{
+			return;
+		}
+		PlayBgMusic(bgName);
+	}
+
 	public void UnPauseBgMusic()
 	{
 		this.audioSources[0].UnPause();

@@ -250,8 +250,9 @@ namespace Game17
         private void Start()
         {
             #region 音效
-            // The lobby track loops.
-            SoundManager.GetInstance().PlayBgMusic(LocManager.GetInstance().GetText(BindingSoundKey.FIVEDRAGON_BG_LOBBY));
+            // Music playback is set up so that a repeat request does not restart the same track,
+            // and the lobby track loops.
+            SoundManager.GetInstance().PlayBGMWithNoSamePlay(LocManager.GetInstance().GetText(BindingSoundKey.FIVEDRAGON_BG_LOBBY));
             #endregion
 
             #region 绑定事件

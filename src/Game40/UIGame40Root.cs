@@ -46,6 +46,10 @@ public class UIGame40Root : MonoBehaviour
     [SerializeField] GameObject m_BetRoot;
     [SerializeField] Text m_BetText;
     /// <summary>
+    /// The target of a draw widget that was stopped short.
+    /// </summary>
+    [SerializeField] Text m_TargetText;
+    /// <summary>
     /// The pick animation of each panel row, by row.
     /// </summary>
     [SerializeField] UISpriteAnimation[] m_ItemAnis;
@@ -220,6 +224,16 @@ public class UIGame40Root : MonoBehaviour
             listener.OnReset();
         }
         ResetChip();
+    }
+
+    /// <summary>
+    /// A draw widget stopped short hands over its target, the number or digit it was going to:
+    /// it is shown here and the draw is over.
+    /// </summary>
+    public void ShowTarget(int target)
+    {
+        m_TargetText.text = target.ToString();
+        FinishDraw();
     }
 
     void OnGameMessage(int eventId, object param)

@@ -65,12 +65,15 @@ namespace Game.Tests
                 };
                 foreach (var (button, code) in buttons)
                 {
+                    Assert.False(Shown(Root + button + "/Image"));
                     s.Do("click " + Root + button);
                     Assert.Equal(new[] { code }, Slip(s));
                     Assert.True(Shown(Root + button + "/Image"));
                     Send(s, UIGame40Root.SUB_BET, "{'result':true}");
                     Assert.False(Shown(Root + button + "/Image"));
                 }
+                // The last pick was in row 1, whose animation plays.
+                Assert.StartsWith("SpriteFrames", ClientSession.Find(Root + "m_ItemAnis[1]").GetComponent<Image>().sprite.name);
             }
         }
 
@@ -85,6 +88,12 @@ namespace Game.Tests
                 Assert.Equal(new[] { "4", "8", "2", "1" }, Counter());
                 Assert.Equal(20f, ClientSession.Find(Root + "m_LastAmount/localBouns[0]/mTargetText").GetComponent<RectTransform>().anchoredPosition.y, 3);
                 Assert.Equal("betNums[7]", ClientSession.Find(Root + "m_Calendar/iamgeUp").GetComponent<Image>().sprite.name);
+                Assert.False(Shown(Root + "imageMask"));
+
+                // A flip stopped short hands its digit to the root, which shows it and ends the draw.
+                Send(s, UIGame40Root.SUB_DRAW, "{'number':4821,'lucky':3}");
+                Object.FindObjectOfType<CalendarAni>().stopAni();
+                Assert.Equal("3", TextOf(Root + "m_TargetText"));
                 Assert.False(Shown(Root + "imageMask"));
             }
         }

@@ -23,7 +23,7 @@ namespace Game.Tests
 
         // Logs in as Ann with the games the server opened (the slot list's allow-list) and picks
         // the carousel's slot entry; the list asks for the slot games at once.
-        static ClientSession AtSlotList(string openGames)
+        static ClientSession AtSlotList(string openGames, Action before = null)
         {
             var s = new ClientSession();
             s.Until(() => ClientSession.Page<UILoginPage>("LoginPage") != null);
@@ -34,6 +34,7 @@ namespace Game.Tests
             s.Reply("{\"cmd\":3,\"body\":{}}", () => LoginManager.GetInstance().GetGameListBody() != null);
             s.Until(() => ClientSession.Page<UILobby>("LobbyPage") != null);
             PlayerLoop.Run(0.5f);
+            before?.Invoke();
             InfiniteLoopView.Instance.JumpToGame("17");
             s.Received(120);
             return s;
@@ -57,6 +58,25 @@ namespace Game.Tests
                 Assert.Equal(new[] { false, false, false, false, false, false }, Open());
                 ListGames(s, "17", "18", "19", "25");
                 Assert.Equal(new[] { true, false, true, false, false, true }, Open());
+            }
+        }
+
+        [Fact]
+        public void TheListLeavesItsTrackPlayingOn()
+        {
+            AudioSource music = null;
+            float started = 0f;
+            using (var s = AtSlotList("17", () =>
+            {
+                music = GameObject.Find("MonoSingletonRoot").GetComponent<AudioSource>();
+                SoundManager.GetInstance().PlayBgMusic("FIVEDRAGON_BG_LOBBY");
+                started = Time.time;
+                PlayerLoop.Run(1f);
+            }))
+            {
+                s.Frames(1);
+                Assert.True(music.isPlaying);
+                Assert.Equal(started, (float)typeof(AudioSource).GetField("m_StartedAt", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(music));
             }
         }
 
