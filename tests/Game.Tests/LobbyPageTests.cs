@@ -65,20 +65,36 @@ namespace Game.Tests
                 string newer = "{\"uniqueId\":\"B2\",\"time\":86400,\"roomId\":42,\"roomType\":0,\"mxPlayer\":9,\"smallBlindCount\":50,\"bigBlindCount\":100,\"JackPot\":5,\"publicCardList\":[],\"selfChair\":0,\"Button\":1,\"memList\":[]}";
                 s.Reply("{\"cmd\":49,\"body\":{\"histories\":[" + Quote(older) + "," + Quote(newer) + "]}}", () => Shown("DyUIRoot/HistoryPage/mLeftRoot"));
                 Assert.False(Shown("DyUIRoot/waitTipsPage"));
-                Assert.Equal("1970-01-02  07:00", TextOf("DyUIRoot/HistoryPage/Items/0/mDateText"));
-                Assert.Equal("Hand #B2", TextOf("DyUIRoot/HistoryPage/mGameUniqueId"));
-                Assert.Equal("Table Smallest 042", TextOf("DyUIRoot/HistoryPage/mRoomInfoIDText"));
-                Assert.Equal("Bought Jackpot : 5", TextOf("DyUIRoot/HistoryPage/mJackpotValue"));
+                Assert.Equal("1970-01-02  07:00", TextOf("DyUIRoot/HistoryPage/mLeftRoot/Items/0/mDateText"));
+                Assert.Equal("Hand #B2", TextOf(Hand + "mGameUniqueId"));
+                Assert.Equal("Table Smallest 042", TextOf(Hand + "mRoomInfoIDText"));
+                Assert.Equal("Bought Jackpot : 5", TextOf(Hand + "mJackpotValue"));
 
-                s.Do("click DyUIRoot/HistoryPage/Items/1");
-                Assert.Equal("Table VIP 007", TextOf("DyUIRoot/HistoryPage/mRoomInfoIDText"));
-                Assert.Equal("1.5k/3k", TextOf("DyUIRoot/HistoryPage/mRoomInfoValueText"));
-                Assert.Equal("card_38", ClientSession.Find("DyUIRoot/HistoryPage/mPublicPokerArray[2]").GetComponent<Image>().sprite.name);
-                Assert.False(Shown("DyUIRoot/HistoryPage/mPublicPokerArray[3]"));
-                Assert.False(Shown("DyUIRoot/HistoryPage/Seats/1"));
+                s.Do("click DyUIRoot/HistoryPage/mLeftRoot/Items/1");
+                Assert.Equal("Table VIP 007", TextOf(Hand + "mRoomInfoIDText"));
+                Assert.Equal("1.5k/3k", TextOf(Hand + "mRoomInfoValueText"));
+                Assert.Equal("card_38", ClientSession.Find(Hand + "mPublicPokerArray[2]").GetComponent<Image>().sprite.name);
+                Assert.False(Shown(Hand + "mPublicPokerArray[3]"));
+                Assert.False(Shown(Hand + "Seats/1"));
                 // Seen from chair 2 of 5: chair 0 sits at the table's fourth open seat, chair 4 at the third.
-                Assert.Equal("Bob", TextOf("DyUIRoot/HistoryPage/Seats/5/mUIGame4PlayerPokerGame/mNameText"));
-                Assert.Equal("Ann", TextOf("DyUIRoot/HistoryPage/Seats/4/mUIGame4PlayerPokerGame/mNameText"));
+                Assert.Equal("Bob", TextOf(Hand + "Seats/5/mUIGame4PlayerPokerGame/mNameText"));
+                Assert.Equal("Ann", TextOf(Hand + "Seats/4/mUIGame4PlayerPokerGame/mNameText"));
+            }
+        }
+
+        const string Hand = "DyUIRoot/HistoryPage/mRightRoot/";
+
+        [Fact]
+        public void AnEmptyHandHistoryShowsNoRowsAndNoHand()
+        {
+            using (var s = InLobby())
+            {
+                s.Do("click DyUIRoot/LobbyPage/mHistoryButton");
+                s.Received(49);
+                s.Reply("{\"cmd\":49,\"body\":{\"histories\":[]}}", () => !Shown("DyUIRoot/waitTipsPage"));
+                Assert.False(Shown("DyUIRoot/HistoryPage/mLeftRoot/Items/0"));
+                Assert.False(Shown(Hand + "Seats/0"));
+                Assert.False(Shown(Hand + "mPublicPokerArray[0]"));
             }
         }
 
@@ -102,6 +118,7 @@ namespace Game.Tests
                 Assert.Equal(4, UIQuickSeatPage.sPlayerLimitIndex);
                 Assert.Equal(1, UIQuickSeatPage.sSpeedLimitIndex);
                 Assert.False(Shown("DyUIRoot/QuickSeatPage/Speed/0"));
+                Assert.Equal(new[] { "Small", "6", "Fast" }, new[] { TextOf("DyUIRoot/QuickSeatPage/Table/0/Text"), TextOf("DyUIRoot/QuickSeatPage/Players/4/Text"), TextOf("DyUIRoot/QuickSeatPage/Speed/1/Text") });
 
                 s.Do("click DyUIRoot/QuickSeatPage/mSearchBtn");
                 Assert.False(ClientSession.Find("DyUIRoot/QuickSeatPage/mSearchBtn").GetComponent<Button>().enabled);
