@@ -100,4 +100,21 @@ public sealed partial class LoginManager
     {
         return mAccountBaseInfo != null && mAccountBaseInfo.isInGroup;
     }
+
+    /// <summary>
+    /// The server has accepted a login.
+    /// </summary>
+    public bool IsLogined()
+    {
+        return mAccountBaseInfo != null;
+    }
+
+    /// <summary>
+    /// Logged in as a guest: no account of one's own is saved on this device (a registered
+    /// account is saved and fills the login page).
+    /// </summary>
+    public bool IsLoginGuest()
+    {
+        return IsLogined() && string.IsNullOrEmpty(PlayerPrefs.GetString(Macro.USER_NAME));
+    }
 }

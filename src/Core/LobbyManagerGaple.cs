@@ -8,11 +8,12 @@ using UnityEngine;
 public partial class LobbyManager
 {
     /// <summary>
-    /// Event numbers of the room list page: the rooms (GAPLEProto.SC_SUBS_QUERY_ROOMLIST) and the
-    /// notice (SC_CMD_LOBBY_WORD_GAME_body).
+    /// Event numbers of the room list page: the rooms (GAPLEProto.SC_SUBS_QUERY_ROOMLIST), the
+    /// notice (SC_CMD_LOBBY_WORD_GAME_body) and, from the page, its list replaced (no data).
     /// </summary>
     public const int EVENT_SUBS_QUERY_ROOMLIST = 42;
     public const int EVENT_LOBBY_WORD_GAME = 43;
+    public const int EVENT_ROOMLIST_UPDATED = 44;
 
     /// <summary>
     /// Asks for the rooms of a room type; the server answers now and whenever they change.

@@ -13,8 +13,8 @@ namespace Valravik
 			{
 				// Children are read by sibling index: 0 is back, 1 is front, 2 is mask, 3 is
 				// light. Reordering the prefab's children silently swaps which look each state
-				// shows. A card without them (a bare slot) only takes its value and name.
-				if (this.backCache == null && base.transform.childCount > 0)
+				// shows.
+				if (this.backCache == null)
 				{
 					this.backCache = base.transform.GetChild(0);
 				}
@@ -26,7 +26,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.frontCache == null && base.transform.childCount > 1)
+				if (this.frontCache == null)
 				{
 					this.frontCache = base.transform.GetChild(1);
 				}
@@ -38,7 +38,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.maskCache == null && base.transform.childCount > 2)
+				if (this.maskCache == null)
 				{
 					this.maskCache = base.transform.GetChild(2);
 				}
@@ -64,7 +64,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.upImageCache == null && this.transformFront != null && this.transformFront.childCount > 1)
+				if (this.upImageCache == null)
 				{
 					// The up pip picture is the front's first child and the down picture is its
 					// second.
@@ -78,7 +78,7 @@ namespace Valravik
 		{
 			get
 			{
-				if (this.downImageCache == null && this.transformFront != null && this.transformFront.childCount > 1)
+				if (this.downImageCache == null)
 				{
 					this.downImageCache = this.transformFront.GetChild(1).GetComponent<Image>();
 				}

@@ -173,12 +173,12 @@ namespace Valravik
 
             if (m_WaitCountdownTxtH != null)
             {
-                m_WaitCountdownTxtH.gameObject.SetActive(true);
+                m_WaitCountdownTxtH.transform.parent.gameObject.SetActive(true);
             }
 
             if (m_WaitCountdownTxtV != null)
             {
-                m_WaitCountdownTxtV.gameObject.SetActive(true);
+                m_WaitCountdownTxtV.transform.parent.gameObject.SetActive(true);
             }
 
             _countdownTwSeq = DOTween.Sequence();
@@ -230,12 +230,12 @@ namespace Valravik
         {
             if (m_WaitCountdownTxtH != null)
             {
-                m_WaitCountdownTxtH.gameObject.SetActive(false);
+                m_WaitCountdownTxtH.transform.parent.gameObject.SetActive(false);
             }
 
             if (m_WaitCountdownTxtV != null)
             {
-                m_WaitCountdownTxtV.gameObject.SetActive(false);
+                m_WaitCountdownTxtV.transform.parent.gameObject.SetActive(false);
             }
         }
 

@@ -28,11 +28,18 @@ namespace Valravik {
 		Button m_CloseBtn;
 
 		/// <summary>
-		/// The history page shows the entries after the marker slot, in slot order.
+		/// The history page shows the entries oldest first: in slot order, and once the slots have
+		/// wrapped, from the next write index round to the slot before it.
 		/// </summary>
 		void OnEnable ()
 		{
-			m_HistoryTxt.text = history.Count > 1 ? string.Join ("\n", history.GetRange (1, history.Count - 1)) : string.Empty;
+			int count = Mathf.Min (history.Count - 1, UIDefine.MOVE_HISTORY_MAX_CNT);
+			int start = history.Count > UIDefine.MOVE_HISTORY_MAX_CNT + 1 ? int.Parse (history [UIDefine.MOVE_HISTORY_MAX_CNT + 1]) : 1;
+			List<string> lines = new List<string> ();
+			for (int i = 0; i < count; i++) {
+				lines.Add (history [(start - 1 + i) % count + 1]);
+			}
+			m_HistoryTxt.text = string.Join ("\n", lines);
 		}
 
 		void Start ()
@@ -110,10 +117,11 @@ namespace Valravik {
 				// Pre-increments and wraps, so after writing slot MAX the next write goes back to
 				// slot 1.
 				_cnt = ++_cnt > UIDefine.MOVE_HISTORY_MAX_CNT ? 1 : _cnt;
-				if (history.Count == UIDefine.MOVE_HISTORY_MAX_CNT) {
+				// The slot after the last entry holds the next write index, the oldest entry.
+				if (history.Count == UIDefine.MOVE_HISTORY_MAX_CNT + 1) {
 					history.Add ((_cnt).ToString ());
 				} else {
-					history [UIDefine.MOVE_HISTORY_MAX_CNT] = (_cnt).ToString ();
+					history [UIDefine.MOVE_HISTORY_MAX_CNT + 1] = (_cnt).ToString ();
 				}
 				// Every wrapped add resets slot 0 to "UnDone".
 				history [0] = "UnDone";

@@ -259,10 +259,7 @@ namespace Valravik
             _data.cardCount = actID;
         }
 
-        /// <summary>
-        /// Every tile of your own hand back to the plain highlight.
-        /// </summary>
-        public void ClearSelectCard()
+        public void SelectCard(bool enable, int cardA, int cardB)
         {
             if (!_isMySeat)
             {
@@ -271,11 +268,11 @@ namespace Valravik
 
             if (m_CardScpH != null)
             {
-                m_CardScpH.HighlightAllCard();
+                m_CardScpH.SetSelectCard(enable, cardA, cardB);
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.HighlightAllCard();
+                m_CardScpV.SetSelectCard(enable, cardA, cardB);
             }
         }
 
@@ -286,7 +283,14 @@ namespace Valravik
         {
             if (IsMySeat)
             {
-                ClearSelectCard();
+                if (m_CardScpH != null)
+                {
+                    m_CardScpH.SetSelectCard(false, -1, -1);
+                }
+                if (m_CardScpV != null)
+                {
+                    m_CardScpV.SetSelectCard(false, -1, -1);
+                }
             }
             else
             {
@@ -432,6 +436,33 @@ namespace Valravik
                 cardScp.RefreshHand();
                 cardScp.HideFlyCard();
             }));
+        }
+
+        public void PlayNickNameChangeAni()
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.ChangeNicknameEffect();
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.ChangeNicknameEffect();
+            }
+        }
+
+        /// <summary>
+        /// Only the layout matching whirlType plays the effect.
+        /// </summary>
+        public void PlayWhirlEffect(UIWhirlScp.Orientation whirlType)
+        {
+            if (m_UIScpH != null && whirlType == UIWhirlScp.Orientation.Horizontal)
+            {
+                m_UIScpH.PlayWhirlEffect();
+            }
+            if (m_UIScpV != null && whirlType == UIWhirlScp.Orientation.Vertical)
+            {
+                m_UIScpV.PlayWhirlEffect();
+            }
         }
 
         public float PlayChipFlightOut(Transform[] potToPos)
@@ -624,7 +655,7 @@ namespace Valravik
             // UpdatePlayerInfo runs before the chip totals are written, so the chip text shows the
             // old totalJetton until the next refresh.
             UpdatePlayerInfo();
-            ClearSelectCard();
+            SelectCard(false, -1, -1);
             _data.totalJetton = player.finalJetton;
             _data.allPacketJetton = player.allPacketJetton;
         }
@@ -790,6 +821,19 @@ namespace Valravik
             }
         }
 
+        public void UpdateDark(bool dark)
+        {
+            // 暗牌/明牌
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.SwitchHoleCardMask(dark);
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.SwitchHoleCardMask(dark);
+            }
+        }
+
         /// <summary>
         /// Also restarts the countdown at 0, which ends at once and stops the warning loop.
         /// </summary>
@@ -802,6 +846,7 @@ namespace Valravik
                 m_UIScpH.ShowDealer(_isD);
                 m_UIScpH.SetHeadColor(Color.white);
                 m_UIScpH.SetRobot(_isRobot, _isMySeat);
+                m_UIScpH.SetLayer1Info(false);
                 m_UIScpH.ShowPass(false);
                 m_UIScpH.ShowWillLobby(_data.willLobby);
                 m_UIScpH.ShowWillStandup(_data.willStandUp);
@@ -812,12 +857,14 @@ namespace Valravik
                 m_UIScpV.ShowDealer(_isD);
                 m_UIScpV.SetHeadColor(Color.white);
                 m_UIScpV.SetRobot(_isRobot, _isMySeat);
+                m_UIScpV.SetLayer1Info(false);
                 m_UIScpV.ShowPass(false);
                 m_UIScpV.ShowWillLobby(_data.willLobby);
                 m_UIScpV.ShowWillStandup(_data.willStandUp);
                 m_UIScpV.HideFlyChips();
             }
             ClearDisplayCards();
+            UpdateDark(true);
             if (m_CardScpH != null)
             {
                 m_CardScpH.HideDisplayCard();
@@ -921,6 +968,30 @@ namespace Valravik
             if (m_UIScpV != null)
             {
                 m_UIScpV.PlayHeadExplosion();
+            }
+        }
+
+        public void ShowWinTip(bool show)
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.ShowWinTip(show);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.ShowWinTip(show);
+            }
+        }
+
+        public void ShowChipsWin(long amount)
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.ShowChipsWin(amount);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.ShowChipsWin(amount);
             }
         }
 
@@ -1070,6 +1141,15 @@ namespace Valravik
                 _countdownTw = null;
             }
 
+            if (m_CardScpH != null)
+            {
+                m_CardScpH.RefreshCardTimerImageSize();
+            }
+            if (m_CardScpV != null)
+            {
+                m_CardScpV.RefreshCardTimerImageSize();
+            }
+
             float totalTime = GapleAPIUtil.ToSeconds(actTotalClock);
             float leftTime = GapleAPIUtil.ToSeconds(leftClock);
             bool last5sPlayed = false;
@@ -1125,6 +1205,18 @@ namespace Valravik
                                     LMMonoSingleton<SoundManager>.GetInstance().StopVoiceLoop();
                                 }).
                                 SetEase(Ease.Linear);
+        }
+
+        public void UpdatePlayerCountDown(bool isPause)
+        {
+            if (m_UIScpH != null)
+            {
+                m_UIScpH.SetLayer1Info(isPause);
+            }
+            if (m_UIScpV != null)
+            {
+                m_UIScpV.SetLayer1Info(isPause);
+            }
         }
     }
 }

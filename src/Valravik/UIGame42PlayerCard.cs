@@ -51,6 +51,8 @@ namespace Valravik
         private UIGame42Card[] m_CardDisplayAry;
         [SerializeField]
         private Image[] m_CardOpenAry;
+        [SerializeField]
+        private Image m_CardTimerImg;
 
         internal Action<int[]> onDragEndCardSync;
 
@@ -293,6 +295,41 @@ namespace Valravik
         }
 
         /// <summary>
+        /// 选牌: with enable the two tiles are lit and the others masked; without, all are lit.
+        /// </summary>
+        internal void SetSelectCard(bool enable, int cardA, int cardB)
+        {
+            if (!enable)
+            {
+                HighlightAllCard();
+                return;
+            }
+            if (_enType != ManageState.Play)
+                return;
+            for (int i = 0; i < m_CardDragAry.Length; i++)
+            {
+                if (m_CardDragAry[i].Value == cardA || m_CardDragAry[i].Value == cardB)
+                    m_CardDragAry[i].ShowFrontWithLight();
+                else
+                    m_CardDragAry[i].ShowFrontWithMask();
+            }
+        }
+
+        /// <summary>
+        /// 暗牌/明牌: every tile of the hand masked, or plain.
+        /// </summary>
+        internal void SwitchHoleCardMask(bool dark)
+        {
+            for (int i = 0; i < m_CardDragAry.Length; i++)
+            {
+                if (dark)
+                    m_CardDragAry[i].ShowFrontWithMask();
+                else
+                    m_CardDragAry[i].ShowFront();
+            }
+        }
+
+        /// <summary>
         /// 打开摇晃牌状态
         /// </summary>
         internal void OpenShakeState(int maxCardCnt)
@@ -404,8 +441,8 @@ namespace Valravik
             if (_curDragType == DragType.Table)
             {
                 // The turn flag is cleared before the yield, so a second drop cannot also place a
-                // card this turn. A tile that fits no end it was dropped at stays in the hand.
-                if (_isMyDragTurn && IsChoiceFit())
+                // card this turn.
+                if (_isMyDragTurn)
                 {
                     _isMyDragTurn = false;
                     m_CardDragAry[index].Hide();
@@ -418,10 +455,8 @@ namespace Valravik
                 }
                 else
                 {
-                    if (_isMyDragTurn)
-                        GameManager.ShowMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LTID.KEY_VALRAVIK_PUT_CARD_NOT_FIT), GameManager.EnDialogType.enType_Tip);
-                    // When it is not this player's turn, or the tile does not fit, a table drop
-                    // only reorders the hand at the drop's x position.
+                    // When it is not this player's turn, a table drop only reorders the hand at
+                    // the drop's x position.
                     int pstIndex = GetInsertIndex(targetPst);
                     if (pstIndex != curIndex)
                     {
@@ -495,7 +530,7 @@ namespace Valravik
             if (m_CardCntRootGo != null)
                 m_CardCntRootGo.SetActive(_enType == ManageState.Watch);
             if (m_FlyCard != null)
-                m_FlyCard.Hide();
+                m_FlyCard.transform.parent.gameObject.SetActive(false);
         }
 
         /// <summary>
@@ -710,18 +745,6 @@ namespace Valravik
         }
 
         /// <summary>
-        /// A tile dropped on the table fits on the first turn, or at the chosen end when the table
-        /// could preview it there; an end it cannot join keeps the 7777 mark.
-        /// </summary>
-        private bool IsChoiceFit()
-        {
-            if (_isFirstTurn)
-                return true;
-            Vector3 choicePst = _curChoiceType == UIGame42CardTable.PutSide.Left ? _leftPutPst : (_curChoiceType == UIGame42CardTable.PutSide.Right ? _rightPutPst : Vector3.one * 7777);
-            return choicePst != Vector3.one * 7777;
-        }
-
-        /// <summary>
         /// 检测提示(左右桌位)
         /// </summary>
         private bool CheckCardTipsData(UIGame42Card card, int point, bool isLeft, out connectType connectType)
@@ -791,7 +814,7 @@ namespace Valravik
             {
                 // The count badge shows only in Watch and only for a non-zero count. The last-one
                 // marker is always hidden here.
-                m_HandCardCntTxt.gameObject.SetActive(_enType == ManageState.Watch && cardCnt != 0);
+                m_HandCardCntTxt.transform.parent.gameObject.SetActive(_enType == ManageState.Watch && cardCnt != 0);
                 m_HandCardCntTxt.text = cardCnt.ToString();
             }
             if (m_HandCardLastOneGo != null)
@@ -814,6 +837,20 @@ namespace Valravik
                 // as long as the open-image array.
                 m_CardDragAry[index].Hide();
             }
+        }
+
+        /// <summary>
+        /// The turn's timer bar under the hand spans the tiles shown, one card width each.
+        /// </summary>
+        internal void RefreshCardTimerImageSize()
+        {
+            if (m_CardTimerImg == null)
+                return;
+            int cardCnt = 0;
+            for (int i = 0; i < m_CardDragAry.Length; i++)
+                if (m_CardDragAry[i].IsVisible())
+                    cardCnt++;
+            m_CardTimerImg.rectTransform.sizeDelta = new Vector2(_cardWidth * cardCnt, m_CardTimerImg.rectTransform.sizeDelta.y);
         }
 
         /// <summary>
@@ -841,10 +878,8 @@ namespace Valravik
             m_FlyCard.ShowFront();
             m_FlyCard.SetAnchoredPosition(Vector2.zero);
             m_FlyCard.SetRotation(Vector3.zero);
-            // The fly card and the count badge are their own roots: a root above them would be
-            // the hand itself when they sit right under it, and hiding it would hide the hand.
-            Transform flyRoot = m_FlyCard.transform;
-            Transform cntRoot = m_HandCardCntTxt.transform;
+            Transform flyRoot = m_FlyCard.transform.parent;
+            Transform cntRoot = m_HandCardCntTxt.transform.parent;
             // The fly root is moved under the count's parent and takes its world pose, so the
             // flight starts on the count badge.
             flyRoot.SetParent(cntRoot.parent);
@@ -869,7 +904,7 @@ namespace Valravik
             m_FlyCard.SetAnchoredPosition(Vector2.zero);
             m_FlyCard.SetRotation(Vector3.zero);
             m_FlyCard.SetScale(Vector3.one);
-            Transform flyRoot = m_FlyCard.transform;
+            Transform flyRoot = m_FlyCard.transform.parent;
             Transform handTrans = m_CardDragAry[index].transform;
             // The fly root copies the hand card's pose, so the fly card appears exactly over that
             // card.
@@ -887,7 +922,7 @@ namespace Valravik
         internal void HideFlyCard()
         {
             if (m_FlyCard != null)
-                m_FlyCard.Hide();
+                m_FlyCard.transform.parent.gameObject.SetActive(false);
         }
 
         #endregion

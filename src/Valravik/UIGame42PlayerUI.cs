@@ -51,6 +51,8 @@ namespace Valravik
         private Image m_CountdownImg;
         [SerializeField]
         private UIGame42ImageText m_CountdownTxt;
+        [SerializeField]
+        private GameObject m_Layer1InfoRoot;
 
         [Header("Robot")]
         [SerializeField]
@@ -196,6 +198,38 @@ namespace Valravik
             {
                 m_CountdownTxt.SetText(seconds);
             }
+        }
+
+        /// <summary>
+        /// The layer over the countdown, shown while the seat's countdown is paused.
+        /// </summary>
+        internal void SetLayer1Info(bool show)
+        {
+            if (m_Layer1InfoRoot != null)
+            {
+                m_Layer1InfoRoot.SetActive(show);
+            }
+        }
+
+        /// <summary>
+        /// A new nickname pulses once, up to 1.2 and back.
+        /// </summary>
+        internal void ChangeNicknameEffect()
+        {
+            if (m_NicknameTxt != null)
+            {
+                m_NicknameTxt.transform.localScale = Vector3.one;
+                ShortcutExtensions.DOScale(m_NicknameTxt.transform, 1.2f, 0.2f).SetLoops(2, LoopType.Yoyo);
+            }
+        }
+
+        /// <summary>
+        /// The seat grows in from nothing as the screen turns to its layout.
+        /// </summary>
+        internal void PlayWhirlEffect()
+        {
+            base.transform.localScale = Vector3.zero;
+            ShortcutExtensions.DOScale(base.transform, 1f, 0.3f);
         }
 
         internal void PlayFlyChips()

@@ -274,6 +274,7 @@ namespace Valravik
                 _myChair = member.chair;
                 RefreshSeats();
             }
+            GetSeat(member.chair).ShowSitDownAni(member.chair);
             UIGame42MoveHistory.AddSitDown(member.name);
         }
 
@@ -292,8 +293,8 @@ namespace Valravik
         }
 
         /// <summary>
-        /// A new round: the chairs as the server deals them, the dealer marked, the table cleared,
-        /// then the deal.
+        /// A new round: the last round's flights, effects and banners cleared, the chairs as the
+        /// server deals them, the dealer marked, the table cleared, then the deal.
         /// </summary>
         private void OnGameStart(SC_GAME_START start)
         {
@@ -303,6 +304,8 @@ namespace Valravik
             m_CardTable.ResetTable();
             for (int chair = 0; chair < CHAIR_COUNT; chair++)
             {
+                GetSeat(chair).PlayClearAni();
+                GetSeat(chair).ShowWinTip(false);
                 _chairs[chair] = GetChair(start.chairs, chair);
                 GetSeat(chair).UpdateChairStatus(_chairs[chair]);
                 GetSeat(chair).ChangePlayerDState(chair == start.dealer);
@@ -392,7 +395,9 @@ namespace Valravik
         }
 
         /// <summary>
-        /// Each player's chips run to the final count and the other players' tiles left are shown.
+        /// Each player's chips run to the final count with the amount won or lost, the other
+        /// players' tiles left are shown, the losers' chips fly to the winner and, as they land,
+        /// the winner's banner shows.
         /// </summary>
         private void OnResult(SC_RESULT result)
         {
@@ -401,15 +406,29 @@ namespace Valravik
             {
                 GetSeat(_myChair).SetMyTurn(false, false, -1, -1);
             }
+            UIGame42Player winner = GetSeat(result.winner);
+            float landTime = 0f;
             foreach (CmpPlayer player in result.players)
             {
                 UIGame42Player seat = GetSeat(player.CharId);
                 seat.SetPlayerCountDown(0, 0);
+                seat.ShowChipsWin(player.finalJetton - _chairs[player.CharId].totalJetton);
                 seat.UpdateCmpPlayer(player);
                 seat.ShowHandCards(player.holeCards);
                 seat.UpdatePlayerChips(player.finalJetton, true);
+                if (seat != winner)
+                {
+                    landTime = seat.PlayChipFlightOut(winner.GetPlayerShowPosTransform());
+                }
             }
-            UIGame42MoveHistory.AddMoveHistory(GetSeat(result.winner).PlayerNickName, 0, result.fee, result.allBet);
+            UIGame42MoveHistory.AddMoveHistory(winner.PlayerNickName, 0, result.fee, result.allBet);
+            StartCoroutine(ShowWinTip(winner, landTime));
+        }
+
+        private IEnumerator ShowWinTip(UIGame42Player winner, float delay)
+        {
+            yield return new WaitForSeconds(delay);
+            winner.ShowWinTip(true);
         }
 
         /// <summary>

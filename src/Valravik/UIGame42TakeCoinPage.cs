@@ -160,14 +160,14 @@ namespace Valravik
 
         /// <summary>
         /// With mIsBuyNow set, the button opens the store instead of sending. This only happens for
-        /// players who may buy, and only off the live app id or on a Windows player.
+        /// logged-in non-guest users, and only off the live app id or on a Windows player.
         /// </summary>
         private void OnBuyBtnClk()
         {
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
             if (this.mIsBuyNow)
             {
-                if (LMMonoSingleton<LoginManager>.GetInstance().IsShopAppUserOrIAP3Open() && !LMMonoSingleton<LoginManager>.GetInstance().IsCanNotBuy)
+                if (LMMonoSingleton<LoginManager>.GetInstance().IsLogined() && !LMMonoSingleton<LoginManager>.GetInstance().IsLoginGuest())
                 {
                     if ((Application.identifier != LoginManager.NORMAL_APP_LIVE_ID) || (Application.platform == RuntimePlatform.WindowsPlayer))
                     {
@@ -295,10 +295,10 @@ namespace Valravik
             {
                 this.mMinMoney = loanAmountInChips;
             }
-            // Players who may buy may pick up to maxBet even above their balance, which leads to
+            // Logged-in non-guests may pick up to maxBet even above their balance, which leads to
             // the store button. The exception is on the live app id or when adding chips, where
-            // the maximum is capped at the balance. Others are always capped at the balance.
-            if (!LMMonoSingleton<LoginManager>.GetInstance().IsCanNotBuy && LMMonoSingleton<LoginManager>.GetInstance().IsShopAppUserOrIAP3Open())
+            // the maximum is capped at the balance. Guests are always capped at the balance.
+            if (!LMMonoSingleton<LoginManager>.GetInstance().IsLoginGuest() && LMMonoSingleton<LoginManager>.GetInstance().IsLogined())
             {
                 this.mMaxMoney = maxBet;
                 if ((Application.identifier == LoginManager.NORMAL_APP_LIVE_ID) || (openType == 2))
@@ -393,8 +393,8 @@ namespace Valravik
         }
 
         /// <summary>
-        /// Buy mode is on whenever the chosen amount exceeds the full balance. Players who may not
-        /// buy get the gray sprite with the "add" label, and their click does nothing.
+        /// Buy mode is on whenever the chosen amount exceeds the full balance. Guests and
+        /// logged-out users get the gray sprite with the "add" label, and their click does nothing.
         /// </summary>
         private void UpdateBuyBtnState()
         {
@@ -408,7 +408,7 @@ namespace Valravik
             }
             if (this.mIsBuyNow)
             {
-                if (LMMonoSingleton<LoginManager>.GetInstance().IsShopAppUserOrIAP3Open() && !LMMonoSingleton<LoginManager>.GetInstance().IsCanNotBuy)
+                if (LMMonoSingleton<LoginManager>.GetInstance().IsLogined() && !LMMonoSingleton<LoginManager>.GetInstance().IsLoginGuest())
                 {
                     this.mBuyBtn.GetComponent<Image>().sprite = this.mBuySprite;
                     this.mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKECOIN_BTN_BUY);

@@ -830,6 +830,9 @@ namespace Valravik
                 m_PlayerChipsTextV.text = WriteAllCoinData.coinFomat(roomListResp.allJetton);
             }
 
+            // Tells other listeners the room list has been replaced.
+            GlobalEventNotify.GetInstance().Notify(LobbyManager.EVENT_ROOMLIST_UPDATED, null);
+
             if (!string.IsNullOrEmpty(roomListResp.willShowMessage))
             {
                 GameManager.ShowMessage(roomListResp.willShowMessage, GameManager.EnDialogType.enType_Tip);

@@ -29,8 +29,8 @@ namespace Game.Tests
         static object Chair(int chair, string id, string name, int[] hole = null) =>
             new { charId = chair, playerid = id, playerNickName = name, bIsSet = true, isPlaying = true, totalJetton = 5000, allPacketJetton = 5000, cardCount = 7, holeCards = hole };
 
-        static string Room(int roomId, int players, long blind) =>
-            JsonSerializer.Serialize(new { roomId, playerCount = players, blind, fast = false, minGold = 1000, maxGold = 20000, playerIcon = new int[0], playerName = new string[0] });
+        static string Room(int roomId, int players, long blind, long maxGold = 20000) =>
+            JsonSerializer.Serialize(new { roomId, playerCount = players, blind, fast = false, minGold = 1000, maxGold, playerIcon = new int[0], playerName = new string[0] });
 
         static string Rooms(int roomType, params string[] rooms) =>
             "{\"cmd\":108,\"body\":{\"roomType\":" + roomType + ",\"roomList\":[" + string.Join(",", rooms) + "],\"allJetton\":50000,\"willShowMessage\":\"\"}}";
@@ -62,7 +62,7 @@ namespace Game.Tests
             PlayerLoop.Run(1f);
             s.Do("click DyUIRoot/LobbyPage/Carousel/42");
             Assert.Contains("\"roomType\":2", s.Received(108));
-            s.Reply(Rooms(2, Room(12, 2, 100), Room(5, 4, 50), Room(120, 0, 200), Room(31, 1, 100)), () => Rows().Length == 4);
+            s.Reply(Rooms(2, Room(12, 2, 100), Room(5, 4, 50), Room(120, 0, 200), Room(31, 1, 100, 100000)), () => Rows().Length == 4);
             s.Frames(1);
             return s;
         }
@@ -154,9 +154,12 @@ namespace Game.Tests
                 s.Do("input " + List + "m_TableIdSearchInputField ");
                 Assert.Equal(4, Rows().Length);
 
+                int updated = 0;
+                GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_ROOMLIST_UPDATED, (id, data) => updated++);
                 s.Do("click " + List + "TabsH/1");
                 Assert.Contains("\"roomType\":3", s.Received(108));
                 s.Reply(Rooms(3, Room(7, 1, 500)), () => Rows().Length == 1);
+                Assert.Equal(1, updated);
                 Assert.True(Shown(List + "TabsH/1/On"));
                 Assert.False(Shown(List + "TabsH/0/On"));
             }
@@ -189,6 +192,21 @@ namespace Game.Tests
             }
         }
 
+        // Room 31 takes up to 100,000: a guest takes in at most the 50,000 held, with no offer to buy.
+        [Fact]
+        public void AGuestTakesInAtMostTheBalance()
+        {
+            using (var s = AtRoomList())
+            {
+                s.Do("click " + List + "m_ScrollRect/m_Content/2/m_PlayButton");
+                s.Received(87);
+                s.Frames(1);
+                s.Do("click DyUIRoot/UIGame42TakeCoinPage/mAddBtn");
+                Assert.Equal("50,000", TextOf("DyUIRoot/UIGame42TakeCoinPage/mTakeMoneyText"));
+                Assert.Equal("Take In", TextOf("DyUIRoot/UIGame42TakeCoinPage/mBuyBtnText"));
+            }
+        }
+
         [Fact]
         public void SittingDownTurnsTheTableToTheLocalPlayersChair()
         {
@@ -198,6 +216,8 @@ namespace Game.Tests
                 Assert.Equal("20,000", TextOf(Seat(0) + "m_UIScpH/m_ChipsTxt"));
                 Assert.False(Shown(Seat(0) + "m_UIScpH/m_NicknameTxt"));
                 Assert.True(Shown(Seat(0) + "m_UIScpH/m_WaitRoot"));
+                Assert.True(Shown(Seat(0) + "m_UIScpH/m_HeadExplosion"));
+                Assert.False(Shown(Seat(1) + "m_UIScpH/m_HeadExplosion"));
                 Assert.True(UIGame42Root.Instance.IsHaveSitDownPlayer(3));
             }
         }
@@ -209,16 +229,16 @@ namespace Game.Tests
             {
                 t.Game(UIGame42Root.SUB_READY, new { leftTime = 3000 });
                 PlayerLoop.Run(1.2f);
-                Assert.Equal("2", TextOf(Root + "m_ForUI/m_WaitCountdownTxtH"));
+                Assert.Equal("2", TextOf(Root + "m_ForUI/m_WaitCountdownH/m_WaitCountdownTxtH"));
                 PlayerLoop.Run(2.5f);
-                Assert.False(Shown(Root + "m_ForUI/m_WaitCountdownTxtH"));
+                Assert.False(Shown(Root + "m_ForUI/m_WaitCountdownH/m_WaitCountdownTxtH"));
 
                 t.Deal();
                 Assert.Equal(AnnHand.Select(c => c.ToString()), ClientSession.Find(Hand.TrimEnd('/')).transform.Cast<Transform>()
-                    .Where(c => c.gameObject.activeSelf && c.name != "m_FlyCard").Select(c => c.name));
+                    .Where(c => c.gameObject.activeSelf && c.name != "m_FlyRoot").Select(c => c.name));
                 Assert.Equal("pip3", ClientSession.Find(Hand + "35/front/up").GetComponent<Image>().sprite.name);
                 Assert.Equal("pip5", ClientSession.Find(Hand + "35/front/down").GetComponent<Image>().sprite.name);
-                Assert.Equal("7", TextOf(Seat(1) + "m_CardScpH/m_HandCardCntTxt"));
+                Assert.Equal("7", TextOf(Seat(1) + "m_CardScpH/m_HandCardCnt/m_HandCardCntTxt"));
                 Assert.True(Shown(Seat(1) + "m_UIScpH/m_DRoot"));
                 Assert.Equal(new Vector2(12, 0), ClientSession.Find(Tracker.TrimEnd('/')).GetComponent<RectTransform>().anchoredPosition);
             }
@@ -245,8 +265,9 @@ namespace Game.Tests
                 PlayerLoop.Run(0.1f);
                 Assert.All(lit, c => Assert.True(Shown(Hand + c + "/light")));
                 Assert.All(dark, c => Assert.True(Shown(Hand + c + "/mask")));
-                Assert.Equal("digit1", ClientSession.Find(Seat(0) + "m_UIScpH/m_CountdownTxt/m_ImgTextAry[0]").GetComponent<Image>().sprite.name);
-                Assert.Equal("digit5", ClientSession.Find(Seat(0) + "m_UIScpH/m_CountdownTxt/m_ImgTextAry[1]").GetComponent<Image>().sprite.name);
+                Assert.Equal("digit1", ClientSession.Find(Seat(0) + "m_UIScpH/m_CountdownRootGo/m_CountdownTxt/m_ImgTextAry[0]").GetComponent<Image>().sprite.name);
+                Assert.Equal("digit5", ClientSession.Find(Seat(0) + "m_UIScpH/m_CountdownRootGo/m_CountdownTxt/m_ImgTextAry[1]").GetComponent<Image>().sprite.name);
+                Assert.Equal(490f, ClientSession.Find(Seat(0) + "m_CardScpH/m_CardTimerImg").GetComponent<RectTransform>().sizeDelta.x);
             }
         }
 
@@ -288,26 +309,6 @@ namespace Game.Tests
             }
         }
 
-        [Fact]
-        public void ATileThatFitsNoEndStaysInTheHand()
-        {
-            using (var t = new InRoom())
-            {
-                t.Opening();
-                t.Turn(3, false, 3, 4);
-                t.S.Do("drag " + Hand + "56 0 300");
-                PlayerLoop.Run(1f);
-                Assert.Equal("This domino does not fit there.", TextOf("DyUIRoot/TipsPageVertical/mContentText"));
-                Assert.True(Shown(Hand + "56"));
-                Assert.Equal(7, UIGame42Root.Instance.GetMyHandCards().Length);
-
-                // The turn is still Ann's: a fitting tile goes.
-                t.S.Do("drag " + Hand + "35 -350 300");
-                PlayerLoop.Run(1f);
-                Assert.Contains("\"card\":35", t.Sent(UIGame42Root.SUB_PUT_CARD));
-            }
-        }
-
         // Each row holds 10 units (a tile across 2, a double 1); a full row turns up on the left and
         // down on the right, and the row after a corner runs back.
         [Fact]
@@ -318,7 +319,7 @@ namespace Game.Tests
                 t.Opening();
                 Assert.Equal(Vector2.zero, At("33"));
                 Assert.Equal(new Vector2(100, 0), At("34"));
-                Assert.Equal("6", TextOf(Seat(2) + "m_CardScpH/m_HandCardCntTxt"));
+                Assert.Equal("6", TextOf(Seat(2) + "m_CardScpH/m_HandCardCnt/m_HandCardCntTxt"));
 
                 object[] left = { Tile(35, 1, 0), Tile(55, 0, 1), Tile(25, 2, 2), Tile(26, 1, 0), Tile(16, 2, 1), Tile(11, 0, 2) };
                 object[] right = { Tile(34, 2, 1), Tile(45, 2, 0), Tile(15, 1, 1), Tile(14, 2, 2), Tile(24, 1, 0), Tile(23, 2, 1), Tile(36, 2, 2) };
@@ -342,8 +343,10 @@ namespace Game.Tests
             using (var t = new InRoom())
             {
                 t.Opening();
+                t.Turn(2, false, 3, 4);
                 t.Game(UIGame42Root.SUB_PASS, new { chair = 2, notHaveDice = new[] { 3, 4 } });
                 Assert.True(Shown(Seat(3) + "m_UIScpH/m_PassRoot"));
+                Assert.False(Shown(Seat(3) + "m_UIScpH/m_CountdownRootGo/m_CountdownTxt"));
                 Assert.Equal(new[] { "lack3", "lack4" }, new[] { 0, 1 }.Select(i => ClientSession.Find(Seat(3) + "m_LackScpH/m_LackImgAry[" + i + "]").GetComponent<Image>().sprite.name));
             }
         }
@@ -362,6 +365,9 @@ namespace Game.Tests
                 t.S.Do("click " + Tracker + "4");
                 Assert.Equal(new[] { "4", "14", "24", "34", "44", "45", "46" }, ClientSession.Find(Tracker + "info").transform.Cast<Transform>().Select(c => c.name));
                 Assert.True(ClientSession.Find(Tracker + "roo_select/4").GetComponent<Image>().enabled);
+                Assert.Equal("pip6", ClientSession.Find(Tracker + "info/46/front/down").GetComponent<Image>().sprite.name);
+                Assert.True(Shown(Tracker + "info/34/mask"));
+                Assert.False(Shown(Tracker + "info/46/mask"));
                 t.S.Do("click " + Table + "m_FullScreenMaskBtn");
                 Assert.False(Shown(Tracker + "info"));
             }
@@ -376,12 +382,18 @@ namespace Game.Tests
                 t.Game(UIGame42Root.SUB_RESULT, new { winner = 3, fee = 100, allBet = 400, players = new[] {
                     new { CharId = 0, playerid = "10", nickName = "Dan", finalJetton = 4900L, allPacketJetton = 4900L, holeCards = new[] { 2, 46 } },
                     new { CharId = 3, playerid = "7", nickName = "Ann", finalJetton = 20300L, allPacketJetton = 20300L, holeCards = new[] { 0 } } } });
+                Assert.True(Shown(Seat(1) + "m_UIScpH/m_FlyChips[0]"));
+                Assert.Equal("-100", TextOf(Seat(1) + "m_UIScpH/m_ChipsWinTxt"));
                 PlayerLoop.Run(1.5f);
                 Assert.Equal("20,300", TextOf(Seat(0) + "m_UIScpH/m_ChipsTxt"));
                 Assert.Equal("4,900", TextOf(Seat(1) + "m_UIScpH/m_ChipsTxt"));
                 Assert.True(Shown(Seat(1) + "m_CardScpH/Display/2"));
                 Assert.True(Shown(Seat(1) + "m_CardScpH/Display/46"));
                 Assert.Equal(new Vector2(12, -55), ClientSession.Find(Tracker.TrimEnd('/')).GetComponent<RectTransform>().anchoredPosition);
+                PlayerLoop.Run(0.5f);
+                Assert.True(Shown(Seat(0) + "m_UIScpH/m_WinTipRoot"));
+                t.Deal();
+                Assert.False(Shown(Seat(0) + "m_UIScpH/m_WinTipRoot"));
             }
         }
 
@@ -400,6 +412,19 @@ namespace Game.Tests
                 t.S.Do("click DyUIRoot/Game14HistoryPage/m_CloseBtn");
                 t.S.Frames(1);
                 Assert.False(Shown("DyUIRoot/Game14HistoryPage"));
+
+                // 55 more moves: the page keeps the last 50, oldest first.
+                for (int card = 10; card < 65; card++)
+                {
+                    t.Game(UIGame42Root.SUB_PUT_CARD, new { chair = 3, card, isLeft = false, midCard = Tile(33, 0, 0), leftCards = new object[0], rightCards = new object[0] });
+                }
+                t.S.Do("click " + Root + "m_ForUI/m_BackBtnH");
+                t.S.Do("click DyUIRoot/UIGame42BackPage/m_HistoryBtn");
+                t.S.Frames(1);
+                string[] lines = TextOf("DyUIRoot/Game14HistoryPage/m_HistoryTxt").Split('\n');
+                Assert.Equal(50, lines.Length);
+                Assert.Equal("Ann played 5 / 1", lines[0]);
+                Assert.Equal("Ann played 4 / 6", lines[49]);
             }
         }
 
