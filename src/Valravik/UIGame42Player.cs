@@ -868,12 +868,14 @@ namespace Valravik
             if (m_CardScpH != null)
             {
                 m_CardScpH.HideDisplayCard();
-                m_CardScpH.HideCardOpen(7);
+                m_CardScpH.SetDarkCard();
+                m_CardScpH.HideCardTimer();
             }
             if (m_CardScpV != null)
             {
                 m_CardScpV.HideDisplayCard();
-                m_CardScpV.HideCardOpen(7);
+                m_CardScpV.SetDarkCard();
+                m_CardScpV.HideCardTimer();
             }
         }
 
@@ -933,7 +935,7 @@ namespace Valravik
             {
                 m_CardScpH.HideFlyCard();
                 m_CardScpH.RefreshHand();
-                m_CardScpH.LockDrag();
+                m_CardScpH.StopCardRunningIn();
                 // The argument 7 is passed to both layouts, unlike the per-step counts in the
                 // reboot animation.
                 m_CardScpH.HideCardOpen(7);
@@ -945,7 +947,7 @@ namespace Valravik
             {
                 m_CardScpV.HideFlyCard();
                 m_CardScpV.RefreshHand();
-                m_CardScpV.LockDrag();
+                m_CardScpV.StopCardRunningIn();
                 m_CardScpV.HideCardOpen(7);
                 m_CardScpV.SetHandCardCnt(_cardDisplayLst.Count);
             }
@@ -1133,7 +1135,7 @@ namespace Valravik
         public void SetPlayerCountDown(int leftClock, int actTotalClock)
         {
             // Kill(true) completes the old tween before dropping it. Its OnComplete therefore
-            // runs: it zeroes the bars, stops the hand's card moves and the looping warning sound
+            // runs: it zeroes the bars, hides the card timers and stops the looping warning sound
             // before the new countdown starts.
             if (_countdownTw != null)
             {
@@ -1191,11 +1193,13 @@ namespace Valravik
 
                                     if (m_CardScpH != null)
                                     {
-                                        m_CardScpH.LockDrag();
+                                        m_CardScpH.HideCardTimer();
+                                        m_CardScpH.StopCardRunningIn();
                                     }
                                     if (m_CardScpV != null)
                                     {
-                                        m_CardScpV.LockDrag();
+                                        m_CardScpV.HideCardTimer();
+                                        m_CardScpV.StopCardRunningIn();
                                     }
 
                                     // Stops the loop the 3-second warning started with

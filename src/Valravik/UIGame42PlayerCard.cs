@@ -295,6 +295,15 @@ namespace Valravik
         }
 
         /// <summary>
+        /// 全部手牌变暗
+        /// </summary>
+        internal void SetDarkCard()
+        {
+            for (int i = 0; i < m_CardDragAry.Length; i++)
+                m_CardDragAry[i].ShowFrontWithMask();
+        }
+
+        /// <summary>
         /// 选牌: with enable the two tiles are lit and the others masked; without, all are lit.
         /// </summary>
         internal void SetSelectCard(bool enable, int cardA, int cardB)
@@ -510,7 +519,7 @@ namespace Valravik
             if (!isPlayerTrue)
                 UIGame42Root.Instance.TablePutCardDragInvalid();
 
-            // Reset so StopCardMove does not stop a coroutine that has already finished.
+            // Reset so StopCardRunningIn does not stop a coroutine that has already finished.
             _dragEndCor = null;
         }
 
@@ -549,7 +558,7 @@ namespace Valravik
         /// <summary>
         /// 停止拖拽结算与牌移动
         /// </summary>
-        internal void StopCardMove()
+        internal void StopCardRunningIn()
         {
             if (_dragEndCor != null)
             {
@@ -591,7 +600,7 @@ namespace Valravik
 
         private void OnDragEndHandler(int index, Vector3 eventPst, Quaternion eventRot)
         {
-            // Keep the handle so StopCardMove or the next drag start can cancel this drop.
+            // Keep the handle so StopCardRunningIn or the next drag start can cancel this drop.
             _dragEndCor = StartCoroutine(CalculateFly(index, eventPst, eventRot));
         }
 
@@ -674,7 +683,7 @@ namespace Valravik
         {
             // Cancel any pending drop and tween so the list rebuilt below starts from the settled
             // layout.
-            StopCardMove();
+            StopCardRunningIn();
 
             _curCardDragIndex = index;
             _curDragType = DragType.Hand;
@@ -851,6 +860,16 @@ namespace Valravik
                 if (m_CardDragAry[i].IsVisible())
                     cardCnt++;
             m_CardTimerImg.rectTransform.sizeDelta = new Vector2(_cardWidth * cardCnt, m_CardTimerImg.rectTransform.sizeDelta.y);
+            m_CardTimerImg.gameObject.SetActive(true);
+        }
+
+        /// <summary>
+        /// 隐藏出牌计时条
+        /// </summary>
+        internal void HideCardTimer()
+        {
+            if (m_CardTimerImg != null)
+                m_CardTimerImg.gameObject.SetActive(false);
         }
 
         /// <summary>

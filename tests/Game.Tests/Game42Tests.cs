@@ -272,6 +272,19 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void OnlyTheSeatWhoseTurnRunsShowsItsCardTimer()
+        {
+            using (var t = new InRoom())
+            {
+                t.Deal();
+                t.Game(UIGame42Root.SUB_TURN, new { chair = 0, leftTime = 1000, totalTime = 15000, isFirst = true, left = -1, right = -1 });
+                Assert.Equal(new[] { false, true, false, false }, new[] { 0, 1, 2, 3 }.Select(p => Shown(Seat(p) + "m_CardScpH/m_CardTimerImg")));
+                PlayerLoop.Run(1.5f);
+                Assert.All(new[] { 0, 1, 2, 3 }, p => Assert.False(Shown(Seat(p) + "m_CardScpH/m_CardTimerImg")));
+            }
+        }
+
+        [Fact]
         public void TheFirstTileDraggedToTheTableGoesInTheMiddle()
         {
             using (var t = new InRoom())
