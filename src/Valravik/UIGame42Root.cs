@@ -92,13 +92,30 @@ namespace Valravik
         /// The placings of the tile being dragged that the table previews: middle, left, right.
         /// </summary>
         private cardPutInTable[] _tryPut = new cardPutInTable[3];
+        /// <summary>
+        /// The room's events that come before the seats have started, in order; null once the
+        /// room is set up.
+        /// </summary>
+        private List<System.Action> _heldEvents = new List<System.Action>();
 
         private void Awake()
         {
             Instance = this;
-            SetUpRoom(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack());
             GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_GAME_MESSAGE, OnGameMessage);
             GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_ROOM_REVERT, OnRoomRevert);
+        }
+
+        /// <summary>
+        /// Each seat builds its hand in its own Start, which has run for all of them a frame on:
+        /// only then is the room set up and are the events held till then handed on.
+        /// </summary>
+        private IEnumerator Start()
+        {
+            yield return null;
+            SetUpRoom(LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack());
+            List<System.Action> held = _heldEvents;
+            _heldEvents = null;
+            held.ForEach(handle => handle());
         }
 
         private void OnDestroy()
@@ -113,6 +130,11 @@ namespace Valravik
 
         private void OnRoomRevert(int eventId, object param)
         {
+            if (_heldEvents != null)
+            {
+                _heldEvents.Add(() => OnRoomRevert(eventId, param));
+                return;
+            }
             SetUpRoom((SC_CMD_ROOM_ENTER_body)param);
         }
 
@@ -192,6 +214,11 @@ namespace Valravik
 
         private void OnGameMessage(int eventId, object param)
         {
+            if (_heldEvents != null)
+            {
+                _heldEvents.Add(() => OnGameMessage(eventId, param));
+                return;
+            }
             SC_CMD_GAME_MESSAGE msg = param as SC_CMD_GAME_MESSAGE;
             if (msg == null || msg.gameid != GAME_ID || msg.body == null || _roomInfo == null)
             {

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Text.Json;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Valravik;
@@ -72,32 +73,42 @@ namespace Game.Tests
             public readonly ClientSession S;
             int m_Handled;
 
-            // Room 12 entered, Dan, Bob and Cid seated; Ann takes chair 3 unless only watching.
+            // Room 12 entered, Dan, Bob and Cid seated, as a server sends it: the table info in the
+            // same poll as the room-enter reply. Ann takes chair 3 unless only watching.
             public InRoom(bool sit = true)
             {
                 S = LoggedIn();
-                S.Reply("{\"cmd\":28,\"body\":{\"result\":true,\"gameid\":\"42\",\"roomid\":\"12\",\"takeMoney\":20000,\"roomInfo\":{\"fixRoomPrivate\":" +
-                    JsonSerializer.Serialize("{\"roomType\":2,\"blind\":100,\"minGold\":1000,\"maxGold\":20000}") + "}}}", () => UIGame42Root.Instance != null);
-                S.Frames(2);
                 GlobalEventNotify.GetInstance().AddEvent(LobbyManager.EVENT_GAME_MESSAGE, (id, data) => m_Handled++);
-                Game(UIGame42Root.SUB_TABLE_INFO, new { gameNum = 5, chairs = new[] { Chair(0, "10", "Dan"), Chair(1, "9", "Bob"), Chair(2, "11", "Cid"), null },
-                    members = new[] { Member(0, "10", "Dan"), Member(1, "9", "Bob"), Member(2, "11", "Cid") } });
+                S.Server.Send("{\"cmd\":28,\"body\":{\"result\":true,\"gameid\":\"42\",\"roomid\":\"12\",\"takeMoney\":20000,\"roomInfo\":{\"fixRoomPrivate\":" +
+                    JsonSerializer.Serialize("{\"roomType\":2,\"blind\":100,\"minGold\":1000,\"maxGold\":20000}") + "}}}");
+                S.Server.Send(GameJson(UIGame42Root.SUB_TABLE_INFO, new { gameNum = 5, chairs = new[] { Chair(0, "10", "Dan"), Chair(1, "9", "Bob"), Chair(2, "11", "Cid"), null },
+                    members = new[] { Member(0, "10", "Dan"), Member(1, "9", "Bob"), Member(2, "11", "Cid") } }));
+                Thread.Sleep(200);
+                S.Until(() => m_Handled > 0);
+                S.Frames(2);
                 if (sit)
                 {
-                    S.Do("click " + Seat(3) + "m_UIScpH/m_NoSeatBtn");
-                    Assert.Contains("\"sitNum\":3", S.Received(87));
-                    S.Frames(1);
-                    S.Do("click DyUIRoot/UIGame42TakeCoinPage/mBuyBtn");
-                    Assert.Contains("\"chair\":3", S.Received(29));
-                    Game(UIGame42Root.SUB_SITDOWN, new { member = Member(3, "7", "Ann", 20000) });
+                    Sit();
                 }
             }
+
+            public void Sit()
+            {
+                S.Do("click " + Seat(3) + "m_UIScpH/m_NoSeatBtn");
+                Assert.Contains("\"sitNum\":3", S.Received(87));
+                S.Frames(1);
+                S.Do("click DyUIRoot/UIGame42TakeCoinPage/mBuyBtn");
+                Assert.Contains("\"chair\":3", S.Received(29));
+                Game(UIGame42Root.SUB_SITDOWN, new { member = Member(3, "7", "Ann", 20000) });
+            }
+
+            static string GameJson(int subcmd, object data) =>
+                "{\"cmd\":6,\"gameid\":\"42\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + JsonSerializer.Serialize(JsonSerializer.Serialize(data)) + "}}";
 
             public void Game(int subcmd, object data)
             {
                 int handled = m_Handled;
-                S.Reply("{\"cmd\":6,\"gameid\":\"42\",\"subcmd\":" + subcmd + ",\"body\":{\"privatedata\":" + JsonSerializer.Serialize(JsonSerializer.Serialize(data)) + "}}",
-                    () => m_Handled > handled);
+                S.Reply(GameJson(subcmd, data), () => m_Handled > handled);
             }
 
             // The private data of the next game message the client sends, which must have this sub-command.
@@ -210,8 +221,13 @@ namespace Game.Tests
         [Fact]
         public void SittingDownTurnsTheTableToTheLocalPlayersChair()
         {
-            using (var t = new InRoom())
+            using (var t = new InRoom(false))
             {
+                PlayerLoop.Run(3f);
+                Assert.Equal(new[] { "Dan", "Bob", "Cid" }, new[] { 0, 1, 2 }.Select(p => TextOf(Seat(p) + "m_UIScpH/m_NicknameTxt")));
+                Assert.DoesNotContain(ClientSession.Find("MonoSingletonRoot").GetComponents<AudioSource>(), a => a.isPlaying && a.clip?.name == "Game42LastSeconds");
+
+                t.Sit();
                 Assert.Equal(new[] { "Dan", "Bob", "Cid" }, new[] { 1, 2, 3 }.Select(p => TextOf(Seat(p) + "m_UIScpH/m_NicknameTxt")));
                 Assert.Equal("20,000", TextOf(Seat(0) + "m_UIScpH/m_ChipsTxt"));
                 Assert.False(Shown(Seat(0) + "m_UIScpH/m_NicknameTxt"));
