@@ -137,6 +137,7 @@ public class LastAmountAni : MonoBehaviour {
 		// digits.
 		this.delaying = 0.7f / Mathf.Abs (this.curNum - this.targetNum);
 		this.setActive (true);
+		this.stopJump();
 		this.corution = base.StartCoroutine(this._startJump());
 	}
 
@@ -146,6 +147,7 @@ public class LastAmountAni : MonoBehaviour {
 		this.targetNum = targetNumm;
 		this.delaying = 0.7f / Mathf.Abs (this.curNum - this.targetNum);
 		this.setActive (true);
+		this.stopJump();
 		this.corution = base.StartCoroutine(this._startJump());
 	}
 

@@ -54,6 +54,7 @@ public class LotteryListItem
         this.winAmount = win;
         this.totalAmount = total;
         this.typeIndex = index;
+        this.itemType = type;
         this.y = posY * -1f;
         this.length = 100f;
     }

@@ -76,10 +76,10 @@ public class SelectManager : MonoBehaviour
         if (Input.GetTouch(0).phase == TouchPhase.Ended ||Input.GetTouch(0).phase == TouchPhase.Canceled)
         {
             isdrag = false;
-            // On release or cancel the cards are moved back and unlit, then the list is emptied;
-            // the number list is not cleared here.
+            // On release or cancel the cards are moved back and unlit, then both lists are emptied.
             CancelSelect();
             listselect.Clear();
+            listselsectnum.Clear();
         }    
     }
     public void SelectCard(Transform item)

@@ -154,9 +154,9 @@ public static class SocketBridge
             }
             else
             {
-                // Ends only when a receive returns null. A handler that calls Close or Disconnect
-                // nulls the socket, and the next receive then throws.
-                for (; ; )
+                // Ends when a receive returns null, or when a handler has called Close or Disconnect
+                // and so nulled the socket.
+                while (SocketBridge.socket != null)
                 {
                     // binaryMode is re-read on each pass, so one poll never mixes binary and text
                     // reads unless a handler changes it. The only assignment is the default false,
@@ -219,7 +219,7 @@ public static class SocketBridge
             }
             else
             {
-                for (; ; )
+                while (SocketBridge.socket != null)
                 {
                     bool flag4 = SocketBridge.binaryMode;
                     if (flag4)

@@ -61,22 +61,23 @@ public class UINetPing : MonoBehaviour
         while (mIsPing)
         {
             yield return new WaitForSeconds(mCurFlashingRate);
-            // Only the first Ping result is shown on each poll, because mPing is created once per
-            // enable and never re-created.
+            // A finished Ping is shown and replaced by a new one, so each poll shows a fresh result.
             if (mPing.isDone)
             {
                 mCurPing = mPing.time;
                 SetImageByPing(mPing.time);
+                mPing.DestroyPing();
+                mPing = new Ping(mCurIp);
             }
         }
     }
 
     int GetSpriteIndex(int ping)
     {
-        if (ping <= mLevel1)
+        if (ping >= 0 && ping <= mLevel1)
         {
             // Up to 110 ms picks sprite 4, up to 220 picks 3, up to 330 picks 2, anything higher
-            // picks 1; mLevel4 is never read.
+            // or a failed ping (-1) picks 1; mLevel4 is never read.
             return 4;
         }
         else if (ping <= mLevel2 && ping > mLevel1)

@@ -12,8 +12,7 @@ public class UINetworkPage : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// The timer is set only in Start, so the three seconds count from the first activation,
-		// not from each re-enable.
+		// The timer is set on each enable, so the three seconds count from each activation.
 		if (Time.time-mTimeoutControl>3)
 		{
 			Debug.LogError ("abc");
@@ -28,6 +27,7 @@ public class UINetworkPage : MonoBehaviour
 
 	void OnEnable()
 	{
+		mTimeoutControl = Time.time;
 	}
 
 	// Use this for initialization

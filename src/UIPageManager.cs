@@ -714,9 +714,10 @@ public partial class UIPageManager
 
     /// <summary>
     /// Removes the first matching page counting from the bottom of the stack, not necessarily the
-    /// top one, and at most one page per call. A full match or a suffix match both count, so a
-    /// resource path such as "Prefabs/UI/TipsPage" closes a page named "TipsPage". preName must not
-    /// be null, because EndsWith is called on it.
+    /// top one, and at most one page per call. A full match or a path whose last part is the name
+    /// both count, so a resource path such as "Prefabs/UI/NetTipsPage" closes a page named
+    /// "NetTipsPage" but not one named "TipsPage". preName must not be null, because EndsWith is
+    /// called on it.
     /// </summary>
     public static void PopPage(string preName)
     {
@@ -728,7 +729,7 @@ public partial class UIPageManager
             {
                 // Null entries are skipped here, but they are never removed from the stack by this
                 // method.
-                if (UIPageManager.pageStack[i].name.Equals(preName) || preName.EndsWith(UIPageManager.pageStack[i].name))
+                if (UIPageManager.pageStack[i].name.Equals(preName) || preName.EndsWith("/" + UIPageManager.pageStack[i].name))
                 {
                     num = i;
                     break;
@@ -1136,7 +1137,7 @@ public partial class UIPageManager
     }
 
     /// <summary>
-    /// Same matching and removal as PopPage: first match from the bottom, full or suffix match, one
+    /// Same matching and removal as PopPage: first match from the bottom, full name or path, one
     /// page per call, and deferred Destroy with immediate removal from the list.
     /// </summary>
     public static void ClosePage(string preName)
@@ -1147,7 +1148,7 @@ public partial class UIPageManager
         {
             if (UIPageManager.pageStack[i] != null)
             {
-                if (UIPageManager.pageStack[i].name.Equals(preName) || preName.EndsWith(UIPageManager.pageStack[i].name))
+                if (UIPageManager.pageStack[i].name.Equals(preName) || preName.EndsWith("/" + UIPageManager.pageStack[i].name))
                 {
                     num = i;
                     break;

@@ -82,9 +82,8 @@ public class UISpriteAnimationPro : MonoBehaviour
             {
                 if (Yoyo)
                 {
-                    // Turning at the end goes from 5 frames to index 3; with a single frame this
-                    // gives -1 and DrawCurFrame throws.
-                    m_SpriteIndex = GetMaxFrame - 2;
+                    // Turning at the end goes from 5 frames to index 3; a single frame stays at 0.
+                    m_SpriteIndex = Mathf.Max(GetMaxFrame - 2, 0);
                     Foward = false;
 
                 }
@@ -103,9 +102,8 @@ public class UISpriteAnimationPro : MonoBehaviour
             {
                 if (Yoyo)
                 {
-                    // Turning at the start goes to index 1, which is out of range when there is
-                    // only one frame.
-                    m_SpriteIndex = 1;
+                    // Turning at the start goes to index 1; a single frame stays at 0.
+                    m_SpriteIndex = Mathf.Min(1, GetMaxFrame - 1);
                     Foward = true;
 
                 }

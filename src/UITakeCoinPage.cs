@@ -125,8 +125,7 @@ public class UITakeCoinPage : MonoBehaviour
 
     private void HandleAddEvent()
     {
-        // The result is only clamped against the maximum. If mStepMinMoney is 0, the amount does
-        // not change.
+        // The result is only clamped against the maximum.
         mTakeMoney = mTakeMoney + mStepMinMoney;
         if (mTakeMoney >= mMaxMoney)
         {
@@ -222,8 +221,8 @@ public class UITakeCoinPage : MonoBehaviour
             mMaxMoney = nAllMoney < nMaxMoney ? nAllMoney : nMaxMoney;
         }
         // The step is derived from the room maximum, not from the clamped mMaxMoney. For example,
-        // a maximum of 100000 gives a step of 500. A maximum below 200 gives a step of 0.
-        mStepMinMoney = nMaxMoney / 200;
+        // a maximum of 100000 gives a step of 500. A maximum below 200 gives a step of 1.
+        mStepMinMoney = Math.Max(1, nMaxMoney / 200);
         mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKEMONEY_MIN_MAX_NOTICE) 
             + WriteAllCoinData.coinFomat(nMinMoney) +
             "/" + WriteAllCoinData.coinFomat(nMaxMoney);
@@ -397,7 +396,7 @@ public class UITakeCoinPage : MonoBehaviour
             {
                 // The span is snapped down to a step multiple and then offset by the minimum. For
                 // example, with value 0.37, range 1000 to 101000 and step 500: 37000 / 500 * 500 +
-                // 1000 = 38000. A step of 0 throws DivideByZeroException here.
+                // 1000 = 38000.
                 tempTakeMoney = (long)(nChangeVaule * (mMaxMoney - mMinMoney)) / mStepMinMoney * mStepMinMoney + mMinMoney;
             }
             mTakeMoney = tempTakeMoney;

@@ -310,9 +310,9 @@ namespace Valravik
             {
                 this.mMaxMoney = (totalMoney < maxBet) ? totalMoney : maxBet;
             }
-            // The step is 1/200 of the table maximum. For example, a maxBet of 20000 gives a step
-            // of 100.
-            this.mStepMinMoney = maxBet / 200L;
+            // The step is 1/200 of the table maximum, and at least 1. For example, a maxBet of
+            // 20000 gives a step of 100.
+            this.mStepMinMoney = Math.Max(1L, maxBet / 200L);
             this.mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalString.KEY_TAKEMONEY_MIN_MAX_NOTICE) + WriteAllCoinData.coinFomat(minBet) + "/" + WriteAllCoinData.coinFomat(maxBet);
             // The starting amount is the balance capped at maxBet and lifted to at least minBet.
             // It can exceed the balance, which turns on buy mode.

@@ -31,12 +31,12 @@ namespace w
 
         static public void startCoroutineEx(IEnumerator coroutine)
         {
-            _cond.startCoroutineEx(coroutine);
+            StartCoroutine(coroutine);
         }
 
         static public void startCoroutine(IEnumerator coroutine)
         {
-            _cond.startCoroutineEx(coroutine);
+            StartCoroutine(coroutine);
 		}
 
         /// <summary>

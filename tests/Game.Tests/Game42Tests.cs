@@ -215,6 +215,12 @@ namespace Game.Tests
                 s.Do("click DyUIRoot/UIGame42TakeCoinPage/mAddBtn");
                 Assert.Equal("50,000", TextOf("DyUIRoot/UIGame42TakeCoinPage/mTakeMoneyText"));
                 Assert.Equal("Take In", TextOf("DyUIRoot/UIGame42TakeCoinPage/mBuyBtnText"));
+
+                // A room of 10 to 150 steps by 1: the track's middle is 70 above the minimum.
+                UIGame42TakeCoinPage.Show(50000, 10, 150, "42", "7", UIGame42TakeCoinPage.OPENTYPE_ENTER_ROOM);
+                s.Frames(1);
+                s.Do("click DyUIRoot/UIGame42TakeCoinPage/mScrollClickBar");
+                Assert.Equal("80", TextOf("DyUIRoot/UIGame42TakeCoinPage/mTakeMoneyText"));
             }
         }
 

@@ -78,6 +78,13 @@ namespace Game.Tests
                 UIPageManager.PopPage(UIPageManager.TipsPagePath);
                 Assert.False(UIPageManager.IsPageInPageStackByName("TipsPageVertical"));
                 Assert.Same(box, UIPageManager.GetTopPage());
+
+                // A page whose name ends with a lower page's name closes itself, not the lower one.
+                UIPageManager.OpenPage(UIPageManager.HistoryPagePath);
+                UIPageManager.LoadPage(UIPageManager.HistoryPage, "Game42");
+                UIPageManager.PopPage(UIPageManager.HistoryPage);
+                Assert.True(UIPageManager.IsPageInPageStackByName("HistoryPage"));
+                Assert.False(UIPageManager.IsPageInPageStackByName("Game14HistoryPage"));
                 Assert.Equal("actor_head_3", UIPageManager.getHeadSprite(3).name);
 
                 Assert.Equal("UIRoomFiveDragonNewForVertical", UIPageManager.GetPageName(1017, UIPageManager.PageType.RoomPage));

@@ -76,6 +76,13 @@ namespace Game.Tests
                 Assert.Equal(100f, ClientSession.Find(Page + "mDragMark").GetComponent<RectTransform>().sizeDelta.x, 3);
                 s.Do("click " + Page + "mAddBtn");
                 Assert.Equal("100,000", TextOf("mTakeMoneyText"));
+
+                // A room of 10 to 150 steps by 1: the track's middle is 70 above the minimum.
+                Show(s, 10, 150, UITakeCoinPage.OPENTYPE_SITDOWN);
+                s.Do("click " + Page + "mScrollClickBar");
+                Assert.Equal("80", TextOf("mTakeMoneyText"));
+                s.Do("click " + Page + "mSubBtn");
+                Assert.Equal("79", TextOf("mTakeMoneyText"));
             }
         }
 
