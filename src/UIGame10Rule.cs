@@ -68,13 +68,17 @@ public class UIGame10Rule : MonoBehaviour
     }
 
     /// <summary>
-    /// Listeners are added on every enable; nothing shown removes them on disable, so a panel
-    /// enabled again would run Close once more per press.
+    /// Listeners are added on every enable and removed on disable, so each press runs Close once.
     /// </summary>
     private void OnEnable()
     {
         this.close.onClick.AddListener(Close);
         close_v.onClick.AddListener(Close);
+    }
+
+    private void OnDisable()
+    {
+        UnregisterCloseButtons();
     }
 
     void Refresh()

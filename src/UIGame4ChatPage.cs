@@ -69,6 +69,7 @@ public class UIGame4ChatPage : MonoBehaviour {
     private void OnDisable() {
         mCloseMask.onClick.RemoveListener(showMe);
         mCloseButton.onClick.RemoveListener(showMe);
+        mTapBarChat.onValueChanged.RemoveListener(OnToggleChanged);
     }    
     #endregion
 

@@ -387,7 +387,7 @@ public class UIGame6Root : MonoBehaviour
         _instance = this;
 
 
-        if (Input.deviceOrientation != DeviceOrientation.Portrait ||
+        if (Input.deviceOrientation != DeviceOrientation.Portrait &&
             Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
         {
             Screen.orientation = ScreenOrientation.LandscapeLeft;
@@ -1181,7 +1181,7 @@ public class UIGame6Root : MonoBehaviour
                     {
                         case UIGame6PositionChange.enPositionType.VerticalScreen:
                             {
-                                if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
+                                if (Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
                                 {
                                     Screen.orientation = ScreenOrientation.LandscapeLeft;
                                 }

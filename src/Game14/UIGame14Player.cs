@@ -618,9 +618,10 @@ namespace Game14
                 Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 ShowWinEffect(true);
             }
-            // The settlement starts counting from mCurMoney, the last amount known when the player
-            // entered or clicked sit, and counts up to totalMoney.
+            // The settlement starts counting from mCurMoney, the last amount known, and counts up to
+            // totalMoney, which the next settlement then starts from.
             StartCoroutine(SetBill(true, winMoney, totalMoney, mCurMoney));
+            mCurMoney = totalMoney;
         }
 
         /// <summary>

@@ -660,7 +660,7 @@ namespace Game17
                 RefreshDataWithGameList();
             }
             // 打開
-            _nextRequreTime = Time.realtimeSinceStartup + _requreGameListClipTime;
+            _nextRequreTime = Time.time + _requreGameListClipTime;
         }
         #endregion
 

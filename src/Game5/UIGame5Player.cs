@@ -366,7 +366,7 @@ namespace Game5
                     {
                         mUIGame4PlayerPokerGame.gameObject.SetActive(true);
                         mUIGame4PlayerPokerGame.SetMasterImage(_master);
-                        // When a member takes a seat in game mode, the fold flag is cleared.
+                        // When a member takes a seat, in either mode, the fold flag is cleared.
                         // Without this, a fold from the previous round would keep ShowFixedCards
                         // returning early.
                         SetPlayerIsFold(false);
@@ -382,6 +382,7 @@ namespace Game5
                     {
                         mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
                         mUIGame4PlayerPokerWatch.SetMasterImage(_master);
+                        SetPlayerIsFold(false);
                     }
                 }                
             }
@@ -978,16 +979,14 @@ namespace Game5
                 // The id "Move" plus the start position is what ClearGoldItems kills. Only the ids
                 // Move0 to Move6 are covered, matching start positions 0 to 6.
                 Sequence _sequence = DOTween.Sequence().SetId("Move"+mCurPosition);
-                _sequence.Append(transform.DOMove(_list[1].position, _s).SetEase(Ease.Linear));
-                if (_list.Count > 2)
+                if (_list.Count > 1)
                 {
-                    for (int i = 2; i < _list.Count; i++)
+                    for (int i = 1; i < _list.Count; i++)
                     {
                         bool _isLast = i == _list.Count - 1;
                         // OnComplete is set on the sequence, so each pass of the loop replaces the
                         // previous callback and only the last one stays. The sections are rebuilt
-                        // only when the path has three or more entries, and they are rebuilt with
-                        // the playing flag set to false.
+                        // with the playing flag set to false.
                         _sequence.Append(transform.DOMove(_list[i].position, _s).SetEase(Ease.Linear)).OnComplete(() =>
                         {
                             if (_isLast)

@@ -1175,6 +1175,10 @@ namespace Game6
            else
            {
                mBonusShadowText.text = value + string.Empty;
+               if (mFullWinTween != null)
+               {
+                   mFullWinTween.Kill();
+               }
                mFullWinTween = ControlTextFlashing(mBonusShadowText);
            }
         }

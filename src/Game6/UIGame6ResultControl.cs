@@ -49,9 +49,8 @@ namespace Game6
         {
             mResultData = resultData;
             mGameRoot = gameRoot;
-            // The isNotWait argument only affects the first step; later steps read IsNotWait,
-            // which is always reset to false here.
-            IsNotWait = false;
+            // The first step and the later ones, which read IsNotWait, all follow isNotWait.
+            IsNotWait = isNotWait;
             isDirectWin = true;
 
             // Total over every win kind, read before Update zeroes the fields; it decides the coin

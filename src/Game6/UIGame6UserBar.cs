@@ -441,9 +441,11 @@ namespace Game6
         {
             if (mButtonFlyDic != null && mButtonFlyDic.Count > 0)
             {
-                for (int i = 0; i < mButtonFlyDic.Count; i++)
+                // A completed tween removes its own entry, so the tweens are taken out first.
+                Tween[] tweens = mButtonFlyDic.Values.ToArray();
+                for (int i = 0; i < tweens.Length; i++)
                 {
-                    mButtonFlyDic.ElementAt(i).Value.Kill(bComplete);
+                    tweens[i].Kill(bComplete);
                 }
                 mButtonFlyDic.Clear();
             }

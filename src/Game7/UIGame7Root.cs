@@ -471,12 +471,11 @@ namespace Game7
                 }
                 else
                 {
-                    ProcessGameRes(a3.gameStatus.lastResult);
-                    isResultProcessed = true;
+                    isResultProcessed = ProcessGameRes(a3.gameStatus.lastResult);
                 }
             }
             // ProcessGameRes sets the result state itself, so the state is set here only when no
-            // result was processed.
+            // result was processed: none stored, not this player's, or not ready (ball 0).
             if (!isResultProcessed)
             {
                 this.SetGameStatus(finalGameStatus, a3.gameStatus.curOpAllSce, a3.gameStatus.curOpRemainSec, false);
@@ -1431,11 +1430,11 @@ namespace Game7
             this.mTextInfoScp.SetPeriodeText(this.CurUniqueId);
         }
 
-        private void ProcessGameRes(SC_SUBS_GAME_RESULET a)
+        private bool ProcessGameRes(SC_SUBS_GAME_RESULET a)
         {
             if (a.nowPlayer.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
             {
-                return;
+                return false;
             }
             MonoBehaviour.print("----------> process result");
             {
@@ -1444,7 +1443,7 @@ namespace Game7
                 if (a.ball == 0)
                 {
                     ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_RESULT_LATER));
-                    return;
+                    return false;
                 }
 
                 this.CurPlayerInfo.playerNickName = a.nowPlayer.nickName;
@@ -1517,6 +1516,7 @@ namespace Game7
                     this.SendDataRequest("历史", false);
                 }
             }
+            return true;
         }
 
         private void ProcessHistory(SC_SUBS_QUERY_HISTORY a)
@@ -1784,7 +1784,7 @@ namespace Game7
                                 // The orientation flag is restored for the lobby so that it opens
                                 // in the layout this screen last used.
                                 LMMonoSingleton<GameManager>.GetInstance().SetOpenSpecialFunc(true);
-                                if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
+                                if (Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
                                 {
                                     Screen.orientation = ScreenOrientation.LandscapeLeft;
                                 }
@@ -2087,7 +2087,7 @@ namespace Game7
 
             int betNumIndex = TransformBetTypeIndex((enOneOdds)item.betType, item.betStart);
 
-            // A bet that maps to no key is not stored, but the steps below still run with key -1.
+            // A bet that maps to no key is not stored or drawn, but the range check still runs.
             if (betNumIndex != -1)
             {
                 if (tempDic.ContainsKey(betNumIndex))
@@ -2125,6 +2125,10 @@ namespace Game7
                 CurErrorOddsIndex = -1;
             }
 
+            if (betNumIndex == -1)
+            {
+                return;
+            }
             if (isNow)
             {
                 // Only the unconfirmed amount is redrawn, with the over-limit flag; -1 leaves the

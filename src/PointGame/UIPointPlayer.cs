@@ -450,9 +450,10 @@ namespace PointGame
             // keeps them, which matters because sit-down requests use them.
             mChairID = chairID;
             mRoomID = roomID;
-            // Clears the previous round's view and chips before the new member's info is applied,
-            // so a reused seat shows nothing stale.
+            // Clears the previous round's view and chips, and the round total and playing flag,
+            // before the new member's info is applied, so a reused seat shows nothing stale.
             ResetMemberData();
+            _ResetMemberData();
             // A null member means the seat is empty. Game mode then offers invite and watch mode
             // offers sit-down.
             if (member != null)

@@ -126,6 +126,11 @@ namespace Game.Tests
                 // Another player's bet echo changes nothing here.
                 t.Game(2, "{\"playerid\":\"9\",\"bet\":" + Bet(0, 8, 500) + ",\"totalJetton\":1,\"logicSeq\":12}");
                 Assert.Equal(string.Empty, TextOf(Cell(36, "8") + "/Own"));
+
+                // An own bet no cell takes (the dozen of 0) still counts into the totals.
+                t.Game(2, "{\"playerid\":\"7\",\"bet\":" + Bet(4, 0, 100) + ",\"totalJetton\":11745,\"logicSeq\":13}");
+                Assert.Equal("600", TextOf(Root + "mTextInfoScp/mTotalBetText"));
+                Assert.Equal("11,745", TextOf(Root + "mTextInfoScp/mBalanceText"));
             }
         }
 
@@ -368,6 +373,14 @@ namespace Game.Tests
                 Assert.Equal("500", TextOf(Root + "mTextInfoScp/mTotalBetText"));
                 Assert.Equal("500", TextOf(Cell(36, "7") + "/Own"));
                 Assert.Equal("36-Ball Roulette", TextOf(Root + "mTextInfoScp/mTitleText"));
+
+                // Back in the result stage before the ball is known: a tip, and the table closed.
+                string later = Snapshot(36, status: 4, seq: 30).Replace("\"bigBallList\"",
+                    "\"lastResult\":{\"nowPlayer\":{\"playerid\":\"7\",\"nickName\":\"Ann\",\"totalJetton\":9000},\"ball\":0},\"bigBallList\"");
+                t.S.Reply(RoomEnter(36, later, reconnect: true), () => UIGame7Root.Instance.LogicSeq == 30);
+                Assert.Equal("The result is coming soon.", TextOf(Root + "mTableTipsScp/mText"));
+                Assert.False(Shown(Buttons + "mChipsContent"));
+                Assert.False(Shown(Root + "mTextInfoScp/mCountText"));
             }
         }
 

@@ -114,6 +114,8 @@ namespace Game.Tests
             {
                 PlayerLoop.Run(5.1f);
                 s.Received(120);
+                // Time away from the program does not move the game's clock the list counts on.
+                PlayerLoop.Background(30f);
                 ListGames(s, "17");
                 PlayerLoop.Run(39f);
                 Assert.Throws<TimeoutException>(() => s.Received(120));
