@@ -741,7 +741,7 @@ namespace Valravik
         {
             Item item = GetCacheItem(UIGame42CardTable.Orientation.Vertical);
             item.direction = UIGame42CardTable.Direction.Top;
-            item.SetCard(put.card, put.connectType == connectType.en61);
+            item.SetCard(put.card, put.connectType == connectType.en16);
             Vector2 pos = prev.GetPos();
             pos.y += prev.GetSize().y + item.GetSize().y;
             if (!prev.IsDouble()) {

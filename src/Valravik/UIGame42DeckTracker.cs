@@ -70,7 +70,11 @@ namespace Valravik
             }
             for (int cntAry = 0; cntAry < m_PointClickImgAry.Length; cntAry++)
             {
-                m_PointClickImgAry[cntAry].enabled = false;
+                // Without a select child, Init leaves the highlights null.
+                if (m_PointClickImgAry[cntAry] != null)
+                {
+                    m_PointClickImgAry[cntAry].enabled = false;
+                }
             }
         }
 
@@ -121,7 +125,10 @@ namespace Valravik
 
             // The highlight stays on until ClickMask clears every highlight, so tapping a second
             // value without the mask leaves two lit.
-            m_PointClickImgAry[index].enabled = true;
+            if (m_PointClickImgAry[index] != null)
+            {
+                m_PointClickImgAry[index].enabled = true;
+            }
 
             m_CardDisRoot.SetActive(true);
             if (m_FullScreenMaskBtn != null)
@@ -226,7 +233,8 @@ namespace Valravik
             if (_curDisplayCnt[index] == cnt) return;
 
             //无需动画
-            if (m_PointCntDisTextAry[index].text == cnt.ToString()) return;
+            // A roll still under way is taking the display elsewhere, so it is replaced.
+            if (_changeTwAry[index] == null && m_PointCntDisTextAry[index].text == cnt.ToString()) return;
 
             //无需动画
             if (m_PointCntChangeTextAry[index].text == cnt.ToString()) return;

@@ -343,9 +343,8 @@ namespace Valravik
         /// </summary>
         internal void OpenShakeState(int maxCardCnt)
         {
-            // Unlike ShowHandCard, this needs maxCardCnt to be strictly less than the array
-            // length, so a full hand is rejected.
-            if (maxCardCnt < 0 || m_CardDragAry.Length <= maxCardCnt)
+            // Like ShowHandCard, maxCardCnt may be anything up to a full hand.
+            if (maxCardCnt < 0 || m_CardDragAry.Length < maxCardCnt)
                 return;
             for (int i = 0; i < maxCardCnt; i++)
                 m_CardDragAry[i].Show();

@@ -191,9 +191,9 @@ namespace Valravik
             {
                 m_CountdownImg.fillAmount = num;
             }
-            // Whole seconds are rounded up, so 2.3s remaining shows 3, and any value in (0, 1)
-            // shows 1. Zero never appears, because remain <= 0 hides the countdown above.
-            int seconds = (int)remain + 1;
+            // Seconds are rounded up, so 2.3s remaining shows 3, 10s shows 10, and any value in
+            // (0, 1) shows 1. Zero never appears, because remain <= 0 hides the countdown above.
+            int seconds = Mathf.CeilToInt(remain);
             if (m_CountdownTxt != null)
             {
                 m_CountdownTxt.SetText(seconds);

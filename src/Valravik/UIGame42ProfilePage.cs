@@ -132,8 +132,8 @@ namespace Valravik
 			if (_ptr != null)
 			{
 				_ptr._ClosePanelInternal();
-				// The reference is cleared at once here, so a show call made during the closing
-				// animation loads a new panel rather than reusing the one being closed.
+				// The reference is cleared at once here; a show call made during the closing
+				// animation finds the panel in the page stack again and takes it back.
 				_ptr = null;
 			}
 		}
@@ -193,6 +193,12 @@ namespace Valravik
 				m_CurChipsRootV.anchoredPosition = isShowTotalChips ? new Vector2(-120, -315) : new Vector2(0, -315);
 			}
 
+            // A show during the closing animation takes the panel back: the closing tweens, and the
+            // unload at their end, are dropped.
+            DOTween.Kill(m_CloseMaskBtnH.image);
+            DOTween.Kill(m_CloseMaskBtnV.image);
+            DOTween.Kill(m_RootH);
+            DOTween.Kill(m_RootV);
             // Both masks start fully transparent and fade to opaque over 0.2s, keeping the mask's
             // own RGB.
             var tempColor = m_CloseMaskBtnH.image.color;

@@ -60,11 +60,18 @@ namespace Valravik
       void
       OnDisable()
       {
-         // Only the landscape close button is cleared here; the listeners added in OnEnable to the
-         // portrait button and the whirl callback are not removed in this method.
+         // The listeners added in OnEnable are removed here, so each enable adds them once.
          if (Equals(m_RuleCloseButton, null) == false)
          {
             m_RuleCloseButton.onClick.RemoveAllListeners();
+         }
+
+         if (Equals(m_RuleCloseButtonV, null) == false) {
+            m_RuleCloseButtonV.onClick.RemoveListener(OnClickRuleCloseButton);
+         }
+
+         if (Equals(m_whirlScp, null) == false) {
+            m_whirlScp.onWhirlEventHandle -= UpdateView;
          }
       }
 

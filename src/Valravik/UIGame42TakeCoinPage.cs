@@ -233,7 +233,7 @@ namespace Valravik
         }
 
         /// <summary>
-        /// Reuses the cached page instance or loads the page. If the object has no
+        /// Reuses the cached page instance or loads the page. If there is no object, or it has no
         /// page component, nothing is initialised.
         /// </summary>
         public static void Show(long totalMoney, long minBet, long maxBet, string gameId, string roomId, int openType, int chairId = -1, bool isOpenInput = true, long loanAmountInChips = 0L)
@@ -248,6 +248,10 @@ namespace Valravik
                     {
                         return;
                     }
+                }
+                else
+                {
+                    return;
                 }
             }
             _ptr.InitData(totalMoney, minBet, maxBet, gameId, roomId, openType, chairId, isOpenInput, loanAmountInChips);
