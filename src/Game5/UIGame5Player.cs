@@ -979,33 +979,30 @@ namespace Game5
                 // The id "Move" plus the start position is what ClearGoldItems kills. Only the ids
                 // Move0 to Move6 are covered, matching start positions 0 to 6.
                 Sequence _sequence = DOTween.Sequence().SetId("Move"+mCurPosition);
-                if (_list.Count > 1)
+                for (int i = 1; i < _list.Count; i++)
                 {
-                    for (int i = 1; i < _list.Count; i++)
+                    bool _isLast = i == _list.Count - 1;
+                    // OnComplete is set on the sequence, so each pass of the loop replaces the
+                    // previous callback and only the last one stays. The sections are rebuilt
+                    // with the playing flag set to false.
+                    _sequence.Append(transform.DOMove(_list[i].position, _s).SetEase(Ease.Linear)).OnComplete(() =>
                     {
-                        bool _isLast = i == _list.Count - 1;
-                        // OnComplete is set on the sequence, so each pass of the loop replaces the
-                        // previous callback and only the last one stays. The sections are rebuilt
-                        // with the playing flag set to false.
-                        _sequence.Append(transform.DOMove(_list[i].position, _s).SetEase(Ease.Linear)).OnComplete(() =>
+                        if (_isLast)
                         {
-                            if (_isLast)
+                            if (null != mPlayerStartUpChip)
                             {
-                                if (null != mPlayerStartUpChip)
-                                {
-                                    mPlayerStartUpChip.InitLocalPosition(mCurRoomCount);
-                                }
-                                if (null != mUIGame4PlayerPokerGame)
-                                {
-                                    mUIGame4PlayerPokerGame.SetUp(mCurRoomCount, false);
-                                }
-                                if (null != mUIGame4PlayerPokerWatch)
-                                {
-                                    mUIGame4PlayerPokerWatch.SetUp(mCurRoomCount, false);
-                                }
+                                mPlayerStartUpChip.InitLocalPosition(mCurRoomCount);
                             }
-                        });
-                    }
+                            if (null != mUIGame4PlayerPokerGame)
+                            {
+                                mUIGame4PlayerPokerGame.SetUp(mCurRoomCount, false);
+                            }
+                            if (null != mUIGame4PlayerPokerWatch)
+                            {
+                                mUIGame4PlayerPokerWatch.SetUp(mCurRoomCount, false);
+                            }
+                        }
+                    });
                 }
             }
             _list.Clear();
