@@ -65,8 +65,7 @@ public static class SocketBridge
     /// </summary>
     public static void Disconnect()
     {
-        bool flag = SocketBridge.socket != null;
-        if (flag)
+        if (SocketBridge.socket != null)
         {
             SocketBridge.socket.Close();
         }
@@ -85,16 +84,14 @@ public static class SocketBridge
         }
         // A null or empty error string counts as healthy; only a non-empty string tears the
         // connection down.
-        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
-        if (flag)
+        if (SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0)
         {
             // The error text is copied out before Close, since the socket is unreachable once the
             // field is nulled.
             string value = SocketBridge.socket.error;
             SocketBridge.socket.Close();
             SocketBridge.socket = null;
-            bool flag2 = SocketBridge.OnError != null;
-            if (flag2)
+            if (SocketBridge.OnError != null)
             {
                 SocketBridge.OnError(value);
             }
@@ -111,14 +108,12 @@ public static class SocketBridge
         {
             return;
         }
-        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
-        if (flag)
+        if (SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0)
         {
             string value = SocketBridge.socket.error;
             SocketBridge.socket.Close();
             SocketBridge.socket = null;
-            bool flag2 = SocketBridge.OnError != null;
-            if (flag2)
+            if (SocketBridge.OnError != null)
             {
                 SocketBridge.OnError(value);
             }
@@ -135,19 +130,16 @@ public static class SocketBridge
     /// </summary>
     public static void PollMessages()
     {
-        bool flag = SocketBridge.socket == null;
-        if (!flag)
+        if (SocketBridge.socket != null)
         {
             // The error check runs only once, before draining. An error raised while the loop runs
             // is not seen until the next poll.
-            bool flag2 = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
-            if (flag2)
+            if (SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0)
             {
                 string value = SocketBridge.socket.error;
                 SocketBridge.socket.Close();
                 SocketBridge.socket = null;
-                bool flag3 = SocketBridge.OnError != null;
-                if (flag3)
+                if (SocketBridge.OnError != null)
                 {
                     SocketBridge.OnError(value);
                 }
@@ -161,19 +153,16 @@ public static class SocketBridge
                     // binaryMode is re-read on each pass, so one poll never mixes binary and text
                     // reads unless a handler changes it. The only assignment is the default false,
                     // so the text path is the one that runs.
-                    bool flag4 = SocketBridge.binaryMode;
-                    if (flag4)
+                    if (SocketBridge.binaryMode)
                     {
                         byte[] array = SocketBridge.socket.Receive();
-                        bool flag5 = array == null;
-                        if (flag5)
+                        if (array == null)
                         {
                             break;
                         }
                         // Messages are still consumed when no listener is attached, so they are
                         // dropped, not kept for later.
-                        bool flag6 = SocketBridge.OnBinaryMessage != null;
-                        if (flag6)
+                        if (SocketBridge.OnBinaryMessage != null)
                         {
                             SocketBridge.OnBinaryMessage(array);
                         }
@@ -181,13 +170,11 @@ public static class SocketBridge
                     else
                     {
                         string text = SocketBridge.socket.ReceiveString();
-                        bool flag7 = text == null;
-                        if (flag7)
+                        if (text == null)
                         {
                             break;
                         }
-                        bool flag8 = SocketBridge.OnTextMessage != null;
-                        if (flag8)
+                        if (SocketBridge.OnTextMessage != null)
                         {
                             SocketBridge.OnTextMessage(text);
                         }
@@ -202,17 +189,14 @@ public static class SocketBridge
     /// </summary>
     public static void Poll()
     {
-        bool flag = SocketBridge.socket == null;
-        if (!flag)
+        if (SocketBridge.socket != null)
         {
-            bool flag2 = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
-            if (flag2)
+            if (SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0)
             {
                 string value = SocketBridge.socket.error;
                 SocketBridge.socket.Close();
                 SocketBridge.socket = null;
-                bool flag3 = SocketBridge.OnError != null;
-                if (flag3)
+                if (SocketBridge.OnError != null)
                 {
                     SocketBridge.OnError(value);
                 }
@@ -221,17 +205,14 @@ public static class SocketBridge
             {
                 while (SocketBridge.socket != null)
                 {
-                    bool flag4 = SocketBridge.binaryMode;
-                    if (flag4)
+                    if (SocketBridge.binaryMode)
                     {
                         byte[] array = SocketBridge.socket.Receive();
-                        bool flag5 = array == null;
-                        if (flag5)
+                        if (array == null)
                         {
                             break;
                         }
-                        bool flag6 = SocketBridge.OnBinaryMessage != null;
-                        if (flag6)
+                        if (SocketBridge.OnBinaryMessage != null)
                         {
                             SocketBridge.OnBinaryMessage(array);
                         }
@@ -239,13 +220,11 @@ public static class SocketBridge
                     else
                     {
                         string text = SocketBridge.socket.ReceiveString();
-                        bool flag7 = text == null;
-                        if (flag7)
+                        if (text == null)
                         {
                             break;
                         }
-                        bool flag8 = SocketBridge.OnTextMessage != null;
-                        if (flag8)
+                        if (SocketBridge.OnTextMessage != null)
                         {
                             SocketBridge.OnTextMessage(text);
                         }
@@ -257,8 +236,7 @@ public static class SocketBridge
 
     public static void Close()
     {
-        bool flag = SocketBridge.socket != null;
-        if (flag)
+        if (SocketBridge.socket != null)
         {
             SocketBridge.socket.Close();
         }
@@ -274,14 +252,12 @@ public static class SocketBridge
         {
             return;
         }
-        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
-        if (flag)
+        if (SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0)
         {
             string value = SocketBridge.socket.error;
             SocketBridge.socket.Close();
             SocketBridge.socket = null;
-            bool flag2 = SocketBridge.OnError != null;
-            if (flag2)
+            if (SocketBridge.OnError != null)
             {
                 SocketBridge.OnError(value);
             }
@@ -301,14 +277,12 @@ public static class SocketBridge
         {
             return;
         }
-        bool flag = SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0;
-        if (flag)
+        if (SocketBridge.socket.error != null && SocketBridge.socket.error.Length > 0)
         {
             string value = SocketBridge.socket.error;
             SocketBridge.socket.Close();
             SocketBridge.socket = null;
-            bool flag2 = SocketBridge.OnError != null;
-            if (flag2)
+            if (SocketBridge.OnError != null)
             {
                 SocketBridge.OnError(value);
             }
