@@ -20,50 +20,50 @@ public partial class UIPageManager
             gameObject = UnityEngine.Object.Instantiate<GameObject>(preGameObject);
             if (gameObject != null)
             {
-                GameObject gameObject2 = GameObject.Find("Camera");
-                GameObject gameObject3 = GameObject.Find("DyUIRoot");
-                if (gameObject3 != null)
+                GameObject uiCamera = GameObject.Find("Camera");
+                GameObject uiRoot = GameObject.Find("DyUIRoot");
+                if (uiRoot != null)
                 {
                     // The clone takes the prefab's name without the "(Clone)" suffix, so the
                     // name-based lookups and PopPage/ClosePage can find it by prefab name.
                     gameObject.name = preGameObject.name;
-                    gameObject.transform.SetParent(gameObject3.transform);
+                    gameObject.transform.SetParent(uiRoot.transform);
                     gameObject.transform.localPosition = Vector3.zero;
                     gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
                     // Base sorting order used when the stack is empty, when the top entry is null,
                     // or when the top page has no Canvas.
-                    int num = 100;
+                    int baseOrder = 100;
                     // Only the top page is consulted, so a new page always layers relative to the
                     // most recently pushed one, not the highest order in the stack.
                     if (UIPageManager.pageStack.Count > 0 && UIPageManager.pageStack[UIPageManager.pageStack.Count - 1] != null)
                     {
-                        Canvas componentInChildren = UIPageManager.pageStack[UIPageManager.pageStack.Count - 1].GetComponentInChildren<Canvas>();
-                        if (componentInChildren != null)
+                        Canvas topCanvas = UIPageManager.pageStack[UIPageManager.pageStack.Count - 1].GetComponentInChildren<Canvas>();
+                        if (topCanvas != null)
                         {
                             // Abs folds a negative order onto its magnitude. For example, a top
                             // canvas at -5 gives 5, and the new page then uses 7 and 8.
-                            num = Mathf.Abs(componentInChildren.sortingOrder);
+                            baseOrder = Mathf.Abs(topCanvas.sortingOrder);
                         }
                     }
-                    Canvas[] componentsInChildren = gameObject.GetComponentsInChildren<Canvas>();
-                    if (componentsInChildren != null)
+                    Canvas[] canvases = gameObject.GetComponentsInChildren<Canvas>();
+                    if (canvases != null)
                     {
-                        for (int i = 0; i < componentsInChildren.Length; i++)
+                        for (int i = 0; i < canvases.Length; i++)
                         {
-                            if (componentsInChildren[i] != null)
+                            if (canvases[i] != null)
                             {
                                 // The first two canvases share base + 2 and every later canvas
                                 // gets base + 3. With the default base of 100, that gives 102,
                                 // 102, 103, 103 and so on.
                                 if (i < 2)
                                 {
-                                    componentsInChildren[i].sortingOrder = num + 2;
+                                    canvases[i].sortingOrder = baseOrder + 2;
                                 }
                                 else
                                 {
-                                    componentsInChildren[i].sortingOrder = num + 2 + 1;
+                                    canvases[i].sortingOrder = baseOrder + 2 + 1;
                                 }
-                                componentsInChildren[i].worldCamera = gameObject2.GetComponent<Camera>();
+                                canvases[i].worldCamera = uiCamera.GetComponent<Camera>();
                             }
                         }
                     }
@@ -460,44 +460,44 @@ public partial class UIPageManager
             gameObject = UnityEngine.Object.Instantiate<GameObject>(preGameObject);
             if (gameObject != null)
             {
-                GameObject gameObject2 = GameObject.Find("Camera");
-                GameObject gameObject3 = GameObject.Find("DyUIRoot");
-                if (gameObject3 != null)
+                GameObject uiCamera = GameObject.Find("Camera");
+                GameObject uiRoot = GameObject.Find("DyUIRoot");
+                if (uiRoot != null)
                 {
                     gameObject.name = preGameObject.name;
-                    gameObject.transform.SetParent(gameObject3.transform);
+                    gameObject.transform.SetParent(uiRoot.transform);
                     gameObject.transform.localPosition = Vector3.zero;
                     gameObject.transform.localScale = new Vector3(1f, 1f, 1f);
                     // Default base when there is no usable top canvas. The first canvas of the new
                     // page then sorts at 102.
-                    int num = 100;
+                    int baseOrder = 100;
                     if (UIPageManager.pageStack.Count > 0 && UIPageManager.pageStack[UIPageManager.pageStack.Count - 1] != null)
                     {
-                        Canvas componentInChildren = UIPageManager.pageStack[UIPageManager.pageStack.Count - 1].GetComponentInChildren<Canvas>();
-                        if (componentInChildren != null)
+                        Canvas topCanvas = UIPageManager.pageStack[UIPageManager.pageStack.Count - 1].GetComponentInChildren<Canvas>();
+                        if (topCanvas != null)
                         {
-                            num = Mathf.Abs(componentInChildren.sortingOrder);
+                            baseOrder = Mathf.Abs(topCanvas.sortingOrder);
                         }
                     }
-                    Canvas[] componentsInChildren = gameObject.GetComponentsInChildren<Canvas>();
-                    if (componentsInChildren != null)
+                    Canvas[] canvases = gameObject.GetComponentsInChildren<Canvas>();
+                    if (canvases != null)
                     {
-                        for (int i = 0; i < componentsInChildren.Length; i++)
+                        for (int i = 0; i < canvases.Length; i++)
                         {
-                            if (componentsInChildren[i] != null)
+                            if (canvases[i] != null)
                             {
                                 // Only the first two canvases found get base + 2 and the rest get
                                 // base + 3. This keeps later (nested) canvases one step above the
                                 // first two.
                                 if (i < 2)
                                 {
-                                    componentsInChildren[i].sortingOrder = num + 2;
+                                    canvases[i].sortingOrder = baseOrder + 2;
                                 }
                                 else
                                 {
-                                    componentsInChildren[i].sortingOrder = num + 2 + 1;
+                                    canvases[i].sortingOrder = baseOrder + 2 + 1;
                                 }
-                                componentsInChildren[i].worldCamera = gameObject2.GetComponent<Camera>();
+                                canvases[i].worldCamera = uiCamera.GetComponent<Camera>();
                             }
                         }
                     }
@@ -600,10 +600,10 @@ public partial class UIPageManager
         {
             if (UIPageManager.pageNames[i].typeId == gameId)
             {
-                int num = (int)pageType + index;
-                if (0 <= num && num < UIPageManager.pageNames[i].name.Length)
+                int slot = (int)pageType + index;
+                if (0 <= slot && slot < UIPageManager.pageNames[i].name.Length)
                 {
-                    result = UIPageManager.pageNames[i].name[num];
+                    result = UIPageManager.pageNames[i].name[slot];
                 }
             }
         }
@@ -722,7 +722,7 @@ public partial class UIPageManager
     public static void PopPage(string preName)
     {
         UnityEngine.Debug.LogError("Pop:" + preName);
-        int num = -1;
+        int pageIndex = -1;
         for (int i = 0; i < UIPageManager.pageStack.Count; i++)
         {
             if (UIPageManager.pageStack[i] != null)
@@ -731,18 +731,18 @@ public partial class UIPageManager
                 // method.
                 if (UIPageManager.pageStack[i].name.Equals(preName) || preName.EndsWith("/" + UIPageManager.pageStack[i].name))
                 {
-                    num = i;
+                    pageIndex = i;
                     break;
                 }
             }
         }
-        if (num >= 0)
+        if (pageIndex >= 0)
         {
             // Object.Destroy only takes effect at the end of the frame, while the list entry is
             // removed immediately. After this call the stack no longer holds the page even though
             // it is still briefly alive.
-            UnityEngine.Object.Destroy(UIPageManager.pageStack[num]);
-            UIPageManager.pageStack.RemoveAt(num);
+            UnityEngine.Object.Destroy(UIPageManager.pageStack[pageIndex]);
+            UIPageManager.pageStack.RemoveAt(pageIndex);
         }
     }
 
@@ -969,10 +969,10 @@ public partial class UIPageManager
         {
             if (UIPageManager.pageNames[i].typeId == gameId)
             {
-                int num = (int)pageType + index;
-                if (0 <= num && num < UIPageManager.pageNames[i].name.Length)
+                int slot = (int)pageType + index;
+                if (0 <= slot && slot < UIPageManager.pageNames[i].name.Length)
                 {
-                    result = UIPageManager.pageNames[i].name[num];
+                    result = UIPageManager.pageNames[i].name[slot];
                 }
             }
         }
@@ -1143,22 +1143,22 @@ public partial class UIPageManager
     public static void ClosePage(string preName)
     {
         UnityEngine.Debug.LogError("Pop:" + preName);
-        int num = -1;
+        int pageIndex = -1;
         for (int i = 0; i < UIPageManager.pageStack.Count; i++)
         {
             if (UIPageManager.pageStack[i] != null)
             {
                 if (UIPageManager.pageStack[i].name.Equals(preName) || preName.EndsWith("/" + UIPageManager.pageStack[i].name))
                 {
-                    num = i;
+                    pageIndex = i;
                     break;
                 }
             }
         }
-        if (num >= 0)
+        if (pageIndex >= 0)
         {
-            UnityEngine.Object.Destroy(UIPageManager.pageStack[num]);
-            UIPageManager.pageStack.RemoveAt(num);
+            UnityEngine.Object.Destroy(UIPageManager.pageStack[pageIndex]);
+            UIPageManager.pageStack.RemoveAt(pageIndex);
         }
     }
 
