@@ -19,7 +19,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler , IPointerEnterHandle
         }
         select.gameObject.SetActive(a);
     }
-    public void Sele(bool a)
+    public void SetSelected(bool a)
     {
         if(select == null)
         {

@@ -10,8 +10,8 @@ public class SelectManager : MonoBehaviour
 {
     public static SelectManager Instance;
 
-    private List<Transform> listselect = new List<Transform>();
-    private List<int> listselsectnum = new List<int>();
+    private List<Transform> selectedCards = new List<Transform>();
+    private List<int> selectedNumbers = new List<int>();
     private float Downposition;
     private float Upposition = 34;
     private bool isdrag;
@@ -20,15 +20,15 @@ public class SelectManager : MonoBehaviour
     private void CancelSelect()
     {
         isAdd = false;
-        for (int i = 0; i < listselect.Count; i++)
+        for (int i = 0; i < selectedCards.Count; i++)
         {
             // Toggles each card between the two heights: a card exactly at Downposition (0 by
             // default) rises to 34, any other goes to 0.
-            float y = listselect[i].localPosition.y == Downposition
+            float y = selectedCards[i].localPosition.y == Downposition
                 ? Upposition
                 : Downposition;
-            listselect[i].DOLocalMoveY(y, 0.3f);
-            listselect[i].GetComponent<CardMove>().Sele(false);
+            selectedCards[i].DOLocalMoveY(y, 0.3f);
+            selectedCards[i].GetComponent<CardMove>().SetSelected(false);
         }
     }
 
@@ -45,21 +45,21 @@ public class SelectManager : MonoBehaviour
     private void CardReset()
     {
         isAdd = false;
-        for (int i = 0; i < listselect.Count; i++)
+        for (int i = 0; i < selectedCards.Count; i++)
         {
-            float y = listselect[i].localPosition.y == Downposition
+            float y = selectedCards[i].localPosition.y == Downposition
                 ? Upposition
                 : Downposition;
-            listselect[i].DOLocalMoveY(y, 0.3f);
-            listselect[i].GetComponent<CardMove>().Sele(false);
+            selectedCards[i].DOLocalMoveY(y, 0.3f);
+            selectedCards[i].GetComponent<CardMove>().SetSelected(false);
         }
     }
 
     void Start()
     {
-        listselect = new List<Transform>();
+        selectedCards = new List<Transform>();
         isdrag = false;
-        listselect.Clear();
+        selectedCards.Clear();
     }
 
     void Update()
@@ -78,8 +78,8 @@ public class SelectManager : MonoBehaviour
             isdrag = false;
             // On release or cancel the cards are moved back and unlit, then both lists are emptied.
             CancelSelect();
-            listselect.Clear();
-            listselsectnum.Clear();
+            selectedCards.Clear();
+            selectedNumbers.Clear();
         }    
     }
     public void SelectCard(Transform item)
@@ -89,44 +89,44 @@ public class SelectManager : MonoBehaviour
         {
             // Revisiting any card already picked removes the last card added, not necessarily the
             // one revisited, undoing the drag one step.
-            if (listselect.Contains(item))
+            if (selectedCards.Contains(item))
             {
-                listselect[listselect.Count - 1].GetComponent<CardMove>().Sele(false);
-                listselect.RemoveAt(listselect.Count - 1);
-                listselsectnum.RemoveAt(listselsectnum.Count - 1);
+                selectedCards[selectedCards.Count - 1].GetComponent<CardMove>().SetSelected(false);
+                selectedCards.RemoveAt(selectedCards.Count - 1);
+                selectedNumbers.RemoveAt(selectedNumbers.Count - 1);
             }
             else
             {
-                listselect.Add(item);
+                selectedCards.Add(item);
                 // Card names must be integers, or int.Parse throws after the transform is already
                 // added.
-                listselsectnum.Add(int.Parse(item.name));
-                item.GetComponent<CardMove>().Sele(true);
+                selectedNumbers.Add(int.Parse(item.name));
+                item.GetComponent<CardMove>().SetSelected(true);
             }
         }
     }
     private void Start2()
     {
-        listselect = new List<Transform>();
+        selectedCards = new List<Transform>();
         isdrag = false;
-        listselect.Clear();
+        selectedCards.Clear();
     }
     public void SelectCard2(Transform item)
     {
         Debug.Log("当前拖拽状态" + isdrag);
         if (isdrag)
         {
-            if (listselect.Contains(item))
+            if (selectedCards.Contains(item))
             {
-                listselect[listselect.Count - 1].GetComponent<CardMove>().Sele(false);
-                listselect.RemoveAt(listselect.Count - 1);
-                listselsectnum.RemoveAt(listselsectnum.Count - 1);
+                selectedCards[selectedCards.Count - 1].GetComponent<CardMove>().SetSelected(false);
+                selectedCards.RemoveAt(selectedCards.Count - 1);
+                selectedNumbers.RemoveAt(selectedNumbers.Count - 1);
             }
             else
             {
-                listselect.Add(item);
-                listselsectnum.Add(int.Parse(item.name));
-                item.GetComponent<CardMove>().Sele(true);
+                selectedCards.Add(item);
+                selectedNumbers.Add(int.Parse(item.name));
+                item.GetComponent<CardMove>().SetSelected(true);
             }
         }
     }
@@ -135,18 +135,18 @@ public class SelectManager : MonoBehaviour
     public void CancleSelect(Transform item)
     {
         // No duplicate check here, so entering the same card twice adds it twice.
-        listselect.Add(item);
-        listselsectnum.Add(int.Parse(item.name));
-        item.GetComponent<CardMove>().Sele(true);
-        Debug.Log("当前点击起来的卡组为" + listselect.Count);
+        selectedCards.Add(item);
+        selectedNumbers.Add(int.Parse(item.name));
+        item.GetComponent<CardMove>().SetSelected(true);
+        Debug.Log("当前点击起来的卡组为" + selectedCards.Count);
         isAdd = true;
     }
     public void cancle(Transform item)
     {
-        listselect.Add(item);
-        listselsectnum.Add(int.Parse(item.name));
-        item.GetComponent<CardMove>().Sele(true);
-        Debug.Log("当前点击起来的卡组为" + listselect.Count);
+        selectedCards.Add(item);
+        selectedNumbers.Add(int.Parse(item.name));
+        item.GetComponent<CardMove>().SetSelected(true);
+        Debug.Log("当前点击起来的卡组为" + selectedCards.Count);
         isAdd = true; ;
     }
 
@@ -164,7 +164,7 @@ public class SelectManager : MonoBehaviour
         {
             isdrag = false;
             CancelSelect();
-            listselect.Clear();
+            selectedCards.Clear();
         }
     }
 
