@@ -28,13 +28,13 @@ public class CalendarAni : MonoBehaviour {
 
 	private int myTarget;
 
-	public void init(int pailiangg,int targetNumm)
+	public void init(int curNumber,int targetNumber)
 	{
 		this.state = CalendarAni.AniState.start;
-		this.myTarget = targetNumm;
+		this.myTarget = targetNumber;
 		// When the current digit already equals the target, nothing is played; the upper half is
 		// left showing and the mask is hidden.
-		if (pailiangg == targetNumm)
+		if (curNumber == targetNumber)
 		{
 			UIGame40Root.GetIns().OnAniEnd();
 			this.iamgeUp.gameObject.SetActive(true);
@@ -44,14 +44,14 @@ public class CalendarAni : MonoBehaviour {
 		}
 		else
 		{
-			this.curLucklyN = pailiangg;
-			this.targetLucklyN = targetNumm;
-			Debug.Log("当前的值为：" + this.curLucklyN + "  目标值为：" + targetNumm);
+			this.curLucklyN = curNumber;
+			this.targetLucklyN = targetNumber;
+			Debug.Log("当前的值为：" + this.curLucklyN + "  目标值为：" + targetNumber);
 			// All three halves start on the current digit so the first frames show no change
 			// before the flip.
-			this.imageDown.sprite = UIGame40Root.GetIns().betNums[pailiangg];
-			this.imageMid.sprite = UIGame40Root.GetIns().betNums[pailiangg];
-			this.iamgeUp.sprite = UIGame40Root.GetIns().betNums[pailiangg];
+			this.imageDown.sprite = UIGame40Root.GetIns().betNums[curNumber];
+			this.imageMid.sprite = UIGame40Root.GetIns().betNums[curNumber];
+			this.iamgeUp.sprite = UIGame40Root.GetIns().betNums[curNumber];
 			base.gameObject.SetActive(true);
 			this.imageMid.GetComponent<RectTransform>().localScale = new Vector3(1f, 1f, 1f);
 			// The middle half fills from origin 1 while folding down, and is switched to origin 0
@@ -79,9 +79,9 @@ public class CalendarAni : MonoBehaviour {
 		calendarAni.curDelegete -= new UISpriteAnimation.GetCurFrame(onAniIndex);
 	}
 
-	void onAniIndex(int pdl)
+	void onAniIndex(int frame)
 	{
-		switch (pdl)
+		switch (frame)
 		{
 		case 0:
 			this.iamgeUp.gameObject.SetActive(false);

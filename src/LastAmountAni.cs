@@ -16,8 +16,8 @@ public class LastAmountAni : MonoBehaviour {
 	[SerializeField]
 	private Text mTargetText;
 	private List<Tweener> mJumpTweenerLst = new List<Tweener>();
-	private int textHeigh = 140; //文字从中间到下方需要多少, 需要根据文字大小调整
-	private Coroutine corution;
+	private int textHeight = 140; //文字从中间到下方需要多少, 需要根据文字大小调整
+	private Coroutine jumpCoroutine;
 	private int curNum;
 	private int targetNum;
 	private LastAmountAni.AniEndHandler aniEnd;
@@ -77,8 +77,8 @@ public class LastAmountAni : MonoBehaviour {
 
 	public void stop()
 	{
-		if (corution != null)
-			StopCoroutine(corution);
+		if (jumpCoroutine != null)
+			StopCoroutine(jumpCoroutine);
 	}
 
 	private void _refreshShow(int num, bool isPositive)
@@ -87,11 +87,11 @@ public class LastAmountAni : MonoBehaviour {
 		mCurText.text = num.ToString ();
 		// The incoming text holds the neighbouring digit on the side the roll comes from. When
 		// counting up, this is called with isPositive false, so it shows num + 1, below the
-		// current digit at -textHeigh.
+		// current digit at -textHeight.
 		mTargetText.text = (isPositive ? num - 1 : num + 1).ToString();
 		mCurText.rectTransform.anchoredPosition = new Vector2(mCurText.rectTransform.anchoredPosition.x, 20);
-		mTargetText.rectTransform.anchoredPosition = new Vector2(mTargetText.rectTransform.anchoredPosition.x, (isPositive ? 1 : -1) * textHeigh);
-		MovePosition(mCurText, (isPositive ? -1 : 1) * textHeigh, delaying);
+		mTargetText.rectTransform.anchoredPosition = new Vector2(mTargetText.rectTransform.anchoredPosition.x, (isPositive ? 1 : -1) * textHeight);
+		MovePosition(mCurText, (isPositive ? -1 : 1) * textHeight, delaying);
 		MovePosition(mTargetText, 20, delaying);
 	}
 
@@ -128,7 +128,7 @@ public class LastAmountAni : MonoBehaviour {
 		}
 	}
 
-	public void refiesh(int curNumm, int targetNumm)
+	public void refresh(int curNumm, int targetNumm)
 	{
 		this.curNum = curNumm;
 		this.targetNum = targetNumm;
@@ -138,7 +138,7 @@ public class LastAmountAni : MonoBehaviour {
 		this.delaying = 0.7f / Mathf.Abs (this.curNum - this.targetNum);
 		this.setActive (true);
 		this.stopJump();
-		this.corution = base.StartCoroutine(this._startJump());
+		this.jumpCoroutine = base.StartCoroutine(this._startJump());
 	}
 
 	public void jumpTo(int curNumm, int targetNumm)
@@ -148,7 +148,7 @@ public class LastAmountAni : MonoBehaviour {
 		this.delaying = 0.7f / Mathf.Abs (this.curNum - this.targetNum);
 		this.setActive (true);
 		this.stopJump();
-		this.corution = base.StartCoroutine(this._startJump());
+		this.jumpCoroutine = base.StartCoroutine(this._startJump());
 	}
 
 	private Tweener MovePosition(Text target, float targetPosY, float time)
@@ -171,8 +171,8 @@ public class LastAmountAni : MonoBehaviour {
 
 	public void setPosX(int positionn)
 	{
-		this.mCurText.GetComponent<RectTransform>().anchoredPosition = new Vector2((float)positionn, this.mCurText.GetComponent<RectTransform>().anchoredPosition.y);
-		this.mTargetText.GetComponent<RectTransform>().anchoredPosition = new Vector2((float)positionn, this.mTargetText.GetComponent<RectTransform>().anchoredPosition.y);
+		this.mCurText.GetComponent<RectTransform>().anchoredPosition = new Vector2(positionn, this.mCurText.GetComponent<RectTransform>().anchoredPosition.y);
+		this.mTargetText.GetComponent<RectTransform>().anchoredPosition = new Vector2(positionn, this.mTargetText.GetComponent<RectTransform>().anchoredPosition.y);
 	}
 
 	public void setPositionX(int positionn)
@@ -182,9 +182,9 @@ public class LastAmountAni : MonoBehaviour {
 
 	public void stopJump()
 	{
-		if (this.corution != null)
+		if (this.jumpCoroutine != null)
 		{
-			base.StopCoroutine(this.corution);
+			base.StopCoroutine(this.jumpCoroutine);
 		}
 	}
 }

@@ -28,10 +28,10 @@ public class LastAmountManager : MonoBehaviour {
 	/// <summary>
 	/// 设置初始化数值
 	/// </summary>
-	/// <param name="dd">长度</param>
+	/// <param name="digits">长度</param>
 	/// <param name="target">目标数值</param>
 	/// <param name="pailiang">界面起始量</param>
-	public void init(int dd=4, int pailiang=0, int target = 9999)
+	public void init(int digits=4, int pailiang=0, int target = 9999)
 	{
 		this.target = target;
 		this.rolling = 0;
@@ -41,17 +41,17 @@ public class LastAmountManager : MonoBehaviour {
 		}
 		else
 		{
-			// Both numbers are zero-padded to dd characters so their digits line up by position:
-			// 42 with dd 4 becomes "0042".
-			char[] tarList = target.ToString().PadLeft(dd, '0').ToCharArray();
-			char[] curList = pailiang.ToString().PadLeft(dd, '0').ToCharArray();
+			// Both numbers are zero-padded to digits characters so their digits line up by position:
+			// 42 with digits 4 becomes "0042".
+			char[] tarList = target.ToString().PadLeft(digits, '0').ToCharArray();
+			char[] curList = pailiang.ToString().PadLeft(digits, '0').ToCharArray();
 			for (int i = 0; i < localBouns.Length; i++)
 			{
 				this.localBouns[i].setActive(false);
 			}
 			// The x offsets centre the group for 1 to 4 digits. Other lengths keep their old
 			// positions.
-			switch (dd)
+			switch (digits)
 			{
 			case 1:
 				localBouns[0].setPosX(pos1);
@@ -72,13 +72,13 @@ public class LastAmountManager : MonoBehaviour {
 				this.localBouns[3].setPosX(this.pos4[3]);
 				break;
 			}
-			for (int i = 0; i < dd; i++)
+			for (int i = 0; i < digits; i++)
 			{
 				if (tarList[i] != curList[i])
 				{
 					// Positions whose digit is unchanged are just shown, with no roll.
 					this.rolling++;
-					this.localBouns[i].refiesh(int.Parse(curList[i].ToString()), int.Parse(tarList[i].ToString()));
+					this.localBouns[i].refresh(int.Parse(curList[i].ToString()), int.Parse(tarList[i].ToString()));
 				}
 				else
 				{
@@ -88,9 +88,9 @@ public class LastAmountManager : MonoBehaviour {
 		}
 	}
 
-	public void show(int dd = 4, int pailiang = 0, int target = 9999)
+	public void show(int digits = 4, int pailiang = 0, int target = 9999)
 	{
-		this.init(dd, pailiang, target);
+		this.init(digits, pailiang, target);
 	}
 
 	private void OnEnable()

@@ -169,7 +169,7 @@ namespace Game.Tests
             int ends = 0;
             digit.AniEnd += () => ends++;
 
-            digit.refiesh(2, 5);
+            digit.refresh(2, 5);
             PlayerLoop.Run(0.3f);
             Assert.Equal(0, ends);
             Assert.Equal("3", cur.text);
@@ -179,7 +179,7 @@ namespace Game.Tests
             Assert.Equal(20f, target.rectTransform.anchoredPosition.y, 3);
             Assert.Equal(140f, cur.rectTransform.anchoredPosition.y, 3);
 
-            digit.refiesh(5, 4);
+            digit.refresh(5, 4);
             PlayerLoop.Run(1f);
             Assert.Equal(2, ends);
             Assert.Equal("4", target.text);
