@@ -36,7 +36,7 @@ public partial class Boot : LMMonoSingleton<Boot>
         total
     }
 
-    private static Boot _install;
+    private static Boot _instance;
 
     // 需要变形
     bool needChangeCanvasScaler = false;
@@ -55,7 +55,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 
     void Awake()
     {
-        _install = this;
+        _instance = this;
 
         if (Screen.width > Screen.height)
         {
@@ -183,12 +183,12 @@ public partial class Boot : LMMonoSingleton<Boot>
 
     public static Boot GetInstance()
     {
-        return _install;
+        return _instance;
     }
 
     public static Boot instance()
     {
-        return _install;
+        return _instance;
     }
 
     public void TokenReceivedAndroid(object sender, TokenReceivedEventArgs token)
@@ -209,10 +209,10 @@ public partial class Boot : LMMonoSingleton<Boot>
         {
             if (e.Message.Notification.Body != null && e.Message.Notification.Body != string.Empty)
             {
-                GameObject tp= UIPageManager.OpenPage(UIPageManager.NotificationTopTipsPagePath);
-                if (tp != null)
+                GameObject tipsObject = UIPageManager.OpenPage(UIPageManager.NotificationTopTipsPagePath);
+                if (tipsObject != null)
                 {
-                    NotificationTopTipsPage page = tp.GetComponent<NotificationTopTipsPage>();
+                    NotificationTopTipsPage page = tipsObject.GetComponent<NotificationTopTipsPage>();
                     page.SetData(e.Message.Notification.Body);
                 } 
             }

@@ -8,7 +8,7 @@ using UnityEngine.UI;
 internal class UIDoItemDownPageScp : MonoBehaviour
 {
     private static string _path = "Prefabs/Special/UIDoItemDownPage";
-    private static UIDoItemDownPageScp _ptr = null;
+    private static UIDoItemDownPageScp _instance = null;
 
     [SerializeField]
     private RectTransform m_DisareaTfH;
@@ -32,14 +32,14 @@ internal class UIDoItemDownPageScp : MonoBehaviour
     /// Creates the page on first use, so GShow and SetProgress also build it when it is missing.
     /// </summary>
     internal static bool IfExist() {
-        if (_ptr == null) {
+        if (_instance == null) {
             var go = UIPageManager.OpenPage(_path);
             if (go != null) {
-                _ptr = go.GetComponent<UIDoItemDownPageScp>();
+                _instance = go.GetComponent<UIDoItemDownPageScp>();
             }
         }
 
-        return _ptr != null;
+        return _instance != null;
     }
 
     internal static void GShow(GameObject go) {
@@ -49,13 +49,13 @@ internal class UIDoItemDownPageScp : MonoBehaviour
         if (!IfExist()) {
             return;
         }
-        _ptr.DownPageReset(go);
+        _instance.DownPageReset(go);
     }
 
     internal static void Dispose() {
-        if (_ptr != null) {
+        if (_instance != null) {
             UIPageManager.PopPage(_path);
-            _ptr = null;
+            _instance = null;
         }
     }
     
@@ -63,7 +63,7 @@ internal class UIDoItemDownPageScp : MonoBehaviour
         if (!IfExist()) {
             return;
         }
-        _ptr.SetSlider(p);
+        _instance.SetSlider(p);
     }
     #endregion
 

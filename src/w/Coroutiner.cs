@@ -57,10 +57,10 @@ namespace w
 
                 UnityEngine.Object.DontDestroyOnLoad(_go);
 
-                _cond = _go.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
+                _instance = _go.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
             }
 
-            return _cond.startCoroutine(coroutine);
+            return _instance.startCoroutine(coroutine);
         }
 
         static public Coroutine StartCoroutineEx(IEnumerator coroutine)
@@ -77,13 +77,13 @@ namespace w
 
                 UnityEngine.Object.DontDestroyOnLoad(_go);
 
-                _cond = _go.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
+                _instance = _go.AddComponent(typeof(CoroutinerInstance)) as CoroutinerInstance;
             }
 
-            return _cond.startCoroutine(coroutine);
+            return _instance.startCoroutine(coroutine);
         }
 
-        static CoroutinerInstance _cond;
+        static CoroutinerInstance _instance;
         
     }
 }
