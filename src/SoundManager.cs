@@ -91,9 +91,9 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				string key = value.ToString();
 				if (!this.dicAudioSource.ContainsKey(key))
 					continue;
-				string key2 = this.dicAudioSource[key];
-				if (this.dicAudioClip.ContainsKey(key2))
-					this.dicAudioClip.Remove(key2);
+				string clipName = this.dicAudioSource[key];
+				if (this.dicAudioClip.ContainsKey(clipName))
+					this.dicAudioClip.Remove(clipName);
 				this.dicAudioSource.Remove(key);
 			}
 		}
@@ -129,7 +129,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		{
 			this.audioSources[0].clip = clip;
 			this.audioSources[0].loop = true;
-			this.audioSources[0].mute = ((soundState != 0) ? true : false);
+			this.audioSources[0].mute = soundState != 0;
 			this.audioSources[0].Play();
 		}
 		else
@@ -142,7 +142,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			{
 				this.audioSources[0].clip = this.dicAudioClip[soundName];
 				this.audioSources[0].loop = true;
-				this.audioSources[0].mute = ((soundState != 0) ? true : false);
+				this.audioSources[0].mute = soundState != 0;
 				this.audioSources[0].Play();
 			}
 			else
@@ -165,7 +165,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			{
 				au.clip = this.dicAudioClip[soundName];
 				au.loop = false;
-				au.mute = ((soundState <= 0) ? false : true);
+				au.mute = soundState > 0;
 				au.Play();
 			}
 			else
@@ -184,7 +184,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			{
 				au.clip = this.dicAudioClip[soundName];
 				au.loop = false;
-				au.mute = ((soundState <= 0) ? false : true);
+				au.mute = soundState > 0;
 				au.Play();
 			}
 			else
@@ -213,14 +213,14 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[1].clip = this.dicAudioClip[soundName];
 					this.audioSources[1].loop = false;
-					this.audioSources[1].mute = ((soundState > 0) ? true : false);
+					this.audioSources[1].mute = soundState > 0;
 					this.audioSources[1].Play();
 				}
 				else
 				{
 					this.audioSources[2].clip = this.dicAudioClip[soundName];
 					this.audioSources[2].loop = false;
-					this.audioSources[2].mute = ((soundState > 0) ? true : false);
+					this.audioSources[2].mute = soundState > 0;
 					this.audioSources[2].Play();
 				}
 			}
@@ -255,9 +255,9 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				string key = value.ToString();
 				if (!this.dicAudioSource.ContainsKey(key))
 					continue;
-				string key2 = this.dicAudioSource[key];
-				if (this.dicAudioClip.ContainsKey(key2))
-					this.dicAudioClip.Remove(key2);
+				string clipName = this.dicAudioSource[key];
+				if (this.dicAudioClip.ContainsKey(clipName))
+					this.dicAudioClip.Remove(clipName);
 				this.dicAudioSource.Remove(key);
 			}
 		}
@@ -287,7 +287,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		{
 			this.audioSources[0].clip = clip;
 			this.audioSources[0].loop = true;
-			this.audioSources[0].mute = ((soundState != 0) ? true : false);
+			this.audioSources[0].mute = soundState != 0;
 			this.audioSources[0].Play();
 		}
 		else
@@ -298,7 +298,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			{
 				this.audioSources[0].clip = this.dicAudioClip[bgName];
 				this.audioSources[0].loop = true;
-				this.audioSources[0].mute = ((soundState != 0) ? true : false);
+				this.audioSources[0].mute = soundState != 0;
 				this.audioSources[0].Play();
 			}
 			else
@@ -382,13 +382,13 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 	public void ToggleBGM()
 	{
 		int soundState = PlayerPrefs.GetInt(SoundConfig.BgmKey, 0);
-		this.audioSources[0].mute = ((soundState != 0) ? true : false);
+		this.audioSources[0].mute = soundState != 0;
 	}
 
 	public void RefreshBgmMute()
 	{
 		int soundState = PlayerPrefs.GetInt(SoundConfig.BgmKey, 0);
-		this.audioSources[0].mute = ((soundState != 0) ? true : false);
+		this.audioSources[0].mute = soundState != 0;
 	}
 
 	public bool IsMusicMute()
@@ -448,7 +448,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[1].clip = this.dicAudioClip[soundName];
 					this.audioSources[1].loop = true;
-					this.audioSources[1].mute = ((soundState > 0) ? true : false);
+					this.audioSources[1].mute = soundState > 0;
 					this.audioSources[1].Play();
 					playeffectNum++;
 				}
@@ -456,7 +456,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[2].clip = this.dicAudioClip[soundName];
 					this.audioSources[2].loop = true;
-					this.audioSources[2].mute = ((soundState > 0) ? true : false);
+					this.audioSources[2].mute = soundState > 0;
 					this.audioSources[2].Play();
 					playeffectNum++;
 				}
@@ -594,13 +594,13 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				// The same clip returns early, so the track does not restart from the beginning.
 				if (this.audioSources[0].clip != this.dicAudioClip[soundName])
 				{
-					bool IsPlay = audioSources[0].isPlaying;
+					bool wasPlaying = audioSources[0].isPlaying;
 					int soundState = PlayerPrefs.GetInt(SoundConfig.BgmKey, 0);
 					this.audioSources[0].clip = this.dicAudioClip[soundName];
 					this.audioSources[0].loop = true;
-					this.audioSources[0].mute = ((soundState != 0) ? true : false);
+					this.audioSources[0].mute = soundState != 0;
 					this.audioSources[0].Play();
-					if (IsPlay)
+					if (wasPlaying)
 					{
 						this.audioSources[0].UnPause();
 					}
@@ -625,13 +625,13 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			{
 				if (this.audioSources[0].clip != this.dicAudioClip[soundName])
 				{
-					bool IsPlay = audioSources[0].isPlaying;
+					bool wasPlaying = audioSources[0].isPlaying;
 					int soundState = PlayerPrefs.GetInt(SoundConfig.BgmKey, 0);
 					this.audioSources[0].clip = this.dicAudioClip[soundName];
 					this.audioSources[0].loop = true;
-					this.audioSources[0].mute = ((soundState != 0) ? true : false);
+					this.audioSources[0].mute = soundState != 0;
 					this.audioSources[0].Play();
-					if (IsPlay)
+					if (wasPlaying)
 					{
 						this.audioSources[0].UnPause();
 					}
@@ -668,14 +668,14 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[1].clip = this.dicAudioClip[soundName];
 					this.audioSources[1].loop = false;
-					this.audioSources[1].mute = ((soundState > 0) ? true : false);
+					this.audioSources[1].mute = soundState > 0;
 					this.audioSources[1].Play();
 				}
 				else
 				{
 					this.audioSources[2].clip = this.dicAudioClip[soundName];
 					this.audioSources[2].loop = false;
-					this.audioSources[2].mute = ((soundState > 0) ? true : false);
+					this.audioSources[2].mute = soundState > 0;
 					this.audioSources[2].Play();
 				}
 			}
@@ -721,7 +721,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[1].clip = this.dicAudioClip[soundName];
 					this.audioSources[1].loop = true;
-					this.audioSources[1].mute = ((soundState > 0) ? true : false);
+					this.audioSources[1].mute = soundState > 0;
 					this.audioSources[1].Play();
 					playeffectNum++;
 				}
@@ -729,7 +729,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 				{
 					this.audioSources[2].clip = this.dicAudioClip[soundName];
 					this.audioSources[2].loop = true;
-					this.audioSources[2].mute = ((soundState > 0) ? true : false);
+					this.audioSources[2].mute = soundState > 0;
 					this.audioSources[2].Play();
 					playeffectNum++;
 				}
