@@ -118,6 +118,6 @@ internal static class GapleAPIUtil
     internal static float ToSeconds(int milliseconds)
     {
         // E.g. 1500 ms gives 1.5 s.
-        return (float)milliseconds / 1000f;
+        return milliseconds / 1000f;
     }
 }

@@ -429,7 +429,7 @@ public class UITakeCoinPage : MonoBehaviour
         mAddSubFrameCount = Time.frameCount;
         // Normalised position in the 0 to 1 range. For example, 38000 in the range 1000 to 101000
         // gives 0.37.
-        float nowValue = (float)(mTakeMoney - mMinMoney) / (float)(mMaxMoney - mMinMoney);
+        float nowValue = (float)(mTakeMoney - mMinMoney) / (mMaxMoney - mMinMoney);
         Debug.LogError("nowValue:" + nowValue);
         mTakeScrollBar.value = nowValue;
         UpdateScorllBarDragMark(nowValue);
