@@ -27,19 +27,19 @@ sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHandler
 		{
 			// Depends on a sibling named "time" with a Text component under the same parent;
 			// without one, this line throws.
-			var lw_text = this.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
+			var day = this.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
 			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
 			// Keeps only the text before the first space, so a label such as "2024-05-01 13:20"
 			// sends just its date part; a label with no space is sent whole.
-			lw_text = lw_text.Split(' ')[0];
+			day = day.Split(' ')[0];
 			switch (this.source)
 			{
 				case UIBankRecordPageWlClick.RecordSource.Lobby:
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(67, lw_text, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(67, day, 1);
 					break;
 				case UIBankRecordPageWlClick.RecordSource.NumberGame:
 					Debug.Log("cur is number game 。。。。 ");
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(88, lw_text, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(88, day, 1);
 					break;
 				default:
 					break;
@@ -54,17 +54,17 @@ sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHandler
 	{
 		if (eventData.pointerEnter != null)
 		{
-			var lw_text = this.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
+			var day = this.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
 			LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
-			lw_text = lw_text.Split(' ')[0];
+			day = day.Split(' ')[0];
 			switch (this.source)
 			{
 				case UIBankRecordPageWlClick.RecordSource.Lobby:
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(67, lw_text, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(67, day, 1);
 					break;
 				case UIBankRecordPageWlClick.RecordSource.NumberGame:
 					Debug.Log("cur is number game 。。。。 ");
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(88, lw_text, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(88, day, 1);
 					break;
 				default:
 					break;

@@ -139,19 +139,19 @@ public class UIHistoryPage : MonoBehaviour
         List<UIGame4Player> aIDataArray = new List<UIGame4Player>();
 
         // Seats are reordered so the own chair comes first, wrapping around the table.
-        int mIFrs = GetFirstSeatIndex(history.selfChair, mMaxPlayer);
-        Debug.LogError("IFrs:" + mIFrs + ":" + history.selfChair + ":" + history.mxPlayer);
+        int firstSeat = GetFirstSeatIndex(history.selfChair, mMaxPlayer);
+        Debug.LogError("IFrs:" + firstSeat + ":" + history.selfChair + ":" + history.mxPlayer);
         //设置当前5个还是9个座位
         SetSeatsActive(mMaxPlayer);
         aIDataArray.Clear();
         // Seat order starts at the first index and wraps, e.g. selfChair 2 with 5 players gives
         // 3,4,0,1,2.
-        for (int i = mIFrs; i < mMaxPlayer; i++)
+        for (int i = firstSeat; i < mMaxPlayer; i++)
         {
             aIDataArray.Add(GetPlayerBySeat(i, mMaxPlayer));
         }
         //设置剩下的座位
-        for (int i = 0; i < mIFrs; i++)
+        for (int i = 0; i < firstSeat; i++)
         {
             aIDataArray.Add(GetPlayerBySeat(i, mMaxPlayer));
         }
