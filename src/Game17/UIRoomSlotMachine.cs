@@ -174,8 +174,6 @@ namespace Game17
         }
         private bool JudgeIsOpenNostrumGems()
         {
-            bool flag = true;
-
             // Nostrum Gems
             {
                 if (DownLoadToEnterRoom(GameDefine.NostrumGemsKey, LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(GameNostrumGemsID)))
@@ -196,9 +194,9 @@ namespace Game17
 
                 if (_NostrumGemsPageGo != null)
                 {
-                    // flag is always true here, so the call succeeds only when the page ended up
-                    // active. The same pattern holds in the other JudgeIsOpen methods.
-                    if (_NostrumGemsPageGo.activeSelf == flag)
+                    // The call succeeds only when the page ended up active. The same pattern holds
+                    // in the other JudgeIsOpen methods.
+                    if (_NostrumGemsPageGo.activeSelf)
                     {
                         return true;
                     }
@@ -208,8 +206,6 @@ namespace Game17
         }
         private bool JudgeIsOpenSDDeluxe()
         {
-            bool flag = true;
-
             // SD 豪華
             {
                 if (DownLoadToEnterRoom(GameDefine.EnFunctionType.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame20.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(20.ToString())))
@@ -228,7 +224,7 @@ namespace Game17
 
                 if (_sdDeluxePageGo != null)
                 {
-                    if (_sdDeluxePageGo.activeSelf == flag)
+                    if (_sdDeluxePageGo.activeSelf)
                     {
                         return true;
                     }
@@ -552,42 +548,42 @@ namespace Game17
         }
         internal void OnSlotGameItemInfoClicked(string gameID)
         {
-            bool flag = false;
+            bool roomOpened = false;
             // Only games already present in the last server list can be opened. A click on an
-            // unlisted id leaves flag false and changes nothing.
+            // unlisted id leaves roomOpened false and changes nothing.
             if (_slotGameList.ContainsKey(gameID))
             {
                 if (gameID == GameDragonId)
                 {
                     // With the deluxe switch on, game 17 opens through the generic id path as 1017
                     // instead of the dedicated page. Game 18 below maps to 1018 the same way.
-                    flag = GameDefine.IsOpenFiveDragonDeluxe ? JudgeIsOpenNostruemGems(1017.ToString()) : JudgeIsOpenFiveDragon();
+                    roomOpened = GameDefine.IsOpenFiveDragonDeluxe ? JudgeIsOpenNostruemGems(1017.ToString()) : JudgeIsOpenFiveDragon();
                 }
                 else if (gameID == GameCashCoveId)
                 {
-                    flag = GameDefine.IsOpenCashCoveDeluxe ? JudgeIsOpenNostruemGems(1018.ToString()) : JudgeIsOpenCashCove();
+                    roomOpened = GameDefine.IsOpenCashCoveDeluxe ? JudgeIsOpenNostruemGems(1018.ToString()) : JudgeIsOpenCashCove();
                 }
                 else if (gameID == GameSuperDragonId)
                 {
-                    flag = JudgeIsOpenSuperDragon();
+                    roomOpened = JudgeIsOpenSuperDragon();
                 }
                 else if (gameID == GameSuperDragonDeluxeId)
                 {
-                    flag = JudgeIsOpenSDDeluxe();
+                    roomOpened = JudgeIsOpenSDDeluxe();
                 }
                 else if (gameID.Equals(21.ToString()))
                 {
-                    flag = JudgeIsOpenBirdParty();
+                    roomOpened = JudgeIsOpenBirdParty();
                 }
                 else if (gameID == GameNostrumGemsID)
                 {
-                    flag = JudgeIsOpenNostrumGems();
+                    roomOpened = JudgeIsOpenNostrumGems();
                 }
             }
 
             // The list is hidden and polling stopped only when a room page is actually active. A
             // pending download or a failed load keeps the lobby list visible and polled.
-            if (flag)
+            if (roomOpened)
             {
                 _nextRequreTime = -1;
                 if (m_GameListRoot != null)
@@ -680,8 +676,6 @@ namespace Game17
         /// </summary>
         private bool JudgeIsOpenFiveDragon()
         {
-            bool flag = true;
-
             // 五龍
             {
                 if (DownLoadToEnterRoom(GameDefine.FiveDragonKey, LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT_5DRAGON), GetUIDoItemDownScpsByGameID(17.ToString())))
@@ -700,7 +694,7 @@ namespace Game17
 
                 if (_dragonPageGo != null)
                 {
-                    if (_dragonPageGo.activeSelf == flag)
+                    if (_dragonPageGo.activeSelf)
                     {
                         return true;
                     }
@@ -714,8 +708,6 @@ namespace Game17
         /// </summary>
         private bool JudgeIsOpenCashCove()
         {
-            bool flag = true;
-
             // 聚寶柜
             {
                 if (DownLoadToEnterRoom(GameDefine.EnFunctionType.CashCove.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame18.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(18.ToString())))
@@ -733,7 +725,7 @@ namespace Game17
                 }
                 if (_cashcovePageGo != null)
                 {
-                    if (_cashcovePageGo.activeSelf == flag)
+                    if (_cashcovePageGo.activeSelf)
                     {
                         return true;
                     }
@@ -747,8 +739,6 @@ namespace Game17
         /// </summary>
         private bool JudgeIsOpenSuperDragon()
         {
-            bool flag = true;
-
             // 強勁
             {
                 if (DownLoadToEnterRoom(GameDefine.EnFunctionType.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame19.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(19.ToString())))
@@ -767,7 +757,7 @@ namespace Game17
 
                 if (_superDragonPageGo != null)
                 {
-                    if (_superDragonPageGo.activeSelf == flag)
+                    if (_superDragonPageGo.activeSelf)
                     {
                         return true;
                     }
@@ -780,8 +770,6 @@ namespace Game17
         /// </summary>
         private bool JudgeIsOpenBirdParty()
         {
-            bool flag = true;
-
             // 聚寶嘉年華
             {
                 if (DownLoadToEnterRoom(GameDefine.EnFunctionType.BirdsParty.ToString(), LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(21.ToString())))
@@ -800,7 +788,7 @@ namespace Game17
 
                 if (_birdpartyPageGo != null)
                 {
-                    if (_birdpartyPageGo.activeSelf == flag)
+                    if (_birdpartyPageGo.activeSelf)
                     {
                         return true;
                     }
