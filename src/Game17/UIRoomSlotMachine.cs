@@ -138,7 +138,7 @@ namespace Game17
         /// fails to instantiate or comes up inactive all return false, and _pageOpenByGameIDStr is
         /// then left unchanged.
         /// </summary>
-        private bool JudgeIsOpenNostruemGems(string gameID)
+        private bool JudgeIsOpenByGameId(string gameID)
         {
             int tempGame = 0;
             if (int.TryParse(gameID, out tempGame))
@@ -208,7 +208,7 @@ namespace Game17
         {
             // SD 豪華
             {
-                if (DownLoadToEnterRoom(GameDefine.EnFunctionType.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame20.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(20.ToString())))
+                if (DownLoadToEnterRoom(GameDefine.EnFunctionType.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame20.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(GameSuperDragonDeluxeId)))
                 {
                     return false;
                 }
@@ -437,17 +437,17 @@ namespace Game17
                 // 进入 NostrumGems
                 JudgeIsOpenNostrumGems();
             }
-            else if (JudgeIsOpenNostruemGems(GameManager.GetInstance().GetCurEnterFunctionId1()))
+            else if (JudgeIsOpenByGameId(GameManager.GetInstance().GetCurEnterFunctionId1()))
             {
                 // 按游戏 ID 进入
                 GameManager.GetInstance().SetCurEnterFunctionId1(string.Empty);
             }
             else
             {
-                GameObject panelInAni = UIPageManager.OpenPage(UIPageManager.TipsPagePath);
-                if (panelInAni != null)
+                GameObject tipsPageGo = UIPageManager.OpenPage(UIPageManager.TipsPagePath);
+                if (tipsPageGo != null)
                 {
-                    var panel = panelInAni.GetComponent<UITipsPage>();
+                    var panel = tipsPageGo.GetComponent<UITipsPage>();
                     if (panel != null)
                     {
                         // The localized text takes the two tip values as format arguments {0} and
@@ -487,10 +487,10 @@ namespace Game17
 
             // The bank record page is created from the alert page asset and told it was opened
             // from the lobby.
-            GameObject canvasFront = UIPageManager.OpenPage(UIPageManager.BankRecordPagePath);
-            if (canvasFront != null)
+            GameObject recordPageGo = UIPageManager.OpenPage(UIPageManager.BankRecordPagePath);
+            if (recordPageGo != null)
             {
-                UIBankRecordPage uiBankRecordPage = canvasFront.GetComponent<UIBankRecordPage>();
+                UIBankRecordPage uiBankRecordPage = recordPageGo.GetComponent<UIBankRecordPage>();
                 if (uiBankRecordPage != null)
                 {
                     uiBankRecordPage.SetWindowType(UIBankRecordPageWlClick.RecordSource.Lobby);
@@ -557,11 +557,11 @@ namespace Game17
                 {
                     // With the deluxe switch on, game 17 opens through the generic id path as 1017
                     // instead of the dedicated page. Game 18 below maps to 1018 the same way.
-                    roomOpened = GameDefine.IsOpenFiveDragonDeluxe ? JudgeIsOpenNostruemGems(1017.ToString()) : JudgeIsOpenFiveDragon();
+                    roomOpened = GameDefine.IsOpenFiveDragonDeluxe ? JudgeIsOpenByGameId(1017.ToString()) : JudgeIsOpenFiveDragon();
                 }
                 else if (gameID == GameCashCoveId)
                 {
-                    roomOpened = GameDefine.IsOpenCashCoveDeluxe ? JudgeIsOpenNostruemGems(1018.ToString()) : JudgeIsOpenCashCove();
+                    roomOpened = GameDefine.IsOpenCashCoveDeluxe ? JudgeIsOpenByGameId(1018.ToString()) : JudgeIsOpenCashCove();
                 }
                 else if (gameID == GameSuperDragonId)
                 {
@@ -678,7 +678,7 @@ namespace Game17
         {
             // 五龍
             {
-                if (DownLoadToEnterRoom(GameDefine.FiveDragonKey, LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT_5DRAGON), GetUIDoItemDownScpsByGameID(17.ToString())))
+                if (DownLoadToEnterRoom(GameDefine.FiveDragonKey, LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT_5DRAGON), GetUIDoItemDownScpsByGameID(GameDragonId)))
                 {
                     return false;
                 }
@@ -710,7 +710,7 @@ namespace Game17
         {
             // 聚寶柜
             {
-                if (DownLoadToEnterRoom(GameDefine.EnFunctionType.CashCove.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame18.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(18.ToString())))
+                if (DownLoadToEnterRoom(GameDefine.EnFunctionType.CashCove.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame18.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(GameCashCoveId)))
                 {
                     return false;
                 }
@@ -741,7 +741,7 @@ namespace Game17
         {
             // 強勁
             {
-                if (DownLoadToEnterRoom(GameDefine.EnFunctionType.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame19.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(19.ToString())))
+                if (DownLoadToEnterRoom(GameDefine.EnFunctionType.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocalizationKeyGame19.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(GameSuperDragonId)))
                 {
                     return false;
                 }
@@ -900,11 +900,11 @@ namespace Game17
             // copied from the array and only replaced in place before the RemoveAll.
             for (int i = 0; i < itemList.Count; i++)
             {
-                if (items[i].GetGameId() == 17.ToString())
+                if (items[i].GetGameId() == GameDragonId)
                 {
                     itemList[i] = ReplaceSlotMachineItem(items[i], dragonTypes, dragonOpens);
                 }
-                else if (items[i].GetGameId() == 18.ToString())
+                else if (items[i].GetGameId() == GameCashCoveId)
                 {
                     itemList[i] = ReplaceSlotMachineItem(items[i], cashCoveTypes, cashCoveOpens);
                 }
@@ -949,7 +949,7 @@ namespace Game17
         /// Collects the objects of every item, in both layouts, whose game id matches, so downloads
         /// can track all copies of a game.
         /// </summary>
-        private UnityEngine.GameObject[] GetUIDoItemDownScpsByGameID(string gameId)
+        private GameObject[] GetUIDoItemDownScpsByGameID(string gameId)
         {
             List<GameObject> diScps = new List<GameObject>();
             foreach (var i in m_SlotMachineItemArray)
