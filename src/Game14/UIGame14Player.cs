@@ -293,7 +293,7 @@ namespace Game14
                 countD = countD - Time.deltaTime;
                 // The ring fills by remaining time over total time. If originalTime is zero, the
                 // fill is NaN or infinity for as long as gameStar stays true.
-                time.GetComponent<Image>().fillAmount = countD / originalTime;
+                time.fillAmount = countD / originalTime;
                 if(countD <= 0)
                 {
                     // The countdown stops at zero and is never restarted here. Only SetTurn starts
@@ -654,9 +654,9 @@ namespace Game14
         /// <summary>
         /// 播放玩家行为动画
         /// </summary>
-        public void SetPass(bool pass1)
+        public void SetPass(bool show)
         {
-            pass.SetActive(pass1);
+            pass.SetActive(show);
         }
         /// <summary>
         /// 玩家等待开始
@@ -678,8 +678,8 @@ namespace Game14
             selfSit = curIndex;
             mySelfSit = curIndex;
             // SitNum is indexed by seat + 1, so index 0 matches seat -1, the unassigned value.
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
+            sitTableNum.sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
+            sitNameNum.sprite = UIGame14Root.GetInstance().SitNum[curIndex + 1];
         }
 
         /// <summary>
@@ -689,8 +689,8 @@ namespace Game14
         public void SetPosition(int position = -1)
         {
             mCurPosition = position;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitTableNum.sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
         }
 
         /// <summary>
@@ -713,8 +713,8 @@ namespace Game14
         {
             seatParent.SetActive(false);
             mCurPosition = position;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitTableNum.sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = sitIndex;
             // A seat of -1 parks this view on the local player's spot. Any other seat uses the
             // table slot for sitIndex.
@@ -731,8 +731,8 @@ namespace Game14
         {
             seatParent.SetActive(false);
             mCurPosition = position;
-            sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
-            sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitTableNum.sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
+            sitNameNum.sprite = UIGame14Root.GetInstance().SitNum[mCurPosition + 1];
             selfSit = sitIndex;
             transform.position = position == -1 ? mPlayerPosition.position : UIGame14Root.GetInstance().GetSeatPlaceS(sitIndex).position;
             Debug.Log(position + "    " + sitIndex);
@@ -1070,7 +1070,7 @@ namespace Game14
         /// </summary>
         private void MoveToHeadTarget(float moveTime)
         {
-            ((RectTransform)base.transform).DOLocalMove(headTarget, moveTime).OnComplete(() =>
+            ((RectTransform)transform).DOLocalMove(headTarget, moveTime).OnComplete(() =>
             {
                 ShowSelf();
             });
@@ -1092,7 +1092,7 @@ namespace Game14
         /// </summary>
         private void MoveToHeadTargetS(float moveTime)
         {
-            ((RectTransform)base.transform).DOLocalMove(headTargetS, moveTime).OnComplete(() =>
+            ((RectTransform)transform).DOLocalMove(headTargetS, moveTime).OnComplete(() =>
             {
                 ResetPlayerHeadPos();
             });
@@ -1101,7 +1101,7 @@ namespace Game14
         private void ResetPlayerHeadPos()
         {
             // A local position is used here, while ShowSelf sets the anchored position.
-            base.transform.localPosition = headReciveS;
+            transform.localPosition = headReciveS;
         }
     }
 }
