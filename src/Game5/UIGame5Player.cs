@@ -975,7 +975,7 @@ namespace Game5
                 // The 0.5 s total is split over every entry, including the start entry that is
                 // never moved to. With the 4-entry path above, each step takes 0.125 s and the
                 // three moves take 0.375 s.
-                float _s = PLAYER_MOVE_TIME / _list.Count;
+                float _stepTime = PLAYER_MOVE_TIME / _list.Count;
                 // The id "Move" plus the start position is what ClearGoldItems kills. Only the ids
                 // Move0 to Move6 are covered, matching start positions 0 to 6.
                 Sequence _sequence = DOTween.Sequence().SetId("Move"+mCurPosition);
@@ -985,7 +985,7 @@ namespace Game5
                     // OnComplete is set on the sequence, so each pass of the loop replaces the
                     // previous callback and only the last one stays. The sections are rebuilt
                     // with the playing flag set to false.
-                    _sequence.Append(transform.DOMove(_list[i].position, _s).SetEase(Ease.Linear)).OnComplete(() =>
+                    _sequence.Append(transform.DOMove(_list[i].position, _stepTime).SetEase(Ease.Linear)).OnComplete(() =>
                     {
                         if (_isLast)
                         {
@@ -1052,18 +1052,18 @@ namespace Game5
         /// <summary>
         /// 设置玩家游玩状态
         /// </summary>
-        /// <param name="_b"></param>
-        public void SetPlayerPlayingState(bool _b)
+        /// <param name="_isPlaying"></param>
+        public void SetPlayerPlayingState(bool _isPlaying)
         {
-            mIsPlaying = _b;
+            mIsPlaying = _isPlaying;
         }
         /// <summary>
         /// 设置玩家游玩状态
         /// </summary>
-        /// <param name="_b"></param>
-        public void SetPlayerPlayingState2(bool _b)
+        /// <param name="_isPlaying"></param>
+        public void SetPlayerPlayingState2(bool _isPlaying)
         {
-            mIsPlaying = _b;
+            mIsPlaying = _isPlaying;
         }
         /// <summary>
         /// 发牌
@@ -1176,15 +1176,15 @@ namespace Game5
             }
             if (_list.Count > 1)
             {
-                float _s = PLAYER_MOVE_TIME / _list.Count;
+                float _stepTime = PLAYER_MOVE_TIME / _list.Count;
                 Sequence _sequence = DOTween.Sequence().SetId("Move" + mCurPosition);
-                _sequence.Append(transform.DOMove(_list[1].position, _s).SetEase(Ease.Linear));
+                _sequence.Append(transform.DOMove(_list[1].position, _stepTime).SetEase(Ease.Linear));
                 if (_list.Count > 2)
                 {
                     for (int i = 2; i < _list.Count; i++)
                     {
                         bool _isLast = i == _list.Count - 1;
-                        _sequence.Append(transform.DOMove(_list[i].position, _s).SetEase(Ease.Linear)).OnComplete(() =>
+                        _sequence.Append(transform.DOMove(_list[i].position, _stepTime).SetEase(Ease.Linear)).OnComplete(() =>
                         {
                             if (_isLast)
                             {
@@ -1388,14 +1388,14 @@ namespace Game5
         /// <returns></returns>
         public bool GetIsPlayerExists()
         {
-            bool _b = false;
+            bool _isExists = false;
             // A seat counts as present only while its object is active and it is playing, so an
             // occupied seat that is not in the round returns false.
             if (gameObject.activeSelf && mIsPlaying)
             {
-                _b = true;
+                _isExists = true;
             }
-            return _b;
+            return _isExists;
         }
         /// <summary>
         /// 赢动画
@@ -2458,12 +2458,12 @@ namespace Game5
         /// <returns></returns>
         public bool GetIsPlayerExists2()
         {
-            bool _b = false;
+            bool _isExists = false;
             if (gameObject.activeSelf && GetIsPlayerPlaying())
             {
-                _b = true;
+                _isExists = true;
             }
-            return _b;
+            return _isExists;
         }
         /// <summary>
         /// 是否在游玩
