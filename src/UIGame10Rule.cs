@@ -11,7 +11,7 @@ public class UIGame10Rule : MonoBehaviour
     [SerializeField] private Button close;
     [SerializeField] private Button close_v;
 
-    private GameObject RenRoom;
+    private GameObject homeButton;
 
     [SerializeField] GameObject Root_h;
     [SerializeField] GameObject Root_v;
@@ -26,7 +26,7 @@ public class UIGame10Rule : MonoBehaviour
 
     void Start()
     {
-        RenRoom = GameObject.Find("ButtonHoom");
+        homeButton = GameObject.Find("ButtonHoom");
 
         string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE1);
         string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE2);
@@ -50,7 +50,7 @@ public class UIGame10Rule : MonoBehaviour
     /// </summary>
     void OnChangeLanguage()
     {
-        RenRoom = GameObject.Find("ButtonHoom");
+        homeButton = GameObject.Find("ButtonHoom");
 
         string menuTit1 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE1);
         string menuTit2 = LMMonoSingleton<LocManager>.GetInstance().GetText(KEY.KEY_GAME10BDADuQ_TITLE2);
