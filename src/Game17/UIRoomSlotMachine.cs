@@ -140,11 +140,11 @@ namespace Game17
         /// </summary>
         private bool JudgeIsOpenByGameId(string gameID)
         {
-            int tempGame = 0;
-            if (int.TryParse(gameID, out tempGame))
+            int gameNumber = 0;
+            if (int.TryParse(gameID, out gameNumber))
             {
-                string tempPage = UIPageManager.GetPageName(tempGame, UIPageManager.PageType.RoomPage);
-                if (_pageOpenByGameIDStr == tempPage)
+                string pageName = UIPageManager.GetPageName(gameNumber, UIPageManager.PageType.RoomPage);
+                if (_pageOpenByGameIDStr == pageName)
                 {
                     // 與上次相同遊戲 
                     return true;
@@ -154,17 +154,17 @@ namespace Game17
                 {
                     UIPageManager.PopPage(_pageOpenByGameIDStr);
                 }
-                if (DownLoadToEnterRoom(((GameDefine.EnFunctionType)tempGame).ToString(), LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(gameID)))
+                if (DownLoadToEnterRoom(((GameDefine.EnFunctionType)gameNumber).ToString(), LocManager.GetInstance().GetText(LocalizationKey.KEY_GAME17_DOWNLOAD_PROMPT_CONTENT), GetUIDoItemDownScpsByGameID(gameID)))
                 {
                     return false;
                 }
 
-                GameObject pageGo = UIPageManager.LoadPage(tempPage, ((GameDefine.EnFunctionType)tempGame).ToString());
+                GameObject pageGo = UIPageManager.LoadPage(pageName, ((GameDefine.EnFunctionType)gameNumber).ToString());
                 if (pageGo != null)
                 {
                     if (pageGo.activeSelf)
                     {
-                        _pageOpenByGameIDStr = tempPage;
+                        _pageOpenByGameIDStr = pageName;
                         return true;
                     }
                 }
@@ -380,16 +380,16 @@ namespace Game17
         #region Event – GameCommon
         internal void OnEnterWithEtryAnimOver()
         {
-            UIDoItemDownScp temp = null;
+            UIDoItemDownScp downScp = null;
             if (m_SlotMachineItemArray != null)
             {
                 foreach (var i in m_SlotMachineItemArray)
                 {
 
-                    temp = i.GetComponent<UIDoItemDownScp>();
-                    if (temp != null)
+                    downScp = i.GetComponent<UIDoItemDownScp>();
+                    if (downScp != null)
                     {
-                        temp.SyncDownloadState();
+                        downScp.SyncDownloadState();
                     }
                 }
             }
@@ -398,10 +398,10 @@ namespace Game17
                 foreach (var i in m_SlotMachineItemArrayV)
                 {
 
-                    temp = i.GetComponent<UIDoItemDownScp>();
-                    if (temp != null)
+                    downScp = i.GetComponent<UIDoItemDownScp>();
+                    if (downScp != null)
                     {
-                        temp.SyncDownloadState();
+                        downScp.SyncDownloadState();
                     }
                 }
             }
