@@ -53,29 +53,29 @@ namespace Game6
             ShowBetFoldButton(false, false, false, false);
         }
         /// <summary>
-        /// c chooses the layout. 0 hides all three buttons and snaps them to X = 0. 1 shows convert
-        /// at 0 with coin-in/out at -600. 2 and 3 reverse that, and 3 also hides coin-out. b
+        /// A layout of 0 hides all three buttons and snaps them to X = 0. 1 shows convert at 0
+        /// with coin-in/out at -600. 2 and 3 reverse that, and 3 also hides coin-out. isAnimate
         /// chooses between animating and snapping.
         /// </summary>
-        public void ShowCoinButton(bool a, bool b, int c)
+        public void ShowCoinButton(bool a, bool isAnimate, int layout)
         {
             // Visibility is set before any move because the tween helper skips inactive buttons.
-            mConvertButton.gameObject.SetActive(c != 0);
-            mCoinInButton.gameObject.SetActive(c != 0);
-            mCoinOutButton.gameObject.SetActive(c != 0);
-            switch (c)
+            mConvertButton.gameObject.SetActive(layout != 0);
+            mCoinInButton.gameObject.SetActive(layout != 0);
+            mCoinOutButton.gameObject.SetActive(layout != 0);
+            switch (layout)
             {
                 case 1:
-                    DoButtonLocalMovexX(0f, b, 0f, new[] { mConvertButton.gameObject });
-                    DoButtonLocalMovexX(-mOffsetCount, b, 0f, new[] { mCoinInButton.gameObject, mCoinOutButton.gameObject });
+                    DoButtonLocalMovexX(0f, isAnimate, 0f, new[] { mConvertButton.gameObject });
+                    DoButtonLocalMovexX(-mOffsetCount, isAnimate, 0f, new[] { mCoinInButton.gameObject, mCoinOutButton.gameObject });
                     break;
                 case 2:
-                    DoButtonLocalMovexX(-mOffsetCount, b, 0f, new[] { mConvertButton.gameObject });
-                    DoButtonLocalMovexX(0f, b, 0f, new[] { mCoinInButton.gameObject, mCoinOutButton.gameObject });
+                    DoButtonLocalMovexX(-mOffsetCount, isAnimate, 0f, new[] { mConvertButton.gameObject });
+                    DoButtonLocalMovexX(0f, isAnimate, 0f, new[] { mCoinInButton.gameObject, mCoinOutButton.gameObject });
                     break;
                 case 3:
-                    DoButtonLocalMovexX(-mOffsetCount, b, 0f, new[] { mConvertButton.gameObject });
-                    DoButtonLocalMovexX(0f, b, 0f, new[] { mCoinInButton.gameObject, mCoinOutButton.gameObject });
+                    DoButtonLocalMovexX(-mOffsetCount, isAnimate, 0f, new[] { mConvertButton.gameObject });
+                    DoButtonLocalMovexX(0f, isAnimate, 0f, new[] { mCoinInButton.gameObject, mCoinOutButton.gameObject });
                     // Hidden after the move, so coin-out still gets the same X as coin-in even
                     // though it is not shown.
                     mCoinOutButton.gameObject.SetActive(false);
@@ -98,11 +98,11 @@ namespace Game6
         }
         /// <summary>
         /// Swaps between the active and gray sprites and attaches or detaches the open handler. It
-        /// also sets coin-out visibility to match a.
+        /// also sets coin-out visibility to match isEnable.
         /// </summary>
-        public void ShowFulButton(bool a)
+        public void ShowFulButton(bool isEnable)
         {
-            if (!a)
+            if (!isEnable)
             {
                 mFullHouseBtn.GetComponent<Image>().sprite = mGrayBtnSprite;
                 mFullHouseBtn.onClick.RemoveListener(HandleFullHouseOpenEvent);
@@ -113,7 +113,7 @@ namespace Game6
                 mFullHouseBtn.onClick.AddListener(HandleFullHouseOpenEvent);
             }
             // This overrides whatever ShowCoinButton last set for coin-out.
-            mCoinOutButton.gameObject.SetActive(a);
+            mCoinOutButton.gameObject.SetActive(isEnable);
         }
         private delegate void OnCompleteDo();
         private event OnCompleteDo onCompletDo;
@@ -121,23 +121,23 @@ namespace Game6
         private bool IsShowFold = true;
         /// <summary>
         /// Listeners are cleared first, so every call rewires the buttons from scratch and clicks
-        /// never stack. a true dims both buttons to half alpha and leaves them without listeners.
-        /// Otherwise c and d each decide whether bet and fold are clickable at full alpha or dimmed
-        /// without a listener.
+        /// never stack. isDim true dims both buttons to half alpha and leaves them without
+        /// listeners. Otherwise isBetOn and isFoldOn each decide whether bet and fold are clickable
+        /// at full alpha or dimmed without a listener.
         /// </summary>
-        public void ShowBetFoldButton(bool a, bool b, bool c = true, bool d = true)
+        public void ShowBetFoldButton(bool isDim, bool b, bool isBetOn = true, bool isFoldOn = true)
         {
             mBetButton.onClick.RemoveAllListeners();
             mFoldButton.onClick.RemoveAllListeners();
             // The card-as-bet buttons are cleared here and only get the bet handler again when bet
             // is enabled.
             ChangeCardAsBetBtnClick(null);
-            IsShowBet = c;
-            IsShowFold = d;
+            IsShowBet = isBetOn;
+            IsShowFold = isFoldOn;
             float changeColorOffset = 0;
-            if (a)
+            if (isDim)
                 changeColorOffset = mOffsetCount;
-            if (a)
+            if (isDim)
             {
                 var tempImageColor = mBetButton.GetComponent<Image>().color;
                 var tempTextColor = mBetButton.GetComponentInChildren<Text>(true).color;
@@ -161,12 +161,12 @@ namespace Game6
                 }
                 var tempImageColor = mBetButton.GetComponent<Image>().color;
                 var tempTextColor = mBetButton.GetComponentInChildren<Text>(true).color;
-                mBetButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, c ? 1f : 0.5f);
-                mBetButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, c ? 1f : 0.5f);
+                mBetButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, isBetOn ? 1f : 0.5f);
+                mBetButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, isBetOn ? 1f : 0.5f);
                 tempImageColor = mFoldButton.GetComponent<Image>().color;
                 tempTextColor = mFoldButton.GetComponentInChildren<Text>(true).color;
-                mFoldButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, d ? 1f : 0.5f);
-                mFoldButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, d ? 1f : 0.5f);
+                mFoldButton.GetComponent<Image>().color = new Color(tempImageColor.r, tempImageColor.g, tempImageColor.b, isFoldOn ? 1f : 0.5f);
+                mFoldButton.GetComponentInChildren<Text>(true).color = new Color(tempTextColor.r, tempTextColor.g, tempTextColor.b, isFoldOn ? 1f : 0.5f);
             }
         }
         private void HandleFlodEvent()
@@ -188,13 +188,12 @@ namespace Game6
             IsShowBet = true;
             WillShowBetTime = Time.realtimeSinceStartup;
         }
-        private void DoButtonLocalMovexX(float a, bool b, float c, params GameObject[] targetGo)
+        private void DoButtonLocalMovexX(float targetX, bool isAnimate, float delay, params GameObject[] targetGo)
         {
-            float targetOffset = a;
             if (mButtonFlyDic == null)
                 mButtonFlyDic = new Dictionary<string, Tween>(); 
             Tween tempTween = null;
-            if (b)
+            if (isAnimate)
             {
                 for (int i = 0; i < targetGo.Length; i++)
                 {
@@ -208,14 +207,14 @@ namespace Game6
                         mButtonFlyDic[targetGo[index].name].Kill();
                         mButtonFlyDic[targetGo[index].name] = null;
                     }
-                    // The tween waits c seconds and then runs over TWEEN_BUTTON_FLY_TIME. On
+                    // The tween waits delay seconds and then runs over TWEEN_BUTTON_FLY_TIME. On
                     // completion it drops its dictionary entry and snaps X to the target so the
                     // final position is exact.
-                    tempTween = targetGo[index].transform.DOLocalMoveX(targetOffset, UIGame6Config.TWEEN_BUTTON_FLY_TIME).SetDelay(c).OnComplete(() =>
+                    tempTween = targetGo[index].transform.DOLocalMoveX(targetX, UIGame6Config.TWEEN_BUTTON_FLY_TIME).SetDelay(delay).OnComplete(() =>
                     {
                         mButtonFlyDic.Remove(targetGo[index].name);
                         tempTween = null;
-                        targetGo[index].transform.localPosition = new Vector3(targetOffset, targetGo[index].transform.localPosition.y);
+                        targetGo[index].transform.localPosition = new Vector3(targetX, targetGo[index].transform.localPosition.y);
                     });
                     // A timeScale of 6 makes the move take one sixth of TWEEN_BUTTON_FLY_TIME.
                     tempTween.timeScale = 6f;
@@ -233,21 +232,21 @@ namespace Game6
             {
                 for (int i = 0; i < targetGo.Length; i++)
                 {
-                    targetGo[i].transform.localPosition = new Vector3(targetOffset, targetGo[i].transform.localPosition.y);
+                    targetGo[i].transform.localPosition = new Vector3(targetX, targetGo[i].transform.localPosition.y);
                 }
             }
         }
-        void ChangeCardAsBetBtnClick(UnityEngine.Events.UnityAction a)
+        void ChangeCardAsBetBtnClick(UnityEngine.Events.UnityAction onClick)
         {
             for (int i = 0; i < mCardAsBetButton.Length; i++)
             {
                 mCardAsBetButton[i].onClick.RemoveAllListeners();
             }
-            if (a != null)
+            if (onClick != null)
             {
                 for (int i = 0; i < mCardAsBetButton.Length; i++)
                 {
-                    mCardAsBetButton[i].onClick.AddListener(a);
+                    mCardAsBetButton[i].onClick.AddListener(onClick);
                 }
             }
         }
@@ -314,12 +313,12 @@ namespace Game6
             ShowBetFoldButton(false, false, true, false);
             ChangeBetButtonEvent(false);
         }
-        private void ChangeBetButtonEvent(bool a)
+        private void ChangeBetButtonEvent(bool isBet)
         {
             // ShowBetFoldButton may already have attached a handler; removing all listeners first
             // keeps exactly one.
             mBetButton.onClick.RemoveAllListeners();
-            if (a)
+            if (isBet)
             {
                 mBetButton.onClick.AddListener(HandleBetEvent);
                 ChangeCardAsBetBtnClick(HandleBetEvent);
