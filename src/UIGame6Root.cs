@@ -469,8 +469,8 @@ public class UIGame6Root : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayBgMusic(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_BG));
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(LMMonoSingleton<LocManager>.GetInstance().GetText(GameSoundTypeEnum.SevenPoker_GAME_IN));
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(6, HandleUpdateRoomDataEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(9, HandleMessageEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(14, RevertGameScene);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(LobbyManager.EVENT_GAME_MESSAGE, HandleMessageEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(LobbyManager.EVENT_ROOM_REVERT, RevertGameScene);
         AddAllEventHandler();
         mGameResulet.mMurniWin = BeginMurniWinMediator;
         mGameResulet.mJpWin = BeginJpWinMediator;
@@ -705,7 +705,7 @@ public class UIGame6Root : MonoBehaviour
             UIPageManager.OpenPage(UIPageManager.WaitTipsPagePath);
             ClientProto.CS_CMD_ROOM_BACKLOBBY data = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
             // Command 32 goes to the lobby connection, not the game message channel.
-            data.cmd = 32;
+            data.cmd = (int)in_cmd.CMD_ROOM_BACKLOBBY;
             string json = JsonUtility.ToJson(data);
             g_netMessage.SendMessage(json);
         }
@@ -1398,8 +1398,8 @@ public class UIGame6Root : MonoBehaviour
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
             LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(6, HandleUpdateRoomDataEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(9, HandleMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(14, RevertGameScene);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(LobbyManager.EVENT_GAME_MESSAGE, HandleMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEvent(LobbyManager.EVENT_ROOM_REVERT, RevertGameScene);
         }
         RemoveAllEventHandler();
         ResetReferenceUIComponent();
