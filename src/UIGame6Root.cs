@@ -343,7 +343,7 @@ public class UIGame6Root : MonoBehaviour
     float waitTime = 1;
 
     //待机发牌动画每次显示的牌数
-    int[] tempIndex = new int[] { 1, 2, 3, 4, 5, 6, 7, 0 };
+    int[] idleDealCounts = new int[] { 1, 2, 3, 4, 5, 6, 7, 0 };
 
     /// <summary>
     /// Detects missed server messages. The stored sequence may equal the incoming one or trail it
@@ -566,7 +566,7 @@ public class UIGame6Root : MonoBehaviour
     /// <summary>
     /// 停止背景音效
     /// </summary>
-    void PlayBGEffectSound()
+    void StopBGEffectSound()
     {
         LMMonoSingleton<SoundManager>.GetInstance().MuteMusic();
         mEffectAudioSource.Stop();
@@ -659,14 +659,14 @@ public class UIGame6Root : MonoBehaviour
     {
         man = null;
         num = null;
-        int loop1 = 0;
-        int loop2 = 0;
-        UIGame6Config.GetSportModeImage(bet, out loop1, out loop2, out color);
+        int numIndex = 0;
+        int manIndex = 0;
+        UIGame6Config.GetSportModeImage(bet, out numIndex, out manIndex, out color);
 
-        if (loop1 >= 0 && loop1 < mLYMNumAry.Length)
-            num = mLYMNumAry[loop1];
-        if (loop2 >= 0 && loop2 < mLYMManAry.Length)
-            man = mLYMManAry[loop2];
+        if (numIndex >= 0 && numIndex < mLYMNumAry.Length)
+            num = mLYMNumAry[numIndex];
+        if (manIndex >= 0 && manIndex < mLYMManAry.Length)
+            man = mLYMManAry[manIndex];
 
     }
 
@@ -714,10 +714,10 @@ public class UIGame6Root : MonoBehaviour
     void ShowMessageBox(UIMessageBoxPage.enMessageBoxType type, string title, string tip, Action<UIMessageBoxPage.CallbackTag> callBack)
     {
         GameObject obj = UIPageManager.OpenPage(UIPageManager.MessageBoxPagePath);
-        UIMessageBoxPage mUIGame6TishiPage = obj.GetComponent<UIMessageBoxPage>();
-        if (mUIGame6TishiPage != null)
+        UIMessageBoxPage messageBox = obj.GetComponent<UIMessageBoxPage>();
+        if (messageBox != null)
         {
-            mUIGame6TishiPage.ShowMessageBox(type, title, tip, callBack);
+            messageBox.ShowMessageBox(type, title, tip, callBack);
         }
     }
 
@@ -999,41 +999,41 @@ public class UIGame6Root : MonoBehaviour
     /// <param name="data"></param>
     private void HandleMessageEvent(int eventID, object data)
     {
-        Game6MessageData tempObjSpe = (Game6MessageData)data;
+        Game6MessageData message = (Game6MessageData)data;
 
 
         bool reverGameFlag = false;
 
         // The first switch only validates the sequence for the commands that carry one. Commands
         // 2, 5 and 13 skip the check and always reach their handler.
-        switch (tempObjSpe.cmd)
+        switch (message.cmd)
         {
             case 1:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.callIn.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.callIn.logicSeq);
                 break;
             case 3:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.setFull.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.setFull.logicSeq);
                 break;
             case 4:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.sendBet.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.sendBet.logicSeq);
                 break;
             case 6:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.sendHandCard.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.sendHandCard.logicSeq);
                 break;
             case 7:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.fixCard.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.fixCard.logicSeq);
                 break;
             case 9:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.gameStart.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.gameStart.logicSeq);
                 break;
             case 10:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.sendOver.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.sendOver.logicSeq);
                 break;
             case 8:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.compareResult.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.compareResult.logicSeq);
                 break;
             case 15:
-                reverGameFlag = ProcessNeedRevertGame(tempObjSpe.refreshBalance.logicSeq);
+                reverGameFlag = ProcessNeedRevertGame(message.refreshBalance.logicSeq);
                 break;
             default:
                 break;
@@ -1045,53 +1045,53 @@ public class UIGame6Root : MonoBehaviour
         }
         // Each handler runs only after the sequence check passed. Commands 1 and 2 share the
         // call-in handler, and 4 and 5 share the bet handler.
-        switch (tempObjSpe.cmd)
+        switch (message.cmd)
         {
             case 1:
             case 2:
                 {
-                    SC_GAME_CALL_IN_Handler(tempObjSpe.callIn);
+                    SC_GAME_CALL_IN_Handler(message.callIn);
                 }
                 break;
             case 3:
                 {
-                    SC_SUBS_SET_FULL_Handler(tempObjSpe.setFull);
+                    SC_SUBS_SET_FULL_Handler(message.setFull);
                 }
                 break;
             case 4:
             case 5:
                 {
-                    SC_GAME_SEND_BET_Handler(tempObjSpe.sendBet);
+                    SC_GAME_SEND_BET_Handler(message.sendBet);
                 }
                 break;
             case 6:
                 {
-                    SC_GAME_SEND_CARD_Handler(tempObjSpe.sendHandCard);
+                    SC_GAME_SEND_CARD_Handler(message.sendHandCard);
                 }
                 break;
             case 7:
                 {
-                    SC_GAME_SEND_FIXCARD_Handler(tempObjSpe.fixCard, false);
+                    SC_GAME_SEND_FIXCARD_Handler(message.fixCard, false);
                 }
                 break;
             case 9:
                 {
-                    SC_GAME_GAME_START_Handler(tempObjSpe.gameStart);
+                    SC_GAME_GAME_START_Handler(message.gameStart);
                 }
                 break;
             case 13:
                 {
-                    ROOM_BACKLOBBY_Handler(tempObjSpe.backLobby);
+                    ROOM_BACKLOBBY_Handler(message.backLobby);
                 }
                 break;
             case 8:
                 {
-                    SC_GAME_SEND_COMPARE_HANDLER(tempObjSpe.compareResult);
+                    SC_GAME_SEND_COMPARE_HANDLER(message.compareResult);
                 }
                 break;
             case 15:
                 {
-                    SC_GET_TAKE_AWARD_RESULT_Handler(tempObjSpe.refreshBalance);
+                    SC_GET_TAKE_AWARD_RESULT_Handler(message.refreshBalance);
                 }
                 break;
             default:
@@ -1571,22 +1571,22 @@ public class UIGame6Root : MonoBehaviour
 
     IEnumerator InitDisplayDingZhen(int[] disPlayCards)
     {
-        int[] temp = null;
-        int tempI = 0;
-        int tempCount = 0;
+        int[] cards = null;
+        int step = 0;
+        int count = 0;
         // The first deal frame waits one waitTime so the scene is laid out before the loop starts.
         // The loop never ends on its own and is stopped only through WaitAniCor.
         yield return new WaitForSeconds(waitTime);
         while (true)
         {
-            // tempIndex shows 1, 2, …, 7 cards and then 0, wrapping by modulo. Each step copies
-            // the first tempCount cards, so the idle deal grows card by card and then clears.
-            tempCount = tempIndex[tempI++];
-            tempI = tempI % tempIndex.Length;
-            temp = new int[tempCount];
-            System.Array.Copy(disPlayCards, temp, tempCount);
-            mCardPoker.ShowPokerAni(temp);
-            mSprotPoker.ShowPokerAni(temp);
+            // idleDealCounts shows 1, 2, …, 7 cards and then 0, wrapping by modulo. Each step
+            // copies the first count cards, so the idle deal grows card by card and then clears.
+            count = idleDealCounts[step++];
+            step = step % idleDealCounts.Length;
+            cards = new int[count];
+            System.Array.Copy(disPlayCards, cards, count);
+            mCardPoker.ShowPokerAni(cards);
+            mSprotPoker.ShowPokerAni(cards);
             yield return new WaitForSeconds(waitTime);
         }
     }
@@ -1668,53 +1668,53 @@ public class UIGame6Root : MonoBehaviour
     /// Win presentation runs in a fixed order: jackpot, full, murni, shadow, then plain win. Each
     /// step waits for the duration returned by mGameChips so the animations do not overlap.
     /// </summary>
-    IEnumerator StartCountWin(Poker7Proto.SC_SUBS_COMP_CARDS_RES bodySE)
+    IEnumerator StartCountWin(Poker7Proto.SC_SUBS_COMP_CARDS_RES data)
     {
         UIGame6Chips.enJoppyType curJPType;
         UIGame6Chips.enJoppyType endJPType;
         //判断JPPY中奖
-        if (bodySE.nowPlayer.jpWin > 0)
+        if (data.nowPlayer.jpWin > 0)
         {
             print("jppy win");
             // A card type of 0 is treated as 1 before computing the enum. The jackpot type is 10
             // minus the card type, so cardType 3 gives enJoppyType value 7.
-            bodySE.cardType = (bodySE.cardType == 0 ? 1 : bodySE.cardType);
-            curJPType = (UIGame6Chips.enJoppyType)(10 - bodySE.cardType);
-            endJPType = (UIGame6Chips.enJoppyType)(10 - bodySE.jPCardType);
+            data.cardType = (data.cardType == 0 ? 1 : data.cardType);
+            curJPType = (UIGame6Chips.enJoppyType)(10 - data.cardType);
+            endJPType = (UIGame6Chips.enJoppyType)(10 - data.jPCardType);
             // The jackpot animation is given the jackpot plus the plain win as one amount. For
             // example, jpWin 500 and winJetton 20 show 520.
-            float JPDeleTime = mGameChips.EndJappyWin(curJPType, endJPType, bodySE.nowPlayer.jpWin + bodySE.nowPlayer.winJetton);//先展示赢的筹码动画 展示完之后再展示奖池翻牌
+            float jpTime = mGameChips.EndJappyWin(curJPType, endJPType, data.nowPlayer.jpWin + data.nowPlayer.winJetton);//先展示赢的筹码动画 展示完之后再展示奖池翻牌
             // The plain win is zeroed after being folded into the jackpot amount, so the later
             // EndOnlyWin step is skipped and the amount is not shown twice.
-            bodySE.nowPlayer.winJetton = 0;
+            data.nowPlayer.winJetton = 0;
 
-            yield return new WaitForSeconds(JPDeleTime);
+            yield return new WaitForSeconds(jpTime);
           
         }
-        if (bodySE.nowPlayer.fullWin > 0)
+        if (data.nowPlayer.fullWin > 0)
         {
              mCardPoker.ShowFulWin();
              mSprotPoker.ShowFulWin();
-             float fullTime = mGameChips.EndFullWIn(bodySE.nowPlayer.fullWin);
+             float fullTime = mGameChips.EndFullWIn(data.nowPlayer.fullWin);
        
              yield return new WaitForSeconds(fullTime); 
         }
-        if (bodySE.nowPlayer.murniWin > 0)
+        if (data.nowPlayer.murniWin > 0)
         {
             mCardPoker.ShowWinImg();
             mSprotPoker.ShowWinImg();
-            float murTime = mGameChips.EndMurinWin(bodySE.nowPlayer.murniWin, bodySE.cardType, bodySE.nowPlayer.winJetton);
+            float murTime = mGameChips.EndMurinWin(data.nowPlayer.murniWin, data.cardType, data.nowPlayer.winJetton);
            
             yield return new WaitForSeconds(murTime);
         }
-        if (bodySE.nowPlayer.shadowWin > 0)
+        if (data.nowPlayer.shadowWin > 0)
         {
-            float shadowTime = mGameChips.EndShadowWin(bodySE.nowPlayer.shadowWin);
+            float shadowTime = mGameChips.EndShadowWin(data.nowPlayer.shadowWin);
             yield return new WaitForSeconds(shadowTime);
         }
-        if (bodySE.nowPlayer.winJetton > 0)
+        if (data.nowPlayer.winJetton > 0)
         {
-            float betTime = mGameChips.EndOnlyWin(bodySE.nowPlayer.winJetton, bodySE.cardType);
+            float betTime = mGameChips.EndOnlyWin(data.nowPlayer.winJetton, data.cardType);
            
              yield return new WaitForSeconds(betTime);
         }
@@ -1851,9 +1851,9 @@ public class UIGame6Root : MonoBehaviour
         // The total award sums all five win kinds. For example, jp 0, murni 30, win 20, full 0 and
         // shadow 10 give 60. It is added to the local credit at once, before the animations
         // finish.
-        long mGetAwardCoins = data.nowPlayer.jpWin + data.nowPlayer.murniWin + data.nowPlayer.winJetton + data.nowPlayer.fullWin + data.nowPlayer.shadowWin;
+        long awardCoins = data.nowPlayer.jpWin + data.nowPlayer.murniWin + data.nowPlayer.winJetton + data.nowPlayer.fullWin + data.nowPlayer.shadowWin;
 
-        SetTotalJetton(GetTotalJetton() + mGetAwardCoins);
+        SetTotalJetton(GetTotalJetton() + awardCoins);
         // IsCountWin set here lets StopWinHandler send the collect request while the win is still
         // being shown.
         IsCountWin = true;
@@ -1889,7 +1889,7 @@ public class UIGame6Root : MonoBehaviour
         // Effects are stopped again just before the win sound so nothing started during the setup
         // above overlaps it.
         LMMonoSingleton<SoundManager>.GetInstance().StopAllVoice();
-        StarCounting(mGetAwardCoins);
+        StarCounting(awardCoins);
         // The handle is kept so a new deal, bet or reload can cut the win sequence short through
         // StopAllCoroutine.
         EndWinCor = StartCoroutine(StartCountWin(data));
@@ -1906,18 +1906,18 @@ public class UIGame6Root : MonoBehaviour
             {
                 if (LoginManager.IsBankRequireRule)
                 {
-                    UIBankPageForVertical mUIBaccaratBankPage = bankPage.GetComponent<UIBankPageForVertical>();
-                    if (mUIBaccaratBankPage != null)
+                    UIBankPageForVertical bankPageView = bankPage.GetComponent<UIBankPageForVertical>();
+                    if (bankPageView != null)
                     {
-                        mUIBaccaratBankPage.OpenBankPage(true, false, GetRoomID(),false);
+                        bankPageView.OpenBankPage(true, false, GetRoomID(),false);
                     }
                 }
                 else
                 {
-                    UIBankPageForVertical mUIBaccaratBankPage = bankPage.GetComponent<UIBankPageForVertical>();
-                    if (mUIBaccaratBankPage != null)
+                    UIBankPageForVertical bankPageView = bankPage.GetComponent<UIBankPageForVertical>();
+                    if (bankPageView != null)
                     {
-                        mUIBaccaratBankPage.OpenBankPage(true, false, GetRoomID());
+                        bankPageView.OpenBankPage(true, false, GetRoomID());
                     }
                 }
                
@@ -1928,10 +1928,10 @@ public class UIGame6Root : MonoBehaviour
             GameObject bankPage = UIPageManager.OpenPage(UIPageManager.BankPageForVerticalPathForNewApi);
             if (bankPage != null)
             {
-                UIBankPageForVertical mUIBaccaratBankPage = bankPage.GetComponent<UIBankPageForVertical>();
-                if (mUIBaccaratBankPage != null)
+                UIBankPageForVertical bankPageView = bankPage.GetComponent<UIBankPageForVertical>();
+                if (bankPageView != null)
                 {
-                    mUIBaccaratBankPage.OpenBankPage(true, false, GetRoomID());
+                    bankPageView.OpenBankPage(true, false, GetRoomID());
                 }
             }
         }
@@ -1964,7 +1964,7 @@ public class UIGame6Root : MonoBehaviour
         CloseAllPage();
         mUserBar.ShowFulButton(false);
         IsStart = false;
-        long mGetAwardCoins = data.nowPlayer.jpWin + data.nowPlayer.murniWin + data.nowPlayer.winJetton + data.nowPlayer.fullWin + data.nowPlayer.shadowWin;
+        long awardCoins = data.nowPlayer.jpWin + data.nowPlayer.murniWin + data.nowPlayer.winJetton + data.nowPlayer.fullWin + data.nowPlayer.shadowWin;
         SetTotalJetton(data.nowPlayer.totalJetton);
         // IsCountWin stays false while there is an award. It becomes true only when the sum is
         // zero, so collect is allowed at once for a hand with no win.
@@ -1975,7 +1975,7 @@ public class UIGame6Root : MonoBehaviour
         mGameChips.Init(false);
 
         mUserBar.ShowBetFoldButton(false, false, false, false);
-        if (mGetAwardCoins <= 0)
+        if (awardCoins <= 0)
         {
             IsCountWin = true;
             mUserBar.ShowBetFoldButton(false, false, false, false);
@@ -2073,12 +2073,12 @@ public class UIGame6Root : MonoBehaviour
     /// <summary>
     /// 倍数设置
     /// </summary>
-    void UpdateFulVal(int tempCount)
+    void UpdateFulVal(int fulVal)
     {
         // A multiplier of 0 is shown and stored as 1, so the full-set page never opens at zero.
-        tempCount = tempCount == 0 ? 1 : tempCount;
-        CurFulVal = tempCount;
-        mGameChips.SetFulShow(tempCount);
+        fulVal = fulVal == 0 ? 1 : fulVal;
+        CurFulVal = fulVal;
+        mGameChips.SetFulShow(fulVal);
     }
 
     /// <summary>
