@@ -121,7 +121,7 @@ namespace Game6
             long curCount = -1;
             // The number is the part after the last colon, so "CASH: 1,200" parses as 1200 and the
             // label is kept when the text is rebuilt.
-            var strs = targetText.text.Split(':');;
+            var strs = targetText.text.Split(':');
             if (long.TryParse(strs[strs.Length - 1].Replace(",", string.Empty), out curCount))
             {
                 // Only the size of the difference sets the timing. The direction is applied later
@@ -565,15 +565,15 @@ namespace Game6
 
                 while (true)
                 {
-                    (mJackPotRoot.transform.GetChild((int)lastJp).transform.Find("Mask").GetComponent<Image>()).color = new Color(1f, 1f, 1f, 0.5f);
+                    mJackPotRoot.transform.GetChild((int)lastJp).Find("Mask").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
 
                     yield return new WaitForSeconds(delayTime);
-                    (mJackPotRoot.transform.GetChild((int)lastJp).transform.Find("Mask").GetComponent<Image>()).color = new Color(1f, 1f, 1f, 0f);
+                    mJackPotRoot.transform.GetChild((int)lastJp).Find("Mask").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
                     if (isHighLightNext)
                     {
                         if (lastJp == jappyType)
                         {
-                            (mJackPotRoot.transform.GetChild((int)lastJp).transform.Find("Mask").GetComponent<Image>()).color = new Color(1f, 1f, 1f, 0.5f);
+                            mJackPotRoot.transform.GetChild((int)lastJp).Find("Mask").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
                             if (startText != jpText)
                             {
                                 mJappyTween[3] = ControlTextFlashing(jpText);
@@ -627,7 +627,6 @@ namespace Game6
             if (long.TryParse(mJackPotRoot.transform.GetChild((int)jappyType).GetChild(0).GetComponent<Text>().text.Replace(",", string.Empty), out childValue))
             {
                 Text tempText = startText.transform.GetChild(0).GetComponent<Text>();
-                Color tempColor = tempText.color;
                 tempText.color = Color.red;
 
                 LetNumberJump(jappyCount, tempText, true);
@@ -726,7 +725,7 @@ namespace Game6
             mJappyValueTexts[(int)startJpType].text = mJappyValueTexts[(int)jpType].text;
             mJappyValueTexts[(int)startJpType].color = Color.red;
 
-            (mJackPotRoot.transform.GetChild((int)jpType).transform.Find("Mask").GetComponent<Image>()).color = new Color(1f, 1f, 1f, 0.5f);
+            mJackPotRoot.transform.GetChild((int)jpType).Find("Mask").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0.5f);
 
             ControlTextFlashing(jpText);
 
@@ -897,7 +896,7 @@ namespace Game6
             mTextFlashingTweenLst = mTextFlashingTweenLst ?? new List<Tween>();
             playTime = playTime == -1 ? UIGame6Config.TWEEN_FLASHING_TIME_TEXT : playTime;
             var tempColor = targetText.GetComponent<Text>().color;
-            (targetText.GetComponent<Text>()).color = new Color(tempColor.r, tempColor.g, tempColor.b, 0);
+            targetText.GetComponent<Text>().color = new Color(tempColor.r, tempColor.g, tempColor.b, 0);
 
             Tween flashTween = null;
             flashTween = DOTween.ToAlpha(() => targetText.GetComponent<Text>().color, x =>
@@ -905,7 +904,7 @@ namespace Game6
                 targetText.GetComponent<Text>().color = x;
             }, 1, playTime).SetLoops(isLoop ? -1 : 1, LoopType.Yoyo).OnComplete(() =>
             {
-                (targetText.GetComponent<Text>()).color = new Color(tempColor.r, tempColor.g, tempColor.b, 1);
+                targetText.GetComponent<Text>().color = new Color(tempColor.r, tempColor.g, tempColor.b, 1);
                 if (mTextFlashingTweenLst != null && mTextFlashingTweenLst.Contains(flashTween))
                 {
                     mTextFlashingTweenLst.Remove(flashTween); flashTween = null;
@@ -998,7 +997,7 @@ namespace Game6
         {
             for (int i = 0; i < mJackPotRoot.transform.childCount; i++)
             {
-                (mJackPotRoot.transform.GetChild(i).transform.Find("Mask").GetComponent<Image>()).color = new Color(1f, 1f, 1f, 0f);
+                mJackPotRoot.transform.GetChild(i).Find("Mask").GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
             }
         }
 
