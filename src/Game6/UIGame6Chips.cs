@@ -126,30 +126,30 @@ namespace Game6
             {
                 // Only the size of the difference sets the timing. The direction is applied later
                 // inside the tween.
-                long tempCurCount = curCount - targetCount > 0 ? curCount - targetCount : targetCount - curCount;
-                List<float> tempList = new List<float>();
+                long remaining = curCount - targetCount > 0 ? curCount - targetCount : targetCount - curCount;
+                List<float> groupTimes = new List<float>();
 
                 // For a difference of 12345 the loop yields [3.45, 2.0, 1.0]. That is 345 units in
                 // 3.45 s, then 2000 in 2.0 s, then 10000 in 1.0 s, for 6.45 s in all.
-                while (tempCurCount > 0)
+                while (remaining > 0)
                 {
-                    var templong = tempCurCount % 1000;
+                    var groupValue = remaining % 1000;
                     // A low group under 100 is folded into the next thousand, so 1050 becomes one
                     // 10.5 s step. A remainder under 100 with nothing above it gets 0 s and is
                     // only reached in OnComplete.
-                    templong = templong < 100 ? (tempCurCount >= 1000 ? 1000 + templong : 0) : templong;
+                    groupValue = groupValue < 100 ? (remaining >= 1000 ? 1000 + groupValue : 0) : groupValue;
 
-                    oldTime += templong / 100f;
-                    tempList.Add(templong / 100f);
+                    oldTime += groupValue / 100f;
+                    groupTimes.Add(groupValue / 100f);
                     // Subtracting before dividing by 10 keeps the next group aligned to its own
                     // tens. This is how 12345 leaves 1200 for the second step.
-                    tempCurCount -= templong;
-                    tempCurCount /= 10;
+                    remaining -= groupValue;
+                    remaining /= 10;
                 }
 
                 // Reached only when the difference is zero. The text is rewritten in the target
                 // format and no sound or tween is added.
-                if (tempList.Count <= 0)
+                if (groupTimes.Count <= 0)
                 {
                     SetTextFormat(targetCount, targetText, isAddComma, isAddLeftZero, strs);
                     return 0;
@@ -166,29 +166,29 @@ namespace Game6
 
                     // x runs in seconds from 0 to oldTime at a linear rate. The first segment maps
                     // to x * 100 units, and segment i maps to x * 10^i * 100.
-                    Tween mJumpTweener = DOTween.To(x =>
+                    Tween jumpTween = DOTween.To(x =>
                         {
-                            if (x <= tempList[0])
+                            if (x <= groupTimes[0])
                             {
                                 nowCurCount = (long)(x * 100);
                             }
                             else
                             {
-                                x -= tempList[0];
-                                nowCurCount = (long)(tempList[0] * 100);
+                                x -= groupTimes[0];
+                                nowCurCount = (long)(groupTimes[0] * 100);
 
-                                for (int i = 1; x > 0 && i < tempList.Count; i++)
+                                for (int i = 1; x > 0 && i < groupTimes.Count; i++)
                                 {
-                                    var tempX = tempList[i] - x;
+                                    var tempX = groupTimes[i] - x;
                                     if (tempX > 0)
                                     {
                                         nowCurCount += (long)(x * Mathf.Pow(10, i) * 100);
                                     }
                                     else
                                     {
-                                        nowCurCount += (long)(tempList[i] * Mathf.Pow(10, i) * 100);
+                                        nowCurCount += (long)(groupTimes[i] * Mathf.Pow(10, i) * 100);
                                     }
-                                    x -= tempList[i];
+                                    x -= groupTimes[i];
                                 }
                             }
 
@@ -220,7 +220,7 @@ namespace Game6
                                 SetTextFormat(targetCount, targetText, isAddComma, isAddLeftZero, strs);
                                 LMMonoSingleton<SoundManager>.GetInstance().StopVoiceLoop();
                             });
-                    mCountJumpTweenLst.Add(mJumpTweener);
+                    mCountJumpTweenLst.Add(jumpTween);
                 }
             }
             return oldTime;
@@ -284,13 +284,13 @@ namespace Game6
         {
             // The incoming prizes are stored in the reverse order of the count texts. For example,
             // {a, b, c} is shown as c, b, a.
-            int[] temp = new int[chips.Length];
-            for (int i = 0; i < temp.Length; i++)
+            int[] reversed = new int[chips.Length];
+            for (int i = 0; i < reversed.Length; i++)
             {
-                temp[temp.Length - 1 - i] = chips[i];
+                reversed[reversed.Length - 1 - i] = chips[i];
             }
 
-            SetChipsShow(temp, mChipsCountTexts, false);
+            SetChipsShow(reversed, mChipsCountTexts, false);
         }
 
         /// <summary>
@@ -390,21 +390,21 @@ namespace Game6
         {
             // The base chip array needs at least 11 entries, because SetJappyText reads indexes
             // 1..10.
-            int[] temp = new int[UIGame6Root.GetInstance().GetWinGetList().Length];
+            int[] jappyValues = new int[UIGame6Root.GetInstance().GetWinGetList().Length];
             int jpBlind = times == -1 ? 1 : blind * times;  //-1 用于无牌型时查看（应该显示四个A）
 
-            for (int i = 0; i < temp.Length; i++)
+            for (int i = 0; i < jappyValues.Length; i++)
             {
-                temp[i] = UIGame6Root.GetInstance().GetWinGetList()[i] * jpBlind;
+                jappyValues[i] = UIGame6Root.GetInstance().GetWinGetList()[i] * jpBlind;
             }
 
             if (isHaveAni)
             {
-                SetJappyTextWithAni(temp);
+                SetJappyTextWithAni(jappyValues);
             }
             else
             {
-                SetJappyText(temp);
+                SetJappyText(jappyValues);
             }
         }
 
