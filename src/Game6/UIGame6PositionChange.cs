@@ -35,9 +35,8 @@ namespace Game6
         /// The tween is stored so StopTween can finish it early; the completion callback snaps to
         /// the exact target.
         /// </summary>
-        private void DoLocalPositionChange(Transform target, Vector3 targetPosition)
+        private void DoLocalPositionChange(Transform curTf, Vector3 targetPosition)
         {
-            Transform curTf = target;
             tweenerLst.Add(curTf.DOLocalMove(targetPosition, TIME_DOTWEEN).OnComplete(() =>
             {
                 curTf.localPosition = targetPosition;
@@ -50,14 +49,13 @@ namespace Game6
         /// Moves and rotates the child at path onto the target's world position and rotation. A
         /// missing path is skipped without error. Size and scale are not tweened and jump at once.
         /// </summary>
-        private void DoPositionChange(string path, Transform target)
+        private void DoPositionChange(string path, Transform targetTf)
         {
             Transform curTf = transform.Find(path);
             if (curTf == null)
             {
                 return;
             }
-            Transform targetTf = target;
             tweenerLst.Add(curTf.DOMove(targetTf.position, TIME_DOTWEEN).OnComplete(() =>
             {
                 curTf.position = targetTf.position;
@@ -97,8 +95,7 @@ namespace Game6
             {
                 // Each row steps down one child height from line 5, so child 9 sits four heights
                 // below it.
-                int temp = i;
-                DoLocalPositionChange(jpTransform.GetChild(temp), jpTargetPosition - new Vector3(0, firstJpSize.y * (temp - 5)));
+                DoLocalPositionChange(jpTransform.GetChild(i), jpTargetPosition - new Vector3(0, firstJpSize.y * (i - 5)));
             }
         }
         private void OnEnable()
@@ -204,24 +201,24 @@ namespace Game6
             }
             // Pending tweens are finished first so new ones start from settled positions.
             StopTween();
-            Transform tempTf = null;
+            Transform layoutRoot = null;
             curPositionType = newPosType;
             switch (newPosType)
             {
                 case enPositionType.HorizontalScreen:
-                    tempTf = mHorizontalTf;
+                    layoutRoot = mHorizontalTf;
                     break;
                 case enPositionType.VerticalScreen:
-                    tempTf = mVerticalTf;
+                    layoutRoot = mVerticalTf;
                     break;
                 default:
-                    tempTf = mHorizontalTf;
+                    layoutRoot = mHorizontalTf;
                     Debug.LogError("positon change error! cur position tye is " + newPosType);
                     break;
             }
-            UITopPositionChange(tempTf);
-            UIMidPositionChange(tempTf);
-            UIDownPositionChange(tempTf);
+            UITopPositionChange(layoutRoot);
+            UIMidPositionChange(layoutRoot);
+            UIDownPositionChange(layoutRoot);
             // Listeners fire when tweens start, not when they end; use DotweenTime to wait for
             // completion.
             if (onWhirlEvent != null)
