@@ -245,7 +245,7 @@ public class UIGame4Player : MonoBehaviour
 			// The threshold is twice the table bet chip, from UIGame4Root. For example, a bet chip
 			// of 100 gives a threshold of 200, so a player with 150 coins sees the button but not
 			// the "jiantou" child.
-			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (long)(UIGame4Root.GetInstance().GetBetChip() * 2u))
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame4Root.GetInstance().GetBetChip() * 2)
 			{
 				// Both branches leave the button enabled; only the "jiantou" child's visibility
 				// depends on the coin check. The real coin gate is in OnSitdownClick.
@@ -267,7 +267,7 @@ public class UIGame4Player : MonoBehaviour
 		if (this.mSitdownRootObj != null)
 		{
 			this.mSitdownRootObj.gameObject.SetActive(true);
-			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (long)(UIGame4Root.GetInstance().GetBetChip() * 2u))
+			if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < UIGame4Root.GetInstance().GetBetChip() * 2)
 			{
 				this.mSitdownButton.enabled = true;
 				this.mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
@@ -827,18 +827,18 @@ public class UIGame4Player : MonoBehaviour
 
 	public void BetGold_Normal(ETexasWinType type, long betValue)
 	{
-		bool flag = true;
+		bool noLayoutShown = true;
 		// The loose chip animation plays only when neither layout object is active. Otherwise the
 		// active layout shows the bet itself through SetBetGoldState.
 		if (this.mUIGame4PlayerPokerGame != null && this.mUIGame4PlayerPokerGame.gameObject.activeSelf)
 		{
-			flag = false;
+			noLayoutShown = false;
 		}
 		if (this.mUIGame4PlayerPokerWatch != null && this.mUIGame4PlayerPokerWatch.gameObject.activeSelf)
 		{
-			flag = false;
+			noLayoutShown = false;
 		}
-		if (flag && betValue > 0L)
+		if (noLayoutShown && betValue > 0L)
 		{
 			this.mPlayerStartUpChip.FlayChipsToPotOrSelf(Enum_PotChipType.FOLD, betValue, false);
 		}
@@ -1305,16 +1305,16 @@ public class UIGame4Player : MonoBehaviour
 	/// </summary>
 	public void AddTurnChip(ETexasWinType type, long betValue)
 	{
-		bool flag = true;
+		bool noLayoutShown = true;
 		if (this.mUIGame4PlayerPokerGame != null && this.mUIGame4PlayerPokerGame.gameObject.activeSelf)
 		{
-			flag = false;
+			noLayoutShown = false;
 		}
 		if (this.mUIGame4PlayerPokerWatch != null && this.mUIGame4PlayerPokerWatch.gameObject.activeSelf)
 		{
-			flag = false;
+			noLayoutShown = false;
 		}
-		if (flag && betValue > 0L)
+		if (noLayoutShown && betValue > 0L)
 		{
 			this.mPlayerStartUpChip.FlayChipsToPotOrSelf(Enum_PotChipType.FOLD, betValue, false);
 		}
@@ -1527,8 +1527,8 @@ public class UIGame4Player : MonoBehaviour
 	{
 		// The room's entry limits come from the JSON in fixRoomPrivate of the last room-enter
 		// reply. If that reply or its roomInfo is absent, this line throws.
-		ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
-		ClientProto.FixRoomTexasInfo fixRoomTexasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(sC_CMD_ROOM_ENTER_body.roomInfo.fixRoomPrivate);
+		ClientProto.SC_CMD_ROOM_ENTER_body roomEnterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
+		ClientProto.FixRoomTexasInfo fixRoomTexasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(roomEnterBody.roomInfo.fixRoomPrivate);
 		// A player below the room's minGold gets a tip and the buy-in page is not opened.
 		if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fixRoomTexasInfo.minGold)
 		{
@@ -1543,13 +1543,13 @@ public class UIGame4Player : MonoBehaviour
 		long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
 		// The window may not exist or may lack the page component, and then the click does nothing
 		// further.
-		GameObject gameObject = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
-		if (gameObject != null)
+		GameObject pageObj = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
+		if (pageObj != null)
 		{
-			UITakeCoinPage component = gameObject.GetComponent<UITakeCoinPage>();
-			if (component != null)
+			UITakeCoinPage takeCoinPage = pageObj.GetComponent<UITakeCoinPage>();
+			if (takeCoinPage != null)
 			{
-				component.showChips(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, sC_CMD_ROOM_ENTER_body.gameid, this.mRoomID, 1, this.mChairID, true, 0L);
+				takeCoinPage.showChips(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, roomEnterBody.gameid, this.mRoomID, 1, this.mChairID, true, 0L);
 			}
 		}
 	}
