@@ -59,21 +59,21 @@ public class UIGame4ChatPage : MonoBehaviour {
     }
 
     private void OnEnable() {
-        mCloseMask.onClick.AddListener(showMe);
-        mCloseButton.onClick.AddListener(showMe);
+        mCloseMask.onClick.AddListener(OnCloseClick);
+        mCloseButton.onClick.AddListener(OnCloseClick);
         mTapBarChat.onValueChanged.AddListener(OnToggleChanged);
     }
 
     void Start() {
     }
     private void OnDisable() {
-        mCloseMask.onClick.RemoveListener(showMe);
-        mCloseButton.onClick.RemoveListener(showMe);
+        mCloseMask.onClick.RemoveListener(OnCloseClick);
+        mCloseButton.onClick.RemoveListener(OnCloseClick);
         mTapBarChat.onValueChanged.RemoveListener(OnToggleChanged);
     }    
     #endregion
 
-    private void showMe() {
+    private void OnCloseClick() {
         SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_GAME4_CHOOSE);
         // Hiding slides the panel out and pops it only once the tween completes, so the panel
         // stays until the animation ends.
@@ -147,12 +147,12 @@ public class UIGame4ChatPage : MonoBehaviour {
         SetGameMoveListContent(false);
         List<LMGame.ChatEmojItem> emotionItemList = LobbyManager.GetInstance().GetEmojList("4");
         for (int i = 0; i < emotionItemList.Count; i++) {
-            GameObject temp = GameObject.Instantiate(mEmotionPrefabObj);
-            if (temp != null) {
-                temp.transform.SetParent(mEmotionRootObj.transform);
-                temp.transform.localScale = new Vector3(1, 1, 1);
-                temp.transform.localPosition = Vector3.zero;
-                UIGame4ChatEmotionItem item = temp.GetComponent<UIGame4ChatEmotionItem>();
+            GameObject itemObj = GameObject.Instantiate(mEmotionPrefabObj);
+            if (itemObj != null) {
+                itemObj.transform.SetParent(mEmotionRootObj.transform);
+                itemObj.transform.localScale = new Vector3(1, 1, 1);
+                itemObj.transform.localPosition = Vector3.zero;
+                UIGame4ChatEmotionItem item = itemObj.GetComponent<UIGame4ChatEmotionItem>();
                 if (item != null) {
                     item.mFather = this;
                     item.SetContent(emotionItemList[i], mEmojItemSprite);
@@ -162,12 +162,12 @@ public class UIGame4ChatPage : MonoBehaviour {
 
         List<LMGame.ChatCommonItem> shortMsgItemList = LobbyManager.GetInstance().GetCommonStringList("4");
         for (int i = 0; i < shortMsgItemList.Count; i++) {
-            GameObject temp = GameObject.Instantiate(mShorMsgPrefabObj);
-            if (temp != null) {
-                temp.transform.SetParent(mShorMsgRootObj.transform);
-                temp.transform.localScale = new Vector3(1, 1, 1);
-                temp.transform.localPosition = Vector3.zero;
-                UIGame4ChatShortMsgItem item = temp.GetComponent<UIGame4ChatShortMsgItem>();
+            GameObject itemObj = GameObject.Instantiate(mShorMsgPrefabObj);
+            if (itemObj != null) {
+                itemObj.transform.SetParent(mShorMsgRootObj.transform);
+                itemObj.transform.localScale = new Vector3(1, 1, 1);
+                itemObj.transform.localPosition = Vector3.zero;
+                UIGame4ChatShortMsgItem item = itemObj.GetComponent<UIGame4ChatShortMsgItem>();
                 if (item != null) {
                     item.mFather = this;
                     item.SetContent(shortMsgItemList[i]);
@@ -177,7 +177,7 @@ public class UIGame4ChatPage : MonoBehaviour {
 
         // A GameObject name ending in "v" selects the portrait layout, which slides on Y. Any
         // other name slides on X. The show and hide offsets here must stay paired with those in
-        // showMe.
+        // OnCloseClick.
         if (gameObject.name.ToLower().EndsWith("v")) {
             mRootImage.rectTransform.DOAnchorPosY(244, 0.4f).SetDelay(0.1F).SetEase(Ease.OutQuad).OnComplete(OnShowVerticalComplete);
         } else {
@@ -207,34 +207,34 @@ public class UIGame4ChatPage : MonoBehaviour {
  
     private void SetGameMoveListContent(bool bycheck = true) {
         if (bycheck) {
-            bool needcheck = false;
+            bool changed = false;
             // The text is rebuilt only when the cached copy differs from the source list in length
             // or in any entry. This keeps the string concatenation out of most polls.
             if (mShowContentList.Count == mOriginalGameMoveList.Count) {
                 for (int i = 0; i < mShowContentList.Count; i++) {
                     if (mShowContentList[i] != mOriginalGameMoveList[i]) {
-                        needcheck = true;
+                        changed = true;
                         break;
                     }
                 }
             } else {
-                needcheck = true;
+                changed = true;
             }
-            if (needcheck == false) {
+            if (changed == false) {
                 return;
             }
         }
         mShowContentList.Clear();
         mShowContentList.AddRange(mOriginalGameMoveList);
 
-        string tempstring = string.Empty;
+        string moveText = string.Empty;
         // Only the newest MAX_LENGTH moves are shown. With 200 moves, index starts at 20 and lines
         // 20 to 199 are joined.
         int index = mShowContentList.Count > MAX_LENGTH ? mShowContentList.Count - MAX_LENGTH : 0;
         for (; index < mShowContentList.Count; index++) {
-            tempstring += mShowContentList[index] + "\n";
+            moveText += mShowContentList[index] + "\n";
         }
-        mGameMoveText.text = tempstring;
+        mGameMoveText.text = moveText;
         // The text height is set to its preferred height so the scroll content grows with the log
         // and can scroll its full length.
         mGameMoveText.GetComponent<RectTransform>().sizeDelta = new Vector2(mGameMoveText.GetComponent<RectTransform>().sizeDelta.x, mGameMoveText.preferredHeight);
