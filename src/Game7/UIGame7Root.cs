@@ -248,23 +248,23 @@ namespace Game7
         /// </summary>
         private void UpdateRoom()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body b = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
+            ClientProto.SC_CMD_ROOM_ENTER_body roomEnterPack = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterPack();
             // With no stored pack there is nothing to build from, and the previous state stays as
             // it was.
-            if (b == null) {
+            if (roomEnterPack == null) {
                 return;
             }
-            ClientProto.FixRoomInfo a = b.roomInfo;
-            if (a == null)
+            ClientProto.FixRoomInfo roomInfo = roomEnterPack.roomInfo;
+            if (roomInfo == null)
             {
                 Debug.LogError("RoomInfo is null !!");
             }
-            string a2 = a.fixRoomPrivate;
-            if (a2 == null)
+            string roomPrivate = roomInfo.fixRoomPrivate;
+            if (roomPrivate == null)
             {
                 Debug.LogError("fixRoomPrivate is null!!");
             }
-            RouletteProto.PveRoomRouletteInfo a3 = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(a2);
+            RouletteProto.PveRoomRouletteInfo rouletteInfo = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(roomPrivate);
 
             // Title, wheel layout and chip table are set up only once per screen; later calls
             // refresh data but keep the table type chosen the first time.
@@ -272,7 +272,7 @@ namespace Game7
             {
                 IsFirst = false;
                 enSceneStatus curSS = LMMonoSingleton<GameManager>.GetInstance().CanUseSpecialFunction() ? enSceneStatus.HorizontalScreen : enSceneStatus.VerticalScreen;
-                switch (a.roomtype)
+                switch (roomInfo.roomtype)
                 {
                     case (int)enRoomType.enRoomType_24ball:
                         this.mTextInfoScp.SetTitle(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_24));
@@ -297,27 +297,27 @@ namespace Game7
                 }
             }
 
-            if (a3.gameStatus.gameStatus == enGameState.enGameState_noStart)
+            if (rouletteInfo.gameStatus.gameStatus == enGameState.enGameState_noStart)
             {
                 Debug.Log("<color=#00FF41FF>---------------------------- waite game -----------------</color>");
             }
-            this.CurMinBlind = a3.blindMin;
-            this.CurMaxBlind = a3.blindMax;
+            this.CurMinBlind = rouletteInfo.blindMin;
+            this.CurMaxBlind = rouletteInfo.blindMax;
             // Only limits and balance are copied from the snapshot here; any unconfirmed stake is
             // counted further below, apart from the balance.
-            this.BaseOneChip = a3.blindMin;
-            this.CurAllBlind = a3.blindShow;
+            this.BaseOneChip = rouletteInfo.blindMin;
+            this.CurAllBlind = rouletteInfo.blindShow;
 
-            this.LogicSeq = a3.gameStatus.logicSeq;
-            this.CurPlayerInfo = a3.gameStatus.nowPlayer;
-            this.CurTotalJotten = a3.gameStatus.nowPlayer.jetton;
-            this.CurGameId = b.gameid;
-            this.CurRoomId = b.roomid;
+            this.LogicSeq = rouletteInfo.gameStatus.logicSeq;
+            this.CurPlayerInfo = rouletteInfo.gameStatus.nowPlayer;
+            this.CurTotalJotten = rouletteInfo.gameStatus.nowPlayer.jetton;
+            this.CurGameId = roomEnterPack.gameid;
+            this.CurRoomId = roomEnterPack.roomid;
 
             this.CurConfirmBetChips = 0;
             this.CurUnConfirmChips = 0;
             this.CurWinLose = 0;
-            this.BigballList = a3.gameStatus.bigBallList;
+            this.BigballList = rouletteInfo.gameStatus.bigBallList;
             mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
 
             // Arrays missing from the JSON are replaced with empty ones so the foreach loops below
@@ -336,13 +336,13 @@ namespace Game7
             this.CurMinBlindForChips = -1;
             this.ClearAllBetEvent();
             this.mTableChipsScp.RemoveAllBlueImg();
-            this.mTableButtonsScp.Init(a3.blindShow);
-            this.mTextInfoScp.SetPeriodeText(a3.gameStatus.gameUniqueId);
+            this.mTableButtonsScp.Init(rouletteInfo.blindShow);
+            this.mTextInfoScp.SetPeriodeText(rouletteInfo.gameStatus.gameUniqueId);
 
             //set tenwintype
-            for (int i = 0; i < a3.odds.Length; i++)
+            for (int i = 0; i < rouletteInfo.odds.Length; i++)
             {
-                if (a3.odds[i] >= 10)
+                if (rouletteInfo.odds[i] >= 10)
                 {
                     CurTenWinType.Add((enOneOdds)i);
                 }
@@ -351,9 +351,9 @@ namespace Game7
             //fill payout to payout page
             PayoutData mData = new PayoutData()
             {
-                straight = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_straightSingle] },
-                smallbig = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_smallBig] },
-                evenodd = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_evenOdd] },
+                straight = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_straightSingle] },
+                smallbig = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_smallBig] },
+                evenodd = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_evenOdd] },
             };
             // The 50-ball table has head bets instead of red/black and dozen. The big/small
             // even-odd bets exist on the 50 and 24 tables but not on the 36 table.
@@ -361,19 +361,19 @@ namespace Game7
             {
                 mData.redblack = new float[2] { 1, 0 };
                 mData.dozen = new float[2] { 1, 0 };
-                mData.head = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_head] };
-                mData.evenoddbig = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_bigEvenOdd] };
-                mData.evenoddsmall = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_smallEvenOdd] };
+                mData.head = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_head] };
+                mData.evenoddbig = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_bigEvenOdd] };
+                mData.evenoddsmall = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_smallEvenOdd] };
             }
             else
             {
-                mData.redblack = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_redBlack] };
-                mData.dozen = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_dozen] };
+                mData.redblack = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_redBlack] };
+                mData.dozen = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_dozen] };
                 mData.head = new float[2] { 1, 0 };
                 if (this.CurTableType == enTableType.T24)
                 {
-                    mData.evenoddbig = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_bigEvenOdd] };
-                    mData.evenoddsmall = new float[2] { 1, a3.odds[(int)enOneOdds.enOdds_smallEvenOdd] };
+                    mData.evenoddbig = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_bigEvenOdd] };
+                    mData.evenoddsmall = new float[2] { 1, rouletteInfo.odds[(int)enOneOdds.enOdds_smallEvenOdd] };
                 }
                 else
                 {
@@ -382,35 +382,35 @@ namespace Game7
                 }
             }
             mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Payout, mData);
-            this.CurODDS = a3.odds;
+            this.CurODDS = rouletteInfo.odds;
 
             // The limit page is filled only when both per-type limit arrays are present. Each row
             // here is {min, max} for that bet type.
-            if(a3.blindMinLists != null && a3.blindMaxLists != null){
+            if(rouletteInfo.blindMinLists != null && rouletteInfo.blindMaxLists != null){
                 //set limites  to limit page
                 PayoutData lData = new PayoutData()
                 {
-                    straight = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_straightSingle], a3.blindMaxLists[(int)enOneOdds.enOdds_straightSingle]},
-                    smallbig = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_smallBig], a3.blindMaxLists[(int)enOneOdds.enOdds_smallBig] },
-                    evenodd = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_evenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_evenOdd] },
+                    straight = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_straightSingle], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_straightSingle]},
+                    smallbig = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_smallBig], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_smallBig] },
+                    evenodd = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_evenOdd], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_evenOdd] },
                 };
                 if (CurTableType == enTableType.T50)
                 {
                     lData.redblack = new float[2] { 0, 0 };
                     lData.dozen = new float[2] { 0, 0, };
-                    lData.head = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_head], a3.blindMaxLists[(int)enOneOdds.enOdds_head] };
-                    lData.evenoddbig = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_bigEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_bigEvenOdd] };
-                    lData.evenoddsmall = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_smallEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_smallEvenOdd] };
+                    lData.head = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_head], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_head] };
+                    lData.evenoddbig = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_bigEvenOdd], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_bigEvenOdd] };
+                    lData.evenoddsmall = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_smallEvenOdd], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_smallEvenOdd] };
                 }
                 else
                 {
-                    lData.redblack = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_redBlack], a3.blindMaxLists[(int)enOneOdds.enOdds_redBlack] };
-                    lData.dozen = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_dozen], a3.blindMaxLists[(int)enOneOdds.enOdds_dozen] };
+                    lData.redblack = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_redBlack], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_redBlack] };
+                    lData.dozen = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_dozen], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_dozen] };
                     lData.head = new float[2] {0, 0};
                     if (this.CurTableType == enTableType.T24)
                     {
-                        lData.evenoddbig = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_bigEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_bigEvenOdd] };
-                        lData.evenoddsmall = new float[2] { a3.blindMinLists[(int)enOneOdds.enOdds_smallEvenOdd], a3.blindMaxLists[(int)enOneOdds.enOdds_smallEvenOdd] };
+                        lData.evenoddbig = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_bigEvenOdd], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_bigEvenOdd] };
+                        lData.evenoddsmall = new float[2] { rouletteInfo.blindMinLists[(int)enOneOdds.enOdds_smallEvenOdd], rouletteInfo.blindMaxLists[(int)enOneOdds.enOdds_smallEvenOdd] };
                     }
                     else
                     {
@@ -422,8 +422,8 @@ namespace Game7
             }
             mDataBaseScp.OpenDefaultPage();
 
-            this.CurAllMaxBlind = a3.blindMaxLists;
-            this.CurAllMinBlind = a3.blindMinLists;
+            this.CurAllMaxBlind = rouletteInfo.blindMaxLists;
+            this.CurAllMinBlind = rouletteInfo.blindMinLists;
 
             {
                 //show confirmed bet
@@ -438,14 +438,14 @@ namespace Game7
                 // The all-players confirmed totals are rebuilt from scratch, so one player's bets
                 // are never counted twice after a revert.
                 mTotalCofmNumberDIc.Clear();
-                foreach (oneBet item in a3.gameStatus.allConfirmBetLists)
+                foreach (oneBet item in rouletteInfo.gameStatus.allConfirmBetLists)
                 {
                     SaveTotalConfmFromOneBet(item);
                 }
 
 
                 //只有在下注的时候，要显示待确认的赔注
-                if (a3.gameStatus.gameStatus == enGameState.enGameState_bet)
+                if (rouletteInfo.gameStatus.gameStatus == enGameState.enGameState_bet)
                 {
                     foreach (oneBet item in CurPlayerInfo.notSureBetList)
                     {
@@ -459,28 +459,28 @@ namespace Game7
                 this.ResetPlayerInfoText(false);
             }
 
-            enGameState finalGameStatus = a3.gameStatus.gameStatus;
+            enGameState finalGameStatus = rouletteInfo.gameStatus.gameStatus;
             bool isResultProcessed = false;
 
             //if in result stage, need process result
-            if (a3.gameStatus.gameStatus == enGameState.enGameState_result)
+            if (rouletteInfo.gameStatus.gameStatus == enGameState.enGameState_result)
             {
-                if (a3.gameStatus.lastResult == null || a3.gameStatus.lastResult.nowPlayer == null)
+                if (rouletteInfo.gameStatus.lastResult == null || rouletteInfo.gameStatus.lastResult.nowPlayer == null)
                 {
                     finalGameStatus = enGameState.enGameState_dealing;
                 }
                 else
                 {
-                    isResultProcessed = ProcessGameRes(a3.gameStatus.lastResult);
+                    isResultProcessed = ProcessGameRes(rouletteInfo.gameStatus.lastResult);
                 }
             }
             // ProcessGameRes sets the result state itself, so the state is set here only when no
             // result was processed: none stored, not this player's, or not ready (ball 0).
             if (!isResultProcessed)
             {
-                this.SetGameStatus(finalGameStatus, a3.gameStatus.curOpAllSce, a3.gameStatus.curOpRemainSec, false);
+                this.SetGameStatus(finalGameStatus, rouletteInfo.gameStatus.curOpAllSce, rouletteInfo.gameStatus.curOpRemainSec, false);
             }
-            this.m_LiveStream.InitVideo(a3.gameStatus.vedioAddress, true);
+            this.m_LiveStream.InitVideo(rouletteInfo.gameStatus.vedioAddress, true);
         }
 
         private void HandleDataPageShow(string a)
@@ -1937,10 +1937,10 @@ namespace Game7
             if (roomEnterPack.isReconnect)
             {
                 ClientProto.FixRoomInfo roomInfo = roomEnterPack.roomInfo;
-                RouletteProto.PveRoomRouletteInfo m_pveRoomTaxasPokerInfo = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(roomInfo.fixRoomPrivate);
+                RouletteProto.PveRoomRouletteInfo rouletteInfo = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(roomInfo.fixRoomPrivate);
                 // On reconnect, a room snapshot whose nonzero sequence equals the current one
                 // carries nothing new, so the rebuild is skipped; a sequence of 0 always rebuilds.
-                if (m_pveRoomTaxasPokerInfo.gameStatus.logicSeq != 0 && (m_pveRoomTaxasPokerInfo.gameStatus.logicSeq == this.LogicSeq))
+                if (rouletteInfo.gameStatus.logicSeq != 0 && (rouletteInfo.gameStatus.logicSeq == this.LogicSeq))
                 {
                     return;
                 }
