@@ -159,11 +159,10 @@ namespace Game7
 
         public void HandleLimitClick()
         {
-            bool isOpen = false;
             print("send data request about limit");
             // Returns whether the page ended up open; the button highlight is cleared when it did
             // not.
-            isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Limit, this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen? true:false);
+            bool isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Limit, this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen);
             this.mTableButtonsScp.ShowDataClickImg(isOpen ? "限制" : string.Empty);
         }
 
@@ -219,9 +218,8 @@ namespace Game7
 
         public void HandlePayoutClick()
         {
-            bool isOpen = false;
             print("send data request about payout");
-            isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Payout, this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen ? true : false);
+            bool isOpen = this.mDataBaseScp.ShowDataPage(UIGame7DataBase.enDataPageType.Payout, this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen);
             this.mTableButtonsScp.ShowDataClickImg(isOpen ? "赔率" : string.Empty);
         }
 
@@ -1385,9 +1383,6 @@ namespace Game7
                 // player's dictionaries or balance.
                 foreach (oneBet item in a.betConfirm)
                 {
-                    // num is not used; other players' confirmed bets only change the combined
-                    // totals on the table.
-                    int num = TransformBetTypeIndex((enOneOdds)item.betType, item.betStart);
                     this.SaveTotalConfmFromOneBet(item);
                 }
             }
@@ -1456,7 +1451,7 @@ namespace Game7
 
                 this.SetGameStatus(enGameState.enGameState_result, 0, 0, false);
                 mResultScp.SetResult(a.nowPlayer.winLose >= 0, a.ball, a.nowPlayer.winLose, !(a.nowPlayer.confirmBet == 0));
-                this.mResultScp.Show((a.nowPlayer.confirmBet != 0 && a.winBet != null && a.winBet.Length > 0) ? true : false);
+                this.mResultScp.Show(a.nowPlayer.confirmBet != 0 && a.winBet != null && a.winBet.Length > 0);
                 mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
                 // The ball number picks one of the per-number sound clips. Example: ball 7 plays
                 // RouletteBall7.
