@@ -166,14 +166,14 @@ namespace Game7
             this.mTableButtonsScp.ShowDataClickImg(isOpen ? "限制" : string.Empty);
         }
 
-        public void ShowTips(string a, float b = 2f)
+        public void ShowTips(string text, float seconds = 2f)
         {
-            this.mTableTipsScp.Show(a, b);
+            this.mTableTipsScp.Show(text, seconds);
         }
 
-        public void ShowTips(Sprite a, float b = 2f)
+        public void ShowTips(Sprite sprite, float seconds = 2f)
         {
-            this.mTableTipsScp.Show(a, b);
+            this.mTableTipsScp.Show(sprite, seconds);
         }
 
         public void ShowTipsWithTime0()
@@ -182,10 +182,10 @@ namespace Game7
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_NOMOREBET);
         }
 
-        public void SendDataRequest(string a, bool b = true)
+        public void SendDataRequest(string page, bool showPage = true)
         {
             //send game-server request
-            switch (a)
+            switch (page)
             {
                 case "统计":
                     break;
@@ -198,10 +198,10 @@ namespace Game7
                     break;
             }
 
-            //para b == false, means client want refresh data page and don't want change now state
-            if (true == b)
+            //showPage == false, means client want refresh data page and don't want change now state
+            if (true == showPage)
             {
-                this.HandleDataPageShow(a);
+                this.HandleDataPageShow(page);
             }
         }
 
@@ -481,12 +481,12 @@ namespace Game7
             this.m_LiveStream.InitVideo(rouletteInfo.gameStatus.vedioAddress, true);
         }
 
-        private void HandleDataPageShow(string a)
+        private void HandleDataPageShow(string page)
         {
             bool isOpen = false;
             bool isVertical = this.mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.VerticalScreen;
 
-            switch (a)
+            switch (page)
             {
                 case "历史":
                     {
@@ -516,7 +516,7 @@ namespace Game7
                     this.mDataBaseScp.CloseAllPage();
                     break;
             }
-            this.mTableButtonsScp.ShowDataClickImg(isOpen ? a : string.Empty);
+            this.mTableButtonsScp.ShowDataClickImg(isOpen ? page : string.Empty);
         }
 
         private void Update()
@@ -611,12 +611,12 @@ namespace Game7
             g_netMessage.SendMessage(reqJsonStr);
         }
 
-        public void SetOneChips(long a)
+        public void SetOneChips(long chips)
         {
-            if (a > 0)
+            if (chips > 0)
             {
-                Debug.LogError("setOneChipS:" + a);
-                CurOneChips = a;
+                Debug.LogError("setOneChipS:" + chips);
+                CurOneChips = chips;
             }
         }
 
@@ -840,20 +840,20 @@ namespace Game7
             }
         }
 
-        public void AddXiahuaxian(Text a)
+        public void AddXiahuaxian(Text text)
         {
             try
             {
-                a.resizeTextForBestFit = false;
-                float width = a.rectTransform.sizeDelta.x;
-                float preferredWidth = a.preferredWidth;
+                text.resizeTextForBestFit = false;
+                float width = text.rectTransform.sizeDelta.x;
+                float preferredWidth = text.preferredWidth;
                 // Shrinks the font one step at a time until the text fits the rect width or the
                 // font size reaches 1; the underline is then sized to the final text width.
-                for (; width < preferredWidth && a.fontSize > 1; preferredWidth = a.preferredWidth)
+                for (; width < preferredWidth && text.fontSize > 1; preferredWidth = text.preferredWidth)
                 {
-                    a.fontSize--;
+                    text.fontSize--;
                 }
-                RectTransform underline = a.transform.Find("image_underline") as RectTransform;
+                RectTransform underline = text.transform.Find("image_underline") as RectTransform;
                 underline.sizeDelta = new Vector2(preferredWidth, 1f);
             }
             catch (Exception e)
@@ -1818,14 +1818,14 @@ namespace Game7
         /// as their reply class with nothing set. totalJetton is the balance as in the snapshot;
         /// in a result it is the balance before winJetton is added.
         /// </summary>
-        private void HandleGameMessageEvent(int a, object b)
+        private void HandleGameMessageEvent(int num, object body)
         {
-            if (b.GetType() != typeof(SC_NOTY_GAME_MESSAGE))
+            if (body.GetType() != typeof(SC_NOTY_GAME_MESSAGE))
             {
                 return;
             }
 
-            SC_NOTY_GAME_MESSAGE gameBody = (SC_NOTY_GAME_MESSAGE)b;
+            SC_NOTY_GAME_MESSAGE gameBody = (SC_NOTY_GAME_MESSAGE)body;
             bool needGameRevert = false;
             switch ((fbGameMessageType)gameBody.fbGameMessageType)
             {
@@ -1947,40 +1947,40 @@ namespace Game7
         }
 
         /// <summary>
-        /// b and c are times in milliseconds, shown in whole seconds. d turns the table and button
-        /// transitions on or off.
+        /// allMs and remainMs are times in milliseconds, shown in whole seconds. isTween turns the
+        /// table and button transitions on or off.
         /// </summary>
-        private void SetGameStatus(enGameState a, int b = 0, int c = 0, bool d = true)
+        private void SetGameStatus(enGameState state, int allMs = 0, int remainMs = 0, bool isTween = true)
         {
             this.CloseFLoatBoxWillChipsPressUp();
-            switch (a)
+            switch (state)
             {
                 case enGameState.enGameState_noStart:
-                    this.mTableChipsScp.TableTo3D(false, d);
+                    this.mTableChipsScp.TableTo3D(false, isTween);
                     this.mTableButtonsScp.ShowButtons(false);
-                    this.mTextInfoScp.CountForWaite(b / 1000, c / 1000);
+                    this.mTextInfoScp.CountForWaite(allMs / 1000, remainMs / 1000);
                     this.SetTableBetStatus(false);
                     this.mResultScp.Hide();
                     this.mTableChipsScp.ShowTableMask();
                 break;
                 case enGameState.enGameState_bet:
-                    this.mTableChipsScp.TableTo3D(false, d);
-                    this.mTableButtonsScp.ShowButtons(d);
-                    this.mTextInfoScp.CountForStart(b / 1000, c / 1000);
+                    this.mTableChipsScp.TableTo3D(false, isTween);
+                    this.mTableButtonsScp.ShowButtons(isTween);
+                    this.mTextInfoScp.CountForStart(allMs / 1000, remainMs / 1000);
                     this.SetTableBetStatus(true);
                     this.mResultScp.Hide();
                     this.mTableChipsScp.ShowTableMask();
                 break;
                 case enGameState.enGameState_waitDealing:
-                    this.mTableChipsScp.TableTo3D(true, d);
-                    this.mTableButtonsScp.HideButtons(d);
+                    this.mTableChipsScp.TableTo3D(true, isTween);
+                    this.mTableButtonsScp.HideButtons(isTween);
                     this.mTextInfoScp.StopCount();
                     this.SetTableBetStatus(false);
                     this.mResultScp.Hide();
                     this.mTableChipsScp.HideTableMask();
                     break;
                 case enGameState.enGameState_dealing:
-                    // Dealing always switches without animation, whatever d is.
+                    // Dealing always switches without animation, whatever isTween is.
                     this.mTableChipsScp.TableTo3D(true, false);
                     this.mTableButtonsScp.HideButtons(false);
                     this.mTextInfoScp.StartDealing();
@@ -1991,8 +1991,8 @@ namespace Game7
                     LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_STARTDEALING);
                 break;
                 case enGameState.enGameState_result:
-                    this.mTableChipsScp.TableTo3D(true, d);
-                    this.mTableButtonsScp.HideButtons(d);
+                    this.mTableChipsScp.TableTo3D(true, isTween);
+                    this.mTableButtonsScp.HideButtons(isTween);
                     this.mTextInfoScp.HideForResult();
                     this.SetTableBetStatus(false);
                     this.mTableChipsScp.HideTableMask();
@@ -2007,9 +2007,9 @@ namespace Game7
         /// With betting open, the buttons show the stage the player is at: unconfirmed stakes,
         /// confirmed only, or nothing placed yet.
         /// </summary>
-        private void SetTableBetStatus(bool a)
+        private void SetTableBetStatus(bool canBet)
         {
-            if (a)
+            if (canBet)
             {
                 if (this.CurUnConfirmChips != 0)
                 {
@@ -2138,10 +2138,10 @@ namespace Game7
 
         }
 
-        private string TransformRoomType(enRoomType a)
+        private string TransformRoomType(enRoomType roomType)
         {
             string result = string.Empty;
-            switch (a)
+            switch (roomType)
             {
                 case enRoomType.enRoomType_24ball:
                     result = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_LOBBY_TABLE_TITLE_24);
