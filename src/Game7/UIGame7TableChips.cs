@@ -202,11 +202,11 @@ public class UIGame7TableChips : MonoBehaviour {
     public Sprite GetBlueSprite() { return mBlueBkgSprite; }
 
     /// <summary>
-    /// Picks a chip sprite from the combined bet a+b and the blind levels in CurAllBlind. An error
+    /// Picks a chip sprite from the sum of both bets and the blind levels in CurAllBlind. An error
     /// flag always wins. An empty bet, or no blind list, gives sprite 0. A total below the first
     /// blind gives the last sprite.
     /// </summary>
-    public Sprite GetChipsImg(long a, long b, Image lighting, bool error = false) {
+    public Sprite GetChipsImg(long unconfirmed, long confirmed, Image lighting, bool error = false) {
         if (error) {
             return mErrorBetSprite;
         }
@@ -229,9 +229,9 @@ public class UIGame7TableChips : MonoBehaviour {
         }
 
         // A value of -1 counts as no bet here, so -1 and 0 both add nothing to the total.
-        a = (a == -1) ? 0 : a;
-        b = (b == -1) ? 0 : b;
-        long total = a + b;
+        unconfirmed = (unconfirmed == -1) ? 0 : unconfirmed;
+        confirmed = (confirmed == -1) ? 0 : confirmed;
+        long total = unconfirmed + confirmed;
         if (total == 0) {
             return mChipsSprite[0];
         }
@@ -274,8 +274,8 @@ public class UIGame7TableChips : MonoBehaviour {
         return mChipsSprite[nSpriteIdx];
     }
 
-    public Sprite GetChipsSprite(long a, long b, Image lighting, bool error = false) {
-        return GetChipsImg(a, b, lighting, error);
+    public Sprite GetChipsSprite(long unconfirmed, long confirmed, Image lighting, bool error = false) {
+        return GetChipsImg(unconfirmed, confirmed, lighting, error);
     }
 
     public void HideMask() { mTableMaskGo.SetActive(false); }
@@ -335,21 +335,21 @@ public class UIGame7TableChips : MonoBehaviour {
     public Sprite GetBlueBkgSprite() { return mBlueBkgSprite; }
 
     /// <summary>
-    /// Does the same as TableTo3D. isSend has the same role as isTween.
+    /// Does the same as TableTo3D.
     /// </summary>
-    public void TableChipsTo3D(bool is3d, bool isSend) {
+    public void TableChipsTo3D(bool is3d, bool isTween) {
         StopTween();
         Vector2 moveTableH = is3d ? UIGame7Config.Table3DPositionH : Vector2.zero;
         Vector2 moveTableV = is3d ? UIGame7Config.Table3DPositionV : Vector2.zero;
         Vector2 rot = is3d ? UIGame7Config.Table3DRotationH : Vector2.zero;
         Vector3 scaleH = is3d ? UIGame7Config.Table3DScaleH : Vector3.one;
         Vector3 scaleV = is3d ? UIGame7Config.Table3DScaleV : Vector3.one;
-        TableTo3DTween(mTableImgH, moveTableH, rot, scaleH, TableTweenersH, isSend);
-        TableTo3DTween(CurTableChipsItem.GetHorizontalRect(), moveTableH, rot, scaleH, TableChipsTweenersH, isSend);
-        TableTo3DTween(mTableImgV, moveTableV, Vector2.zero, scaleV, TableTweenersV, isSend);
+        TableTo3DTween(mTableImgH, moveTableH, rot, scaleH, TableTweenersH, isTween);
+        TableTo3DTween(CurTableChipsItem.GetHorizontalRect(), moveTableH, rot, scaleH, TableChipsTweenersH, isTween);
+        TableTo3DTween(mTableImgV, moveTableV, Vector2.zero, scaleV, TableTweenersV, isTween);
         TableTo3DTween(CurTableChipsItem.GetVerticalRect(), moveTableV, Vector2.zero, scaleV, TableChipsTweenersV,
-            isSend);
-        if (isSend) {
+            isTween);
+        if (isTween) {
             TableChipsTweenersV[2].OnComplete(() => {
                 mTableFrameGoH.gameObject.SetActive(is3d);
                 mTableFrameGoV.gameObject.SetActive(is3d);
@@ -368,12 +368,12 @@ public class UIGame7TableChips : MonoBehaviour {
 
     public void ClearAllBlueImg() { CurTableChipsItem.RemoveAllBlueImg(); }
 
-    public void SetOneBet(int curNumIndex, long a, long b, long c, bool isError = false) {
-        CurTableChipsItem.SetOneBetCount(curNumIndex, a, b, c, isError);
+    public void SetOneBet(int key, long allTotal, long ownUnconfirmed, long ownConfirmed, bool isError = false) {
+        CurTableChipsItem.SetOneBetCount(key, allTotal, ownUnconfirmed, ownConfirmed, isError);
     }
 
-    public void SetOneBetCount(int curNumIndex, long a, long b, long c, bool isError = false) {
-        CurTableChipsItem.SetOneBetCount(curNumIndex, a, b, c, isError);
+    public void SetOneBetCount(int key, long allTotal, long ownUnconfirmed, long ownConfirmed, bool isError = false) {
+        CurTableChipsItem.SetOneBetCount(key, allTotal, ownUnconfirmed, ownConfirmed, isError);
     }
 
     /// <summary>
