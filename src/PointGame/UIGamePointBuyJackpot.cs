@@ -81,7 +81,7 @@ namespace PointGame
                 // a coin of 300 and a tier of 500 that is unticked, only the tip is shown.
                 if (my_money < mBuyJackpotMoney1 && m500CheckImg.gameObject.activeSelf == false)
                 {
-                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                     return;
                 }
                 else
@@ -101,7 +101,7 @@ namespace PointGame
                 long my_money = accountInfo.coin;
                 if (my_money < mBuyJackpotMoney2 && m1000CheckImg.gameObject.activeSelf == false)
                 {
-                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                     return;
                 }
                 else
@@ -121,7 +121,7 @@ namespace PointGame
                 long my_money = accountInfo.coin;
                 if (my_money < mBuyJackpotMoney3 && m2000CheckImg.gameObject.activeSelf == false)
                 {
-                    m_CallFunc(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
+                    ShowTip(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_0));
                     return;
                 }
                 else
@@ -170,7 +170,7 @@ namespace PointGame
                     strTips = string.Format(LMMonoSingleton<LocManager>.GetInstance().GetText(KeyDefine.KEY_GAME5_BUY_JACKPOT_TIPS_2), jackpot.jackpotVal);
                 }
 
-                m_CallFunc(strTips);
+                ShowTip(strTips);
             }
         }
 
@@ -236,7 +236,7 @@ namespace PointGame
             }
         }
 
-        void m_CallFunc(string str)
+        void ShowTip(string str)
         {
             GameManager.ShowMessage(str, GameManager.EnDialogType.enType_Tip);
         }
@@ -248,7 +248,7 @@ namespace PointGame
             string privateData = JsonUtility.ToJson(jackpot);
             // The answer comes back under the same sub-command, and the root hands it to
             // OnSCBuyJackpot.
-            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 6, privateData);
+            UIPageManager.sendGameMessage(GameCommand.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, RootForPointGame.SUB_BUY_JACKPOT, privateData);
         }
 
         void OnDisable()
