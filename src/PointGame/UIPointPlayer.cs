@@ -630,10 +630,10 @@ namespace PointGame
             // The balance is read again after the check and passed to the take-coin page as the
             // upper bound of what the player holds.
             long iUserCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
-            GameObject wait = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
-            if (wait != null)
+            GameObject page = UIPageManager.OpenPage(UIPageManager.TakeCoinPageForVerticalPath);
+            if (page != null)
             {
-                UITakeCoinPage takeCoin = wait.GetComponent<UITakeCoinPage>();
+                UITakeCoinPage takeCoin = page.GetComponent<UITakeCoinPage>();
                 if (takeCoin != null)
                 {
                     // Passes the room's min and max buy-in with this seat's chair and room IDs, so
@@ -908,17 +908,17 @@ namespace PointGame
         {
             mChairID = -1;
         }
-        internal void SetPlayTime(int cHAIR_AUTO_TIMER_COUNT_IN_SECOND)
+        internal void SetPlayTime(int seconds)
         {
             // The timer goes to whichever view is currently active, checked game view first. Only
             // the game view can flag the timer as the local player's own.
             if (mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerGame.SetPlayerTimer(IsThisPlayerMine, cHAIR_AUTO_TIMER_COUNT_IN_SECOND);
+                mUIGame4PlayerPokerGame.SetPlayerTimer(IsThisPlayerMine, seconds);
             }
             else if (mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf)
             {
-                mUIGame4PlayerPokerWatch.SetPlayerTimer(false, cHAIR_AUTO_TIMER_COUNT_IN_SECOND);
+                mUIGame4PlayerPokerWatch.SetPlayerTimer(false, seconds);
 
             }
         }
