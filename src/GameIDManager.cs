@@ -141,9 +141,9 @@ public class GameIDManager : MonoBehaviour {
 	/// <summary>
 	/// Assigns the room type the same way as SetRoomType.
 	/// </summary>
-	public virtual void ceshiRoomType(int tPedType)
+	public virtual void ceshiRoomType(int roomType)
 	{
-		curRoomType = tPedType;
+		curRoomType = roomType;
 	}
 
 	public virtual void showOpenNumber()
