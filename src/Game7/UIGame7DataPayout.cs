@@ -32,13 +32,13 @@ namespace Game7
 
         private void CreateItem(float[] param, GameObject contentObj, GameObject itemObj, string type)
         {
-            GameObject mItem = Instantiate(itemObj, contentObj.transform);
+            GameObject item = Instantiate(itemObj, contentObj.transform);
             // Turned on in case the prefab is stored inactive.
-            mItem.SetActive(true);
+            item.SetActive(true);
             // The prefab needs at least two Text children: the first gets the bet-type label and
             // the second gets the value.
-            Text[] mTexts = mItem.GetComponentsInChildren<Text>(true);
-            mTexts[0].text = type;
+            Text[] texts = item.GetComponentsInChildren<Text>(true);
+            texts[0].text = type;
             string text = string.Empty;
             switch (CurType)
             {
@@ -57,7 +57,7 @@ namespace Game7
                     break;
             }
 
-            mTexts[1].text = text;
+            texts[1].text = text;
         }
 
         void OnDestroy()
