@@ -867,27 +867,27 @@ namespace Game7
         /// number cells, 60–80 for side areas, -1 when there is no match. Example: on a 36 table a
         /// straight bet on 7 becomes key 6.
         /// </summary>
-        private int TransformBetTypeIndex(enOneOdds a, int b)
+        private int TransformBetTypeIndex(enOneOdds betType, int betStart)
         {
             int newNum = -1;
             int conversion = -1;
-            switch (a)
+            switch (betType)
             {
                 case enOneOdds.enOdds_straightSingle:
-                    newNum = b;
+                    newNum = betStart;
                     if (this.CurTableType == enTableType.T50)
                     {
                         // On the 50-ball table the server's 50 stands for the zero cell, key 0,
                         // and other numbers keep their value.
-                        newNum = b == 50 ? 0 : b;
+                        newNum = betStart == 50 ? 0 : betStart;
                     }
                     else
                     {
-                        newNum = b - 1;
+                        newNum = betStart - 1;
                     }
                     break;
                 case enOneOdds.enOdds_redBlack:
-                    Color tempC = UIGame7Config.GetNumberColor(this.CurTableType, b);
+                    Color tempC = UIGame7Config.GetNumberColor(this.CurTableType, betStart);
                     if (tempC == Color.red)
                     {
                         newNum = 60;
@@ -903,7 +903,7 @@ namespace Game7
                     // not positive, no key is given.
                     if (tempTableM > 0)
                     {
-                        if (b <= tempTableM)
+                        if (betStart <= tempTableM)
                         {
                             newNum = 62;
                         }
@@ -914,7 +914,7 @@ namespace Game7
                     }
                     break;
                 case enOneOdds.enOdds_evenOdd:
-                    if (b % 2 == 0)
+                    if (betStart % 2 == 0)
                     {
                         newNum = 64;
                     }
@@ -924,7 +924,7 @@ namespace Game7
                     }
                     break;
                 case enOneOdds.enOdds_dozen:
-                    conversion = UIGame7Config.GetDozenOrHeadIndex(this.CurTableType, b);
+                    conversion = UIGame7Config.GetDozenOrHeadIndex(this.CurTableType, betStart);
                     if (conversion == -1)
                     {
                         break;
@@ -934,7 +934,7 @@ namespace Game7
                     newNum = 78 + conversion;
                     break;
                 case enOneOdds.enOdds_2to1:
-                    conversion = UIGame7Config.Get2To1Index(this.CurTableType, b);
+                    conversion = UIGame7Config.Get2To1Index(this.CurTableType, betStart);
                     if (conversion == -1)
                     {
                         break;
@@ -942,7 +942,7 @@ namespace Game7
                     newNum = 66 + conversion;
                     break;
                 case enOneOdds.enOdds_head:
-                    conversion = UIGame7Config.GetDozenOrHeadIndex(this.CurTableType, b);
+                    conversion = UIGame7Config.GetDozenOrHeadIndex(this.CurTableType, betStart);
                     if (conversion == -1)
                     {
                         break;
@@ -950,7 +950,7 @@ namespace Game7
                     newNum = 73 + conversion;
                     break;
                 case enOneOdds.enOdds_bigEvenOdd:
-                    if (b % 2 == 0)
+                    if (betStart % 2 == 0)
                     {
                         newNum = 69;
                     }
@@ -960,7 +960,7 @@ namespace Game7
                     }
                     break;
                 case enOneOdds.enOdds_smallEvenOdd:
-                    if (b % 2 == 0)
+                    if (betStart % 2 == 0)
                     {
                         newNum = 71;
                     }
@@ -979,95 +979,95 @@ namespace Game7
         /// Reverse of TransformBetTypeIndex for the side-area keys 60–80. Any other key, including
         /// number cells, returns start 0 and a straight bet type.
         /// </summary>
-        private int TransformTypeFromIndexType(out enOneOdds a, int b) //返回最终桌面号
+        private int TransformTypeFromIndexType(out enOneOdds betType, int key) //返回最终桌面号
         {
             int newNum = 0;
-            a = enOneOdds.enOdds_straightSingle;
-            switch (b)
+            betType = enOneOdds.enOdds_straightSingle;
+            switch (key)
             {
                 case 60:
                     newNum = UIGame7Config.BET_START_RED;
-                    a = enOneOdds.enOdds_redBlack;
+                    betType = enOneOdds.enOdds_redBlack;
                     break;
                 case 61:
                     newNum = UIGame7Config.BET_START_BLACK;
-                    a = enOneOdds.enOdds_redBlack;
+                    betType = enOneOdds.enOdds_redBlack;
                     break;
                 case 62:
                     newNum = UIGame7Config.BET_START_SMALL;
-                    a = enOneOdds.enOdds_smallBig;
+                    betType = enOneOdds.enOdds_smallBig;
                     break;
                 case 63:
                     newNum = (this.CurTableType == enTableType.T50) ? UIGame7Config.BET_START_BIG_50 : UIGame7Config.BET_START_BIG_2436;
-                    a = enOneOdds.enOdds_smallBig;
+                    betType = enOneOdds.enOdds_smallBig;
                     break;
                 case 64:
                     newNum = UIGame7Config.BET_START_EVEN;
-                    a = enOneOdds.enOdds_evenOdd;
+                    betType = enOneOdds.enOdds_evenOdd;
                     break;
                 case 65:
                     newNum = UIGame7Config.BET_START_ODD;
-                    a = enOneOdds.enOdds_evenOdd;
+                    betType = enOneOdds.enOdds_evenOdd;
                     break;
                 case 66:
                     newNum = UIGame7Config.BET_START_TWOTOONE1;
-                    a = enOneOdds.enOdds_2to1;
+                    betType = enOneOdds.enOdds_2to1;
                     break;
                 case 67:
                     newNum = UIGame7Config.BET_START_TWOTOONE2;
-                    a = enOneOdds.enOdds_2to1;
+                    betType = enOneOdds.enOdds_2to1;
                     break;
                 case 68:
                     newNum = UIGame7Config.BET_START_TWOTOONE3;
-                    a = enOneOdds.enOdds_2to1;
+                    betType = enOneOdds.enOdds_2to1;
                     break;
                 case 69:
                     newNum = (this.CurTableType == enTableType.T50) ? UIGame7Config.BET_START_BIGEVEN_50 : UIGame7Config.BET_START_BIGEVEN_2436;
-                    a = enOneOdds.enOdds_bigEvenOdd;
+                    betType = enOneOdds.enOdds_bigEvenOdd;
                     break;
                 case 70:
                     newNum = (this.CurTableType == enTableType.T50) ? UIGame7Config.BET_START_BIGODD_50 : UIGame7Config.BET_START_BIGODD_2436;
-                    a = enOneOdds.enOdds_bigEvenOdd;
+                    betType = enOneOdds.enOdds_bigEvenOdd;
                     break;
                 case 71:
                     newNum = UIGame7Config.BET_START_SMALLEVEN;
-                    a = enOneOdds.enOdds_smallEvenOdd;
+                    betType = enOneOdds.enOdds_smallEvenOdd;
                     break;
                 case 72:
                     newNum = UIGame7Config.BET_START_SMALLODD;
-                    a = enOneOdds.enOdds_smallEvenOdd;
+                    betType = enOneOdds.enOdds_smallEvenOdd;
                     break;
                 case 73:
                     newNum = UIGame7Config.BET_START_HEAD0;
-                    a = enOneOdds.enOdds_head;
+                    betType = enOneOdds.enOdds_head;
                     break;
                 case 74:
                     newNum = UIGame7Config.BET_START_HEAD1;
-                    a = enOneOdds.enOdds_head;
+                    betType = enOneOdds.enOdds_head;
                     break;
                 case 75:
                     newNum = UIGame7Config.BET_START_HEAD2;
-                    a = enOneOdds.enOdds_head;
+                    betType = enOneOdds.enOdds_head;
                     break;
                 case 76:
                     newNum = UIGame7Config.BET_START_HEAD3;
-                    a = enOneOdds.enOdds_head;
+                    betType = enOneOdds.enOdds_head;
                     break;
                 case 77:
                     newNum = UIGame7Config.BET_START_HEAD4;
-                    a = enOneOdds.enOdds_head;
+                    betType = enOneOdds.enOdds_head;
                     break;
                 case 78:
                     newNum = UIGame7Config.BET_START_FIRSTTWELVE;
-                    a = enOneOdds.enOdds_dozen;
+                    betType = enOneOdds.enOdds_dozen;
                     break;
                 case 79:
                     newNum = UIGame7Config.BET_START_SECONDTWELVE;
-                    a = enOneOdds.enOdds_dozen;
+                    betType = enOneOdds.enOdds_dozen;
                     break;
                 case 80:
                     newNum = UIGame7Config.BET_START_THIRDTWELVE;
-                    a = enOneOdds.enOdds_dozen;
+                    betType = enOneOdds.enOdds_dozen;
                     break;
                 default:
                     break;
