@@ -624,12 +624,12 @@ namespace Game7
         {
             foreach (KeyValuePair<int, long> item in this.mUnConfirmNumberDic)
             {
-                enOneOdds k;
-                TransformTypeFromIndexType(out k, item.Key);
+                enOneOdds type;
+                TransformTypeFromIndexType(out type, item.Key);
 
                 // Every unconfirmed cell is checked at twice its stake against its limits, and the
                 // request is not sent if any one of them would fall outside.
-                if (CurAllMinBlind[(int)k] > item.Value * 2 || item.Value * 2 > CurAllMaxBlind[(int)k])
+                if (CurAllMinBlind[(int)type] > item.Value * 2 || item.Value * 2 > CurAllMaxBlind[(int)type])
                 {
                     ShowTipsOutOfRange(item.Key);
                     return;
