@@ -1,10 +1,7 @@
 using DominoProto;
 using ClientProto;
-using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Events;
-using UnityEngine.EventSystems;
 
 namespace PointGame
 {
