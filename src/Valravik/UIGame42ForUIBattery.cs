@@ -43,28 +43,28 @@ namespace Valravik
         /// </summary>
         private void Update()
         {
-            _RefreshGameInfo();
+            RefreshBatteryLevel();
         }
 
         /// <summary>
         /// 刷新电池电量
         /// </summary>
-        private void _RefreshGameInfo()
+        private void RefreshBatteryLevel()
         {
             // Strict comparison: a time equal to now waits one more frame.
             if (_nextRefreshTime < Time.time)
             {
                 // Fills both images with the 0 to 1 level; the raw value is passed through without
                 // clamping.
-                var _fBatValue = SystemInfo.batteryLevel;
+                var batteryLevel = SystemInfo.batteryLevel;
                 if (m_ImgPowerH != null)
                 {
-                    m_ImgPowerH.fillAmount = _fBatValue;
+                    m_ImgPowerH.fillAmount = batteryLevel;
                 }
 
                 if (m_ImgPowerV != null)
                 {
-                    m_ImgPowerV.fillAmount = _fBatValue;
+                    m_ImgPowerV.fillAmount = batteryLevel;
                 }
 
                 // Next read is 60 seconds later in scaled game time.

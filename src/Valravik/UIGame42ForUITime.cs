@@ -7,7 +7,7 @@ namespace Valravik {
 
 		Text _text;
 
-		float _daytime = -1;
+		float _nextRefreshTime = -1;
 
 		// Use this for initialization
 		void Awake () {
@@ -17,15 +17,15 @@ namespace Valravik {
 		void OnEnable()
 		{
 			// Forces Update to redraw on the first frame after enabling.
-			_daytime = Time.time;
+			_nextRefreshTime = Time.time;
 		}
 	
 		// Update is called once per frame
 		void Update () {
-			if (_daytime < Time.time) {
+			if (_nextRefreshTime < Time.time) {
 				// Schedules the next refresh for the next minute boundary, so the text updates
 				// once a minute and not every frame.
-				_daytime = 60 - System.DateTime.Now.Second + Time.time;
+				_nextRefreshTime = 60 - System.DateTime.Now.Second + Time.time;
 
 				_text.text = System.DateTime.Now.ToString ("HH:mm");
 			}

@@ -16,7 +16,7 @@ namespace Valravik {
 			// a null sprite.
 			int len = Mathf.Min (str.Length, m_ImgTextAry.Length);
 			for (int i = 0; i < len; i++) {
-				m_ImgTextAry [i].sprite = GetSprite ((char)str [i]);
+				m_ImgTextAry [i].sprite = GetSprite (str [i]);
 				m_ImgTextAry [i].SetNativeSize ();
 				m_ImgTextAry [i].gameObject.SetActive (true);
 			}
@@ -47,13 +47,13 @@ namespace Valravik {
 
 		Sprite GetSprite (char org)
 		{
-			var cnt = org - '0';
+			var index = org - '0';
 			// Only characters '0' up to the sprite count map to sprites; anything else returns
 			// null.
-			if (cnt < 0 || m_ImgSptAry.Length <= cnt) {
+			if (index < 0 || m_ImgSptAry.Length <= index) {
 				return null;
 			}
-			return m_ImgSptAry [cnt];
+			return m_ImgSptAry [index];
 		}
 	}
 }
