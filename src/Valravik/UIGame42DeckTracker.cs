@@ -68,17 +68,17 @@ namespace Valravik
             {
                 m_CardDisRoot.SetActive(false);
             }
-            for (int cntAry = 0; cntAry < m_PointClickImgAry.Length; cntAry++)
+            for (int i = 0; i < m_PointClickImgAry.Length; i++)
             {
                 // Without a select child, Init leaves the highlights null.
-                if (m_PointClickImgAry[cntAry] != null)
+                if (m_PointClickImgAry[i] != null)
                 {
-                    m_PointClickImgAry[cntAry].enabled = false;
+                    m_PointClickImgAry[i].enabled = false;
                 }
             }
         }
 
-        void DisChange(Vector2 dstPst)
+        void MoveRootTo(Vector2 dstPst)
         {
             if (m_DeckTrackerUIRoot == null) return;
 
@@ -175,11 +175,11 @@ namespace Valravik
                 }
 
                 m_PointCntDisTextAry[discardIndex] = pointTrans.GetChild(1).GetComponent<Text>();
-                (m_PointCntDisTextAry[discardIndex].rectTransform as RectTransform).anchoredPosition = _disTextPst;
+                m_PointCntDisTextAry[discardIndex].rectTransform.anchoredPosition = _disTextPst;
                 m_PointCntDisTextAry[discardIndex].text = "0";
 
-                m_PointCntChangeTextAry[discardIndex] = (m_PointCntDisTextAry[discardIndex].rectTransform as RectTransform).GetChild(0).GetComponent<Text>();
-                (m_PointCntChangeTextAry[discardIndex].rectTransform as RectTransform).anchoredPosition = _changeChangeTopTextPst;
+                m_PointCntChangeTextAry[discardIndex] = m_PointCntDisTextAry[discardIndex].rectTransform.GetChild(0).GetComponent<Text>();
+                m_PointCntChangeTextAry[discardIndex].rectTransform.anchoredPosition = _changeChangeTopTextPst;
 
                 m_PointDisBtnAry[discardIndex] = pointTrans.GetComponent<Button>();
                 // Copies the loop index so each listener keeps its own value rather than the final
@@ -213,7 +213,7 @@ namespace Valravik
 
         internal void Hide()
         {
-            DisChange(_rootHidePst);
+            MoveRootTo(_rootHidePst);
         }
 
         internal void DisShow()
@@ -254,13 +254,13 @@ namespace Valravik
             // 0 it starts 33 below and the display moves up 33, bringing the new value into the
             // slot; negative counts roll the other way.
             var topPst = cnt >= 0 ? _changeTopTextPst : _changeBotTextPst;
-            (m_PointCntChangeTextAry[index].rectTransform as RectTransform).anchoredPosition = cnt >= 0 ? _changeChangeBotTextPst : _changeChangeTopTextPst;
+            m_PointCntChangeTextAry[index].rectTransform.anchoredPosition = cnt >= 0 ? _changeChangeBotTextPst : _changeChangeTopTextPst;
             // The 1.5 s tween only slides the text; on completion the display snaps back to its
             // home position and takes the new value, so the change text is hidden again until the
             // next roll.
-            _changeTwAry[index] = (m_PointCntDisTextAry[index].rectTransform as RectTransform).DOAnchorPos(topPst, 1.5f).SetEase(Ease.InOutQuint).OnComplete(() =>
+            _changeTwAry[index] = m_PointCntDisTextAry[index].rectTransform.DOAnchorPos(topPst, 1.5f).SetEase(Ease.InOutQuint).OnComplete(() =>
               {
-                  (m_PointCntDisTextAry[index].rectTransform as RectTransform).anchoredPosition = _disTextPst;
+                  m_PointCntDisTextAry[index].rectTransform.anchoredPosition = _disTextPst;
                   m_PointCntDisTextAry[index].text = cnt.ToString();
                   _changeTwAry[index] = null;
               });
@@ -268,7 +268,7 @@ namespace Valravik
 
         internal void Show()
         {
-            DisChange(_rootShowPst);
+            MoveRootTo(_rootShowPst);
         }
 
         internal void EnableUI(bool state)
