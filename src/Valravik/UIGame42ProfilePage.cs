@@ -105,16 +105,14 @@ namespace Valravik
 		{
 			SoundManager.GetInstance().PlayEffect(SoundManager.EFFECT_CLOSE_BUTTON);
 
-			Tweener HTween = m_RootH.DOAnchorPosX(555, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
-			HTween.OnComplete(() =>{});
-			Tweener VTween = m_RootV.DOAnchorPosY(-888, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
-			VTween.OnComplete(() =>{});
+			m_RootH.DOAnchorPosX(555, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
+			m_RootV.DOAnchorPosY(-888, 0.4f).SetDelay(0.1f).SetEase(Ease.OutQuad);
 
-			var tempColor = m_CloseMaskBtnH.image.color;
-			tempColor.a = 0;
+			var clearColor = m_CloseMaskBtnH.image.color;
+			clearColor.a = 0;
             // The dim fade starts at 0.3s and runs 0.2s, so it ends at 0.5s together with the 0.1s
             // delay plus 0.4s slide; the panel is unloaded only after both are done.
-            Tweener DimTween = m_CloseMaskBtnH.image.DOColor(tempColor, 0.2f).SetDelay(0.3f);
+            Tweener DimTween = m_CloseMaskBtnH.image.DOColor(clearColor, 0.2f).SetDelay(0.3f);
             DimTween.OnComplete(() =>
             {
                 // Clearing the static reference before unloading makes the next show call load a
@@ -124,7 +122,7 @@ namespace Valravik
             });
             // Only the landscape mask's tween unloads the panel, so the portrait mask needs no
             // completion handler.
-            m_CloseMaskBtnV.image.DOColor(tempColor, 0.2f).SetDelay(0.3f);
+            m_CloseMaskBtnV.image.DOColor(clearColor, 0.2f).SetDelay(0.3f);
         }
 
 		public static void CloseGame42Profile()
@@ -140,25 +138,24 @@ namespace Valravik
 
 		private void ShowPanel(int iconId, string playerNickName, long playerCurChips, long playerTotalChips, bool isShowTotalChips)
 		{
-			Sprite tempSprite = UIPageManager.loadHeadSprite(iconId);
+			Sprite headSprite = UIPageManager.loadHeadSprite(iconId);
 
 			if (null != m_HeadImgH)
 			{
-                m_HeadImgH.sprite = tempSprite;
+                m_HeadImgH.sprite = headSprite;
             }
             if (null != m_HeadImgV)
 			{
-                m_HeadImgV.sprite = tempSprite;
+                m_HeadImgV.sprite = headSprite;
             }
 
-            string pn = playerNickName;
             if (null != m_PlayerNameTxtH)
 			{
-				m_PlayerNameTxtH.SetFitText(pn, 32);
+				m_PlayerNameTxtH.SetFitText(playerNickName, 32);
 			}
 			if (null != m_PlayerNameTxtV)
 			{
-				m_PlayerNameTxtV.SetFitText(pn, 32);
+				m_PlayerNameTxtV.SetFitText(playerNickName, 32);
 			}
 
             if (null != m_CurChipsTxtH)
@@ -201,23 +198,21 @@ namespace Valravik
             DOTween.Kill(m_RootV);
             // Both masks start fully transparent and fade to opaque over 0.2s, keeping the mask's
             // own RGB.
-            var tempColor = m_CloseMaskBtnH.image.color;
-			tempColor.a = 0;
-			Color tempColor2 = m_CloseMaskBtnH.image.color;
-			tempColor2.a = 1;
-			m_CloseMaskBtnH.image.color = tempColor;
-			m_CloseMaskBtnV.image.color = tempColor;
-			m_CloseMaskBtnH.image.DOColor(tempColor2, 0.2f);
-			m_CloseMaskBtnV.image.DOColor(tempColor2, 0.2f);
+            var clearColor = m_CloseMaskBtnH.image.color;
+			clearColor.a = 0;
+			Color opaqueColor = m_CloseMaskBtnH.image.color;
+			opaqueColor.a = 1;
+			m_CloseMaskBtnH.image.color = clearColor;
+			m_CloseMaskBtnV.image.color = clearColor;
+			m_CloseMaskBtnH.image.DOColor(opaqueColor, 0.2f);
+			m_CloseMaskBtnV.image.DOColor(opaqueColor, 0.2f);
 
 			// Each layout snaps to its off-screen start (x 555 or y -888, the same spots used when
 			// closing) before sliding in, so a reopen always animates from the edge.
 			m_RootH.anchoredPosition = new Vector2(555, 0);
-			Tweener HTween = m_RootH.DOAnchorPosX(25, 0.4f).SetDelay(0.2f).SetEase(Ease.OutQuad);
-			HTween.OnComplete(() =>{});
+			m_RootH.DOAnchorPosX(25, 0.4f).SetDelay(0.2f).SetEase(Ease.OutQuad);
 			m_RootV.anchoredPosition = new Vector2(0, -888);
-			Tweener VTween = m_RootV.DOAnchorPosY(0, 0.4f).SetDelay(0.2f).SetEase(Ease.OutQuad);
-			VTween.OnComplete(() =>{});
+			m_RootV.DOAnchorPosY(0, 0.4f).SetDelay(0.2f).SetEase(Ease.OutQuad);
 
         }
 
