@@ -150,8 +150,8 @@ namespace Valravik
       {
          Color panelColor = m_Mask.color;
          panelColor.a = 1;
-         Color colorI = m_Mask.color;
-         colorI.a = 0;
+         Color clearColor = m_Mask.color;
+         clearColor.a = 0;
          // The masks are snapped to opaque first, so the later fade always starts from full alpha,
          // even if the slide-in was cut off partway.
          m_Mask.color = panelColor;
@@ -170,8 +170,8 @@ namespace Valravik
          _moveSeq.Join(m_RootV.DOAnchorPosY(- 1122f, 0.4f));
          // Appended, not joined, so the backdrop fades only after both panels have left the
          // screen.
-         _moveSeq.Append(m_Mask.DOColor(colorI, 0.2f)); 
-         _moveSeq.Join(m_MaskV.DOColor(colorI, 0.2f));
+         _moveSeq.Append(m_Mask.DOColor(clearColor, 0.2f)); 
+         _moveSeq.Join(m_MaskV.DOColor(clearColor, 0.2f));
          // PopMe clears the static pointer and pops the stage, so it runs only when the whole
          // close sequence completes; a sequence killed partway never pops.
          _moveSeq.OnComplete(PopMe);
@@ -191,10 +191,10 @@ namespace Valravik
 
       Color panelColor = m_Mask.color;
       panelColor.a = 1;
-      Color colorI = m_Mask.color;
-      colorI.a = 0;
-      m_Mask.color = colorI;
-      m_MaskV.color = colorI;
+      Color clearColor = m_Mask.color;
+      clearColor.a = 0;
+      m_Mask.color = clearColor;
+      m_MaskV.color = clearColor;
       // The fade-in starts only after this 0.3s interval, so the instant colour and position
       // changes below set the hidden start state before anything moves.
       _moveSeq.AppendInterval(0.3f);
@@ -240,10 +240,10 @@ namespace Valravik
 
       Color panelColor = m_Mask.color;
       panelColor.a = 1;
-      Color colorI = m_Mask.color;
-      colorI.a = 0;
-      m_Mask.color = colorI;
-      m_MaskV.color = colorI;
+      Color clearColor = m_Mask.color;
+      clearColor.a = 0;
+      m_Mask.color = clearColor;
+      m_MaskV.color = clearColor;
       _moveSeq.AppendInterval(0.3f);
       m_Root.anchoredPosition = new Vector2(0, - 666f);
       m_RootV.anchoredPosition = new Vector2(0, - 1122f);
