@@ -246,17 +246,17 @@ namespace Valravik
             }
         }
 
-        public void ChangeSelfShowOtherHole(int actID)
+        public void ChangeSelfShowOtherHole(int count)
         {
             if (m_CardScpH != null)
             {
-                m_CardScpH.SetHandCardCnt(actID);
+                m_CardScpH.SetHandCardCnt(count);
             }
             if (m_CardScpV != null)
             {
-                m_CardScpV.SetHandCardCnt(actID);
+                m_CardScpV.SetHandCardCnt(count);
             }
-            _data.cardCount = actID;
+            _data.cardCount = count;
         }
 
         public void SelectCard(bool enable, int cardA, int cardB)
@@ -474,7 +474,7 @@ namespace Valravik
 
             _flychipsSeq = DOTween.Sequence();
             float singleTweenTime = 2.0f;
-            float days = 0.08f;
+            float delay = 0.08f;
             Ease curEase = Ease.InOutQuint;
             if (m_UIScpH != null)
             {
@@ -485,7 +485,7 @@ namespace Valravik
                     flyChipsImgLst[i].rectTransform.anchoredPosition = Vector3.zero;
                     // Chip i starts i * 0.08 s after the first, and all chips take 2 s. Example: 5
                     // chips finish at 2.32 s.
-                    _flychipsSeq.Insert(i * days, flyChipsImgLst[i].rectTransform.DOMove(
+                    _flychipsSeq.Insert(i * delay, flyChipsImgLst[i].rectTransform.DOMove(
                                                                         potToPos[0].position,
                                                                         singleTweenTime)
                                                                         .SetEase(curEase));
@@ -498,7 +498,7 @@ namespace Valravik
                 for (int i = 0; i < flyChipsImgLst.Length; i++)
                 {
                     flyChipsImgLst[i].rectTransform.anchoredPosition = Vector3.zero;
-                    _flychipsSeq.Insert(i * days, flyChipsImgLst[i].rectTransform.DOMove(
+                    _flychipsSeq.Insert(i * delay, flyChipsImgLst[i].rectTransform.DOMove(
                                                                         potToPos[1].position,
                                                                         singleTweenTime)
                                                                         .SetEase(curEase));
@@ -1060,19 +1060,18 @@ namespace Valravik
             // finish first.
             yield return null;
             var cardSpriteLst = UIGame42ResHelper.Instance.GetCardOpenSpt();
-            int cardFlipDuration = 0;
+            int waveHead = 0;
             // Starts negative, so the sweep begins with only card 0 touched. Example: with 4 back
             // sprites the value starts at -3. The wave then needs holeCards.Length + 4 steps
             // before its tail passes the last card.
-            int cardReboundDuration = -cardSpriteLst.Length + 1;
-            while (cardReboundDuration <= holeCards.Length)
+            int waveTail = -cardSpriteLst.Length + 1;
+            while (waveTail <= holeCards.Length)
             {
-                // Every card between the tail (cardReboundDuration) and the head
-                // (cardFlipDuration) gets the sprite for how far it sits behind the head. Index 0
-                // is the head frame, so each card steps through all back sprites as the wave moves
-                // right. The indices stay within 0..Length-1, because head minus tail is always
-                // Length-1.
-                for (int i = cardReboundDuration; i <= cardFlipDuration; i++)
+                // Every card between the tail and the head of the wave gets the sprite for how far
+                // it sits behind the head. Index 0 is the head frame, so each card steps through
+                // all back sprites as the wave moves right. The indices stay within 0..Length-1,
+                // because head minus tail is always Length-1.
+                for (int i = waveTail; i <= waveHead; i++)
                 {
                     // Negative indices are the part of the wave not yet on the table. They are
                     // skipped rather than passed to SetCardSprite.
@@ -1080,26 +1079,26 @@ namespace Valravik
                     {
                         if (m_CardScpH != null)
                         {
-                            m_CardScpH.OpenCardImage(i, cardSpriteLst[cardFlipDuration - i]);
+                            m_CardScpH.OpenCardImage(i, cardSpriteLst[waveHead - i]);
                         }
                         if (m_CardScpV != null)
                         {
-                            m_CardScpV.OpenCardImage(i, cardSpriteLst[cardFlipDuration - i]);
+                            m_CardScpV.OpenCardImage(i, cardSpriteLst[waveHead - i]);
                         }
                     }
                 }
                 if (m_CardScpH != null)
                 {
-                    m_CardScpH.HideCardOpen(cardReboundDuration);
-                    m_CardScpH.ShowHandCard(cardReboundDuration);
+                    m_CardScpH.HideCardOpen(waveTail);
+                    m_CardScpH.ShowHandCard(waveTail);
                 }
                 if (m_CardScpV != null)
                 {
-                    m_CardScpV.HideCardOpen(cardReboundDuration);
-                    m_CardScpV.ShowHandCard(cardReboundDuration);
+                    m_CardScpV.HideCardOpen(waveTail);
+                    m_CardScpV.ShowHandCard(waveTail);
                 }
-                cardFlipDuration++;
-                cardReboundDuration++;
+                waveHead++;
+                waveTail++;
                 // Each wave step lasts 0.02 s. Example: 7 cards and 4 sprites give 11 steps, about
                 // 0.22 s in total.
                 yield return new WaitForSeconds(0.02f);
@@ -1121,8 +1120,7 @@ namespace Valravik
             {
                 for (int i = 0; i < cardIDArr.Length; i++)
                 {
-                    var lst = _cardDisplayLst;
-                    if (!lst.Contains(cardIDArr[i]))
+                    if (!_cardDisplayLst.Contains(cardIDArr[i]))
                     {
                         _cardDisplayLst.Clear();
                         _cardDisplayLst.AddRange(cardIDArr);
