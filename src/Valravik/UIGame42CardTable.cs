@@ -307,10 +307,10 @@ namespace Valravik
             }
             // The unused side's preview is released here but stays in its list until TryInvalid
             // removes it.
-            if ( other != null ) { other.Release(); other = null; }
+            if ( other != null ) { other.Release(); }
             if ( target == null ) yield break;
             flyCard.Show();
-            Vector3 rotate = Vector3.zero;
+            Vector3 rotate;
             // The rotation makes the flying card match the target's pose: ±90 for a horizontal
             // tile, 0 or 180 for a vertical one, with the sign or flip following reversed.
             if (target.orientation == UIGame42CardTable.Orientation.Horizontal) {
@@ -335,7 +335,7 @@ namespace Valravik
             yield return _flycardScaleH.WaitForCompletion();
 
             flyCard.Hide();
-            UIGame42Card tableFly = null;
+            UIGame42Card tableFly;
             // Uses the table fly card for the active layout that has the target's orientation. In
             // the vertical layout the H and V prefabs are swapped, matching how the content is
             // rotated.
@@ -389,7 +389,7 @@ namespace Valravik
             // The hook tile stays pending during the flight, so the card appears to land on it.
             hook.SetPending();
 
-            Vector3 rotate = Vector3.zero;
+            Vector3 rotate;
             if (hook.orientation == UIGame42CardTable.Orientation.Horizontal) {
                 rotate = hook.reversed ? new Vector3(0, 0, -90) : new Vector3(0, 0, 90);
             }
@@ -1040,13 +1040,13 @@ namespace Valravik
         /// <summary>
         /// @brief set logic token content position anchor.
         /// </summary>
-        private void Show(bool p = false)
+        private void Show(bool animate = false)
         {
             // current calc the last card pos offset
             this._curContentX = GetContentX();
             // The horizontal content scrolls on Y and the vertical content on X with the same
             // value, because one layout is the other rotated.
-            if (p) {
+            if (animate) {
                 // if need move animation
                 if (_contentMoveH != null) _contentMoveH.Kill();
                 if (m_ContentH != null)
