@@ -66,22 +66,22 @@ namespace Valravik
         {
             if (this.mAddSubFrameCount != Time.frameCount)
             {
-                long num = 0L;
+                long takeMoney = 0L;
                 // A full drag jumps straight to mMaxMoney. The range above mMinMoney need not be a
                 // whole number of steps, so stepping alone could stop short of the maximum.
                 if (fDragValue == 1f)
                 {
-                    num = this.mMaxMoney;
+                    takeMoney = this.mMaxMoney;
                 }
                 else
                 {
                     // Snaps down to a whole step above the minimum. For example, with min 1000,
                     // max 20000, step 100 and a drag of 0.5: 0.5 * 19000 = 9500, divided by 100
                     // gives 95 steps, and 95 * 100 + 1000 = 10500.
-                    num = ((long) (fDragValue * (this.mMaxMoney - this.mMinMoney))) / this.mStepMinMoney;
-                    num = (num * this.mStepMinMoney) + this.mMinMoney;
+                    takeMoney = ((long) (fDragValue * (this.mMaxMoney - this.mMinMoney))) / this.mStepMinMoney;
+                    takeMoney = (takeMoney * this.mStepMinMoney) + this.mMinMoney;
                 }
-                this.mTakeMoney = num;
+                this.mTakeMoney = takeMoney;
                 this.UpdateTakeMoneyText();
                 this.UpdateBuyBtnState();
                 this.UpdateDragMarkSize(fDragValue);
@@ -152,10 +152,10 @@ namespace Valravik
         private void UpdateScrollValue()
         {
             this.mAddSubFrameCount = Time.frameCount;
-            float item = (float) (((double) (this.mTakeMoney - this.mMinMoney)) / ((double) (this.mMaxMoney - this.mMinMoney)));
-            Debug.LogError("nowValue:" + item);
-            this.mTakeScrollBar.value = item;
-            this.UpdateDragMarkSize(item);
+            float value = (float) (((double) (this.mTakeMoney - this.mMinMoney)) / (this.mMaxMoney - this.mMinMoney));
+            Debug.LogError("nowValue:" + value);
+            this.mTakeScrollBar.value = value;
+            this.UpdateDragMarkSize(value);
         }
 
         /// <summary>
@@ -207,24 +207,24 @@ namespace Valravik
                 }
                 // The open type picks the request: 1 sits down at mChairId, 0 enters the room, and
                 // 2 adds chips. The page closes after any of them.
-                if (this.mOpenType == 1)
+                if (this.mOpenType == OPENTYPE_SITDOWN)
                 {
-                    ClientProto.CS_CMD_ROOM_SITDOWN ccmd4 = new ClientProto.CS_CMD_ROOM_SITDOWN {
-                        cmd = 0x1d,
+                    ClientProto.CS_CMD_ROOM_SITDOWN sitDown = new ClientProto.CS_CMD_ROOM_SITDOWN {
+                        cmd = (int)in_cmd.CMD_ROOM_SITDOWN,
                         body = new ClientProto.CS_CMD_ROOM_SITDOWN_body()
                     };
-                    ccmd4.body.chair = this.mChairId;
-                    ccmd4.body.roomid = this.mRoomId;
-                    ccmd4.body.takeInJetton = this.mTakeMoney;
-                    string str4 = JsonUtility.ToJson(ccmd4);
-                    g_netMessage.SendMessage(str4);
+                    sitDown.body.chair = this.mChairId;
+                    sitDown.body.roomid = this.mRoomId;
+                    sitDown.body.takeInJetton = this.mTakeMoney;
+                    string json = JsonUtility.ToJson(sitDown);
+                    g_netMessage.SendMessage(json);
                 }
-                else if (this.mOpenType == 0)
+                else if (this.mOpenType == OPENTYPE_ENTER_ROOM)
                 {
                     Debug.LogError("SendRoomEnter:" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond);
                     LMMonoSingleton<LobbyManager>.GetInstance().SendRoomEnter(this.mGameId, this.mRoomId, this.mTakeMoney);
                 }
-                else if (this.mOpenType == 2)
+                else if (this.mOpenType == OPENTYPE_ADDCHIPS)
                 {
                     LMMonoSingleton<LobbyManager>.GetInstance().SendAutoAddChips(this.mGameId, this.mTakeMoney);
                 }
@@ -240,10 +240,10 @@ namespace Valravik
         {
             if (_ptr == null)
             {
-                GameObject uIObject = UIPageManager.LoadPage(UIPageManager.TakeCoinPage, "Game42");
-                if (uIObject != null)
+                GameObject pageGo = UIPageManager.LoadPage(UIPageManager.TakeCoinPage, "Game42");
+                if (pageGo != null)
                 {
-                    _ptr = uIObject.GetComponent<UIGame42TakeCoinPage>();
+                    _ptr = pageGo.GetComponent<UIGame42TakeCoinPage>();
                     if (_ptr == null)
                     {
                         return;
@@ -295,7 +295,7 @@ namespace Valravik
             this.mChairId = chairId;
             this.mAllMoney = totalMoney;
             this.mMinMoney = minBet;
-            if ((openType == 2) && (loanAmountInChips > this.mMinMoney))
+            if ((openType == OPENTYPE_ADDCHIPS) && (loanAmountInChips > this.mMinMoney))
             {
                 this.mMinMoney = loanAmountInChips;
             }
@@ -341,13 +341,13 @@ namespace Valravik
             // Reports to the server that the input panel is open, including the seat number.
             if (isOpenInput)
             {
-                ClientProto.CS_OPEN_INPUT_MONEY o = new ClientProto.CS_OPEN_INPUT_MONEY {
-                    cmd = 0x57,
+                ClientProto.CS_OPEN_INPUT_MONEY openInput = new ClientProto.CS_OPEN_INPUT_MONEY {
+                    cmd = (int)in_cmd.CMD_OPEN_INPUT_MONEY,
                     gameid = gameId,
                     sitNum = chairId
                 };
-                string str = JsonUtility.ToJson(o);
-                g_netMessage.SendMessage(str);
+                string json = JsonUtility.ToJson(openInput);
+                g_netMessage.SendMessage(json);
             }
         }
 
