@@ -851,7 +851,7 @@ namespace Valravik
         protected virtual void SendGetWillShowMessage()
         {
             // Asks the server for the lobby notice, which arrives through OnRespPublicMessage.
-            CS_CMD_LOBBY_WORD_GAME cs = new CS_CMD_LOBBY_WORD_GAME { cmd = 109 };
+            CS_CMD_LOBBY_WORD_GAME cs = new CS_CMD_LOBBY_WORD_GAME { cmd = (int)in_cmd.CMD_LOBBY_WORD_GAME };
             cs.body = new CS_CMD_LOBBY_WORD_GAME_body { gameId = _gameIdStr };
             string jsonData = JsonUtility.ToJson(cs);
             g_netMessage.SendMessage(jsonData);
@@ -910,7 +910,6 @@ namespace Valravik
             else if (oldIndex < index)
             {
                 int tmpValue = index - oldIndex;
-                int tmpIndex = _roomInfoItemLst.Count - 1;
 
                 for (; tmpValue > 0; tmpValue--)
                 {
@@ -925,26 +924,26 @@ namespace Valravik
             Vector2 pst;
             // First data index for the pool: step 2 starts at room 4 because each step holds two
             // rooms.
-            int highValue = index * _iConjunctionStack;
+            int dataIndex = index * _iConjunctionStack;
             for (int i = 0; i < _roomInfoItemLst.Count; i++)
             {
-                if (0 <= highValue && highValue < _roomInfoShowLst.Count)
+                if (0 <= dataIndex && dataIndex < _roomInfoShowLst.Count)
                 {
                     // Only an item whose data was accepted is moved and shown; otherwise it keeps
-                    // its earlier position and visibility. highValue still advances, so the next
+                    // its earlier position and visibility. dataIndex still advances, so the next
                     // slot takes the next room either way.
-                    if (_roomInfoItemLst[i].Refresh(highValue, _roomInfoShowLst[highValue]) == true)
+                    if (_roomInfoItemLst[i].Refresh(dataIndex, _roomInfoShowLst[dataIndex]) == true)
                     {
                         if (i % _iConjunctionStack == 0)
                         {
                             // Both rooms of a step share the same x, which is step * item stride
                             // plus the top or bottom slot offset.
-                            pst.x = _roomInfoItemLst[i].itemWidth * (highValue / _iConjunctionStack) + _scrollStartTopPstH.x;
+                            pst.x = _roomInfoItemLst[i].itemWidth * (dataIndex / _iConjunctionStack) + _scrollStartTopPstH.x;
                             pst.y = _scrollStartTopPstH.y;
                         }
                         else
                         {
-                            pst.x = _roomInfoItemLst[i].itemWidth * (highValue / _iConjunctionStack) + _scrollStartBotPstH.x;
+                            pst.x = _roomInfoItemLst[i].itemWidth * (dataIndex / _iConjunctionStack) + _scrollStartBotPstH.x;
                             pst.y = _scrollStartBotPstH.y;
                         }
 
@@ -952,7 +951,7 @@ namespace Valravik
                         _roomInfoItemLst[i].gameObject.SetActive(true);
                     }
 
-                    highValue += 1;
+                    dataIndex += 1;
                 }
                 else
                 {
@@ -1007,7 +1006,6 @@ namespace Valravik
             else if (oldIndex < index)
             {
                 int tmpValue = index - oldIndex;
-                int tmpIndex = _roomInfoItemLstV.Count - 1;
 
                 for (; tmpValue > 0; tmpValue--)
                 {
@@ -1020,31 +1018,31 @@ namespace Valravik
 
             // Assign data
             Vector2 pst;
-            int highValue = index * _iConjunctionStack;
+            int dataIndex = index * _iConjunctionStack;
             for (int i = 0; i < _roomInfoItemLstV.Count; i++)
             {
-                if (0 <= highValue && highValue < _roomInfoShowLst.Count)
+                if (0 <= dataIndex && dataIndex < _roomInfoShowLst.Count)
                 {
-                    if (_roomInfoItemLstV[i].Refresh(highValue, _roomInfoShowLst[highValue]) == true)
+                    if (_roomInfoItemLstV[i].Refresh(dataIndex, _roomInfoShowLst[dataIndex]) == true)
                     {
                         if (i % _iConjunctionStack == 0)
                         {
                             pst.x = _scrollStartTopPstV.x;
                             // Rows go downward, so y is the negative stride times the row index
                             // plus the slot offset.
-                            pst.y = -_roomInfoItemLstV[i].itemHeight * (highValue / _iConjunctionStack) + _scrollStartTopPstV.y;
+                            pst.y = -_roomInfoItemLstV[i].itemHeight * (dataIndex / _iConjunctionStack) + _scrollStartTopPstV.y;
                         }
                         else
                         {
                             pst.x = _scrollStartBotPstV.x;
-                            pst.y = -_roomInfoItemLstV[i].itemHeight * (highValue / _iConjunctionStack) + _scrollStartBotPstV.y;
+                            pst.y = -_roomInfoItemLstV[i].itemHeight * (dataIndex / _iConjunctionStack) + _scrollStartBotPstV.y;
                         }
 
                         _roomInfoItemLstV[i].SetPosition(pst);
                         _roomInfoItemLstV[i].gameObject.SetActive(true);
                     }
 
-                    highValue += 1;
+                    dataIndex += 1;
                 }
                 else
                 {
