@@ -33,8 +33,8 @@ namespace Valravik
 				this.m_FullGo.SetActive(oneRm.playerCount >= 4);
 				// Only as many heads as both the message and the prefab allow are shown, so extra
 				// players or extra slots never index out of range.
-				int num = Mathf.Min(oneRm.playerIcon.Length, this.m_SeatHeadAry.Length);
-				for (int i = 0; i < num; i++)
+				int shownCount = Mathf.Min(oneRm.playerIcon.Length, this.m_SeatHeadAry.Length);
+				for (int i = 0; i < shownCount; i++)
 				{
 					this.m_SeatHeadAry[i].transform.parent.gameObject.SetActive(true);
 					this.m_SeatHeadAry[i].sprite = UIPageManager.loadHeadSprite(oneRm.playerIcon[i]);
@@ -44,14 +44,14 @@ namespace Valravik
 						this.m_SeatHeadAry[i].transform.parent.gameObject.SetActive(false);
 					}
 				}
-				for (int j = num; j < this.m_SeatHeadAry.Length; j++)
+				for (int j = shownCount; j < this.m_SeatHeadAry.Length; j++)
 				{
 					this.m_SeatHeadAry[j].transform.parent.gameObject.SetActive(false);
 				}
 				// Name slots past the message's length keep their previous text, unlike head
 				// slots, which are hidden.
-				num = Mathf.Min(oneRm.playerName.Length, this.m_SeatNameAry.Length);
-				for (int k = 0; k < num; k++)
+				shownCount = Mathf.Min(oneRm.playerName.Length, this.m_SeatNameAry.Length);
+				for (int k = 0; k < shownCount; k++)
 				{
 					this.m_SeatNameAry[k].SetFitText(oneRm.playerName[k], 16);
 				}
