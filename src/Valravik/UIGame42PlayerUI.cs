@@ -148,9 +148,9 @@ namespace Valravik
         {
             // Assumes every element of m_FlyChips is assigned. There is no null check here, in
             // PlayFlyChips or in ResetEffects.
-            for (int num = 0; num < m_FlyChips.Length; num++)
+            for (int i = 0; i < m_FlyChips.Length; i++)
             {
-                m_FlyChips[num].gameObject.SetActive(false);
+                m_FlyChips[i].gameObject.SetActive(false);
             }
         }
 
@@ -186,10 +186,10 @@ namespace Valravik
             {
                 m_CountdownRootGo.SetActive(true);
             }
-            float num = remain / total;
+            float fill = remain / total;
             if (m_CountdownImg != null)
             {
-                m_CountdownImg.fillAmount = num;
+                m_CountdownImg.fillAmount = fill;
             }
             // Seconds are rounded up, so 2.3s remaining shows 3, 10s shows 10, and any value in
             // (0, 1) shows 1. Zero never appears, because remain <= 0 hides the countdown above.
@@ -219,7 +219,7 @@ namespace Valravik
             if (m_NicknameTxt != null)
             {
                 m_NicknameTxt.transform.localScale = Vector3.one;
-                ShortcutExtensions.DOScale(m_NicknameTxt.transform, 1.2f, 0.2f).SetLoops(2, LoopType.Yoyo);
+                m_NicknameTxt.transform.DOScale(1.2f, 0.2f).SetLoops(2, LoopType.Yoyo);
             }
         }
 
@@ -229,16 +229,16 @@ namespace Valravik
         internal void PlayWhirlEffect()
         {
             base.transform.localScale = Vector3.zero;
-            ShortcutExtensions.DOScale(base.transform, 1f, 0.3f);
+            base.transform.DOScale(1f, 0.3f);
         }
 
         internal void PlayFlyChips()
         {
-            for (int num = 0; num < m_FlyChips.Length; num++)
+            for (int i = 0; i < m_FlyChips.Length; i++)
             {
-                m_FlyChips[num].gameObject.SetActive(true);
+                m_FlyChips[i].gameObject.SetActive(true);
                 // Each fly chip must carry a UISpriteAnimation component.
-                m_FlyChips[num].GetComponent<UISpriteAnimation>().PlayAnimateWithSpriteColor(true);
+                m_FlyChips[i].GetComponent<UISpriteAnimation>().PlayAnimateWithSpriteColor(true);
             }
         }
 
@@ -281,23 +281,23 @@ namespace Valravik
         {
             if (_chipsTxtJumpTw != null)
             {
-                TweenExtensions.Kill(_chipsTxtJumpTw, true);
+                _chipsTxtJumpTw.Kill(true);
             }
             if (_chipsWinTxtTwSeq != null)
             {
-                TweenExtensions.Kill(_chipsWinTxtTwSeq, true);
+                _chipsWinTxtTwSeq.Kill(true);
             }
             if (_winTipsTwSeq != null)
             {
-                TweenExtensions.Kill(_winTipsTwSeq, true);
+                _winTipsTwSeq.Kill(true);
             }
             if (_passTw != null)
             {
-                TweenExtensions.Kill(_passTw, false);
+                _passTw.Kill(false);
             }
-            for (int num = 0; num < m_FlyChips.Length; num++)
+            for (int i = 0; i < m_FlyChips.Length; i++)
             {
-                m_FlyChips[num].gameObject.SetActive(false);
+                m_FlyChips[i].gameObject.SetActive(false);
             }
             if (m_HeadExplosion != null)
             {
@@ -351,12 +351,12 @@ namespace Valravik
                 {
                     if (_passTw != null)
                     {
-                        TweenExtensions.Kill(_passTw, false);
+                        _passTw.Kill(false);
                     }
                     // Scales up to 1.2 over 0.2s, then yoyos back to the original size, about 0.4s
                     // in all. The scale is reset to one first, so an interrupted pulse cannot
                     // leave the marker enlarged.
-                    _passTw = DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(DG.Tweening.TweenSettingsExtensions.SetLoops<Tweener>(ShortcutExtensions.DOScale(m_PassRoot.transform, 1.2f, 0.2f), 2, LoopType.Yoyo), new TweenCallback(OnPassTweenComplete));
+                    _passTw = m_PassRoot.transform.DOScale(1.2f, 0.2f).SetLoops(2, LoopType.Yoyo).OnComplete(OnPassTweenComplete);
                 }
             }
         }
@@ -401,7 +401,7 @@ namespace Valravik
         {
             if (_chipsWinTxtTwSeq != null)
             {
-                TweenExtensions.Kill(_chipsWinTxtTwSeq, false);
+                _chipsWinTxtTwSeq.Kill(false);
             }
             if (m_ChipsWinTxt != null)
             {
@@ -409,20 +409,20 @@ namespace Valravik
                 // with no prefix added here.
                 string text = (amount >= 0L ? "+" : string.Empty) + WriteAllCoinData.coinFomat(amount);
                 Color color = (amount >= 0L) ? _winTextWinCol : _winTextLoseCol;
-                Color color2 = color;
-                color2.a = 1f;
-                Color color3 = color;
-                color3.a = 0f;
+                Color shownColor = color;
+                shownColor.a = 1f;
+                Color hiddenColor = color;
+                hiddenColor.a = 0f;
                 m_ChipsWinTxt.SetFitText(text, 32);
                 // Each call restarts from below the seat and fully transparent, so an earlier run
                 // that was killed part way leaves no trace.
                 m_ChipsWinTxt.rectTransform.anchoredPosition = new Vector2(0f, -44f);
-                m_ChipsWinTxt.color = color3;
+                m_ChipsWinTxt.color = hiddenColor;
                 _chipsWinTxtTwSeq = DOTween.Sequence();
                 // Timeline: fade in over 0.25s, rise from y -44 to 44 over 1.5s, hold for 0.5s,
                 // then fade out over 0.25s, about 2.5s in all. The text is cleared when the
                 // sequence finishes.
-                DG.Tweening.TweenSettingsExtensions.OnComplete<Sequence>(DG.Tweening.TweenSettingsExtensions.Append(DG.Tweening.TweenSettingsExtensions.AppendInterval(DG.Tweening.TweenSettingsExtensions.Append(DG.Tweening.TweenSettingsExtensions.Append(_chipsWinTxtTwSeq, ShortcutExtensions46.DOColor(m_ChipsWinTxt, color2, 0.25f)), ShortcutExtensions46.DOAnchorPosY(m_ChipsWinTxt.rectTransform, 44f, 1.5f, false)), 0.5f), ShortcutExtensions46.DOColor(m_ChipsWinTxt, color3, 0.25f)), new TweenCallback(OnChipsWinTweenComplete));
+                _chipsWinTxtTwSeq.Append(m_ChipsWinTxt.DOColor(shownColor, 0.25f)).Append(m_ChipsWinTxt.rectTransform.DOAnchorPosY(44f, 1.5f, false)).AppendInterval(0.5f).Append(m_ChipsWinTxt.DOColor(hiddenColor, 0.25f)).OnComplete(OnChipsWinTweenComplete);
             }
         }
 
@@ -448,21 +448,21 @@ namespace Valravik
             {
                 if (_chipsTxtJumpTw != null)
                 {
-                    TweenExtensions.Kill(_chipsTxtJumpTw, false);
+                    _chipsTxtJumpTw.Kill(false);
                 }
-                long num = 0L;
+                long shownChips = 0L;
                 // Reads back the chip count currently on screen as the tween start, so a jump
                 // continues from whatever value is displayed. Commas are stripped before parsing;
                 // if the text still cannot be parsed, the tween starts from 0.
-                long.TryParse(m_ChipsTxt.text.Replace(",", string.Empty), out num);
+                long.TryParse(m_ChipsTxt.text.Replace(",", string.Empty), out shownChips);
                 // On completion the text is rewritten through the same formatter SetChips uses, so
                 // the final display matches a plain SetChips call. Clearing the field first lets a
                 // later JumpChips or ResetEffects skip the kill.
-                _chipsTxtJumpTw = DG.Tweening.TweenSettingsExtensions.OnComplete<Tweener>(m_ChipsTxt.TweenNumber(num, chips, true), new TweenCallback(() =>
+                _chipsTxtJumpTw = m_ChipsTxt.TweenNumber(shownChips, chips, true).OnComplete(() =>
                 {
                     _chipsTxtJumpTw = null;
                     m_ChipsTxt.SetFitText(chips, true, 22);
-                }));
+                });
             }
         }
 
@@ -509,7 +509,7 @@ namespace Valravik
                 {
                     if (_winTipsTwSeq != null)
                     {
-                        TweenExtensions.Kill(_winTipsTwSeq, false);
+                        _winTipsTwSeq.Kill(false);
                     }
                     Image component = m_WinTipRoot.GetComponent<Image>();
                     // col is the banner's own colour at full alpha. The banner starts fully
@@ -534,14 +534,14 @@ namespace Valravik
                     // for 1.5s. Both side pieces start sliding at 0.4s for 1.2s, ending at 1.6s,
                     // and then a 0.5s hold follows. At the end the banner is left fully opaque at
                     // the origin and the side pieces are hidden.
-                    DG.Tweening.TweenSettingsExtensions.OnComplete<Sequence>(DG.Tweening.TweenSettingsExtensions.AppendInterval(DG.Tweening.TweenSettingsExtensions.Insert(DG.Tweening.TweenSettingsExtensions.Insert(DG.Tweening.TweenSettingsExtensions.Insert(DG.Tweening.TweenSettingsExtensions.Append(_winTipsTwSeq, ShortcutExtensions46.DOColor(component, col, 0.3f)), 0f, ShortcutExtensions46.DOAnchorPosY(component.rectTransform, 0f, 1.5f, false)), 0.4f, ShortcutExtensions46.DOAnchorPosX(leftTw, 170f, 1.2f, false)), 0.4f, ShortcutExtensions46.DOAnchorPosX(rightTw, -170f, 1.2f, false)), 0.5f), new TweenCallback(() =>
+                    _winTipsTwSeq.Append(component.DOColor(col, 0.3f)).Insert(0f, component.rectTransform.DOAnchorPosY(0f, 1.5f, false)).Insert(0.4f, leftTw.DOAnchorPosX(170f, 1.2f, false)).Insert(0.4f, rightTw.DOAnchorPosX(-170f, 1.2f, false)).AppendInterval(0.5f).OnComplete(() =>
                     {
                         component.rectTransform.anchoredPosition = Vector2.zero;
                         component.color = col;
                         leftTw.gameObject.SetActive(false);
                         rightTw.gameObject.SetActive(false);
                         _winTipsTwSeq = null;
-                    }));
+                    });
                 }
             }
         }
