@@ -439,7 +439,7 @@ namespace Valravik
             // This is the card's position in the visible order, not its slot index in
             // m_CardDragAry.
             int curIndex = _cardsDragDisLst.FindIndex((card) => card == m_CardDragAry[index]);
-            bool isPlayerTrue = false;
+            bool isCardPut = false;
             int cardPoint = -1;
 
             //切换到table区
@@ -456,7 +456,7 @@ namespace Valravik
                     m_CardDragAry[index].Hide();
                     _cardsDragDisLst.Remove(m_CardDragAry[index]);
 
-                    isPlayerTrue = true;
+                    isCardPut = true;
                     cardPoint = m_CardDragAry[index].Value;
                     // Wait for the table to take the tile before the hand closes the gap.
                     yield return UIGame42Root.Instance.TablePutCard(_curChoiceType, m_CardDragAry[index].Value, targetPst, _curForwardType);
@@ -503,10 +503,10 @@ namespace Valravik
             // no longer in it.
             if (onDragEndCardSync != null)
             {
-                int[] nameLst = new int[_cardsDragDisLst.Count];
+                int[] cardValues = new int[_cardsDragDisLst.Count];
                 for (int i = 0; i < _cardsDragDisLst.Count; i++)
-                    nameLst[i] = _cardsDragDisLst[i].Value;
-                onDragEndCardSync(nameLst);
+                    cardValues[i] = _cardsDragDisLst[i].Value;
+                onDragEndCardSync(cardValues);
             }
 
             // Clear the drag state last; the callbacks above still read the list.
@@ -515,7 +515,7 @@ namespace Valravik
 
             // The invalid callback runs whenever no tile was placed, including plain reorders
             // inside the hand.
-            if (!isPlayerTrue)
+            if (!isCardPut)
                 UIGame42Root.Instance.TablePutCardDragInvalid();
 
             // Reset so StopCardRunningIn does not stop a coroutine that has already finished.
@@ -644,7 +644,7 @@ namespace Valravik
         /// <summary>
         /// 摆牌时更换提示
         /// </summary>
-        private void CalculateTableChoice(int index, Vector3 gzmPst)
+        private void CalculateTableChoice(int index, Vector3 dragPst)
         {
             // Table choice is only updated on this player's turn. The first turn always targets
             // the middle.
@@ -657,8 +657,8 @@ namespace Valravik
             }
             else
             {
-                float leftDis = Vector3.Distance(gzmPst, _leftPutPst);
-                float rightDis = Vector3.Distance(gzmPst, _rightPutPst);
+                float leftDis = Vector3.Distance(dragPst, _leftPutPst);
+                float rightDis = Vector3.Distance(dragPst, _rightPutPst);
 
                 // Ties go to the right end.
                 if (leftDis < rightDis)
@@ -707,7 +707,7 @@ namespace Valravik
                     {
                         // The forward type picks which of the two returned positions applies to
                         // this view.
-                        _midPutPst = _curForwardType == 0 ? vResult[0][0] : vResult[0][1];
+                        _midPutPst = _curForwardType == UIWhirlScp.Orientation.Horizontal ? vResult[0][0] : vResult[0][1];
                     }
                     else
                     {
@@ -741,12 +741,12 @@ namespace Valravik
                     _leftPutPst = _rightPutPst = Vector3.one * 7777;
                     if (vResult[1] != null)
                     {
-                        _leftPutPst = _curForwardType == 0 ? vResult[1][0] : vResult[1][1];
+                        _leftPutPst = _curForwardType == UIWhirlScp.Orientation.Horizontal ? vResult[1][0] : vResult[1][1];
                     }
 
                     if (vResult[2] != null)
                     {
-                        _rightPutPst = _curForwardType == 0 ? vResult[2][0] : vResult[2][1];
+                        _rightPutPst = _curForwardType == UIWhirlScp.Orientation.Horizontal ? vResult[2][0] : vResult[2][1];
                     }
                 }
             }
