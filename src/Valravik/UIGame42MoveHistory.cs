@@ -13,7 +13,7 @@ namespace Valravik {
 		const string STR_FEE = "{FEE}";
 		const string STR_TIME = "{TIME}";
 
-		static int _cnt = 1;
+		static int _writeIndex = 1;
 
 		/// <summary>
 		/// Slot 0 is a "UnDone" marker, entries follow, and once full an extra last slot holds the
@@ -70,7 +70,7 @@ namespace Valravik {
 
 		internal static void ResetHistory ()
 		{
-			_cnt = 1;
+			_writeIndex = 1;
 			history = new List<string> ();
 		}
 
@@ -113,15 +113,15 @@ namespace Valravik {
 			// When full, entries wrap around slots 1 to MOVE_HISTORY_MAX_CNT, overwriting the
 			// oldest first.
 			if (history.Count >= UIDefine.MOVE_HISTORY_MAX_CNT + 1) {
-				history [_cnt] = message;
+				history [_writeIndex] = message;
 				// Pre-increments and wraps, so after writing slot MAX the next write goes back to
 				// slot 1.
-				_cnt = ++_cnt > UIDefine.MOVE_HISTORY_MAX_CNT ? 1 : _cnt;
+				_writeIndex = ++_writeIndex > UIDefine.MOVE_HISTORY_MAX_CNT ? 1 : _writeIndex;
 				// The slot after the last entry holds the next write index, the oldest entry.
 				if (history.Count == UIDefine.MOVE_HISTORY_MAX_CNT + 1) {
-					history.Add ((_cnt).ToString ());
+					history.Add (_writeIndex.ToString ());
 				} else {
-					history [UIDefine.MOVE_HISTORY_MAX_CNT + 1] = (_cnt).ToString ();
+					history [UIDefine.MOVE_HISTORY_MAX_CNT + 1] = _writeIndex.ToString ();
 				}
 				// Every wrapped add resets slot 0 to "UnDone".
 				history [0] = "UnDone";
