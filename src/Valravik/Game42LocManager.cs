@@ -38,9 +38,8 @@ namespace Valravik
 			var langVer = LMMonoSingleton<LocManager>.GetInstance().GetLanguageVer();
 			if (mTransDefine != null && mTransDefine.Count > 0)
 			{
-				var index = -1;
 				// The first row with a matching mID wins if ids repeat.
-				index = mTransDefine.FindIndex(x => x.mID == (int)type);
+				var index = mTransDefine.FindIndex(x => x.mID == (int)type);
 				if (index != -1)
 				{
 					switch (langVer)

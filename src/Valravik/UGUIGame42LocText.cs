@@ -18,12 +18,12 @@ namespace Valravik
 		{
 			if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
 			{
-				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent(5, this.OnLanguageChanged);
+				LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEvent((int)GlobalEventNotify.EVENT_TYPE.LanguageChanged, this.OnLanguageChanged);
 			}
 		}
 		public void SetText()
 		{
-			string text = string.Empty;
+			string text;
             // A positive locID set through Init overrides the serialized locType; zero or negative
             // falls back to locType.
             if (this.locID > 0)
@@ -64,7 +64,7 @@ namespace Valravik
 			}
 			// Event 5 is treated as the language-change event; the listener is removed in
 			// OnDestroy.
-			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent(5, this.OnLanguageChanged);
+			LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEvent((int)GlobalEventNotify.EVENT_TYPE.LanguageChanged, this.OnLanguageChanged);
 		}
 
 		private void OnEnable()
