@@ -179,13 +179,12 @@ namespace Valravik {
 
 			float contentW = content.sizeDelta.x;
 
-			float all_w = card_w;
-			float x = (contentW - all_w * ((max / 2 - 1))) / 2;
+			float x = (contentW - card_w * (max / 2 - 1)) / 2;
 
 			for (int i = 0; i < max; i++) {
 				Vector2 pos = Vector2.zero;
 				pos.y = (i % 2 == 0) ? y_space1 : y_space2;
-				pos.x = i / 2 * all_w + x;
+				pos.x = i / 2 * card_w + x;
 
 				_cardLocalPst.Add (pos);
 			}
