@@ -310,15 +310,15 @@ namespace Valravik
         {
             if (m_HeadBtn != null)
             {
-                m_HeadBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleHeadBtnClick));
+                m_HeadBtn.onClick.AddListener(HandleHeadBtnClick);
             }
             if (m_NoSeatBtn != null)
             {
-                m_NoSeatBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleNoSeatBtnClick));
+                m_NoSeatBtn.onClick.AddListener(HandleNoSeatBtnClick);
             }
             if (m_RobortCancelBtn != null)
             {
-                m_RobortCancelBtn.onClick.AddListener(new UnityEngine.Events.UnityAction(HandleRobotCancelBtnClick));
+                m_RobortCancelBtn.onClick.AddListener(HandleRobotCancelBtnClick);
             }
             // The win text object is kept active and shows an empty string while idle, so
             // ShowChipsWin only needs to change its text and colour.

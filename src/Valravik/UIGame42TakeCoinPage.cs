@@ -2,7 +2,6 @@ namespace Valravik
 {
     using System;
     using UnityEngine;
-    using UnityEngine.Events;
     using UnityEngine.EventSystems;
     using UnityEngine.UI;
 
@@ -356,15 +355,15 @@ namespace Valravik
         /// </summary>
         private void Start()
         {
-            this.mAddBtn.onClick.AddListener(new UnityAction(this.HandleAddEvent));
-            this.mSubBtn.onClick.AddListener(new UnityAction(this.OnSubBtnClk));
-            this.mCloseBtn.onClick.AddListener(new UnityAction(this.OnCloseBtnClk));
-            this.mBuyBtn.onClick.AddListener(new UnityAction(this.OnBuyBtnClk));
-            this.mTakeScrollBar.onValueChanged.AddListener(new UnityAction<float>(this.OnScrollValueChanged));
-            this.mScrollClickBar.onPointDown = new ButtonPointerDown.OnPointDownHandler(this.OnScrollPointDown);
+            this.mAddBtn.onClick.AddListener(this.HandleAddEvent);
+            this.mSubBtn.onClick.AddListener(this.OnSubBtnClk);
+            this.mCloseBtn.onClick.AddListener(this.OnCloseBtnClk);
+            this.mBuyBtn.onClick.AddListener(this.OnBuyBtnClk);
+            this.mTakeScrollBar.onValueChanged.AddListener(this.OnScrollValueChanged);
+            this.mScrollClickBar.onPointDown = this.OnScrollPointDown;
             this.mInputNumPage.Init();
-            this.mInputNumPage.onInputOk = new UITakeCoinInputNumPage.OnInputOk(this.OnInputNumOk);
-            this.mShowInputBtn.onClick.AddListener(new UnityAction(this.OnShowInputBtnClk));
+            this.mInputNumPage.onInputOk = this.OnInputNumOk;
+            this.mShowInputBtn.onClick.AddListener(this.OnShowInputBtnClk);
         }
 
         private void Update()

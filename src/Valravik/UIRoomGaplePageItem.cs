@@ -86,7 +86,7 @@ namespace Valravik
 		{
 			if (this.m_PlayButton != null)
 			{
-				this.m_PlayButton.onClick.AddListener(new UnityEngine.Events.UnityAction(this.OnPlayButtonClick));
+				this.m_PlayButton.onClick.AddListener(this.OnPlayButtonClick);
 			}
 		}
 
@@ -106,7 +106,7 @@ namespace Valravik
 			{
 				// RemoveListener with a new delegate to the same instance method matches the one
 				// added in Start.
-				this.m_PlayButton.onClick.RemoveListener(new UnityEngine.Events.UnityAction(this.OnPlayButtonClick));
+				this.m_PlayButton.onClick.RemoveListener(this.OnPlayButtonClick);
 				this.m_PlayButton = null;
 			}
 		}
