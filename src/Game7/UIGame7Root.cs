@@ -1166,20 +1166,20 @@ namespace Game7
             this.mTextInfoScp.SetWinLose(this.CurWinLose);
         }
 
-        private void ProcessBet(SC_SUBS_SEND_BET a)
+        private void ProcessBet(SC_SUBS_SEND_BET msg)
         {
-            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            if (msg.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
             {
                 return;
             }
 
             //更新下注信息
-            this.SaveBetDicFormOneBet(true, a.bet);
-            this.CurPlayerInfo.jetton = a.totalJetton;
-            this.CurTotalChips += a.bet.betCount;
-            this.CurUnConfirmChips += a.bet.betCount;
+            this.SaveBetDicFormOneBet(true, msg.bet);
+            this.CurPlayerInfo.jetton = msg.totalJetton;
+            this.CurTotalChips += msg.bet.betCount;
+            this.CurUnConfirmChips += msg.bet.betCount;
             // The balance comes from the server's totalJetton and is not worked out on the client.
-            this.CurTotalJotten = a.totalJetton;
+            this.CurTotalJotten = msg.totalJetton;
 
             //刷新自己的押注数
             this.mTextInfoScp.SetTotalBetText(this.CurUnConfirmChips);
@@ -1200,29 +1200,29 @@ namespace Game7
             }
         }
 
-        private void ProcessBetError(SC_SUBS_BET_ERROR a)
+        private void ProcessBetError(SC_SUBS_BET_ERROR msg)
         {
-            if (string.IsNullOrEmpty(a.errorMsg)) {
+            if (string.IsNullOrEmpty(msg.errorMsg)) {
                 return;
             }
-            this.ShowTips(a.errorMsg);
+            this.ShowTips(msg.errorMsg);
         }
 
-        private void Process2xBet(SC_SUBS_SEND_BET_2X a)
+        private void Process2xBet(SC_SUBS_SEND_BET_2X msg)
         {
             //自己的协议
-            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            if (msg.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
             {
-                if (!string.IsNullOrEmpty(a.errorMsg)) {
-                    this.ShowTips(a.errorMsg);
+                if (!string.IsNullOrEmpty(msg.errorMsg)) {
+                    this.ShowTips(msg.errorMsg);
                 }
-                else if (a.newBetLists == null || a.newBetLists.Length == 0) {
+                else if (msg.newBetLists == null || msg.newBetLists.Length == 0) {
                     this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_BET_2XBET));
                 } else {
                     // The reply carries the full new list of unconfirmed bets, so the old set is
                     // cleared first; adding the list on top would count every stake twice.
                     ClearUnConfirmBet();
-                    foreach (oneBet item in a.newBetLists)
+                    foreach (oneBet item in msg.newBetLists)
                     {
                         SaveBetDicFormOneBet(true, item);
 
@@ -1242,10 +1242,10 @@ namespace Game7
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_CHIPADDON);
         }
 
-        private void ProcessClearBet(SC_SUBS_SEND_BET_CLEAR a)
+        private void ProcessClearBet(SC_SUBS_SEND_BET_CLEAR msg)
         {
             //自己的协议
-            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            if (msg.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
             {
                 // The clear request is sent whatever the local state, so an empty set is answered
                 // here with a tip instead.
@@ -1267,9 +1267,9 @@ namespace Game7
             }
         }
 
-        private void ProcessUndoBet(SC_SUBS_SEND_BET_UNDO a)
+        private void ProcessUndoBet(SC_SUBS_SEND_BET_UNDO msg)
         {
-            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            if (msg.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
             {
                 if (this.mUnConfirmNumberDic.Count == 0)
                 {
@@ -1280,7 +1280,7 @@ namespace Game7
                 ClearUnConfirmBet();
                 // newBetLists is the full list of bets left after the undo and replaces the old
                 // set. It is not checked for null here.
-                foreach (oneBet item in a.newBetLists)
+                foreach (oneBet item in msg.newBetLists)
                 {
                     this.CurTotalChips += item.betCount;
                     this.CurUnConfirmChips += item.betCount;
@@ -1314,28 +1314,28 @@ namespace Game7
             }
         }
 
-        private void ProcessSameBet(SC_SUBS_SEND_SAME_GAME a)
+        private void ProcessSameBet(SC_SUBS_SEND_SAME_GAME msg)
         {
             //自己的协议
-            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            if (msg.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
             {
                 return;
             }
 
-            if (!string.IsNullOrEmpty(a.errorMsg)) {
-                mTableTipsScp.Show(a.errorMsg);
+            if (!string.IsNullOrEmpty(msg.errorMsg)) {
+                mTableTipsScp.Show(msg.errorMsg);
             }
-            else if (a.newBetLists == null || a.newBetLists.Length == 0) {
+            else if (msg.newBetLists == null || msg.newBetLists.Length == 0) {
                 this.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_PROMPT_BET_SAME));
             }else{
                 //处理select逻辑
                 ClearUnConfirmBet();
 
-                for (int i = 0; i < a.newBetLists.Length; i++)
+                for (int i = 0; i < msg.newBetLists.Length; i++)
                 {
-                    this.CurTotalChips += a.newBetLists[i].betCount;
-                    this.CurUnConfirmChips += a.newBetLists[i].betCount;
-                    SaveBetDicFormOneBet(true, a.newBetLists[i]);
+                    this.CurTotalChips += msg.newBetLists[i].betCount;
+                    this.CurUnConfirmChips += msg.newBetLists[i].betCount;
+                    SaveBetDicFormOneBet(true, msg.newBetLists[i]);
                 }
 
                 //播放下注声音
@@ -1347,15 +1347,15 @@ namespace Game7
             this.mTextInfoScp.SetTotalBetText(this.CurUnConfirmChips);
         }
 
-        private void ProcessConfirmBet(SC_SUBS_SEND_BET_CONFIRM a)
+        private void ProcessConfirmBet(SC_SUBS_SEND_BET_CONFIRM msg)
         {
             //自己的协议
-            if (a.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            if (msg.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
             {
                 // The confirmed bets arrive in betConfirm and are moved out of the unconfirmed
                 // set; each confirmed stake is taken off the balance once here.
                 this.ClearUnConfirmBet();
-                foreach (oneBet item in a.betConfirm)
+                foreach (oneBet item in msg.betConfirm)
                 {
                     this.CurConfirmBetChips += item.betCount;
                     this.CurTotalJotten -= item.betCount;
@@ -1381,14 +1381,14 @@ namespace Game7
             {
                 // Other players' confirmations update only the combined table totals, never this
                 // player's dictionaries or balance.
-                foreach (oneBet item in a.betConfirm)
+                foreach (oneBet item in msg.betConfirm)
                 {
                     this.SaveTotalConfmFromOneBet(item);
                 }
             }
         }
 
-        private void ProcessGameStart(SC_SUBS_GAME_START a)
+        private void ProcessGameStart(SC_SUBS_GAME_START msg)
         {
             this.CurWinLose = 0;
             // Each new round starts by clearing all stakes and highlights from the previous round
@@ -1396,38 +1396,38 @@ namespace Game7
             this.ClearAllBetEvent();
             this.ResetPlayerInfoText(false);
             this.mResultScp.Hide();
-            this.CurUniqueId = a.gameUniqueId;
+            this.CurUniqueId = msg.gameUniqueId;
             this.mTextInfoScp.SetPeriodeText(this.CurUniqueId);
-            Debug.Log("cur waite time is " + a.waitTime);
-            this.SetGameStatus(enGameState.enGameState_bet, a.waitTime, a.waitTime);
+            Debug.Log("cur waite time is " + msg.waitTime);
+            this.SetGameStatus(enGameState.enGameState_bet, msg.waitTime, msg.waitTime);
             ShowTips(mArtFontPlaceBetsSpt, 2f);
             LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_PLACEYOURBETS);
-            this.m_LiveStream.InitVideo(a.vedioAddress, true);
+            this.m_LiveStream.InitVideo(msg.vedioAddress, true);
         }
 
-        private void ProcessGameStopBet(SC_SUBS_GAME_STOP_BET a)
+        private void ProcessGameStopBet(SC_SUBS_GAME_STOP_BET msg)
         {
             // When betting closes, unconfirmed stakes are thrown away on the client; only
             // confirmed ones stay on the table.
             this.ResetConfirmBet();
             this.ResetPlayerInfoText(false);
-            this.SetGameStatus(a.gameStatus);
-            this.CurUniqueId = a.gameUniqueId;
+            this.SetGameStatus(msg.gameStatus);
+            this.CurUniqueId = msg.gameUniqueId;
             this.mTextInfoScp.SetPeriodeText(this.CurUniqueId);
         }
 
-        private void ProcessGameDealing(SC_SUBS_GAME_DEALING a)
+        private void ProcessGameDealing(SC_SUBS_GAME_DEALING msg)
         {
             this.ResetConfirmBet();
             this.ResetPlayerInfoText(false);
-            this.SetGameStatus(a.gameStatus, 0, 0, false);
-            this.CurUniqueId = a.gameUniqueId;
+            this.SetGameStatus(msg.gameStatus, 0, 0, false);
+            this.CurUniqueId = msg.gameUniqueId;
             this.mTextInfoScp.SetPeriodeText(this.CurUniqueId);
         }
 
-        private bool ProcessGameRes(SC_SUBS_GAME_RESULET a)
+        private bool ProcessGameRes(SC_SUBS_GAME_RESULET msg)
         {
-            if (a.nowPlayer.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
+            if (msg.nowPlayer.playerid.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) != 0)
             {
                 return false;
             }
@@ -1435,36 +1435,36 @@ namespace Game7
             {
                 // A ball of 0 means the result is not ready yet. It is checked before any state
                 // changes, so the previous values stay shown.
-                if (a.ball == 0)
+                if (msg.ball == 0)
                 {
                     ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(TextKey.KEY_GAME7_RESULT_LATER));
                     return false;
                 }
 
-                this.CurPlayerInfo.playerNickName = a.nowPlayer.nickName;
-                this.CurPlayerInfo.playerid = a.nowPlayer.playerid;
-                this.CurConfirmBetChips = a.nowPlayer.confirmBet;
-                this.CurTotalChips = a.nowPlayer.bet;
-                this.CurTotalJotten = a.nowPlayer.totalJetton;
-                this.CurWinLose = a.nowPlayer.winLose;
-                this.BigballList = a.bigBallList;
+                this.CurPlayerInfo.playerNickName = msg.nowPlayer.nickName;
+                this.CurPlayerInfo.playerid = msg.nowPlayer.playerid;
+                this.CurConfirmBetChips = msg.nowPlayer.confirmBet;
+                this.CurTotalChips = msg.nowPlayer.bet;
+                this.CurTotalJotten = msg.nowPlayer.totalJetton;
+                this.CurWinLose = msg.nowPlayer.winLose;
+                this.BigballList = msg.bigBallList;
 
                 this.SetGameStatus(enGameState.enGameState_result, 0, 0, false);
-                mResultScp.SetResult(a.nowPlayer.winLose >= 0, a.ball, a.nowPlayer.winLose, !(a.nowPlayer.confirmBet == 0));
-                this.mResultScp.Show(a.nowPlayer.confirmBet != 0 && a.winBet != null && a.winBet.Length > 0);
+                mResultScp.SetResult(msg.nowPlayer.winLose >= 0, msg.ball, msg.nowPlayer.winLose, !(msg.nowPlayer.confirmBet == 0));
+                this.mResultScp.Show(msg.nowPlayer.confirmBet != 0 && msg.winBet != null && msg.winBet.Length > 0);
                 mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
                 // The ball number picks one of the per-number sound clips. Example: ball 7 plays
                 // RouletteBall7.
-                int k = (a.ball == 0) ? 50 : a.ball;
+                int k = (msg.ball == 0) ? 50 : msg.ball;
                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_BALL + k);
-                if (a.nowPlayer.confirmBet != 0)
+                if (msg.nowPlayer.confirmBet != 0)
                 {
-                    if (a.winBet != null)
+                    if (msg.winBet != null)
                     {
-                        for (int i = 0; i < a.winBet.Length; i++)
+                        for (int i = 0; i < msg.winBet.Length; i++)
                         {
                             // Winnings are added to the server's totalJetton before it is shown.
-                            this.CurTotalJotten += a.winBet[i].winJetton;
+                            this.CurTotalJotten += msg.winBet[i].winJetton;
                         }
                     }
                     this.CurPlayerInfo.jetton = this.CurTotalJotten;
@@ -1472,14 +1472,14 @@ namespace Game7
                     this.mTextInfoScp.SetPlayerInfoText(this.CurPlayerInfo.playerNickName, this.CurTotalJotten, true, 1f);
                     this.mTextInfoScp.SetWinLose(CurWinLose);
 
-                    if (a.winBet != null && a.winBet.Length != 0)
+                    if (msg.winBet != null && msg.winBet.Length != 0)
                     {
                         bool isPlayed = false;
 
-                        for (int i = 0; i < a.winBet.Length; i++)
+                        for (int i = 0; i < msg.winBet.Length; i++)
                         {
                             //播放赔率大于10倍的赔钱音效
-                            if (CurTenWinType.Contains(a.winBet[i].betType))
+                            if (CurTenWinType.Contains(msg.winBet[i].betType))
                             {
                                 LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.ROULETTE_LUCKYWIN);
                                 isPlayed = true;
@@ -1505,7 +1505,7 @@ namespace Game7
                     StopCoroutine(this.ShanshuoCor);
                     this.ShanshuoCor = null;
                 }
-                this.ShanshuoCor = StartCoroutine(this.SetHightLight(a.ball));
+                this.ShanshuoCor = StartCoroutine(this.SetHightLight(msg.ball));
                 if (mDataBaseScp.CurIsHistoryPageOpen())
                 {
                     this.SendDataRequest("历史", false);
@@ -1514,7 +1514,7 @@ namespace Game7
             return true;
         }
 
-        private void ProcessHistory(SC_SUBS_QUERY_HISTORY a)
+        private void ProcessHistory(SC_SUBS_QUERY_HISTORY msg)
         {
             if (this.CurRoomId != CurRoomId)
             {
@@ -1522,30 +1522,30 @@ namespace Game7
             }
             StatisticData item = new StatisticData();
             //evenlit
-            if (a.bigBallList.evenLists != null)
+            if (msg.bigBallList.evenLists != null)
             {
-                item.evenLst = a.bigBallList.evenLists;
+                item.evenLst = msg.bigBallList.evenLists;
             }
             //bigball
-            if (a.bigBallList.bigLists != null)
+            if (msg.bigBallList.bigLists != null)
             {
-                item.bigLst = a.bigBallList.bigLists;
+                item.bigLst = msg.bigBallList.bigLists;
             }
             //ballnum
-            item.historys = a.bigBallList.balls;
+            item.historys = msg.bigBallList.balls;
 
             mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, item);
         }
 
-        private void ProcessHistoryDetail(SC_SUBS_QUERY_HISTORY_Detail a)
+        private void ProcessHistoryDetail(SC_SUBS_QUERY_HISTORY_Detail msg)
         {
 
-            if (a.betLists == null)
+            if (msg.betLists == null)
             {
                 return;
             }
 
-            mHistoryDetail.SetData(a.betLists, a.ball, a.gameId);
+            mHistoryDetail.SetData(msg.betLists, msg.ball, msg.gameId);
         }
         #endregion 
 
@@ -1680,56 +1680,56 @@ namespace Game7
             this.ShanshuoCor = null;
         }
 
-        private void ProcessRowHistory(SC_SUBS_QUERY_ROW_HISTORY a)
+        private void ProcessRowHistory(SC_SUBS_QUERY_ROW_HISTORY msg)
         {
             this.mDataBaseScp.ClearData();
-            if (a.his != null && a.his.Length > 0)
+            if (msg.his != null && msg.his.Length > 0)
             {
                 // The last entry is added first and the loop then walks back to index 0, so
                 // entries go onto the page in reverse order of the array.
-                int i = a.his.Length - 1;
+                int i = msg.his.Length - 1;
                 HistoryData item = new HistoryData()
                 {
-                    periode = a.his[i].periode + string.Empty,
-                    type = a.his[i].type,
-                    amount = a.his[i].amount,
-                    balance = a.his[i].finalJetton,
-                    roomId = a.his[i].historyUniqueId,
+                    periode = msg.his[i].periode + string.Empty,
+                    type = msg.his[i].type,
+                    amount = msg.his[i].amount,
+                    balance = msg.his[i].finalJetton,
+                    roomId = msg.his[i].historyUniqueId,
                     isAdd = true,
                 };
-                if (a.his[i].gameId.Equals("7"))
+                if (msg.his[i].gameId.Equals("7"))
                 {
-                    item.game = TransformRoomType((enRoomType)a.his[i].roomType);
+                    item.game = TransformRoomType((enRoomType)msg.his[i].roomType);
                 }
-                else if (a.his[i].gameId.Equals("12"))
+                else if (msg.his[i].gameId.Equals("12"))
                 {
                     item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame12.KEY_GAME12_TITLE);
                 }
-                else if (a.his[i].gameId.Equals("13"))
+                else if (msg.his[i].gameId.Equals("13"))
                 {
                     item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame13.KEY_GAME13_TITLE);
                 }
                 this.mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.History, item);
-                for (i = a.his.Length - 2; i >= 0; i--)
+                for (i = msg.his.Length - 2; i >= 0; i--)
                 {
                     item = new HistoryData()
                     {
-                        periode = a.his[i].periode + string.Empty,
-                        type = a.his[i].type,
-                        amount = a.his[i].amount,
-                        balance = a.his[i].finalJetton,
-                        roomId = a.his[i].historyUniqueId,
+                        periode = msg.his[i].periode + string.Empty,
+                        type = msg.his[i].type,
+                        amount = msg.his[i].amount,
+                        balance = msg.his[i].finalJetton,
+                        roomId = msg.his[i].historyUniqueId,
                         isAdd = true,
                     };
-                    if (a.his[i].gameId.Equals("7"))
+                    if (msg.his[i].gameId.Equals("7"))
                     {
-                        item.game = TransformRoomType((enRoomType)a.his[i].roomType);
+                        item.game = TransformRoomType((enRoomType)msg.his[i].roomType);
                     }
-                    else if (a.his[i].gameId.Equals("12"))
+                    else if (msg.his[i].gameId.Equals("12"))
                     {
                         item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame12.KEY_GAME12_TITLE);
                     }
-                    else if (a.his[i].gameId.Equals("13"))
+                    else if (msg.his[i].gameId.Equals("13"))
                     {
                         item.game = LMMonoSingleton<LocManager>.GetInstance().GetText(TextKeyGame13.KEY_GAME13_TITLE);
                     }
@@ -1738,37 +1738,37 @@ namespace Game7
             }
         }
 
-        private void ProcessLeaveGame(SC_SUBS_ROOM_BACKLOBBY a)
+        private void ProcessLeaveGame(SC_SUBS_ROOM_BACKLOBBY msg)
         {
-            if (a.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
+            if (msg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.id) == 0)
             {
-                if (a.result)
+                if (msg.result)
                 {
                     // A jetton of -999999999 or less is taken as "no balance sent", and the stored
                     // balance is left unchanged.
-                    if (a.jetton > -999999999L)
+                    if (msg.jetton > -999999999L)
                     {
                         // The lobby balance is updated before the scene change, so the home screen
                         // shows the amount after leaving.
-                        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(a.jetton);
+                        LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(msg.jetton);
                     }
                     if (appTopState.GetCurStateName() == "CStateGame")
                     {
                         appTopState.LoadState("CStateHome", false);
                         LMMonoSingleton<LobbyManager>.GetInstance().backReason = string.Empty;
-                        if (!string.IsNullOrEmpty(a.reason) && a.reason != "0")
+                        if (!string.IsNullOrEmpty(msg.reason) && msg.reason != "0")
                         {
                             //如果a.reason 不为空的words reason
                             int wordId = 0;
                             // A numeric reason is a word key to look up; any other text is shown
                             // as it is.
-                            if (int.TryParse(a.reason, out wordId))
+                            if (int.TryParse(msg.reason, out wordId))
                             {
                                 LMMonoSingleton<LobbyManager>.GetInstance().backReason = LMMonoSingleton<LocManager>.GetInstance().GetText((KEY)wordId);
                             }
                             else
                             {
-                                LMMonoSingleton<LobbyManager>.GetInstance().backReason = a.reason;
+                                LMMonoSingleton<LobbyManager>.GetInstance().backReason = msg.reason;
                             }
                         }
                         Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().backReason + ":");
@@ -1794,7 +1794,7 @@ namespace Game7
                 }
                 else
                 {
-                    this.ShowTips(a.reason);
+                    this.ShowTips(msg.reason);
                 }
             }
         }
