@@ -594,7 +594,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 		g_netMessage.ShowWaiting("CStateLogin");
 
 		CS_CMD_LOGIN loginReq = new CS_CMD_LOGIN();
-		loginReq.cmd = 1;
+		loginReq.cmd = (int)in_cmd.CMD_LOGIN;
 		loginReq.body = new CS_CMD_LOGIN_body();
 		loginReq.body.account = account;
 		loginReq.body.password = password;
@@ -624,7 +624,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
 
         CS_GET_URL_AD urlAdReq = new CS_GET_URL_AD();
         urlAdReq.appId = Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier;
-        urlAdReq.cmd = 83;
+        urlAdReq.cmd = (int)in_cmd.CMD_GET_URL_AD;
 
         string json = JsonUtility.ToJson(urlAdReq);
         g_netMessage.SendMessage(json);
@@ -639,7 +639,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         psd = _psd;
 
         CS_CMD_REGISTER registerReq = new CS_CMD_REGISTER();
-        registerReq.cmd = 2;
+        registerReq.cmd = (int)in_cmd.CMD_REGISTER;
         registerReq.body = new CS_CMD_REGISTER_body();
         registerReq.body.account = _user;
         registerReq.body.password = _psd;
@@ -664,7 +664,7 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
         g_netMessage.ShowWaiting("CStateLogin");
 
         CS_CMD_QUERY_CURRENTFIXROOM fixRoomReq = new CS_CMD_QUERY_CURRENTFIXROOM();
-        fixRoomReq.cmd = 46;
+        fixRoomReq.cmd = (int)in_cmd.CMD_QUERY_CURRENTFIXROOM;
         fixRoomReq.body = new CS_CMD_QUERY_CURRENTFIXROOM_body();
         fixRoomReq.body.gameid = gameId;
 

@@ -35,11 +35,11 @@ sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHandler
 			switch (this.source)
 			{
 				case UIBankRecordPageWlClick.RecordSource.Lobby:
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(67, day, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord((int)in_cmd.CMD_BANK_RECORD, day, 1);
 					break;
 				case UIBankRecordPageWlClick.RecordSource.NumberGame:
 					Debug.Log("cur is number game 。。。。 ");
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(88, day, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord((int)in_cmd.CMD_NUMBERGAME_BANK_RECORD, day, 1);
 					break;
 				default:
 					break;
@@ -60,11 +60,11 @@ sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHandler
 			switch (this.source)
 			{
 				case UIBankRecordPageWlClick.RecordSource.Lobby:
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(67, day, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord((int)in_cmd.CMD_BANK_RECORD, day, 1);
 					break;
 				case UIBankRecordPageWlClick.RecordSource.NumberGame:
 					Debug.Log("cur is number game 。。。。 ");
-					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord(88, day, 1);
+					LMMonoSingleton<LobbyManager>.GetInstance().QueryDayRecord((int)in_cmd.CMD_NUMBERGAME_BANK_RECORD, day, 1);
 					break;
 				default:
 					break;

@@ -412,7 +412,7 @@ public class UIHistoryPage : MonoBehaviour
 
         ClientProto.CS_CMD_QUERY_GAMEHISTORY msgData = new ClientProto.CS_CMD_QUERY_GAMEHISTORY
         {
-            cmd = 49,
+            cmd = (int)in_cmd.CMD_QUERY_GAMEHISTORY,
             gameid = "4"
         };
 

@@ -254,7 +254,7 @@ public class UITakeCoinPage : MonoBehaviour
 
 			ClientProto.CS_OPEN_INPUT_MONEY openInputMoney = new ClientProto.CS_OPEN_INPUT_MONEY ();
 			// Command 87 tells the server the take-in panel was opened for this game and seat.
-			openInputMoney.cmd = 87;
+			openInputMoney.cmd = (int)in_cmd.CMD_OPEN_INPUT_MONEY;
 			openInputMoney.gameid = sGameId;
 			openInputMoney.sitNum = nChairId;
 			string sendData = JsonUtility.ToJson(openInputMoney);
@@ -347,7 +347,7 @@ public class UITakeCoinPage : MonoBehaviour
                 ClientProto.CS_CMD_ROOM_SITDOWN sitDownInfo = new ClientProto.CS_CMD_ROOM_SITDOWN();
                 // Command 29 is sit-down with a take-in amount. Only the sit-down open type sends
                 // it.
-                sitDownInfo.cmd = 29;
+                sitDownInfo.cmd = (int)in_cmd.CMD_ROOM_SITDOWN;
                 sitDownInfo.body = new ClientProto.CS_CMD_ROOM_SITDOWN_body();
                 sitDownInfo.body.chair = mChairId;
                 sitDownInfo.body.roomid = mRoomId;
