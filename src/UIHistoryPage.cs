@@ -98,16 +98,15 @@ public class UIHistoryPage : MonoBehaviour
         ///盲注
         int roomid = history.roomId;
         int roomType = history.roomType;
-        int mMaxPlayer = history.mxPlayer;
-        int roomIdTemp = roomid;
+        int maxPlayer = history.mxPlayer;
         string roomIDvalue = string.Empty;
         // Pads the room id to three digits, e.g. 7 becomes "007" and 42 becomes "042".
-        if (roomIdTemp < 10)
-            roomIDvalue = "00" + roomIdTemp.ToString();
-        else if (roomIdTemp >= 10 && roomIdTemp < 100)
-            roomIDvalue = "0" + roomIdTemp.ToString();
+        if (roomid < 10)
+            roomIDvalue = "00" + roomid.ToString();
+        else if (roomid >= 10 && roomid < 100)
+            roomIDvalue = "0" + roomid.ToString();
         else
-            roomIDvalue = roomIdTemp.ToString();
+            roomIDvalue = roomid.ToString();
 
         mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(Localization.KEY_GAME4_TABLE) + GetRoomTypeName((RoomType)roomType) + " " + roomIDvalue;
         mRoomInfoValueText.text = FormatBigNumber(history.smallBlindCount) + "/" + FormatBigNumber(history.bigBlindCount);
@@ -136,24 +135,24 @@ public class UIHistoryPage : MonoBehaviour
         }
 
         //自己
-        List<UIGame4Player> aIDataArray = new List<UIGame4Player>();
+        List<UIGame4Player> orderedSeats = new List<UIGame4Player>();
 
         // Seats are reordered so the own chair comes first, wrapping around the table.
-        int firstSeat = GetFirstSeatIndex(history.selfChair, mMaxPlayer);
+        int firstSeat = GetFirstSeatIndex(history.selfChair, maxPlayer);
         Debug.LogError("IFrs:" + firstSeat + ":" + history.selfChair + ":" + history.mxPlayer);
         //设置当前5个还是9个座位
-        SetSeatsActive(mMaxPlayer);
-        aIDataArray.Clear();
+        SetSeatsActive(maxPlayer);
+        orderedSeats.Clear();
         // Seat order starts at the first index and wraps, e.g. selfChair 2 with 5 players gives
         // 3,4,0,1,2.
-        for (int i = firstSeat; i < mMaxPlayer; i++)
+        for (int i = firstSeat; i < maxPlayer; i++)
         {
-            aIDataArray.Add(GetPlayerBySeat(i, mMaxPlayer));
+            orderedSeats.Add(GetPlayerBySeat(i, maxPlayer));
         }
         //设置剩下的座位
         for (int i = 0; i < firstSeat; i++)
         {
-            aIDataArray.Add(GetPlayerBySeat(i, mMaxPlayer));
+            orderedSeats.Add(GetPlayerBySeat(i, maxPlayer));
         }
 
         // Clear all seat numbers before labelling the seats of this hand.
@@ -163,21 +162,21 @@ public class UIHistoryPage : MonoBehaviour
         }
 
         //设置获取玩家的位子
-        for (int j = 0; j < aIDataArray.Count; j++)
+        for (int j = 0; j < orderedSeats.Count; j++)
         {
-            int aa = -1;
+            int seatIndex = -1;
             for (int i = 0; i < mGame4PlayerAray.Length; i++)
             {
-                if (aIDataArray[j] == mGame4PlayerAray[i])
+                if (orderedSeats[j] == mGame4PlayerAray[i])
                 {
-                    aa = i;
+                    seatIndex = i;
                     break;
                 }
             }
-            if (aa >= 0)
+            if (seatIndex >= 0)
             {
-                mTableNum[aa].gameObject.SetActive(true);
-                mTableNum[aa].text = (j + 1).ToString();
+                mTableNum[seatIndex].gameObject.SetActive(true);
+                mTableNum[seatIndex].text = (j + 1).ToString();
             }
         }
         //活下来的玩家
@@ -188,12 +187,12 @@ public class UIHistoryPage : MonoBehaviour
             {
 
 
-                Debug.LogError("memList:" + i + ":" + aliveMemberList[i].iChairId + ":" + aIDataArray.Count);
-                Debug.LogError("memList:" + aIDataArray[aliveMemberList[i].iChairId] + ":" + aliveMemberList.Length);
+                Debug.LogError("memList:" + i + ":" + aliveMemberList[i].iChairId + ":" + orderedSeats.Count);
+                Debug.LogError("memList:" + orderedSeats[aliveMemberList[i].iChairId] + ":" + aliveMemberList.Length);
 
                 // iChairId indexes the rotated list, so it must be below mxPlayer; a chair past
                 // the open seats gets a null entry.
-                aIDataArray[aliveMemberList[i].iChairId].SetHisMemberInfo(aliveMemberList[i], aliveMemberList[i].iChairId == history.Button);
+                orderedSeats[aliveMemberList[i].iChairId].SetHisMemberInfo(aliveMemberList[i], aliveMemberList[i].iChairId == history.Button);
             }
         }
     }
@@ -205,36 +204,36 @@ public class UIHistoryPage : MonoBehaviour
     /// <returns></returns>
     private string GetRoomTypeName(RoomType newRoomType)
     {
-        string mStr = string.Empty;
+        string roomTypeName = string.Empty;
         switch (newRoomType)
         {
             case RoomType.enRoomType_Smallest:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLLEST);
+                    roomTypeName = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLLEST);
                     break;
                 }
             case RoomType.enRoomType_Small:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLL);
+                    roomTypeName = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_SAMLL);
                     break;
                 }
             case RoomType.enRoomType_Medium:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_MEDIUM);
+                    roomTypeName = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_MEDIUM);
                     break;
                 }
             case RoomType.enRoomType_Large:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_LARGE);
+                    roomTypeName = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_LARGE);
                     break;
                 }
             case RoomType.enRoomType_VIP:
                 {
-                    mStr = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_VIP);
+                    roomTypeName = LMMonoSingleton<LocManager>.GetInstance().GetText(KeyWords.KEY_ROOMLIST_TAP_VIP);
                     break;
                 }
         }
-        return mStr;
+        return roomTypeName;
     }
 
     private void OnDisable()
@@ -247,27 +246,27 @@ public class UIHistoryPage : MonoBehaviour
     private void OnHistoryItemClick(GameObject go, PointerEventData eventData)
     {
         // Item GameObjects must be named by their list index, e.g. "0", or int.Parse throws.
-        int mValue = int.Parse(go.name);
+        int index = int.Parse(go.name);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
         {
             mHistoryPageItemArray[i].SetUnselected();
         }
-        mHistoryPageItemArray[mValue].SetSelected();
-        SelectHistory(mValue);
+        mHistoryPageItemArray[index].SetSelected();
+        SelectHistory(index);
     }
 
 
     private void HandleQueryHistoryEvent(int eventId, object data)
     {
         Debug.Log("HandleQueryHistoryEvent:" + Time.realtimeSinceStartup);
-        GameHistoryReply mBR = (GameHistoryReply)data;
+        GameHistoryReply reply = (GameHistoryReply)data;
         mHistoryList.Clear();
-        if (mBR.histories != null)
+        if (reply.histories != null)
         {
             // Reversed so the last entry from the server is shown first.
-            for (int j = mBR.histories.Count - 1; j >= 0; j--)
+            for (int j = reply.histories.Count - 1; j >= 0; j--)
             {
-                mHistoryList.Add(mBR.histories[j]);
+                mHistoryList.Add(reply.histories[j]);
             }
         }
         // On an empty result both panels stay hidden as OpenHistory left them.
@@ -297,11 +296,11 @@ public class UIHistoryPage : MonoBehaviour
         // value is assumed to be within the list; only emptiness is checked.
         if (mHistoryList != null && mHistoryList.Count > 0)
         {
-            string mValue = mHistoryList[value];
-            GameHistory mBJ = JsonUtility.FromJson<GameHistory>(mValue);
-            if (mBJ != null)
+            string historyJson = mHistoryList[value];
+            GameHistory history = JsonUtility.FromJson<GameHistory>(historyJson);
+            if (history != null)
             {
-                ShowHistory(mBJ);
+                ShowHistory(history);
             }
         }
     }
@@ -355,18 +354,18 @@ public class UIHistoryPage : MonoBehaviour
 
     public UIGame4Player GetPlayerBySeat(int chairId, int maxPlayer)
     {
-        int mC = 0;
+        int openSeat = 0;
         // Counts only the seats open for this player count, so chairId is a rank among open seats,
         // not a raw slot index.
         for (int i = 0; i < mGame4PlayerAray.Length; i++)
         {
             if (UIGame4Root.mSetOpenSet[maxPlayer, i] == 1)
             {
-                if (chairId == mC)
+                if (chairId == openSeat)
                 {
                     return mGame4PlayerAray[i];
                 }
-                mC++;
+                openSeat++;
             }
         }
         Debug.LogError("收到比实际大的iChairId:" + chairId + " MaxPlayer:" + maxPlayer);

@@ -49,13 +49,13 @@ public class UIHistoryPageItem : MonoBehaviour
     public void SetData(string historyJson)
     {
         // Parses the whole hand JSON just to read the start time.
-        GameHistory mBJ = JsonUtility.FromJson<GameHistory>(historyJson);
+        GameHistory history = JsonUtility.FromJson<GameHistory>(historyJson);
 
         ////s为时间戳是秒
-        int mBL = mBJ.time;
+        int seconds = history.time;
         // Unix epoch; time holds seconds since then.
         DateTime dateTimeStart = new DateTime(1970, 1, 1);/// 1970 1 1 utc时间
-        dateTimeStart = dateTimeStart.AddSeconds(mBL);    ////加上时间戳获取当前utc时间这里收到的是秒
+        dateTimeStart = dateTimeStart.AddSeconds(seconds);    ////加上时间戳获取当前utc时间这里收到的是秒
         // Fixed +7 hour offset from UTC, not the device's local time zone.
         dateTimeStart = dateTimeStart.AddHours(7);        ////加7个小时
         // e.g. time 0 shows "1970-01-01  07:00".
