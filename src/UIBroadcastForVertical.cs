@@ -90,8 +90,6 @@ public class UIBroadcastForVertical : MonoBehaviour
             string strPrefix = newInfo.Substring(0, mCurGameId.Length);
             if (newInfo[0] != '0' && strPrefix != mCurGameId)
             {
-                newInfo = null;
-                
                 return false;
             }
             // The prefix is stripped by its length even for '0' messages, so a global message must
@@ -170,49 +168,49 @@ public class UIBroadcastForVertical : MonoBehaviour
         
     }
 
-    bool Case7(ref string ggg)
+    bool Case7(ref string info)
     {
         bool boolPlay = true;
         if (mCurGameId.Equals("7"))
         {
             // For game 7 the two-character table code must match the current table, "00" plays at
             // every table, and any other code is dropped; the code is removed before display.
-            if (ggg.StartsWith("24"))
+            if (info.StartsWith("24"))
             {
                 if (Game7.UIGame7Root.Instance.CurTableType != Game7.enTableType.T24)
                 {
-                    ggg = null;
+                    info = null;
                     boolPlay = false;
                 }
             }
-            else if (ggg.StartsWith("36"))
+            else if (info.StartsWith("36"))
             {
                 if (Game7.UIGame7Root.Instance.CurTableType != Game7.enTableType.T36)
                 {
-                    ggg = null;
+                    info = null;
                     boolPlay = false;
                 }
             }
-            else if (ggg.StartsWith("50"))
+            else if (info.StartsWith("50"))
             {
                 if (Game7.UIGame7Root.Instance.CurTableType != Game7.enTableType.T50)
                 {
-                    ggg = null;
+                    info = null;
                     boolPlay = false;
                 }
             }
-            else if (ggg.StartsWith("00"))
+            else if (info.StartsWith("00"))
             {
                 boolPlay = true;
             }
             else
             {
-                ggg = null;
+                info = null;
                 boolPlay = false;
             }
             
-            if (ggg != null)
-                ggg = ggg.Remove(0,2);
+            if (info != null)
+                info = info.Remove(0,2);
         }
         return boolPlay;
     }
