@@ -118,25 +118,25 @@ internal class UIDoItemDownPageScp : MonoBehaviour
         {
             return;
         }
-        GameObject seizePage = null;
+        GameObject preview = null;
         try
         {
             // A missing display item makes GetPage throw, and the catch only logs it and removes
             // any half-made copy.
-            var scp = go.GetComponentInChildren<UIDoItemDownpageDispayItem>();
-            seizePage = Instantiate(scp.GetPage(), targetRt);
-            seizePage.SetActive(true);
+            var displayItem = go.GetComponentInChildren<UIDoItemDownpageDispayItem>();
+            preview = Instantiate(displayItem.GetPage(), targetRt);
+            preview.SetActive(true);
 
-            UIDoItemDownpageDispayItem itemComp = seizePage.GetComponent<UIDoItemDownpageDispayItem>();
+            UIDoItemDownpageDispayItem itemComp = preview.GetComponent<UIDoItemDownpageDispayItem>();
             itemComp.InToPage();
             // Each new preview starts its progress at zero.
             SetSlider(0.0f);
         }
         catch (System.Exception ex)
         {
-            if (seizePage != null)
+            if (preview != null)
             {
-                Destroy(seizePage);
+                Destroy(preview);
             }
             Debug.LogError("download page : " + ex.Message);
         }
@@ -171,7 +171,6 @@ internal class UIDoItemDownPageScp : MonoBehaviour
     {
         var itemTf = targetGo.transform as RectTransform;
         Vector2 pos = Vector2.zero;
-        Vector2 size = Vector2.zero;
         pos.x = (0.5f - itemTf.anchorMin.x) * content.sizeDelta.x;
         pos.y = (0.5f - itemTf.anchorMin.y) * content.sizeDelta.y;
         itemTf.anchoredPosition = pos;
