@@ -29,8 +29,6 @@ public class LotteryItemPool : MonoBehaviour
 
 	public Dictionary<ItemType, List<GameObject>> allPool = new Dictionary<ItemType, List<GameObject>>();
 
-	private List<GameObject> tempLst;
-
 	/// <summary>
 	/// 清空
 	/// </summary>
@@ -50,8 +48,7 @@ public class LotteryItemPool : MonoBehaviour
 		allPool.Clear();
 		foreach (LotteryItemPool.ItemType item in System.Enum.GetValues(typeof(LotteryItemPool.ItemType)))
 		{
-			this.tempLst = new List<GameObject>();
-			this.allPool.Add(item, this.tempLst);
+			this.allPool.Add(item, new List<GameObject>());
 		}
 	}
 
@@ -65,8 +62,7 @@ public class LotteryItemPool : MonoBehaviour
 		allPool.Clear();
 		foreach (LotteryItemPool.ItemType item in System.Enum.GetValues(typeof(LotteryItemPool.ItemType)))
 		{
-			this.tempLst = new List<GameObject>();
-			this.allPool.Add(item, this.tempLst);
+			this.allPool.Add(item, new List<GameObject>());
 		}
 	}
 

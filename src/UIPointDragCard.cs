@@ -123,7 +123,6 @@ public class UIPointDragCard : MonoBehaviour
                 Vector2 moveV2 = tempPoint - mMoucePtn;
                 Vector3 movePos = Vector3.zero;
 
-                Vector3 backPos = Vector3.zero;
                 Vector3 movePos3 = Vector3.zero;
 
                 // Keeps the drag direction but scales its length to sqrt(distance × mMoveModulus),
