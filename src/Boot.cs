@@ -80,7 +80,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 
         Debug.LogError("AppID:" + Application.identifier);
 
-        Screen.sleepTimeout = -1;//SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
         DontDestroyOnLoad(this.gameObject);
 
@@ -98,8 +98,8 @@ public partial class Boot : LMMonoSingleton<Boot>
 
         #region FirebaseMassage
 
-        Firebase.Messaging.FirebaseMessaging.TokenReceived += TokenReceivedAndroid;
-        Firebase.Messaging.FirebaseMessaging.MessageReceived += MessageReceivedAndroid;
+        FirebaseMessaging.TokenReceived += TokenReceivedAndroid;
+        FirebaseMessaging.MessageReceived += MessageReceivedAndroid;
         FirebaseMessaging.Subscribe("/topics/alluser");
         FirebaseMessaging.Subscribe("/topics/" + appIDString());
         FirebaseMessaging.Subscribe("/topics/android");
