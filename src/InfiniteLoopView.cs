@@ -428,9 +428,7 @@ internal class InfiniteLoopView : MonoBehaviour
 			fDiffCurrent = _fFactor * iDiffValue;
 		}
 		
-		var fNewHValue = m_fCurHorizontalValue;
-		
-		Tween( fNewHValue, m_fCurHorizontalValue + fDiffCurrent, true );
+		Tween( m_fCurHorizontalValue, m_fCurHorizontalValue + fDiffCurrent, true );
 	}
 
 	internal void JumpToGame(string strGameName)

@@ -51,7 +51,7 @@ public class UGUIGame10LocText : MonoBehaviour {
         }
         else
         {
-            name = LMMonoSingleton<LocManager>.GetInstance().GetText((d)this.locType);
+            name = LMMonoSingleton<LocManager>.GetInstance().GetText(this.locType);
         }
         if (name != null && name.Length > 0)
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
 using UnityEngine.Purchasing;
 
@@ -237,7 +236,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
     void Start()
     {
-        ((UnityEvent)m_CloseButton.onClick).AddListener(OnCloseButtonClick);
+        m_CloseButton.onClick.AddListener(OnCloseButtonClick);
         // A controller from an earlier page is still live. Registration, name selection and the
         // event listener are all skipped.
         if (m_Controller != null)

@@ -96,8 +96,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
         if (mNumText.text.Length < 18)
         {
             // Throws if a digit button's name is not an integer.
-            int num = int.Parse(go.name);
-            mNowNum = mNowNum * 10 + num;
+            mNowNum = mNowNum * 10 + int.Parse(go.name);
             UpdateNumberEvnet();
         }
     }
