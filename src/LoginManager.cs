@@ -867,10 +867,10 @@ public sealed partial class LoginManager : LMMonoSingleton<LoginManager>
     {
         if (msg != null)
         {
-            SC_CMD_SERVERLIST gameListRes = JsonUtility.FromJson<SC_CMD_SERVERLIST>(msg.msg);
-            if (gameListRes != null)
+            SC_CMD_SERVERLIST serverListRes = JsonUtility.FromJson<SC_CMD_SERVERLIST>(msg.msg);
+            if (serverListRes != null)
             {
-                mServerListBody = gameListRes.body; 
+                mServerListBody = serverListRes.body; 
             }
             else
             {
