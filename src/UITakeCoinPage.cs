@@ -385,21 +385,19 @@ public class UITakeCoinPage : MonoBehaviour
         if (mAddSubFrameCount != Time.frameCount)
         {
             //step value
-            long tempTakeMoney = 0;
             // At the far end the amount is set exactly to max, because the snap below would round
             // down to a step boundary.
             if (nChangeVaule == 1)
             {
-                tempTakeMoney = mMaxMoney;
+                mTakeMoney = mMaxMoney;
             }
             else
             {
                 // The span is snapped down to a step multiple and then offset by the minimum. For
                 // example, with value 0.37, range 1000 to 101000 and step 500: 37000 / 500 * 500 +
                 // 1000 = 38000.
-                tempTakeMoney = (long)(nChangeVaule * (mMaxMoney - mMinMoney)) / mStepMinMoney * mStepMinMoney + mMinMoney;
+                mTakeMoney = (long)(nChangeVaule * (mMaxMoney - mMinMoney)) / mStepMinMoney * mStepMinMoney + mMinMoney;
             }
-            mTakeMoney = tempTakeMoney;
             UpdateNowTakeMoney();
             UpdateBuyText();
             UpdateScorllBarDragMark(nChangeVaule);
