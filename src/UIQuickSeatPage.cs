@@ -218,7 +218,7 @@ public class UIQuickSeatPage : MonoBehaviour
         if (info != null)
         {
             bool choose = false;
-            int maxUseablePlayer = 10000;
+            int minOpenPlayer = 10000;
             //重置控件
             for (int i = 0; i < mPlayerLimitTapBar.Length; ++i)
             {
@@ -244,11 +244,10 @@ public class UIQuickSeatPage : MonoBehaviour
                         {
                             choose = true;
                         }
-                        // The name says max, but this keeps the smallest open index, used as the
-                        // fallback.
-                        if (maxUseablePlayer > info.openThings[i].maxPlayer - 2)
+                        // Keeps the smallest open index, used as the fallback.
+                        if (minOpenPlayer > info.openThings[i].maxPlayer - 2)
                         {
-                            maxUseablePlayer = info.openThings[i].maxPlayer - 2;
+                            minOpenPlayer = info.openThings[i].maxPlayer - 2;
                         }
                         if (mPlayerLimitTapBar[info.openThings[i].maxPlayer - 2].gameObject.activeSelf == false)
                         {
@@ -257,21 +256,21 @@ public class UIQuickSeatPage : MonoBehaviour
                     }
                 }
             }
-            Debug.LogError("player:" + sPlayerLimitIndex + ":" + choose + ":" + maxUseablePlayer);
+            Debug.LogError("player:" + sPlayerLimitIndex + ":" + choose + ":" + minOpenPlayer);
 
             // The value 10000 is a sentinel that survives only when no entry matched this table
             // type. In that case the index resets to 0.
             if (choose == false)
             {
-                if (maxUseablePlayer > 100)
+                if (minOpenPlayer > 100)
                    UIQuickSeatPage.sPlayerLimitIndex =  0;
                 else
-                    UIQuickSeatPage.sPlayerLimitIndex = maxUseablePlayer;
+                    UIQuickSeatPage.sPlayerLimitIndex = minOpenPlayer;
             }
 
             //两两一个速度
             bool speedChoose = false;
-            int maxSpeed = 10000;
+            int minOpenSpeed = 10000;
             // This must run after the player index is settled, because open speeds are filtered by
             // the chosen table type and player count together.
             for (int i = 0; i < info.openThings.Length; ++i)
@@ -285,9 +284,9 @@ public class UIQuickSeatPage : MonoBehaviour
                     {
                         speedChoose = true;
                     }
-                    if (maxSpeed > speed)
+                    if (minOpenSpeed > speed)
                     {
-                        maxSpeed = speed;
+                        minOpenSpeed = speed;
                     }
                     if(mSpeedLimitTapBar[speed].gameObject.activeSelf == false)
                     {
@@ -299,10 +298,10 @@ public class UIQuickSeatPage : MonoBehaviour
             // button stays hidden.
             if (speedChoose == false)
             {
-                if (maxSpeed > 100)
+                if (minOpenSpeed > 100)
                     UIQuickSeatPage.sSpeedLimitIndex = 0;
                 else
-                    UIQuickSeatPage.sSpeedLimitIndex = maxSpeed;
+                    UIQuickSeatPage.sSpeedLimitIndex = minOpenSpeed;
             }
             _showPlayerLimitChoose();
             _showSpeedChoose();
