@@ -71,8 +71,8 @@ public class UIDoItemDownpageDispayItem : MonoBehaviour
     //同步数据
     void UpdateDataDisplay()
     {
-	    TextData m = GetTextData();
-        ShowText(m.txts);
+	    TextData data = GetTextData();
+        ShowText(data.txts);
     }
 
     #region MonoBehaviorMethods

@@ -30,11 +30,11 @@ public class UIQuickSeatPage : MonoBehaviour
     /// The player and speed options depend on table type, so they are recomputed after every table
     /// change.
     /// </summary>
-    private void __clickTableLimit(int tableSize)
+    private void __clickTableLimit(int tableLimit)
     {
-        Debug.LogError("onClick:" + tableSize);
+        Debug.LogError("onClick:" + tableLimit);
         LMMonoSingleton<SoundManager>.GetInstance().PlayEffect(SoundManager.EFFECT_CTRL);
-        sTableLimitIndex = tableSize;
+        sTableLimitIndex = tableLimit;
         _showTypeChoose();
         _calPlayerLimitIndex();
     }
