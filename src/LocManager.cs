@@ -112,7 +112,7 @@ public enum LocGame5Key
     KEY_GAME5_WIN_TYPE_SMALL_SERIES,
 }
 
-public enum d
+public enum LocGame10Key
 {
     KEY_GAME10BDADuQ_RULE = 1,
 }

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 /// </summary>
 public class UGUIGame10LocText : MonoBehaviour {
 	public int locID;
-	public d locType;
+	public LocGame10Key locType;
 
     public void RefreshText()
     {
@@ -15,7 +15,7 @@ public class UGUIGame10LocText : MonoBehaviour {
         // Zero or negative locID means "unset", so the lookup falls back to locType.
         if (locID > 0)
         {
-            name = LMMonoSingleton<LocManager>.GetInstance().GetText((d)locID);
+            name = LMMonoSingleton<LocManager>.GetInstance().GetText((LocGame10Key)locID);
         }
         else
         {
@@ -47,7 +47,7 @@ public class UGUIGame10LocText : MonoBehaviour {
         string name = string.Empty;
         if (locID > 0)
         {
-            name = LMMonoSingleton<LocManager>.GetInstance().GetText((d)locID);
+            name = LMMonoSingleton<LocManager>.GetInstance().GetText((LocGame10Key)locID);
         }
         else
         {
@@ -65,7 +65,7 @@ public class UGUIGame10LocText : MonoBehaviour {
     /// <summary>
     /// Stores the type in locID, not locType, so it takes priority over any locType set earlier.
     /// </summary>
-    public void SetLocType(d type)
+    public void SetLocType(LocGame10Key type)
     {
         this.locID = (int)type;
         this.updateLocText();
@@ -99,7 +99,7 @@ public class UGUIGame10LocText : MonoBehaviour {
     {
         updateLocText();
     }
-    public void ApplyLocType(d type)
+    public void ApplyLocType(LocGame10Key type)
     {
         this.locID = (int)type;
         this.updateLocText();
